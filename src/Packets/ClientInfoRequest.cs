@@ -1,0 +1,23 @@
+using ValdaRio.Framework;
+
+namespace Packets
+{
+    /// <summary>
+    /// The payload is a pooled-length array with two pooled bytes set. No other fields are written.
+    /// </summary>
+    internal sealed class ClientInfoRequest : PacketBase
+    {
+        public ClientInfoRequest(QQClient c) : base(c, (StatusCode)(ushort)ConstantPool.GetInt32(14674))
+        {
+        }
+
+        public override byte[] BuildPayload()
+        {
+            byte[] writerEncode = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(14654));
+            writerEncode[ConstantPool.GetInt32(14658)] = (byte)ConstantPool.GetInt32(14662);
+            writerEncode[ConstantPool.GetInt32(14666)] = (byte)ConstantPool.GetInt32(14670);
+
+            return writerEncode;
+        }
+    }
+}

@@ -1,0 +1,49 @@
+namespace Packets
+{
+	internal sealed class ClusterIdReply : SubCommandPacket
+	{
+		public ClusterIdReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13276), (InboundPacket)packet)
+		{
+		}
+
+		public uint ClusterId
+		{
+			get
+			{
+				return this.clusterId;
+			}
+			set
+			{
+				this.clusterId = value;
+			}
+		}
+
+		public RecordKind ReplyCode
+		{
+			get
+			{
+				return this.replyCode;
+			}
+			set
+			{
+				this.replyCode = value;
+			}
+		}
+
+		/// <summary>
+		/// Skips the leading byte, then reads the reply code and the group id. The id is read
+		/// whatever the reply code is.
+		/// </summary>
+		public override void OnReset()
+		{
+			ByteBuffer reader = new ByteBuffer(base.Data);
+			reader.ReadByte();
+			this.ReplyCode = (RecordKind)reader.ReadByte();
+			this.ClusterId = reader.ReadUInt32();
+		}
+
+		private uint clusterId;
+
+		private RecordKind replyCode;
+	}
+}

@@ -1,0 +1,23 @@
+namespace Packets
+{
+    internal sealed class ClusterIdReply2 : SubCommandPacket
+    {
+        public byte ReplyCode { get; set; }
+
+        public uint ClusterId { get; set; }
+
+        public ClusterIdReply2(SubCommandPacket c)
+            : base((MessageKind)53, c)
+        {
+        }
+
+        public override void OnReset()
+        {
+            var data = new ByteBuffer(Data);
+            var type = data.ReadByte();
+            ReplyCode = data.ReadByte();
+            // ClusterId is read even when ReplyCode is nonzero.
+            ClusterId = data.ReadUInt32();
+        }
+    }
+}

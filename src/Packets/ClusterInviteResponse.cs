@@ -1,0 +1,63 @@
+namespace Packets
+{
+	internal sealed class ClusterInviteResponse : SubCommandPacket
+	{
+		private byte replyCode;
+
+		private uint clusterId;
+
+		private uint externalId;
+
+		public ClusterInviteResponse(SubCommandPacket c) : base((MessageKind)ConstantPool.GetInt32(13441), (InboundPacket)c)
+		{
+			ByteBuffer d = new ByteBuffer(c.Data);
+			byte f = d.ReadByte();
+			this.ReplyCode = d.ReadByte();
+			// A nonzero reply code ends parsing and leaves both ids at their defaults. On success,
+			// one byte is skipped before the external id and then the cluster id.
+			if (this.ReplyCode != 0)
+			{
+				return;
+			}
+			byte j = d.ReadByte();
+			this.ExternalId = d.ReadUInt32();
+			this.ClusterId = d.ReadUInt32();
+		}
+
+		public byte ReplyCode
+		{
+			get
+			{
+				return this.replyCode;
+			}
+			set
+			{
+				this.replyCode = value;
+			}
+		}
+
+		public uint ClusterId
+		{
+			get
+			{
+				return this.clusterId;
+			}
+			set
+			{
+				this.clusterId = value;
+			}
+		}
+
+		public uint ExternalId
+		{
+			get
+			{
+				return this.externalId;
+			}
+			set
+			{
+				this.externalId = value;
+			}
+		}
+	}
+}

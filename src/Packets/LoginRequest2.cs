@@ -1,0 +1,48 @@
+namespace Packets
+{
+	internal sealed class LoginRequest2 : PacketBase
+	{
+		public LoginRequest2(ValdaRio.Framework.QQClient c) : base(c, (StatusCode)(ushort)ConstantPool.GetInt(15672))
+		{
+		}
+
+		/// <summary>
+		/// Fields are written in a fixed order and the whole buffer is encrypted with
+		/// CurrentUser.x0836key3, so that key and the blobs read from CurrentUser must already be
+		/// set.
+		/// </summary>
+		public override byte[] BuildPayload()
+		{
+			ByteBuffer c = new ByteBuffer();
+			ByteBuffer d = c;
+			byte[] e = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15606));
+			ConstantPool.FillArray(e, 15610);
+			ByteBuffer f = d.Write(e);
+			ByteBuffer g = c.Write(TransferConstants.MinChunkSize);
+			ByteBuffer h = c.Write(TransferConstants.SessionId);
+			ByteBuffer i = c.Write(TransferConstants.TimeoutMs);
+			ByteBuffer m = c.WriteBlob(CurrentUser.bufSigPic);
+			ByteBuffer n = c.WriteUInt8((byte)ConstantPool.GetInt(15621));
+			ByteBuffer r = c.WriteBlob(CurrentUser.x0836x20Bytes2);
+			ByteBuffer s = c.WriteUInt8((byte)ConstantPool.GetInt(15625));
+			ByteBuffer w = c.WriteBlob(CurrentUser.x0836x20Bytes12);
+			ByteBuffer x = c;
+			byte[] y = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15629));
+			ConstantPool.FillArray(y, 15633);
+			ByteBuffer z = x.Write(y);
+			return PacketCipher.Encrypt(c.ToByteArray(), CurrentUser.x0836key3);
+		}
+
+		/// <summary>
+		/// The header is not encrypted; it is a zeroed array with one byte set, then fixed values
+		/// and x0836token2 as a blob.
+		/// </summary>
+		public override byte[] BuildHeader()
+		{
+			ByteBuffer d = new ByteBuffer();
+			byte[] c = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15656));
+			c[ConstantPool.GetInt(15660)] = (byte)ConstantPool.GetInt(15664);
+			return d.Write(c).Write(TransferConstants.ResultMask).Write(TransferConstants.MaxChunkSize).Write((uint)ConstantPool.GetInt(15668)).WriteBlob(CurrentUser.x0836token2).ToByteArray();
+		}
+	}
+}

@@ -1,0 +1,425 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Dapper;
+using ValdaRio.Framework;
+using ValdaRio.Framework.SDK;
+
+namespace Packets
+{
+	internal sealed partial class MainForm : Form
+	{
+		/// <summary>
+		/// The trade list is read from the database once, when the form is built. The client is
+		/// stored only after InitializeComponent has created the controls.
+		/// </summary>
+		public MainForm(QQClient c)
+		{
+			this.trades = Database.GetTrades();
+			this.configStore = (AccessFlags)ConstantPool.GetValue(8250);
+			this.floodRecords = new List<FloodRecord>();
+			this.logBuffer = new StringBuilder();
+			// Any nonzero configured value turns automatic login on.
+			this.autoLoginEnabled = (ConstantPool.GetValue(8254) != 0);
+			this.retryDelay = ConstantPool.GetValue(8258);
+			this.primaryLabel = StringResolver.Resolve(51629);
+			this.secondaryLabel = StringResolver.Resolve(51763);
+			this.pendingMessage = string.Empty;
+			this.searchOffset = ConstantPool.GetValue(8262);
+			this.backupLabel = StringResolver.Resolve(51629);
+			this.backupSuffix = StringResolver.Resolve(51763);
+			this.lastError = string.Empty;
+			this.currentPage = ConstantPool.GetValue(8266);
+			this.amountFilter = string.Empty;
+			this.fallbackLabel = StringResolver.Resolve(51629);
+			this.fallbackSuffix = StringResolver.Resolve(51763);
+			this.InitializeComponent();
+			this.qqClient = c;
+		}
+
+		private static object syncRoot = new object();
+
+		/// <summary>
+		/// Reports a client status change to the log and to the administrators by chat message. A
+		/// failure is logged, not thrown, so it does not escape into the message loop.
+		/// </summary>
+		private void OnClientStatusChanged(object c, QQClientStatusChangedQQEventArgs d)
+		{
+			// Client events may arrive on a worker thread. The handler posts itself to the UI
+			// thread with BeginInvoke and returns at once. The raising thread never waits for the
+			// form, and every control access below runs on the UI thread.
+			if (InvokeRequired)
+			{
+				BeginInvoke(new ThreadStart(() => OnClientStatusChanged(c, d)));
+				return;
+			}
+			try
+			{
+				AppendLog(StringResolver.Resolve(49026), ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5286)));
+				qqClient.SendAdminQQMessage(StringResolver.Resolve(49026), ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5290)));
+			}
+			catch (Exception ex)
+			{
+				// The error entry carries the exception message and stack trace in the slots its
+				// format expects.
+				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5294));
+				args[ConstantPool.GetValue(5298)] = ex.Message;
+				args[ConstantPool.GetValue(5302)] = ex.StackTrace;
+				AppendLog(StringResolver.Resolve(49045), args);
+			}
+		}
+
+		/// <summary>
+		/// Logs the verification prompt and image file, then lets the operator type the code for
+		/// the waiting session.
+		/// </summary>
+		private void OnVerifyImageRequested(object c, VerifyImageQQEventArgs d)
+		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new ThreadStart(() => OnVerifyImageRequested(c, d)));
+				return;
+			}
+			try
+			{
+				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5306));
+				args[ConstantPool.GetValue(5310)] = d.Message;
+				args[ConstantPool.GetValue(5314)] = d.ImageFile;
+				AppendLog(StringResolver.Resolve(49084), args);
+				// The inner try logs a failure in the dialog or in SendVerifyCode under its own
+				// entry, apart from a failure while logging the request.
+				try
+				{
+					VerifyCodeForm verifyCodeForm = new VerifyCodeForm(d.Message, d.ImageFile);
+					// ShowDialog blocks the UI thread until the operator closes the verification
+					// window. The code is sent only for the expected dialog result, so a cancelled
+					// window sends nothing.
+					if (verifyCodeForm.ShowDialog() == (DialogResult)ConstantPool.GetValue(5318))
+					{
+						qqClient.SendVerifyCode(d.Session, verifyCodeForm.code);
+					}
+				}
+				catch (Exception ex)
+				{
+					object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5322));
+					errorArgs[ConstantPool.GetValue(5326)] = ex.Message;
+					errorArgs[ConstantPool.GetValue(5330)] = ex.StackTrace;
+					AppendLog(StringResolver.Resolve(49101), errorArgs);
+				}
+			}
+			catch (Exception ex2)
+			{
+				object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5334));
+				errorArgs[ConstantPool.GetValue(5338)] = ex2.Message;
+				errorArgs[ConstantPool.GetValue(5342)] = ex2.StackTrace;
+				AppendLog(StringResolver.Resolve(49134), errorArgs);
+			}
+		}
+
+		/// <summary>
+		/// Logs the signed-in account and the running assembly version. The login time is e-mailed
+		/// only when mail is set up.
+		/// </summary>
+		private void OnLoginSucceeded(object c, LoginSuccessedQQEventArgs d)
+		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new ThreadStart(() => OnLoginSucceeded(c, d)));
+				return;
+			}
+			try
+			{
+				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5346));
+				args[ConstantPool.GetValue(5350)] = qqClient.User.QQ;
+				args[ConstantPool.GetValue(5354)] = Assembly.GetExecutingAssembly().GetName().Version;
+				AppendLog(StringResolver.Resolve(49169), args);
+				// Mail goes out only when both the sending account and the administrator list are
+				// non-blank. Otherwise the login is only written to the log.
+				if (!string.IsNullOrWhiteSpace(qqClient.Config.EmailAccount) && !string.IsNullOrWhiteSpace(qqClient.Config.AdminEmails))
+				{
+					string arg = string.Format(StringResolver.Resolve(49208), qqClient.User.QQ, qqClient.User.LoginTime);
+					qqClient.SendAdminEmail(arg, string.Empty);
+				}
+			}
+			catch (Exception ex)
+			{
+				object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5358));
+				errorArgs[ConstantPool.GetValue(5362)] = StringResolver.Resolve(49262);
+				errorArgs[ConstantPool.GetValue(5366)] = ex.Message;
+				errorArgs[ConstantPool.GetValue(5370)] = ex.StackTrace;
+				AppendLog(StringResolver.Resolve(49231), errorArgs);
+			}
+		}
+
+		private void OnLoginStatusChanged(object c, LoginStatusChangedQQEventArgs d)
+		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new ThreadStart(() => OnLoginStatusChanged(c, d)));
+				return;
+			}
+		}
+
+		/// <summary>
+		/// Logs why the connection dropped and e-mails the administrators when mail is set up. The
+		/// form then closes in every case.
+		/// </summary>
+		private void OnConnectionLost(object c, LostConnectionQQEventArgs d)
+		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new ThreadStart(() => OnConnectionLost(c, d)));
+				return;
+			}
+			try
+			{
+				try
+				{
+					object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5374));
+					args[ConstantPool.GetValue(5378)] = d.Message;
+					AppendLog(StringResolver.Resolve(49271), args);
+					// Same rule as at login: no e-mail unless both mail settings are non-blank.
+					// The reason for the drop is logged either way.
+					if (!string.IsNullOrWhiteSpace(qqClient.Config.EmailAccount) && !string.IsNullOrWhiteSpace(qqClient.Config.AdminEmails))
+					{
+						string text = string.Format(StringResolver.Resolve(49286), qqClient.User.QQ, d.Message);
+						object[] mailArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5382));
+						mailArgs[ConstantPool.GetValue(5386)] = qqClient.Config.AdminEmails;
+						mailArgs[ConstantPool.GetValue(5390)] = text;
+						AppendLog(StringResolver.Resolve(49305), mailArgs);
+						qqClient.SendAdminEmail(text, string.Empty);
+					}
+				}
+				catch (Exception ex)
+				{
+					object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5394));
+					errorArgs[ConstantPool.GetValue(5398)] = StringResolver.Resolve(49332);
+					errorArgs[ConstantPool.GetValue(5402)] = ex.Message;
+					errorArgs[ConstantPool.GetValue(5406)] = ex.StackTrace;
+					AppendLog(StringResolver.Resolve(49231), errorArgs);
+				}
+			}
+			finally
+			{
+				// This block runs whether or not the log or e-mail step threw, so a lost
+				// connection always resets configStore and closes the form.
+				configStore = (AccessFlags)ConstantPool.GetValue(5410);
+				Close();
+			}
+		}
+
+		private System.Timers.Timer queryTimer;
+
+		private List<Trade> trades;
+
+		private QQClient qqClient;
+
+		private AccessFlags configStore;
+
+		private List<MainForm.FloodRecord> floodRecords;
+
+		private Dictionary<string, string> faqCache;
+
+		private StringBuilder logBuffer;
+
+		private bool autoLoginEnabled;
+
+		private long retryDelay;
+
+		private string primaryLabel;
+
+		private string secondaryLabel;
+
+		private string pendingMessage;
+
+		private long searchOffset;
+
+		private string backupLabel;
+
+		private string backupSuffix;
+
+		private string lastError;
+
+		private long currentPage;
+
+		private string amountFilter;
+
+		private string fallbackLabel;
+
+		private string fallbackSuffix;
+
+		private IContainer components;
+
+		private TabControl mainTabs;
+
+		private TabPage loginTab;
+
+		private TabPage contactTab;
+
+		private MenuStrip mainMenu;
+
+		private TabPage messageTab;
+
+		private TextBox logBox;
+
+		private ColumnHeader messageIdHeader;
+
+		private ColumnHeader messageTimeHeader;
+
+		private ColumnHeader messageSenderHeader;
+
+		private ColumnHeader messageTextHeader;
+
+		private ColumnHeader messageStatusHeader;
+
+		private StatusStrip statusBar;
+
+		private ToolStripStatusLabel statusLabel;
+
+		private NotifyIcon trayIcon;
+
+		private ContextMenuStrip trayMenu;
+
+		private ToolStripMenuItem trayShowItem;
+
+		private ToolStripMenuItem trayHideItem;
+
+		private ToolStripMenuItem trayLoginItem;
+
+		private ToolStripMenuItem trayLogoutItem;
+
+		private ToolStripMenuItem trayExitItem;
+
+		private ToolTip toolTip;
+
+		private ToolStripMenuItem settingsMenuItem;
+
+		private ToolStripMenuItem aboutMenuItem;
+
+		private ToolStripMenuItem helpMenuItem;
+
+		private ColumnHeader logTimeHeader;
+
+		private ToolStripMenuItem startMenuItem;
+
+		private ToolStripMenuItem stopMenuItem;
+
+		private ToolStripMenuItem restartMenuItem;
+
+		private ToolStripMenuItem exportMenuItem;
+
+		private ToolStripMenuItem importMenuItem;
+
+		private ToolStripMenuItem copyMenuItem;
+
+		private ToolStripMenuItem pasteMenuItem;
+
+		private WebBrowser browser;
+
+		private Button sendButton;
+
+		private TextBox messageBox;
+
+		private ComboBox accountCombo;
+
+		private ComboBox targetCombo;
+
+		private Label accountLabel;
+
+		private Label targetLabel;
+
+		private ListView messageList;
+
+		private ColumnHeader friendNameHeader;
+
+		private ColumnHeader friendQQHeader;
+
+		private ColumnHeader friendStatusHeader;
+
+		private ColumnHeader friendRemarkHeader;
+
+		private ColumnHeader friendGroupHeader;
+
+		private ColumnHeader friendLevelHeader;
+
+		private ColumnHeader friendLastSeenHeader;
+
+		private ColumnHeader friendNoteHeader;
+
+		private ColumnHeader friendSequenceHeader;
+
+		private TabPage groupTab;
+
+		private ContextMenuStrip groupMenu;
+
+		private ToolStripMenuItem groupRefreshItem;
+
+		private Button groupSendButton;
+
+		private TextBox groupMessageBox;
+
+		private ComboBox fieldComboBox;
+
+		private ComboBox groupTargetCombo;
+
+		private Label groupLabel;
+
+		private Label groupTargetLabel;
+
+		private ListView cardListView;
+
+		private ColumnHeader groupNameHeader;
+
+		private ColumnHeader groupQQHeader;
+
+		private ColumnHeader groupCountHeader;
+
+		private ColumnHeader groupOwnerHeader;
+
+		private ColumnHeader groupNoteHeader;
+
+		private ContextMenuStrip listMenu;
+
+		private ToolStripMenuItem listCopyItem;
+
+		private ToolStripMenuItem listDeleteItem;
+
+		private ToolStripMenuItem listRefreshItem;
+
+		private ToolStripMenuItem listDetailItem;
+
+		private ColumnHeader groupActiveHeader;
+
+		private TabPage adminTab;
+
+		private ComboBox adminCombo;
+
+		private Label adminLabel;
+
+		private ToolStripMenuItem adminMenuItem;
+
+		private Button adminSendButton;
+
+		private TextBox adminTextBox;
+
+		private Label adminTargetLabel;
+
+		private ListView adminList;
+
+		private ColumnHeader adminNameHeader;
+
+		private ColumnHeader adminQQHeader;
+
+		private ColumnHeader adminStatusHeader;
+
+		private ToolStripMenuItem adminRefreshItem;
+
+		private ColumnHeader adminLevelHeader;
+
+		private ColumnHeader adminNoteHeader;
+	}
+}

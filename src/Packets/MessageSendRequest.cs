@@ -1,0 +1,212 @@
+using System;
+using System.Security.Cryptography;
+
+using ValdaRio.Framework;
+using ValdaRio.Framework.Utils;
+
+namespace Packets
+{
+    internal sealed class MessageSendRequest : PacketBase
+    {
+        /// <summary>
+        /// Static, so the counter is shared by every instance and keeps counting for the life of
+        /// the process.
+        /// </summary>
+        private static uint messageCounter;
+
+        private byte[] tokenAE;
+
+        private byte[] token;
+
+        private uint receive;
+
+        private uint externalId;
+
+        private Layer msgType;
+
+        private bool getIP;
+
+        private ValdaRio.Framework.Entities.FontStyle fontStyle;
+
+        private ChatMessage message;
+
+        public MessageSendRequest(ValdaRio.Framework.QQClient c) : base(c, (StatusCode)(ushort)ConstantPool.GetInt(15793))
+        {
+        }
+
+        static MessageSendRequest()
+        {
+        }
+
+        public byte[] TokenAE
+        {
+            get
+            {
+                return tokenAE;
+            }
+            set
+            {
+                tokenAE = value;
+            }
+        }
+
+        public byte[] Token
+        {
+            get
+            {
+                return token;
+            }
+            set
+            {
+                token = value;
+            }
+        }
+
+        public uint Receive
+        {
+            get
+            {
+                return receive;
+            }
+            set
+            {
+                receive = value;
+            }
+        }
+
+        public uint ExternalId
+        {
+            get
+            {
+                return externalId;
+            }
+            set
+            {
+                externalId = value;
+            }
+        }
+
+        public Layer MsgType
+        {
+            get
+            {
+                return msgType;
+            }
+            set
+            {
+                msgType = value;
+            }
+        }
+
+        public bool GetIP
+        {
+            get
+            {
+                return getIP;
+            }
+            set
+            {
+                getIP = value;
+            }
+        }
+
+        public ValdaRio.Framework.Entities.FontStyle FontStyle
+        {
+            get
+            {
+                return fontStyle;
+            }
+            set
+            {
+                fontStyle = value;
+            }
+        }
+
+        public ChatMessage Message
+        {
+            get
+            {
+                return message;
+            }
+            set
+            {
+                message = value;
+            }
+        }
+
+        public override byte[] BuildPayload()
+        {
+            var c = new ByteBuffer();
+            var qq = c.Write(CurrentUser.QQ);
+            var receive = c.Write(Receive);
+            // For one message type a prefix follows the two ids, and which of two prefixes is used
+            // depends on whether ExternalId is above a threshold.
+            if ((ushort)MsgType == ConstantPool.GetInt(15712))
+            {
+                if (ExternalId > (uint)ConstantPool.GetInt(15716))
+                {
+                    byte[] longIdPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15720));
+                    ConstantPool.FillArray(longIdPrefix, 15724);
+                    var longIdBuffer = c.Write(longIdPrefix);
+                }
+                else
+                {
+                    byte[] shortIdPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15738));
+                    ConstantPool.FillArray(shortIdPrefix, 15742);
+                    var shortIdBuffer = c.Write(shortIdPrefix);
+                }
+            }
+            // TokenAE and Token must be set before building and are written as blobs in this
+            // order.
+            var tokenAe = c.WriteBlob(TokenAE);
+            var token = c.WriteBlob(Token);
+            var b = c.Write(TransferConstants.PacketType);
+            var _QQ = c.Write(CurrentUser.QQ);
+            var _receive = c.Write(Receive);
+            // The digest is MD5 over Receive followed by the session key; changing that order
+            // changes the hash.
+            var buffer2 = new ByteBuffer();
+            var buffer5 = buffer2.Write(Receive);
+            var buffer6 = buffer2.Write(CurrentUser.SessionKey);
+            var buffer7 = MD5.Create().ComputeHash(buffer2.ToByteArray());
+            var md5 = c.Write(buffer7);
+            var msgType = c.Write((ushort)MsgType);
+            // A new sequence number is taken on every build, so building the same request twice
+            // uses two numbers.
+            var sequence = c.Write(PacketBase.NextSequence());
+            var time = c.Write(DateTime.Now);
+            // Content is appended only for one message type; other types end after the timestamp
+            // and carry no text.
+            if ((ushort)MsgType == ConstantPool.GetInt(15756))
+            {
+                byte[] contentPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15760));
+                ConstantPool.FillArray(contentPrefix, 15764);
+                var contentHeader = c.Write(contentPrefix);
+                buffer2 = new ByteBuffer();
+                byte[] bodyPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15776));
+                ConstantPool.FillArray(bodyPrefix, 15780);
+                var buffer10 = buffer2.Write(bodyPrefix);
+                // This takes its own DateTime.Now reading, so it can differ slightly from the
+                // outer timestamp.
+                var otherTime = buffer2.Write(DateTime.Now);
+                // Going through int and back to uint wraps on overflow in an unchecked context
+                // instead of throwing.
+                int num = (int)messageCounter + ConstantPool.GetInt(15789);
+                messageCounter = (uint)num;
+                var curTime = buffer2.Write((uint)num);
+                // A missing font style is replaced by a default and stored on the request, so
+                // later builds reuse it.
+                if (FontStyle == null)
+                {
+                    FontStyle = new ValdaRio.Framework.Entities.FontStyle();
+                }
+                FontStyle.WriteTo(buffer2);
+                // Message must not be null for this type; its bytes follow the font style
+                // directly.
+                var msgContent = buffer2.Write(Message.MessageBytes);
+                var content = c.Write(buffer2.ToByteArray());
+            }
+            return c.ToByteArray();
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using ValdaRio.Framework;
+using ValdaRio.Framework.Utils;
+
+namespace Packets
+{
+	internal sealed class SignatureRequest : PacketBase
+	{
+		private string signature;
+
+		public SignatureRequest(ValdaRio.Framework.QQClient c) : base(c, (StatusCode)(ushort)ConstantPool.GetInt(15696))
+		{
+		}
+
+		public string Signature
+		{
+			get
+			{
+				return signature;
+			}
+			set
+			{
+				signature = value;
+			}
+		}
+
+		/// <summary>
+		/// A fixed prefix followed by the signature as a blob; Signature is not checked, so set it
+		/// before building.
+		/// </summary>
+		public override byte[] BuildPayload()
+		{
+			ByteBuffer c = new ByteBuffer();
+			ByteBuffer d = c;
+			byte[] e = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15688));
+			ConstantPool.FillArray(e, 15692);
+			ByteBuffer f = d.Write(e);
+			ByteBuffer j = c.WriteBlob(Util.ToBytes(Signature));
+			return c.ToByteArray();
+		}
+	}
+}

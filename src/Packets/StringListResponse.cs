@@ -1,0 +1,76 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+using ValdaRio.Framework;
+using ValdaRio.Framework.Utils;
+
+namespace Packets
+{
+	internal sealed class StringListResponse : InboundPacket
+	{
+		private List<string> result;
+
+		public StringListResponse(ValdaRio.Framework.QQClient c, PacketBase d, byte[] e) : base(c, d, e)
+		{
+		}
+
+		public List<string> Result
+		{
+			get
+			{
+				return result;
+			}
+			set
+			{
+				result = value;
+			}
+		}
+
+		/// <summary>
+		/// A service type byte, skipped bytes and an unused 16-bit length come first; UTF-8 blobs
+		/// are then read until the buffer is empty, and every string is added to Result.
+		/// </summary>
+		public override void OnReset()
+		{
+			var buf2 = new ByteBuffer(Data);
+			var serviceType = buf2.ReadByte();
+			var ugly = buf2.ReadBytesOrEmpty((uint)ConstantPool.GetInt(15827));
+
+			var length = buf2.ReadUInt16();
+			var table = new Hashtable();
+			Result = new List<string>();
+			while (buf2.HasRemaining)
+			{
+				var buf3 = Encoding.UTF8.GetString(buf2.ReadBlob());
+				Result.Add(buf3);
+                // Each string is split into a key and a value; only splits with the expected part
+                // count are kept, and the first occurrence of a key wins over later duplicates.
+                var key = buf3.Split(StringResolver.GetString(32262).ToCharArray(), ConstantPool.GetInt(15831), (StringSplitOptions)ConstantPool.GetInt(15835));
+				if (key != null)
+				{
+                    if (StringArrayLength.GetLength(key) == ConstantPool.GetInt(15839))
+					{
+                        if (!table.ContainsKey(key[ConstantPool.GetInt(15843)]))
+						{
+							table.Add(key[ConstantPool.GetInt(15847)], key[ConstantPool.GetInt(15851)]);
+						}
+					}
+				}
+			}
+			// VerifyMessage joins looked-up values with the same resolved separator string between
+			// them; a key missing from the table gives null, which string.Concat treats as empty.
+			object[] parts = ObjectArrayCreator.CreateArray(ConstantPool.GetInt(15855));
+			parts[ConstantPool.GetInt(15859)] = ObjectAsString.TryCast(table[StringResolver.GetString(29692)]);
+			parts[ConstantPool.GetInt(15863)] = StringResolver.GetString(33418);
+			parts[ConstantPool.GetInt(15867)] = table[StringResolver.GetString(327925)];
+			parts[ConstantPool.GetInt(15871)] = StringResolver.GetString(33418);
+			parts[ConstantPool.GetInt(15875)] = table[StringResolver.GetString(327934)];
+			parts[ConstantPool.GetInt(15879)] = StringResolver.GetString(33418);
+			parts[ConstantPool.GetInt(15883)] = table[StringResolver.GetString(327943)];
+			CurrentUser.VerifyMessage = string.Concat(parts);
+		}
+	}
+}
