@@ -8,9 +8,8 @@ namespace Dapper
     using System.Text;
 
     /// <summary>
-    /// Extension methods that build SQL from an entity's public properties. The id-based helpers
-    /// name the table after the type itself, while the entity-based Insert, Update and Delete
-    /// append "s" unless a prefix is passed.
+    /// Extension methods that build SQL from an entity's public properties. The table is named
+    /// after the type itself unless a prefix is passed.
     /// </summary>
     public static class DapperExtensions
     {
@@ -81,12 +80,10 @@ namespace Dapper
             var tableName = entityToInsert.GetType().Name;
             var parameters = new StringBuilder(sql);
             if (sql == null)
-                parameters.AppendFormat("INSERT INTO {0}s (", tableName);
-            // Id is always written here, so the Id property must be left out of the lists below by
-            // [Key] or [NoSQL], or it is named twice.
-            parameters.Append("Id, ");
+                parameters.AppendFormat("INSERT INTO {0} (", tableName);
+            // [Key] properties are left out, so the database generates the Id.
             GetInsertFieldNames(entityToInsert, parameters);
-            parameters.Append(") values (@Id, ");
+            parameters.Append(") values (");
             GetInsertFieldNames2(entityToInsert, parameters);
             parameters.Append(");");
             // Other connection types get no id query, so First() finds no row and throws.
@@ -138,7 +135,7 @@ namespace Dapper
             var tableName = entityToUpdate.GetType().Name;
             var parameters = new StringBuilder(sql);
             if (sql == null)
-                parameters.AppendFormat("UPDATE {0}s", tableName);
+                parameters.AppendFormat("UPDATE {0}", tableName);
             parameters.AppendFormat(" SET ");
             GetUpdateFieldNames(entityToUpdate, parameters);
             parameters.Append(" WHERE ");
@@ -163,7 +160,7 @@ namespace Dapper
             var tableName = entityToDelete.GetType().Name;
             var parameters = new StringBuilder(sql);
             if (sql == null)
-                parameters.AppendFormat("DELETE FROM {0}s", tableName);
+                parameters.AppendFormat("DELETE FROM {0}", tableName);
             parameters.Append(" WHERE ");
             GetUpdateProperties(parameters, idProps.ToArray());
             return connection.Execute(parameters.ToString(), entityToDelete);

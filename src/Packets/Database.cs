@@ -17,18 +17,25 @@ namespace Packets
         static string DefaultConnectionString = string.Format("Data Source={0};Version=3", ValdaRio.Framework.Utils.Util.MapFile("Framework\\Data.db"));
         public Database() : base(DefaultConnectionString) { }
         /// <summary>
-        /// Runs once per app domain and creates the Config table on first run; a failure is only
-        /// logged, so later calls still run.
+        /// Runs once per app domain and creates the Framework folder and the Config, Card, Trade
+        /// and User tables on first run; a failure is only logged, so later calls still run.
         /// </summary>
         static Database()
         {
             try
             {
+                Util.MapPath("Framework", true);
                 lock (SyncRoot)
                 using (var db = new Database())
                 {
                     if (!db.Conn.TableExists("Config"))
                         db.Conn.Execute("Create Table [Config](\r\n  [Key] nvarchar(64) NOT NULL \tCONSTRAINT [PK_Key] PRIMARY KEY, \r\n  [Value] text NOT Null);");
+                    if (!db.Conn.TableExists("Card"))
+                        db.Conn.Execute("Create Table [Card]([Id] INTEGER PRIMARY KEY AUTOINCREMENT, [Amount] numeric NOT NULL, [Public] text, [Private] text, [QQ] integer, [Time] datetime);");
+                    if (!db.Conn.TableExists("Trade"))
+                        db.Conn.Execute("Create Table [Trade]([Id] INTEGER PRIMARY KEY AUTOINCREMENT, [Type] text, [TradeTime] datetime NOT NULL, [Info] text, [TradeNo] text, [ExternalId] integer NOT NULL, [QQ] integer NOT NULL, [UserName] text, [UserId] text, [Amount] numeric NOT NULL, [Status] text);");
+                    if (!db.Conn.TableExists("User"))
+                        db.Conn.Execute("Create Table [User]([Id] INTEGER PRIMARY KEY AUTOINCREMENT, [QQ] integer NOT NULL, [Money] numeric NOT NULL);");
                 }
             }
             catch (Exception e)
@@ -42,12 +49,11 @@ namespace Packets
             {
                 if (!string.IsNullOrWhiteSpace(name))
                 {
-                    // The total is only queried when the caller passes zero or less; passing back
-                    // the earlier count skips the COUNT on later pages.
-                    if (count <= 0) count = db.Conn.Query<long>(string.Format("SELECT COUNT(*) FROM (select 1 from {0} group by {1})", typeof(T).Name, name)).FirstOrDefault();
-                    // Counts groups, not rows, so the total matches the one row per distinct value
-                    // that the grouped query returns. Page 3 with pagesize 10 gives LIMIT 20,10.
-                    return db.Conn.Query<T>(string.Format("select * from {0} group by {1} order by {2} {3} LIMIT {4},{5}", typeof(T).Name, name, key, desc, (page - 1) * pagesize, pagesize)).ToList();
+                    // name is a WHERE condition. The total is only queried when the caller passes
+                    // zero or less; passing back the earlier count skips the COUNT on later pages.
+                    if (count <= 0) count = db.Conn.Query<long>(string.Format("select count(*) from {0} where {1}", typeof(T).Name, name)).FirstOrDefault();
+                    // Page 3 with pagesize 10 gives LIMIT 20,10.
+                    return db.Conn.Query<T>(string.Format("select * from {0} where {1} order by {2} {3} LIMIT {4},{5}", typeof(T).Name, name, key, desc, (page - 1) * pagesize, pagesize)).ToList();
                 }
                 else
                 {
@@ -78,7 +84,7 @@ namespace Packets
             lock(SyncRoot)
             using (var db = new Database())
             {
-                return db.Conn.Query<Trade>("select * from [Trade] where [OrderId]=@OrderId", new { OrderId = orderid }).FirstOrDefault();
+                return db.Conn.Query<Trade>("select * from [Trade] where [TradeNo]=@OrderId", new { OrderId = orderid }).FirstOrDefault();
             }
         }
         internal static void SaveTrade(Trade trade)
@@ -111,7 +117,7 @@ namespace Packets
                 using (var db = new Database())
                 {
                     // The window is the last 24 hours by the local clock, not the calendar day.
-                    return db.Conn.Query<long>("select count(*) from [Trade] where [QQ]=@QQ AND [AddTime]>=@AddTime", new { QQ = qq, AddTime = DateTime.Now.AddDays(-1) }).FirstOrDefault();
+                    return db.Conn.Query<long>("select count(*) from [Trade] where [QQ]=@QQ AND [TradeTime]>=@AddTime", new { QQ = qq, AddTime = DateTime.Now.AddDays(-1) }).FirstOrDefault();
                 }
         }
         #endregion

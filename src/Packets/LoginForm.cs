@@ -88,7 +88,7 @@ namespace Packets
 				return;
 			}
 
-			if (e.Message != EventMessage.Msg0x210_Sub0x7E_CmpltTwice)
+			if (e.Message != ValdaRio.Framework.SystemMessage.Msg0x210_Sub0x7E_CmpltTwice)
 			{
 				return;
 			}
@@ -433,6 +433,11 @@ namespace Packets
 
 		private void accountComboBox_SelectedIndexChanged(object sender, EventArgs e)
 		{
+			// Mono raises this with nothing selected when the selected account is removed.
+			if (this.accountComboBox.SelectedIndex < 0)
+			{
+				return;
+			}
 			try
 			{
 				var account = this.accounts.FirstOrDefault(d => d.QQ == long.Parse(this.accountComboBox.Text));
@@ -544,7 +549,7 @@ namespace Packets
 			{
 				if (MessageBox.Show(string.Format("帐户:{0}\r\n\r\n验证卡密，确定？", qq), "系统提示", MessageBoxButtons.OKCancel) == System.Windows.Forms.DialogResult.OK)
 				{
-					string url = string.Format("http://203.0.113.10/licence.ashx?qq={0}&licence={1}", qq, this._licenceTextBox.Text);
+					string url = string.Format(System.Configuration.ConfigurationManager.AppSettings["LicenceServer"] + "?qq={0}&licence={1}", qq, this._licenceTextBox.Text);
 					string html = Encoding.UTF8.GetString(new WebClient().DownloadData(url));
 					DialogResult dr = MessageBox.Show(html);
 				}
@@ -764,6 +769,8 @@ namespace Packets
 			this.selectTabComboBox.TabIndex = 1;
 			this.selectTabComboBox.TextUpdate += new EventHandler(this.selectTabComboBox_TextUpdate);
 			this.selectTabComboBox.TextChanged += new EventHandler(this.selectTabComboBox_TextChanged);
+			// Mono raises no TextChanged when a drop-down list's selection changes.
+			this.selectTabComboBox.SelectedIndexChanged += new EventHandler(this.selectTabComboBox_TextChanged);
 			// protocolLabel
 			this.protocolLabel.AutoSize = true;
 			this.protocolLabel.Location = new Point(15, 18);

@@ -195,6 +195,14 @@ namespace ValdaRio.Framework.Utils
             return hs.ToString().Trim();
         }
 
+        /// <summary>
+        /// 转化成16进制字符串，字节之间没有空格
+        /// </summary>
+        public static string ToHex(this byte[] bs, string NewLine)
+        {
+            return ToHex(bs, NewLine, "{0}");
+        }
+
         public static string Format(byte[] bs)
         {
             return ToHex(bs, ", ", "0x{0}");

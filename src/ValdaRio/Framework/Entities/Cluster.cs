@@ -1,0 +1,9 @@
+namespace ValdaRio.Framework.Entities
+{
+    /// <summary>
+    /// A QQ group.
+    /// </summary>
+    public class Cluster
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ValdaRio.Framework.Entities
+{
+    public class Friend
+    {
+    }
+}

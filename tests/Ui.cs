@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+// Tests share one database file and one display, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Back.Tests
+{
+    /// <summary>
+    /// Drives the program's forms from tests: runs them on a thread of their own, reaches their
+    /// controls and handlers, and answers their message boxes.
+    /// </summary>
+    static class Ui
+    {
+        const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        public static void Run(Action body)
+        {
+            Exception error = null;
+            var thread = new Thread(() => { try { body(); } catch (Exception e) { error = e; } });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromMinutes(1)), "the form did not finish");
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        public static T Get<T>(object form, string field)
+        {
+            return (T)form.GetType().GetField(field, Members).GetValue(form);
+        }
+
+        public static void Call(object form, string handler)
+        {
+            form.GetType().GetMethod(handler, Members).Invoke(form, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Runs action while every message box it shows is answered; returns the boxes' texts.
+        /// </summary>
+        public static List<string> AnswerMessageBoxes(DialogResult answer, Action action)
+        {
+            var texts = new List<string>();
+            var answered = new HashSet<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    if (!answered.Add(box)) continue;
+                    texts.Add(Get<string>(box, "msgbox_text"));
+                    box.DialogResult = answer;
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Dispose(); }
+            return texts;
+        }
+    }
+}
