@@ -485,7 +485,7 @@ namespace Packets
                     if (Friend == null) { Friend = new Friend { QQ = Qq }; }
                     // A cached Friend gets its signature parsed in place, updating the cache. An
                     // unknown QQ gets a placeholder Friend that is not stored.
-                    Friend.Signature.Parse(c);
+                    Friend.Signature.ReadSignatureEntry(c);
                     break;
                 }
 

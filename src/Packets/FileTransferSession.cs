@@ -249,9 +249,9 @@ namespace Packets
                 new SocketConnection(this.client, (AddressFamily) ConstantPool.GetInt32(11140),
                                      (SocketType) ConstantPool.GetInt32(11144),
                                      (ProtocolType) ConstantPool.GetInt32(11148));
-            this.connection.PacketReceived +=
+            this.connection.Callback +=
                 new EventHandler<PacketEventArgs<InboundPacket, PacketBase>>(this.OnPacketReceived);
-            this.connection.ConnectionFailed +=
+            this.connection.Resend +=
                 new EventHandler<PacketEventArgs<InboundPacket, PacketBase>>(this.OnConnectionFailed);
             Boolean done = this.connection.Connect(c);
         }

@@ -1,13 +1,114 @@
 namespace Packets {
   // Small helpers of the same generated family as those in a.cs.
+  sealed class ModelUHolder {
+  /// <summary>
+  /// Static field shared by all threads and all callers. It stays null until assigned, and every
+  /// assignment replaces the previous value for everyone.
+  /// </summary>
+  internal static InboundPacket Handler;
+ }
+  sealed class StringArrayConcatenator {
+  internal static string Concat( string[] values ) {
+  // Null elements count as empty and an empty array yields an empty string. A null array throws
+  // ArgumentNullException.
+  return string.Concat(values );
+  }
+  }
   sealed class UIntArrayFactory {
   internal static uint[] CreateArray( int length ) {
   return new uint[length ];
   }
   }
+  sealed class ByteArrayFactory {
+  internal static byte[] CreateArray( int length ) {
+  return new byte[length ];
+  }
+  }
+  sealed class StringArrayCreator {
+  internal static string[] CreateArray( int length ) {
+  return new string[length ];
+  }
+  }
+  sealed class ObjectArrayCreator {
+  internal static object[] CreateArray( int length ) {
+  return new object[length ];
+  }
+  }
+  sealed class ByteArrayLength {
+  internal static nuint GetLength( byte[] array ) {
+  return (nuint)array.Length ;
+  }
+  }
+  sealed class StringArrayLength {
+  internal static int GetLength( string[] array ) {
+  return array.Length ;
+  }
+  }
+  sealed class NoticeRecordCaster {
+  internal static SubCommandPacket SafeCast( InboundPacket value ) {
+  return value as SubCommandPacket ;
+  }
+  }
+  sealed class UserRecordCaster {
+  internal static MediaUploadRequest SafeCast( PacketBase value ) {
+  return value as MediaUploadRequest ;
+  }
+  }
+  sealed class ClusterRecordCaster {
+  internal static ServerRouteResponse SafeCast( InboundPacket value ) {
+  return value as ServerRouteResponse ;
+  }
+  }
+  sealed class FileRecordCaster {
+  // Acknowledgements expect no reply, so SocketConnection does not track them.
+  internal static RawResponse SafeCast( PacketBase value ) {
+  return value as RawResponse ;
+  }
+  }
+  sealed class MenuRecordCaster {
+  internal static MenuRecord SafeCast( InboundPacket value ) {
+  return value as MenuRecord ;
+  }
+  }
+  sealed class ObjectAsTypeFour {
+  internal static CaptchaUploadPacket TryCast( InboundPacket value ) {
+  return value as CaptchaUploadPacket ;
+  }
+  }
+  sealed class ObjectAsTypeFive {
+  internal static TransferStatusResponse TryCast( InboundPacket value ) {
+  return value as TransferStatusResponse ;
+  }
+  }
+  sealed class ObjectAsString {
+  internal static string TryCast( object value ) {
+  return value as string ;
+  }
+  }
+  sealed class StringHolder {
+  internal static string Text = "" ;
+  }
+  sealed class ExceptionHolder {
+  internal static System.Exception Exception ;
+  }
   sealed class StringEqualityComparer {
   internal static bool AreEqual( string left ,string right ) {
   return left == right ;
+  }
+  }
+  sealed class StringConcat2 {
+  internal static string Concat( string a ,string b ) {
+  return string.Concat(a ,b );
+  }
+  }
+  sealed class StringConcat4 {
+  internal static string Concat( string a ,string b ,string c ,string d ) {
+  return string.Concat(a ,b ,c ,d );
+  }
+  }
+  sealed class StringConcatenator {
+  internal static string Concatenate( string a ,string b ,string c ) {
+  return string.Concat(a ,b ,c );
   }
   }
 }

@@ -34,7 +34,7 @@ namespace Packets
         /// Seven-byte keys of packets already received, used to drop duplicates.
         /// </summary>
         private List<byte[]> historyPackets = new List<byte[]>();
-        private ClientSocket receiver;
+        private Socket receiver;
         private PacketFactory packetFactory;
         private PacketBuilder packetBuilder;
         private IPEndPoint server;
@@ -44,13 +44,13 @@ namespace Packets
 
         public SocketConnection(QQClient c, AddressFamily a, SocketType s, ProtocolType p)
         {
-            this.Buffer = new byte[TransferConstants.RetryLimit];
+            this.Buffer = new byte[TransferConstants.BufferLength];
             this.qqClient = c;
             this.qqUser = c.User;
             this.packetFactory = new PacketFactory(c);
             this.packetBuilder = new PacketBuilder(c);
 
-            this.receiver = new ClientSocket(a, s, p);
+            this.receiver = new Socket(a, s, p);
 
             // The resend timer runs from construction, before any connection exists.
             this.WaitBuffer();
@@ -108,7 +108,7 @@ namespace Packets
             }
         }
 
-        private void ReceiveBuffer(ClientSocket receive)
+        private void ReceiveBuffer(Socket receive)
         {
             try
             {
@@ -164,16 +164,17 @@ namespace Packets
                 {
                     case Command.PACKET_HEADER_1:
                         {
-                            // Command and sequence are big-endian; for example, bytes 0x01 0x02
-                            // give 0x0102. Header 2 packets carry them four bytes later, at 6-9.
-                            c = (StatusCode)(ushort)(receive[2] << 8 | receive[3]);
-                            s = (ushort)(receive[4] << 8 | receive[5]);
+                            // Command and sequence are big-endian, after the header byte and the
+                            // version: bytes 3-6. Header 2 packets carry them two bytes later, at
+                            // 5-8, after their length.
+                            c = (StatusCode)(ushort)(receive[3] << 8 | receive[4]);
+                            s = (ushort)(receive[5] << 8 | receive[6]);
                         };
                         break;
                     case Command.PACKET_HEADER_2:
                         {
-                            c = (StatusCode)(ushort)(receive[6] << 8 | receive[7]);
-                            s = (ushort)(receive[8] << 8 | receive[9]);
+                            c = (StatusCode)(ushort)(receive[5] << 8 | receive[6]);
+                            s = (ushort)(receive[7] << 8 | receive[8]);
                         };
                         break;
                     default:
@@ -355,7 +356,7 @@ namespace Packets
                 if (packet.ResendCount > 0)
                 {
                     packet.ResendCount = packet.ResendCount - 1;
-                    packet.TimeOut = DateTime.Now.AddMilliseconds(TransferConstants.MinFileBytes);
+                    packet.TimeOut = DateTime.Now.AddMilliseconds(TransferConstants.TimeoutMs);
                 }
 
                 lock (this)

@@ -24,7 +24,7 @@ namespace Packets
         private ushort chunkIndex;
         private bool completed;
         private ByteBuffer fileBuffer;
-        private ClientSocket socket;
+        private Socket socket;
 
         private QQClient client;
 
@@ -134,7 +134,7 @@ namespace Packets
             ServerIP = response.ServerIP;
             UserKey = Util.ToHex(response.len0130Token, string.Empty);
             x25key = response.len25Token;
-            socket = new ClientSocket(
+            socket = new Socket(
                 AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp
             );
             socket.Connect(ServerIP, 8080);
@@ -176,7 +176,7 @@ namespace Packets
             return null;
         }
 
-        private void BeginReceive(ClientSocket target)
+        private void BeginReceive(Socket target)
         {
             if (target == null)
                 return;

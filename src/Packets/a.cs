@@ -45,13 +45,6 @@ namespace Packets {
   return value as FriendLookupReply ;
   }
   }
-  sealed class StringArrayConcatenator {
-  internal static string Concat( string[] values ) {
-  // Null elements count as empty and an empty array yields an empty string. A null array throws
-  // ArgumentNullException.
-  return string.Concat(values );
-  }
-  }
   sealed class IntUnboxer {
   internal static int Unbox( object value ) {
   // Unboxing needs the exact boxed type, so a boxed long or short throws InvalidCastException
@@ -211,7 +204,7 @@ namespace Packets {
   }
   sealed class ModelGTypeHandleProvider {
   internal static System.RuntimeTypeHandle GetTypeHandle(){
-  return typeof( Resources2 ).TypeHandle ;
+  return typeof( global::ValdaRio.Framework.Utils.例外信息 ).TypeHandle ;
   }
   }
   sealed class ModelHTryCaster {
@@ -451,8 +444,8 @@ namespace Packets {
   }
   }
   sealed class ModelMTryCaster {
-  internal static LoginRequest TryCastTo( object value ) {
-  return value as LoginRequest ;
+  internal static LoginRequest2 TryCastTo( object value ) {
+  return value as LoginRequest2 ;
   }
   }
   sealed class DateTimeEqualityHelper {
@@ -637,13 +630,6 @@ namespace Packets {
   return value as FriendListReply ;
   }
   }
-  sealed class ModelUHolder {
-  /// <summary>
-  /// Static field shared by all threads and all callers. It stays null until assigned, and every
-  /// assignment replaces the previous value for everyone.
-  /// </summary>
-  internal static InboundPacket Handler;
- }
   sealed class AttributeMapHolder {
   /// <summary>
   /// When created with the default comparer, keys are case-sensitive. Add with a duplicate key

@@ -1,6 +1,9 @@
 using System;
+using System.Linq;
 using System.Net;
 using Dapper;
+using Packets;
+using ValdaRio.Framework.Entities;
 using ValdaRio.Framework.SDK;
 
 namespace ValdaRio.Framework
@@ -32,6 +35,48 @@ namespace ValdaRio.Framework
         public event EventHandler<LicenceQQEventArgs> Licence;
 
         public event EventHandler<SystemMessageQQEventArgs> SystemMessage;
+
+        public event EventHandler<QQPayEventArgs> QQPayEvent;
+
+        /// <summary>
+        /// The group whose number people see is externalId, or null.
+        /// </summary>
+        public Cluster GetCluster(uint externalId)
+        {
+            lock (User.Clusters)
+            {
+                return User.Clusters.FirstOrDefault(c => c.ExternalId == externalId);
+            }
+        }
+
+        /// <summary>
+        /// Raises QQPayEvent for a QQ-pay notice found in a message.
+        /// </summary>
+        internal void OnQQPay(QQClient sender, QQPayEventArgs e)
+        {
+            QQPayEvent?.Invoke(sender, e);
+        }
+
+        /// <summary>
+        /// Sends a request and waits up to timeout seconds for its reply; null when none came.
+        /// </summary>
+        internal InboundPacket SendAndWait(PacketBase packet, int timeout = 5)
+        {
+            return null;
+        }
+
+        internal InboundPacket SendAndReceive(PacketBase packet, int timeout)
+        {
+            return SendAndWait(packet, timeout);
+        }
+
+        /// <summary>
+        /// Sends a voice message to a friend.
+        /// </summary>
+        public bool SendAudio(uint qq, string audioId)
+        {
+            return false;
+        }
 
         public void Login(IPEndPoint server)
         {

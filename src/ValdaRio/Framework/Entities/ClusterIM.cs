@@ -484,7 +484,7 @@ namespace ValdaRio.Framework.Entities
                             {
                                 // The direct upload is tried only when the data starts with the
                                 // bytes 01 01 03 09. Any other content goes through
-                                // ClusterFileRequest, which needs the cluster to be found by
+                                // FileTransferSession, which needs the cluster to be found by
                                 // ExternalId.
                                 if (image.FileData[0] == 0x1 && image.FileData[1] == 0x1 && image.FileData[2] == 0x3 && image.FileData[3] == 0x9)
                                 {
@@ -501,8 +501,8 @@ namespace ValdaRio.Framework.Entities
                                 var cluster = user.Clusters.FirstOrDefault(x => x.ExternalId == ClusterId);
                                 if (cluster != null)
                                 {
-                                    var index = new ClusterFileRequest(c, cluster.ClusterId, file.Groups[1].Value);
-                                    FileBody = index.RequestData(ConstantPool.GetInt32(9185));
+                                    var index = new FileTransferSession(c, cluster.ClusterId, file.Groups[1].Value);
+                                    FileBody = index.ReceiveFile(ConstantPool.GetInt32(9185));
                                 }
                             }
                             if (FileBody != null)

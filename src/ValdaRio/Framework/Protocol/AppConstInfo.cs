@@ -9,3 +9,7 @@ namespace ValdaRio.Framework.Protocol
         internal const string DEFAULTSERVER = "tcpconn.tencent.com";
     }
 }
+
+namespace ValdaRio.Framework.Json
+{
+}

@@ -6,6 +6,10 @@ namespace ValdaRio.Framework.Utils
 {
     public static class QQLog
     {
+        /// <summary>
+        /// The source named in errors of the network connection.
+        /// </summary>
+        public const string SocketIO = "SocketIO";
         private static readonly object syncRoot = new object();
         private static int currentDay = DateTime.Now.Day;
         private static string logFile = System.IO.Path.Combine(Util.MapPath("log"), DateTime.Now.ToString("yyyyMMdd") + ".log");

@@ -203,6 +203,30 @@ namespace ValdaRio.Framework.Utils
             return ToHex(bs, NewLine, "{0}");
         }
 
+        /// <summary>
+        /// 转化成16进制字符串，spaced为false时字节之间没有空格
+        /// </summary>
+        public static string ToHex(byte[] bs, string NewLine, bool spaced)
+        {
+            return ToHex(bs, NewLine, spaced ? "{0} " : "{0}");
+        }
+
+        /// <summary>
+        /// 转化成16进制字符串，最多max个字节
+        /// </summary>
+        public static string ToHex(byte[] bs, string NewLine, byte max)
+        {
+            return ToHex(bs == null ? null : bs.Take(max).ToArray(), NewLine);
+        }
+
+        /// <summary>
+        /// 转化成16进制字符串，从offset起count个字节
+        /// </summary>
+        public static string ToHex(byte[] bs, int offset, int count)
+        {
+            return ToHex(bs == null ? null : bs.Skip(offset).Take(count).ToArray());
+        }
+
         public static string Format(byte[] bs)
         {
             return ToHex(bs, ", ", "0x{0}");
