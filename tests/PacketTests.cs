@@ -84,11 +84,13 @@ namespace Back.Tests
                 var body = new ByteBuffer().Write((byte)0).Write(1u).Write(0x0100007Fu).Write((ushort)4000).Write((ushort)10).Write(time).ToByteArray();
                 var reply = ServerPacket(0x0058, request.Sequence, body);
                 server.Send(reply, reply.Length, from);
+                Assert.True(arrived.Wait(5000));
                 server.Send(reply, reply.Length, from);
+                Thread.Sleep(200);
                 var other = ServerPacket(0x0058, (ushort)(request.Sequence + 100), body);
                 server.Send(other, other.Length, from);
 
-                Assert.True(arrived.Wait(5000) && arrived.Wait(5000));
+                Assert.True(arrived.Wait(5000));
                 Assert.False(arrived.Wait(300));
                 var first = received[0];
                 Assert.Same(request, first.outPacket);

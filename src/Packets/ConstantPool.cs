@@ -198,6 +198,270 @@ namespace Packets
             { 15927, 0x03 }, // KeyExchangeRequest3.cs:33
             { 15931, 0 }, // KeyExchangeRequest3.cs:34
             { 15935, 0x0104 }, // KeyExchangeRequest3.cs:10 command (reply 13721)
+            // ClusterPacket.cs
+            { 14197, 4 }, // ClusterPacket.cs:315 SenderIP: an IPv4 address, 4 bytes (same header as IncomingMessagePacket)
+            { 14269, 2 }, // ClusterPacket.cs:326 mewC/mewE: skip the u16 that every other case reads before its blob; ChatMessage.ParseFrom then reads the u16-length header block itself
+            { 14273, 0x02 }, // ClusterPacket.cs:381 mew13 x22Type 2 = removed by an admin, the only kind followed by the admin QQ (1 = left by itself)
+            { 14301, 0x01 }, // ClusterPacket.cs:424 mew57 flag 1 = admin bit granted -> OR into Role; any other flag (0 = revoked) is AND-ed
+            { 14305, 1 }, // ClusterPacket.cs:443 mew5F: one type byte after the external id (as the other cases read), then the event time
+            { 14309, 1 }, // ClusterPacket.cs:445 mew5F: one byte between the event time and the QQ
+            { 14313, 2 }, // ClusterPacket.cs:450 mew5F XML header = the u16 read at :449, counted in the declared length
+            { 14321, 0 }, // ClusterPacket.cs:534 mew2e: text is read when its length byte fd > 0, an empty text otherwise
+            { 14325, 0x54 }, // ClusterPacket.cs:541 mew2e CacheRecord.Type: the x54 token kind (property names); no code reads Type
+            { 14333, 2 }, // ClusterPacket.cs:579 mew3c (group invite): the u16 read before the blob, like the ReadUInt16()+ReadBlob() of the other cases
+            { 14337, 2 }, // ClusterPacket.cs:602 ClusterToken/mew24: u16 before the blob, as in the other cases
+            { 14341, 1 }, // ClusterPacket.cs:609 ClusterToken/mew24: one byte skipped after uiy
+            { 14345, 1 }, // ClusterPacket.cs:613 uiy 1 = the member is the current user, nothing read
+            { 14349, 2 }, // ClusterPacket.cs:619 uiy 2 = a member QQ follows (u32)
+            { 14353, 1 }, // ClusterPacket.cs:637 uiy 1 (self, :613) -> token keyed to the admin QQ
+            { 14357, 0x57 }, // ClusterPacket.cs:640 CacheRecord.Type of the x57 token (admin-keyed); no code reads Type
+            { 14361, 2 }, // ClusterPacket.cs:646 uiy 2 (member QQ read at :622, so ClusterMember is non-null) -> token keyed to the member; distinct from 14353
+            { 14365, 0x57 }, // ClusterPacket.cs:649 CacheRecord.Type of the x57 token (member-keyed): same token kind, only the key QQ differs
+            { 14369, 2 }, // ClusterPacket.cs:660 mewD0 (friend added): u16 before the blob, as in the other cases
+            { 14373, 2 }, // ClusterPacket.cs:670 mew50: the u16 every body starts with
+            { 14377, 4 }, // ClusterPacket.cs:671 mew50: a fixed 4-byte field; the body ends there
+            { 14381, 2 }, // ClusterPacket.cs:676 mewDE (friend request): u16 before the blob, as in the other cases
+            { 14385, 1 }, // ClusterPacket.cs:685 mewDE: one byte between the request text and the nick length byte
+            { 14389, 2 }, // ClusterPacket.cs:692 mew6D: u16 before the blob, as in the other cases
+            { 14393, 4 }, // ClusterPacket.cs:694 mew6D: a u32 (the internal group id, like the ReadUInt32 at :704) before the external id
+            { 14397, 2 }, // ClusterPacket.cs:702 mew22001: u16 before the blob, as in the other cases
+            { 14401, 0 }, // ClusterPacket.cs:709 mew22001: SubType 0+1 = 1 carries the creation time and member list
+            { 14405, 0 }, // ClusterPacket.cs:717 member loop starts at index 0 (Qq already added)
+            { 14409, 1 }, // ClusterPacket.cs:719 member loop step 1 (one u32 per iteration); 14413 (4) on line 718
+            { 14413, 4 }, // ClusterPacket.cs:718 at least 4 bytes left for one more u32 member id
+            { 14417, 2 }, // ClusterPacket.cs:727 smewD2: u16 before the blob, as in the other cases
+            { 14421, 0x01 }, // ClusterPacket.cs:735 smewD2 SubType 1 = silenced notice (byte, admin, time, member, u32)
+            { 14425, 1 }, // ClusterPacket.cs:742 smewD2: one byte before the member QQ, like the ReadByte() before the admin QQ at :736
+            { 14429, 0x02 }, // ClusterPacket.cs:746 smewD2 SubType 2 = signature blob; distinct from 14421
+            { 14433, 2 }, // ClusterPacket.cs:750 signature blob: 2 leading bytes skipped
+            { 14437, 0x00 }, // ClusterPacket.cs:753 signature marker 0x00 = no extra byte; any other marker skips one more byte
+            // ClusterIM.cs
+            { 8810, 1 }, // ClusterIM.cs:59 ParseMessage (mew17): a single fragment, as the constructor default (TotalFragments = 1)
+            { 8814, 0 }, // ClusterIM.cs:60 ParseMessage: fragment index 0, as the constructor default
+            { 8906, 1 }, // ClusterIM.cs:266 Util.MapPath("gspath", CreateDirectory: true) so File.WriteAllBytes at :289 has its folder
+            { 8930, 0xFF }, // ClusterIM.cs:312,314 image element: sub-record type 0xFF ends the record loop (the loop's only exit); distinct from 0x43 so the file-name record does not end it
+            { 9012, 3 }, // ClusterIM.cs:360 XML record type inside element 12; = the 0x03 record CompressToPackets writes (:647), so its output decodes (02 -> ReadBool true -> zlib)
+            { 9020, 16 }, // ClusterIM.cs:403 RegexOptions.Singleline, as the sibling patterns in ChatMessage.BuildFragments use
+            { 9024, 3 }, // ClusterIM.cs:409 size of the face element written at :414-420 (new byte[3])
+            { 9069, 16 }, // ClusterIM.cs:423 RegexOptions.Singleline (web-token pattern)
+            { 9109, 16 }, // ClusterIM.cs:443 RegexOptions.Singleline (image pattern)
+            { 9121, 5 }, // ClusterIM.cs:453 SendAndReceive timeout in seconds (QQClient.SendAndWait takes seconds; its default is 5)
+            { 9129, 16 }, // ClusterIM.cs:475 RegexOptions.Singleline (file pattern)
+            { 9177, 5 }, // ClusterIM.cs:491 SendAndReceive timeout in seconds for the direct upload
+            { 9185, 30000 }, // ClusterIM.cs:505 FileTransferSession.ReceiveFile timeout, in milliseconds (its doc comment): 30 s
+            { 9193, 16 }, // ClusterIM.cs:522 RegexOptions.Singleline (@all pattern)
+            { 9205, 8 }, // ClusterIM.cs:537 @all element length: the space check at :532 reserves 2 + 6 = 8 bytes
+            { 9209, new byte[] { 0x00, 0x00, 0x05, 0x00, 0x01, 0x00, 0x05, 0x01 } }, // ClusterIM.cs:538 @all element, 8 bytes (length 9205): tag 0x00 and u16 length 5 like the @member element (:556-567), its fixed 00 01 00 05, then 0x01 = all (the AtAll type DecodeContent reads at :232)
+            { 9245, 16 }, // ClusterIM.cs:542 RegexOptions.Singleline (@member pattern)
+            { 9348, 3 }, // ClusterIM.cs:649 CompressToPackets trailer length: one empty record (type + u16 0)
+            { 9352, new byte[] { 0x00, 0x00, 0x00 } }, // ClusterIM.cs:650 trailer, 3 bytes (length 9348): record type 0 with an empty blob, which the element-12 reader (:353-374) skips
+            { 9360, 0x0C }, // ClusterIM.cs:655 outer element type 12, the type DecodeContent reads XML records from (case 12)
+            // ChatMessage.cs
+            { 10292, new byte[] { 0x02, 0x00, 0x04, 0x01, 0x00, 0x00, 0x00 } }, // ChatMessage.cs:293 friend face element, 7 bytes (CreateArray(7) at :292): tag 0x02 (this writer uses tag 0x01 for text, :368), u16 length 4, sub-tag 0x01, 0x00; [5] face and [6] 160+n are overwritten at :294-295
+            // ClusterAckResponse.cs
+            { 13413, 0x2D }, // ClusterAckResponse.cs:10 never dispatched by PacketFactory; paired with ClusterAckRequest (literal 45 = 0x2D), as ClusterIdReply2 (53) pairs with ClusterMessageSettingRequest (53)
+            // ClusterCommand.cs
+            { 13228, 0x0002 }, // ClusterCommand.cs:9 command of every group request (commands.csv; = PacketFactory 13633+1)
+            // ClusterCreateResponse.cs
+            { 13358, 0x0C }, // ClusterCreateResponse.cs:11 own SubCommand = PacketFactory 13821 (commands.csv 0x0C)
+            // ClusterIdReply.cs
+            { 13276, 0x06 }, // ClusterIdReply.cs:5 own SubCommand = PacketFactory 13817+2 = 0x04+2; answers GetExternalIdCommand (13272 = 0x06)
+            // ClusterInfoRequest.cs
+            { 13401, 0x01 }, // ClusterInfoRequest.cs:31 pooled byte after the sub-command (same shape as ClusterMessageExRequest 13445); the server skips it
+            { 13405, 0 }, // ClusterInfoRequest.cs:32 pooled u32 before the group id; 0
+            { 13409, 0x04 }, // ClusterInfoRequest.cs:7 group-info request; answered by GetClusterInfoReply (13264 = PacketFactory 13817 = 0x04)
+            // ClusterInviteResponse.cs
+            { 13441, 0x11 }, // ClusterInviteResponse.cs:11 own SubCommand = PacketFactory 13833 (commands.csv 0x11)
+            // ClusterJoinReply.cs
+            { 13314, 0x07 }, // ClusterJoinReply.cs:5 own SubCommand = PacketFactory 13817+3 = 0x04+3
+            // ClusterJoinResponse.cs
+            { 13397, 0x0D }, // ClusterJoinResponse.cs:11 own SubCommand = PacketFactory 13825 (commands.csv 0x0D)
+            // ClusterLeaveCommand.cs
+            { 13318, 0x09 }, // ClusterLeaveCommand.cs:5 leave-group sub-command; distinct from every factory reply sub, so its reply is the generic SubCommandPacket (sub, code)
+            // ClusterListReply.cs
+            { 13322, 0 }, // ClusterListReply.cs:61 any nonzero group id (> 0) is taken
+            { 13334, 0 }, // ClusterListReply.cs:78 ExternalId of a newly added group: 0 = not known yet (the sync reply / QQClient fills it in)
+            { 13338, 0x0A }, // ClusterListReply.cs:9 own SubCommand = PacketFactory 13817+6 = 0x04+6
+            // ClusterMemberUpdateRequest.cs
+            { 13342, 0 }, // ClusterMemberUpdateRequest.cs:75 single QQ appended only when set (> 0)
+            { 13346, 0x02 }, // ClusterMemberUpdateRequest.cs:15 member-update sub-command; distinct from every factory reply sub (reply = generic SubCommandPacket)
+            // ClusterMembersRequest.cs
+            { 13617, 0x3A }, // ClusterMembersRequest.cs:5 ClusterMembersRequest sub = ClusterMembersResponse 13613 = PacketFactory 13845 (commands.csv 0x3A)
+            // ClusterMembersResponse.cs
+            { 13613, 0x3A }, // ClusterMembersResponse.cs:13 own SubCommand = PacketFactory 13845 (commands.csv 0x3A); = ClusterMembersRequest 13617
+            // ClusterMessageExRequest.cs
+            { 13445, 0x01 }, // ClusterMessageExRequest.cs:67 discussion message: pooled byte after the sub-command (same shape as ClusterInfoRequest 13401); server skips it
+            { 13449, 0 }, // ClusterMessageExRequest.cs:68 discussion message: pooled u32 before the discussion id; 0
+            { 13453, 2 }, // ClusterMessageExRequest.cs:72 body prefix length: a u16 (content type), as in ClusterMessageRequest 13362
+            { 13457, 1 }, // ClusterMessageExRequest.cs:73 index of the low byte of that u16, inside the 2-byte array
+            { 13461, 0x01 }, // ClusterMessageExRequest.cs:73 content type 0x0001 (low byte)
+            { 13465, 22 }, // ClusterMessageExRequest.cs:78 fixed block after total/index: 22 bytes, the u16 + 8 + 12 that the inbound group IM has between index and time (ClusterIM.cs:112-115), as in 13374
+            { 13469, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // ClusterMessageExRequest.cs:79 22-byte zero template (length 13465)
+            { 13484, 0x2B }, // ClusterMessageExRequest.cs:14 discussion message sub-command (commands.csv 0x2B); not a factory sub, so the reply is the generic SubCommandPacket
+            // ClusterMessageRequest.cs
+            { 13362, 2 }, // ClusterMessageRequest.cs:70 body prefix: a u16 (content type); mirrors the u16 before total/index in the inbound group IM (ClusterIM.cs:108)
+            { 13366, 1 }, // ClusterMessageRequest.cs:71 index 1 = low byte of that u16, inside the 2-byte array of 13362
+            { 13370, 0x01 }, // ClusterMessageRequest.cs:71 content type 0x0001
+            { 13374, 22 }, // ClusterMessageRequest.cs:77 fixed block after total/index: 22 bytes = u16 + 8 + 12 as in the inbound body (ClusterIM.cs:112-115), so the outgoing body has the inbound layout from the u16 on (time, u32, font, elements)
+            { 13378, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // ClusterMessageRequest.cs:78 22-byte zero template (length 13374)
+            { 13393, 0x2A }, // ClusterMessageRequest.cs:14 group message sub-command (commands.csv 0x2A); not a factory sub, so its reply is the generic SubCommandPacket (Data[0] sub, Data[1] code)
+            // ClusterMessageSettingRequest.cs
+            { 13572, new byte[] { 0x00, 0x00, 0x00, 0x00 } }, // ClusterMessageSettingRequest.cs:26 4-byte value (new Byte[4]) for DisableAllMessage: 0 = receive nothing, distinct from the 1 written otherwise
+            // ClusterReplyResponse.cs
+            { 13350, 0x2A }, // ClusterReplyResponse.cs:7 never dispatched by PacketFactory; reads only sub + code, the reply shape of the group message send, so = ClusterMessageRequest 13393
+            // ClusterStatusRequest.cs
+            { 13417, 2 }, // ClusterStatusRequest.cs:17 payload array length: 2 bytes, both set below
+            { 13421, 0 }, // ClusterStatusRequest.cs:18 index 0: the request writes no sub-command byte, so d[0] carries it
+            { 13425, 0x10 }, // ClusterStatusRequest.cs:18 d[0] = 0x10 = this request's SubCommand (13437), so the server sees the sub in first position
+            { 13429, 1 }, // ClusterStatusRequest.cs:19 index 1, inside the 2-byte array
+            { 13433, 0x01 }, // ClusterStatusRequest.cs:19 d[1] = 0x01 (a status/flag byte)
+            { 13437, 0x10 }, // ClusterStatusRequest.cs:5 group-status sub-command; = d[0] (13425); distinct from every other sub
+            // ClusterSubCommandRequest.cs
+            { 13354, 0x0F }, // ClusterSubCommandRequest.cs:5 sub-only request; distinct from every other sub (reply = generic SubCommandPacket)
+            // ClusterSyncReply.cs
+            { 13520, 0x1D }, // ClusterSyncReply.cs:18 own SubCommand = PacketFactory 13837 (commands.csv 0x1D); TempSessionReply (literal 30) = 0x1D+1
+            // ClusterSyncRequest2.cs
+            { 15955, 1 }, // ClusterSyncRequest2.cs:16 command prefix length: 1 byte
+            { 15959, new byte[] { 0x01 } }, // ClusterSyncRequest2.cs:17 1-byte prefix (length 15955): 0x01
+            { 15968, 0x0195 }, // ClusterSyncRequest2.cs:9 command of the group-list request; commands.csv marks it unused -> a value distinct from every other command
+            // GetClusterInfoReply.cs
+            { 13252, 1 }, // GetClusterInfoReply.cs:60 GetClusterInfoReply: 1 byte (group type) between ExternalId and Creator
+            { 13256, 2 }, // GetClusterInfoReply.cs:62 GetClusterInfoReply: 2 bytes between Creator and the name length byte
+            { 13260, 2 }, // GetClusterInfoReply.cs:67 GetClusterInfoReply: 2 bytes between the name and the description length byte
+            { 13264, 0x04 }, // GetClusterInfoReply.cs:7 own SubCommand = PacketFactory 13817 (commands.csv 0x04); answers ClusterInfoRequest 13409
+            // GetExternalIdCommand.cs
+            { 13268, 0x0600 }, // GetExternalIdCommand.cs:27 u16 prefix written instead of the sub-command: high byte 0x06 = 13272 sits where the server reads the sub, low byte 0x00; answered by ClusterIdReply (0x06)
+            { 13272, 0x06 }, // GetExternalIdCommand.cs:5 search-by-number sub-command (commands.csv 0x06) = ClusterIdReply 13276 = PacketFactory 13817+2
+            // BlackListCommand.cs
+            { 13236, 0x01 }, // BlackListCommand.cs:57 ClusterSubCmd value 1 adds padding, Black flag and trailer
+            { 13240, 2 }, // BlackListCommand.cs:59 padding, 2 zero bytes
+            { 13244, 2 }, // BlackListCommand.cs:62 trailer, 2 zero bytes
+            { 13248, 0x0E }, // BlackListCommand.cs:5 black-list sub-command; distinct from every other sub (reply = generic SubCommandPacket)
+            // SendMessageCommand.cs
+            { 13280, 0x01 }, // SendMessageCommand.cs:79 first base: x08SubCommand 0x01 = join request (token, padding, text, font); 0x02 = member-query branch (QQ, byte, token), 0x03 = member-message branch (QQ, text, token)
+            { 13284, 0x04 }, // SendMessageCommand.cs:99 second base, >= 13280+3 so its values never fall into the first switch: 0x04 -> QQ, byte, token; 0x05 -> QQ, text, token
+            { 13288, 2 }, // SendMessageCommand.cs:84 padding after the token blob: 2 zero bytes
+            { 13292, 16 }, // SendMessageCommand.cs:87 font block length: 16 bytes, the FontStyle.WriteTo layout with an empty name
+            { 13296, new byte[] { 0x0A, 0x00, 0x00, 0x00, 0x09, 0x00, 0x01, 0x03, 0x73, 0x79, 0x73, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // SendMessageCommand.cs:88 font, 16 bytes (length 13292): 0A, B G R 0, size 9, flag 0, 01 03 73 79 73 00 00, name length 0, 00 00 (what FontStyle.WriteTo writes and ReadFrom reads)
+            { 13306, 0x00 }, // SendMessageCommand.cs:113 byte between the QQ and the token blob in the member-query variant: 0
+            { 13310, 0x08 }, // SendMessageCommand.cs:7 join-auth / invite-accept sub-command (commands.csv 0x08); not a factory sub, reply = generic SubCommandPacket
+            // CreateClusterReply.cs
+            { 13232, 0x01 }, // CreateClusterReply.cs:7 own SubCommand = PacketFactory 13813 (commands.csv 0x01)
+            // TempSessionReply.cs
+            { 13528, 0x01 }, // TempSessionReply.cs:31 TokenType of the session a group reply hands over (Session.Read); the stand-in sends TokenType 1 so the old entry is replaced
+            // PacketFactory.cs
+            { 13801, 0 }, // PacketFactory.cs:26 index of the sub-command byte in a group reply: Data[0], the byte every reply class skips first (commands.csv)
+            { 13813, 0x01 }, // PacketFactory.cs:27 CreateClusterReply (commands.csv); = 13232
+            { 13817, 0x04 }, // PacketFactory.cs:31,33,35,37 GetClusterInfoReply (commands.csv); +2 = 0x06 ClusterIdReply 13276, +3 = 0x07 ClusterJoinReply 13314, +6 = 0x0A ClusterListReply 13338
+            { 13821, 0x0C }, // PacketFactory.cs:39 ClusterCreateResponse (commands.csv); = 13358
+            { 13825, 0x0D }, // PacketFactory.cs:41 ClusterJoinResponse (commands.csv); = 13397
+            { 13833, 0x11 }, // PacketFactory.cs:43 ClusterInviteResponse (commands.csv); = 13441
+            { 13837, 0x1D }, // PacketFactory.cs:45,47 ClusterSyncReply (commands.csv); = 13520; +1 = 0x1E = TempSessionReply literal 30
+            { 13841, 0x2C }, // PacketFactory.cs:49 ClusterTokenReply (commands.csv); = its literal 44
+            { 13845, 0x3A }, // PacketFactory.cs:51 ClusterMembersResponse (commands.csv); = 13613 = ClusterMembersRequest 13617
+            // Pool values for the friend / temp-session / friend-list packet classes.
+            // Byte-array lengths come from the id gaps where they fit exactly (an int id takes 4, a filled
+            // array takes its length: 14113->14123 = 10, 15370->15388 = 18, 15452->15461 = 9,
+            // 15692->15696 = 4, 15724->15738 = 14, 15742->15756 = 14, 15764->15776 = 12, 15780->15789 = 9;
+            // the 12-byte gaps 15354-15366 and 15396-15408 are the three case labels of each switch in
+            // SendMessagePacket). Where the gap only gives an upper bound, a small length is used.
+            // Templates are zero-filled (their contents are unknown; the stand-in reads past them by length).
+            // FriendGroupListResponse.cs
+            { 14101, 4 }, // FriendGroupListResponse.cs:17 fixed prefix skipped before the 1 byte and the group blobs (reply 0x0001)
+            { 14105, 5 }, // FriendGroupListResponse.cs:22 loop while Remaining > 5: smallest group blob is u16 len + (u8, u8, u16 name len) = 6 bytes
+            // KeyExchangeRequest2.cs
+            { 14109, 10 }, // KeyExchangeRequest2.cs:15 payload length, 10 bytes (gap 14113->14123)
+            { 14113, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // KeyExchangeRequest2.cs:16 fixed payload, 10 bytes (length from GetInt32(14109))
+            { 14123, 0x0E31 }, // KeyExchangeRequest2.cs:7 command: "unused" in commands.csv, value outside every command in that table
+            // RawDataRequest.cs
+            { 14481, 0x001D }, // RawDataRequest.cs:11 command 0x001D (commands.csv; SessionKeyReply's code)
+            // FriendListReply.cs
+            { 14485, 0x01 }, // FriendListReply.cs:49 end marker: first byte 1 = last page (stand-in sends 0 while more pages follow)
+            { 14489, 6 }, // FriendListReply.cs:52 loop while Remaining > 6: smallest entry is u32 QQ + u8 status + u16 nick len = 7 bytes
+            { 14493, 1 }, // FriendListReply.cs:77 Position = highest QQ of the page + 1, the StartPosition of the next FriendListRequest
+            // FriendListRequest.cs
+            { 14497, 0x01 }, // FriendListRequest.cs:30 leading byte before u32 StartPosition (sub-command "get page"; stand-in reads and ignores it)
+            { 14501, 0x0126 }, // FriendListRequest.cs:11 command 0x0126 = FriendListReply 13657 (commands.csv)
+            // FriendInfoRequest.cs
+            { 14505, 2 }, // FriendInfoRequest.cs:33 prefix length, 2 bytes
+            { 14509, 0 }, // FriendInfoRequest.cs:34 index set in the prefix (inside length 2)
+            { 14513, 0x01 }, // FriendInfoRequest.cs:34 byte stored at prefix[0]: sub-command "get info"
+            { 14517, 4 }, // FriendInfoRequest.cs:37 trailing block length, 4 bytes (gap 14521->14618 only an upper bound)
+            { 14521, new byte[] { 0x00, 0x00, 0x00, 0x00 } }, // FriendInfoRequest.cs:38 trailing block template, 4 bytes (length from GetInt32(14517))
+            { 14618, 0x0E32 }, // FriendInfoRequest.cs:13 command: "unused" in commands.csv, distinct value (so FriendDetailResponse 13745 is not its reply)
+            // FriendRemarkReply.cs
+            { 14622, 0 }, // FriendRemarkReply.cs:64 phase base, = FriendRemarkRequest 14630: phase 1 ("get remarks") reply carries the entries
+            { 14626, 10000 }, // FriendRemarkReply.cs:85 QQ numbers <= 10000 (not user accounts) are not added to Friends
+            // FriendRemarkRequest.cs
+            { 14630, 0 }, // FriendRemarkRequest.cs:81 phase base (= 14622): SubCommand 1 = get remarks from NextQQ, 2 = set remark of QQ
+            { 14634, 0x00 }, // FriendRemarkRequest.cs:84 byte before NextQQ (reserved)
+            { 14638, 0x01 }, // FriendRemarkRequest.cs:86 byte after NextQQ: remark type 1 (the reply echoes a RemarkType byte, FriendRemarkReply.cs:70)
+            { 14642, 0 }, // FriendRemarkRequest.cs:87 u32 after it: last update time 0 = send everything (reply starts with an update time, FriendRemarkReply.cs:68)
+            { 14646, 0x003E }, // FriendRemarkRequest.cs:21 command 0x003E = FriendRemarkReply 13661+2 (commands.csv)
+            // SendMessagePacket.cs
+            { 15342, 1 }, // SendMessagePacket.cs:49 group-message sequence step
+            { 15346, 0x7FFF }, // SendMessagePacket.cs:50 sequence mask (keeps it in 0..0x7FFF)
+            { 15350, 1 }, // SendMessagePacket.cs:53 a zero sequence becomes 1
+            { 15366, 18 }, // SendMessagePacket.cs:106 friend head length, 18 bytes (gap 15370->15388)
+            { 15370, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // SendMessagePacket.cs:107 friend head template, 18 bytes (length from GetValue(15366))
+            { 15388, 0 }, // SendMessagePacket.cs:112 u32 written for Discussion/Mobile after the two ids
+            { 15392, 0x0000 }, // SendMessagePacket.cs:137 fixed u16 after the time (stand-in skips it)
+            { 15408, 10 }, // SendMessagePacket.cs:146 friend body head length: 10 bytes, laid out like the pushed _9 body (4 bytes | u8 | u8 total | u8 index | u16 | u8 autoReply)
+            { 15412, 4 }, // SendMessagePacket.cs:149 first index set in friendHead (< 10)
+            { 15416, 0x01 }, // SendMessagePacket.cs:149 friendHead[4] = 1 (the u8 before the fragment fields)
+            { 15420, 5 }, // SendMessagePacket.cs:150 second index set in friendHead (< 10)
+            { 15424, 0x01 }, // SendMessagePacket.cs:150 friendHead[5] = 1: total fragments 1 (index friendHead[6] stays 0)
+            { 15428, 4 }, // SendMessagePacket.cs:155 zero trailer after the friend text blob, 4 bytes
+            { 15432, 4 }, // SendMessagePacket.cs:161 zero block before Receive in the TempSession layout, 4 bytes
+            { 15436, 0 }, // SendMessagePacket.cs:163 fixed u32 after Receive in the TempSession layout
+            { 15440, 2 }, // SendMessagePacket.cs:168 zero block before the fragment count in the Group layout, 2 bytes
+            { 15444, 0x00 }, // SendMessagePacket.cs:178 byte after the group sequence
+            { 15448, 9 }, // SendMessagePacket.cs:180 group font head length, 9 bytes (gap 15452->15461)
+            { 15452, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // SendMessagePacket.cs:183 group font head template, 9 bytes (length from GetValue(15448))
+            { 15461, 2 }, // SendMessagePacket.cs:200 ipFlag block length, 2 bytes (gap 15465->15558 only an upper bound)
+            { 15465, new byte[] { 0x00, 0x01 } }, // SendMessagePacket.cs:201 ipFlag template, 2 bytes (length from GetValue(15461)): u16 1 = "send IP" on
+            { 15558, 0x0083 }, // SendMessagePacket.cs:33 command: send friend message 0x0083 = StatusResponse2 13725 (commands.csv)
+            // IncomingMessagePacket.cs
+            { 15562, 4 }, // IncomingMessagePacket.cs:131 sender IPv4 address, 4 bytes
+            { 15566, 2 }, // IncomingMessagePacket.cs:144 b2 ("message type" field) after the u16 Type, 2 bytes
+            { 15578, 2 }, // IncomingMessagePacket.cs:157 bytes skipped in the temp-session blob before TempSession.ReadFrom (u8 token type, u32 group, blob token), 2 bytes
+            // RawDataPacket.cs
+            { 15598, 0x0E33 }, // RawDataPacket.cs:18 command: "unused" in commands.csv, distinct value
+            // TempSessionResponse.cs
+            { 15676, 0x01 }, // TempSessionResponse.cs:73 service type whose reply carries a session (then TempSession.ReadFrom)
+            { 15680, 0x01 }, // TempSessionResponse.cs:89 token type whose entries are matched by Receive (the stand-in's token type in sessions)
+            { 15684, 0 }, // TempSessionResponse.cs:91 other token types never match, so RemoveAll keeps them (1 would wipe every other session)
+            // SignatureRequest.cs
+            { 15688, 4 }, // SignatureRequest.cs:34 prefix length, 4 bytes (gap 15692->15696)
+            { 15692, new byte[] { 0x00, 0x00, 0x00, 0x00 } }, // SignatureRequest.cs:35 prefix template, 4 bytes (length from GetInt(15688))
+            { 15696, 0x0067 }, // SignatureRequest.cs:10 command 0x0067 = ReplyCodeResponse 13637 (commands.csv)
+            // MessageSendRequest.cs
+            { 15712, 0x001F }, // MessageSendRequest.cs:144 = (ushort)Layer.TempSession: temp messages get the 14-byte prefix
+            { 15716, 0 }, // MessageSendRequest.cs:146 ExternalId threshold: 0 = no group known -> short prefix, any group -> long prefix
+            { 15720, 14 }, // MessageSendRequest.cs:148 long-id prefix length, 14 bytes (gap 15724->15738)
+            { 15724, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:149 long-id prefix template, 14 bytes (length from GetInt(15720))
+            { 15738, 14 }, // MessageSendRequest.cs:154 short-id prefix length, 14 bytes (gap 15742->15756); same size, so the stand-in parses either
+            { 15742, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:155 short-id prefix template, 14 bytes (length from GetInt(15738))
+            { 15756, 0x001F }, // MessageSendRequest.cs:180 = (ushort)Layer.TempSession: only then is the text written
+            { 15760, 12 }, // MessageSendRequest.cs:182 content header length, 12 bytes (gap 15764->15776)
+            { 15764, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:183 content header template, 12 bytes (length from GetInt(15760))
+            { 15776, 9 }, // MessageSendRequest.cs:186 body prefix length, 9 bytes (gap 15780->15789; the pushed type-4 body also has a 9-byte block before time+id, ChatMessage.cs:524)
+            { 15780, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:187 body prefix template, 9 bytes (length from GetInt(15776))
+            { 15789, 1 }, // MessageSendRequest.cs:194 message counter step
+            { 15793, 0x0083 }, // MessageSendRequest.cs:33 command: send temp message 0x0083 = StatusResponse2 13725 (commands.csv)
+            // FriendSearchRequest.cs
+            { 15943, 0x01 }, // FriendSearchRequest.cs:53 search type: by QQ number (FriendLookupReply reads it back as its first byte)
+            { 15947, 0x02 }, // FriendSearchRequest.cs:59 search type: by name (distinct from 15943)
+            { 15951, 0x003C }, // FriendSearchRequest.cs:10 command 0x003C = FriendLookupReply 13661 (commands.csv)
+            // FriendListResponse.cs
+            { 15972, 2 }, // FriendListResponse.cs:37 header skipped: sub-command echo + reply code, 2 bytes
+            { 15976, 5 }, // FriendListResponse.cs:39 loop while Remaining > 5: smallest entry is u32 QQ + u16 nick len = 6 bytes
+            // FriendListRequest2.cs
+            { 15980, 2 }, // FriendListRequest2.cs:34 prefix length, 2 bytes (answered by a 2-byte header, FriendListResponse 15972)
+            { 15984, 0 }, // FriendListRequest2.cs:35 index set in the prefix (< 2)
+            { 15988, 0x01 }, // FriendListRequest2.cs:35 prefix[0] = 1: sub-command "get info of these QQs"
+            { 15992, 0x0385 }, // FriendListRequest2.cs:11 command 0x0385 = FriendListResponse 13749+1 (commands.csv)
+            // sz_class_update.cs: no ConstantPool ids.
         };
 
         internal static int Get(int id) { return (int)Table[id]; }

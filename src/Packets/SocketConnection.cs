@@ -317,8 +317,26 @@ namespace Packets
                 // Packets shorter than MIN_PACKET_LEN are logged instead of sent.
                 if (b != null && b.Length >= Command.MIN_PACKET_LEN)
                 {
-                    // The packet travels as async state so CompleteSend can register it for reply
-                    // matching.
+                    // Packets for which SafeCast returns non-null are never tracked, so they get no
+                    // reply matching, resend or timeout report. The others are registered before
+                    // they go out, so a reply that is back before CompleteSend runs finds them.
+                    if (FileRecordCaster.SafeCast(p) == null)
+                    {
+                        lock (this)
+                        {
+                            // The same packet object is resent, so Contains keeps one entry for it
+                            // across resends.
+                            if (!callbacks.Contains(p))
+                            {
+                                p.TimeOut = DateTime.Now.AddMilliseconds(TransferConstants.TimeoutMs);
+                                callbacks.Add(p);
+                                // Over 1000 pending requests, the oldest half is dropped, and their
+                                // replies then arrive with no request.
+                                if (callbacks.Count > 1000) callbacks.RemoveRange(0, callbacks.Count / 2);
+                            }
+                        }
+                    }
+                    // The packet travels as async state so CompleteSend can count its resends.
                     receiver.BeginSend(b, 0, b.Length, SocketFlags.None, new AsyncCallback(CompleteSend), p);
                 }
                 else
@@ -345,8 +363,6 @@ namespace Packets
 
                 int n = receiver.EndSend(ar);
 
-                // Packets for which SafeCast returns non-null are never tracked, so they get no
-                // reply matching, resend or timeout report.
                 if (FileRecordCaster.SafeCast(packet) != null) return;
 
                 packet.DateTime = DateTime.Now;
@@ -357,19 +373,6 @@ namespace Packets
                 {
                     packet.ResendCount = packet.ResendCount - 1;
                     packet.TimeOut = DateTime.Now.AddMilliseconds(TransferConstants.TimeoutMs);
-                }
-
-                lock (this)
-                {
-                    // The same packet object is resent, so Contains keeps one entry for it across
-                    // resends.
-                    if (!callbacks.Contains(packet))
-                    {
-                        callbacks.Add(packet);
-                        // Over 1000 pending requests, the oldest half is dropped, and their
-                        // replies then arrive with no request.
-                        if (callbacks.Count > 1000) callbacks.RemoveRange(0, callbacks.Count / 2);
-                    }
                 }
             }
             catch (SocketException e)
