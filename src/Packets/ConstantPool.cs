@@ -462,6 +462,209 @@ namespace Packets
             { 15988, 0x01 }, // FriendListRequest2.cs:35 prefix[0] = 1: sub-command "get info of these QQs"
             { 15992, 0x0385 }, // FriendListRequest2.cs:11 command 0x0385 = FriendListResponse 13749+1 (commands.csv)
             // sz_class_update.cs: no ConstantPool ids.
+            // ClientStatusRequest.cs
+            { 16448, 1 }, // ClientStatusRequest.cs:121 prefix length: one byte, the protobuf tag 0x0A opening the outer field 1 (len-delimited)
+            { 16452, 0 }, // ClientStatusRequest.cs:122 the only byte of the prefix
+            { 16456, 0x0A }, // ClientStatusRequest.cs:122 tag of outer field 1, wire type 2; the length byte L1 follows
+            { 16460, 18 }, // ClientStatusRequest.cs:125 L1 = 18 + len(encoded): marker(9) + L2(1) + tag 0x08(1) + QQ varint + suffix(7)
+            { 16464, 9 }, // ClientStatusRequest.cs:127 marker length (id spacing: 16468 holds 9 bytes before 16477)
+            { 16468, new byte[] { 0x10, 0x00, 0x18, 0x00, 0x20, 0x00, 0x28, 0x00, 0x0A } }, // ClientStatusRequest.cs:128 marker, 9 bytes (length from GetInt(16464)): fields 2-5 = 0 (not in ClientStatusEnvelope, skipped by protobuf), then 0x0A = ClientStatusEnvelope field 1 (ClientStatus); not listed in pool_ids.txt
+            { 16477, 8 }, // ClientStatusRequest.cs:130 L2 = ClientStatus length = tag 0x08(1) + QQ varint + suffix(7)
+            { 16481, 0x08 }, // ClientStatusRequest.cs:132 ClientStatus field 1 (QQ), wire type 0 varint; encoded QQ follows
+            { 16485, 7 }, // ClientStatusRequest.cs:134 suffix length (id spacing: 16489 holds 7 bytes before 16496)
+            { 16489, new byte[] { 0x10, 0x00, 0x20, 0x00, 0x2A, 0x01, 0x00 } }, // ClientStatusRequest.cs:135 suffix, 7 bytes (length from GetInt(16485)): field 2 time = 0, field 4 Unknown = 0 (both required), field 5 = one zero byte (not in the contract, skipped); not listed in pool_ids.txt
+            { 16496, 2 }, // ClientStatusRequest.cs:143 header lead, 2 bytes as MediaUploadRequest.BuildHeader's { 34, 0 } (MediaUploadRequest.cs:155)
+            { 16500, 0 }, // ClientStatusRequest.cs:144 first byte of it
+            { 16504, 0x22 }, // ClientStatusRequest.cs:144 = 34, as MediaUploadRequest.cs:155
+            { 16508, 3 }, // ClientStatusRequest.cs:146 u32 after ResultMask/MaxChunkSize = 3, as MediaUploadRequest.cs:156
+            { 16512, 0 }, // ClientStatusRequest.cs:146 u32 = 0, as MediaUploadRequest.cs:157
+            { 16516, 5 }, // ClientStatusRequest.cs:156 groups array: a u32 needs at most 5 base-128 (varint) groups; digits[k] = group k, k = 0 lowest
+            { 16520, 0 }, // ClientStatusRequest.cs:157 group count starts at 0 (the lower branches test groups == 0)
+            { 16524, 0x10000000 }, // ClientStatusRequest.cs:158 2^28: value needs a 5th 7-bit group
+            { 16528, 4 }, // ClientStatusRequest.cs:159 group 4 (bits 28-31)
+            { 16532, 0x10000000 }, // ClientStatusRequest.cs:159 divisor 2^28
+            { 16536, 0x10000000 }, // ClientStatusRequest.cs:160 remainder mod 2^28
+            { 16540, 5 }, // ClientStatusRequest.cs:161 five groups
+            { 16544, 0x200000 }, // ClientStatusRequest.cs:163 2^21: a 4th group
+            { 16548, 3 }, // ClientStatusRequest.cs:164 group 3 (bits 21-27)
+            { 16552, 0x200000 }, // ClientStatusRequest.cs:164 divisor 2^21
+            { 16556, 0x200000 }, // ClientStatusRequest.cs:165 remainder mod 2^21
+            { 16560, 4 }, // ClientStatusRequest.cs:169 four groups
+            { 16564, 0x4000 }, // ClientStatusRequest.cs:172 2^14: a 3rd group
+            { 16568, 2 }, // ClientStatusRequest.cs:173 group 2 (bits 14-20)
+            { 16572, 0x4000 }, // ClientStatusRequest.cs:173 divisor 2^14
+            { 16576, 0x4000 }, // ClientStatusRequest.cs:174 remainder mod 2^14
+            { 16580, 3 }, // ClientStatusRequest.cs:176 three groups
+            { 16584, 0x80 }, // ClientStatusRequest.cs:179 2^7: a 2nd group
+            { 16588, 1 }, // ClientStatusRequest.cs:180 group 1 (bits 7-13)
+            { 16592, 0x80 }, // ClientStatusRequest.cs:180 divisor 2^7
+            { 16596, 0 }, // ClientStatusRequest.cs:181 group 0 (bits 0-6)
+            { 16600, 0x80 }, // ClientStatusRequest.cs:181 mod 2^7
+            { 16604, 2 }, // ClientStatusRequest.cs:183 two groups
+            { 16608, 0 }, // ClientStatusRequest.cs:187 lowest group is group 0 (same as :181)
+            { 16612, 0x80 }, // ClientStatusRequest.cs:187 mod 2^7
+            { 16616, 5 }, // ClientStatusRequest.cs:190 five-group case
+            { 16620, 5 }, // ClientStatusRequest.cs:191 five parts
+            { 16624, 0 }, // ClientStatusRequest.cs:192 part 0 = group 0 (protobuf varint: lowest group first)
+            { 16628, 0 }, // ClientStatusRequest.cs:192 group 0
+            { 16632, 0x80 }, // ClientStatusRequest.cs:193 continuation bit on every part but the last
+            { 16636, 1 }, // ClientStatusRequest.cs:194 part 1
+            { 16640, 1 }, // ClientStatusRequest.cs:194 group 1
+            { 16644, 0x80 }, // ClientStatusRequest.cs:195 continuation bit
+            { 16648, 2 }, // ClientStatusRequest.cs:196 part 2
+            { 16652, 2 }, // ClientStatusRequest.cs:196 group 2
+            { 16656, 0x80 }, // ClientStatusRequest.cs:197 continuation bit
+            { 16660, 3 }, // ClientStatusRequest.cs:198 part 3
+            { 16664, 3 }, // ClientStatusRequest.cs:198 group 3
+            { 16668, 0x80 }, // ClientStatusRequest.cs:199 continuation bit
+            { 16672, 4 }, // ClientStatusRequest.cs:200 part 4, the last
+            { 16676, 4 }, // ClientStatusRequest.cs:200 group 4, highest, no continuation bit
+            { 16680, 4 }, // ClientStatusRequest.cs:202 four-group case
+            { 16684, 0 }, // ClientStatusRequest.cs:203 group 0 first
+            { 16688, 0x80 }, // ClientStatusRequest.cs:204 continuation bit
+            { 16692, 1 }, // ClientStatusRequest.cs:204 group 1
+            { 16696, 0x80 }, // ClientStatusRequest.cs:205 continuation bit
+            { 16700, 2 }, // ClientStatusRequest.cs:205 group 2
+            { 16704, 0x80 }, // ClientStatusRequest.cs:206 continuation bit
+            { 16708, 3 }, // ClientStatusRequest.cs:206 group 3, the last
+            { 16712, 3 }, // ClientStatusRequest.cs:207 three-group case
+            { 16716, 0 }, // ClientStatusRequest.cs:208 group 0 first
+            { 16720, 0x80 }, // ClientStatusRequest.cs:209 continuation bit
+            { 16724, 1 }, // ClientStatusRequest.cs:209 group 1
+            { 16728, 0x80 }, // ClientStatusRequest.cs:210 continuation bit
+            { 16732, 2 }, // ClientStatusRequest.cs:210 group 2, the last
+            { 16736, 2 }, // ClientStatusRequest.cs:211 two-group case
+            { 16740, 0 }, // ClientStatusRequest.cs:212 group 0 first
+            { 16744, 0x80 }, // ClientStatusRequest.cs:213 continuation bit
+            { 16748, 1 }, // ClientStatusRequest.cs:213 group 1, the last
+            { 16752, 1 }, // ClientStatusRequest.cs:216 no group (value < 128): one zero byte, a well-formed varint
+            { 16756, 0x0C60 }, // ClientStatusRequest.cs:90 command; commands.csv: unused, so a value distinct from every other command (header-1 and file family)
+            // FileUploadHandler.cs
+            { 17013, 1 }, // FileUploadHandler.cs:116 bytes skipped before SubCmd: one tag byte, mirroring the 0x12 MediaUploadRequest writes before SubCmd (MediaUploadRequest.cs:147)
+            { 17017, 0 }, // FileUploadHandler.cs:127 SubCmd of the Target branch = 0: MediaUploadRequest sub 0 sends ImageInfo (field 3), answered by Target (field 3); width/height used here
+            { 17021, 0 }, // FileUploadHandler.cs:139 loop starts at the first offered server
+            { 17025, 5 }, // FileUploadHandler.cs:144 five format arguments (ip, token, size, QQ, group)
+            { 17029, 0 }, // FileUploadHandler.cs:145 {0} server address
+            { 17033, 1 }, // FileUploadHandler.cs:146 {1} token
+            { 17037, 2 }, // FileUploadHandler.cs:147 {2} size
+            { 17041, 3 }, // FileUploadHandler.cs:148 {3} own QQ
+            { 17045, 4 }, // FileUploadHandler.cs:149 {4} group external id
+            { 17049, 30000 }, // FileUploadHandler.cs:153 HTTP timeout in ms (HttpWebClient.Timeout, default 60000)
+            { 17053, 1 }, // FileUploadHandler.cs:139 loop step, next server
+            { 17057, 0x02 }, // FileUploadHandler.cs:168 message element type: picture (UploadSession.cs:153 writes 0x02 for its picture element; ClusterIM.DecodeContent case 2 is the picture)
+            { 17061, 0 }, // FileUploadHandler.cs:169 u16 element length placeholder (meant to be patched at :223, see NOTES)
+            { 17065, 0x01 }, // FileUploadHandler.cs:170 record tag 0x01: file name (blob)
+            { 17069, 0x02 }, // FileUploadHandler.cs:172 record tag 0x02: file index
+            { 17073, 4 }, // FileUploadHandler.cs:173 record length: the u32 file index
+            { 17077, 0x03 }, // FileUploadHandler.cs:175 record tag 0x03: server address
+            { 17081, 4 }, // FileUploadHandler.cs:176 record length: u32 address
+            { 17085, 0 }, // FileUploadHandler.cs:179 first offered address
+            { 17089, 0x04 }, // FileUploadHandler.cs:180 record tag 0x04: server port
+            { 17093, 4 }, // FileUploadHandler.cs:181 record length: u32 port
+            { 17097, 0 }, // FileUploadHandler.cs:183 first offered port
+            { 17101, 22 }, // FileUploadHandler.cs:184 marker1 length (id spacing: 17105 holds 22 bytes before 17127)
+            { 17105, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:185 marker1, 22 bytes (length from GetInt32(17101)), zero template
+            { 17127, 0x05 }, // FileUploadHandler.cs:187 record tag 0x05: width
+            { 17131, 4 }, // FileUploadHandler.cs:188 record length: u32 width
+            { 17135, 0x06 }, // FileUploadHandler.cs:190 record tag 0x06: height
+            { 17139, 4 }, // FileUploadHandler.cs:191 record length: u32 height
+            { 17143, 0x07 }, // FileUploadHandler.cs:193 record tag 0x07: size
+            { 17147, 4 }, // FileUploadHandler.cs:194 record length: u32 size
+            { 17151, 10 }, // FileUploadHandler.cs:199 marker2 length (id spacing: 17155 holds 10 bytes before 17165)
+            { 17155, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:200 marker2, 10 bytes (length from GetInt32(17151)), zero template
+            { 17165, 0 }, // FileUploadHandler.cs:210 first offered address (as :179)
+            { 17169, 25 }, // FileUploadHandler.cs:212 marker3 length (id spacing: 17173 holds 25 bytes before 17198)
+            { 17173, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:213 marker3, 25 bytes (length from GetInt32(17169)), zero template
+            { 17198, 0x00 }, // FileUploadHandler.cs:216 terminator after the raw file name
+            { 17202, 0x08 }, // FileUploadHandler.cs:217 record tag 0x08: inner path block (blob)
+            { 17206, 1 }, // FileUploadHandler.cs:219 offset of the u16 length placeholder written at :169 (after the type byte; see NOTES: Sequence is not Position)
+            { 17210, 3 }, // FileUploadHandler.cs:223 element length = Count - 3 (type byte + u16 length)
+            { 17214, 2 }, // FileUploadHandler.cs:227 SubCmd of the AltTarget branch = 2: MediaUploadRequest sub 2 sends VideoInfo (field 5), answered by AltTarget (field 5); ClusterIM.cs:448,480 always send 2
+            { 17218, 0 }, // FileUploadHandler.cs:234 loop starts at the first offered server
+            { 17222, 4 }, // FileUploadHandler.cs:239 four format arguments (ip, token, size, md5)
+            { 17226, 0 }, // FileUploadHandler.cs:240 {0} server address
+            { 17230, 1 }, // FileUploadHandler.cs:241 {1} token
+            { 17234, 2 }, // FileUploadHandler.cs:242 {2} size
+            { 17238, 3 }, // FileUploadHandler.cs:243 {3} md5 hex
+            { 17242, 30000 }, // FileUploadHandler.cs:247 HTTP timeout in ms (as :153)
+            { 17246, 1 }, // FileUploadHandler.cs:234 loop step, next server
+            { 17250, 0x02 }, // FileUploadHandler.cs:263 message element type, as :168
+            { 17254, 0 }, // FileUploadHandler.cs:264 u16 element length placeholder, as :169
+            { 17258, 0x01 }, // FileUploadHandler.cs:265 record tag 0x01: file name, as :170
+            { 17262, 44 }, // FileUploadHandler.cs:267 marker1 length (id spacing: 17266 holds 44 bytes before 17310)
+            { 17266, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:268 marker1, 44 bytes (length from GetInt32(17262)), zero template
+            { 17310, 50 }, // FileUploadHandler.cs:271 marker2 length (id spacing: 17314 holds 50 bytes before 17364)
+            { 17314, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:272 marker2, 50 bytes (length from GetInt32(17310)), zero template
+            { 17364, 0x00 }, // FileUploadHandler.cs:275 terminator after the raw file name, as :216
+            { 17368, 0x08 }, // FileUploadHandler.cs:276 record tag 0x08: inner block, as :217
+            { 17372, 1 }, // FileUploadHandler.cs:278 offset of the length placeholder, as :219
+            { 17376, 3 }, // FileUploadHandler.cs:279 Count - 3, as :223
+            // FileTransferSession.cs
+            { 10985, 0x02 }, // FileTransferSession.cs:168 element type before the cached element's blob: picture/file element 0x02, as the header at :205
+            { 10989, 1 }, // FileTransferSession.cs:175 minimum file length: any non-empty file
+            { 10993, 0 }, // FileTransferSession.cs:179 AutoResetEvent starts unsignalled, so WaitOne at :195 really waits
+            { 10997, 0 }, // FileTransferSession.cs:181 first resolved address
+            { 11001, 8000 }, // FileTransferSession.cs:182 file server UDP port, the stand-in's port (one socket serves header 0x02 and 0x05)
+            { 11005, 0x01 }, // FileTransferSession.cs:197 default file type byte
+            { 11009, 5 }, // FileTransferSession.cs:199 StringComparison.OrdinalIgnoreCase for the file-name suffix
+            { 11013, 0x02 }, // FileTransferSession.cs:201 file type for names with the special suffix, distinct from the default
+            { 11017, 5 }, // FileTransferSession.cs:204 element header length (id spacing: 11021 holds 5 bytes before 11026)
+            { 11021, new byte[] { 0x02, 0x00, 0x00, 0x00, 0x01 } }, // FileTransferSession.cs:205 header template, 5 bytes (length from GetInt32(11017)): type 0x02, u16 length (not computed, see NOTES), 0x00, record tag 0x01 (file name blob follows), as FileUploadHandler.cs:168-171
+            { 11026, 3 }, // FileTransferSession.cs:208 nameTail: tag + u16 length before the u32 FileIndex (as FileUploadHandler.cs:172-174)
+            { 11030, 0 }, // FileTransferSession.cs:209 tag position
+            { 11034, 0x02 }, // FileTransferSession.cs:209 record tag 0x02: file index
+            { 11038, 2 }, // FileTransferSession.cs:210 low byte of the u16 length
+            { 11042, 4 }, // FileTransferSession.cs:210 length 4 (u32 FileIndex follows)
+            { 11046, 3 }, // FileTransferSession.cs:213 indexTail: tag + u16 length before the 4 address bytes
+            { 11050, 0 }, // FileTransferSession.cs:214 tag position
+            { 11054, 0x03 }, // FileTransferSession.cs:214 record tag 0x03: server address
+            { 11058, 2 }, // FileTransferSession.cs:215 low byte of the u16 length
+            { 11062, 4 }, // FileTransferSession.cs:215 length 4 (IPv4 bytes follow)
+            { 11066, 13 }, // FileTransferSession.cs:218 serverTail length (id spacing: 11070 holds 13 bytes before 11083)
+            { 11070, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileTransferSession.cs:221 serverTail template, 13 bytes (length from GetInt32(11066)), zero
+            { 11083, 0 }, // FileTransferSession.cs:222 file type goes in byte 0 of serverTail (< 13)
+            { 11087, 24 }, // FileTransferSession.cs:225 keyTail length (id spacing: 11091 holds 24 bytes before 11115)
+            { 11091, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileTransferSession.cs:226 keyTail template, 24 bytes (length from GetInt32(11087)), zero
+            { 11115, 0 }, // FileTransferSession.cs:227 file type goes in byte 0 of keyTail (< 24)
+            { 11119, 0 }, // FileTransferSession.cs:235 BitConverter start index: the 4 address bytes
+            { 11123, 9 }, // FileTransferSession.cs:237 trailer length (id spacing: 11127 holds 9 bytes before 11136)
+            { 11127, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileTransferSession.cs:238 trailer template, 9 bytes (length from GetInt32(11123)), zero
+            { 11136, 0x00 }, // FileTransferSession.cs:242 terminator after the raw file name (as FileUploadHandler.cs:216)
+            { 11140, 2 }, // FileTransferSession.cs:249 AddressFamily.InterNetwork
+            { 11144, 2 }, // FileTransferSession.cs:250 SocketType.Dgram (UDP, as the main connection; SocketConnection's TCP path drops 68 bytes per read)
+            { 11148, 17 }, // FileTransferSession.cs:251 ProtocolType.Udp
+            { 11152, 0 }, // FileTransferSession.cs:261 connection failed: succeeded = false
+            { 11156, 0x0900 }, // FileTransferSession.cs:270 base of the header-2 file family: +0 MenuRecord/FileInfoRequest, +1 TransferStatusResponse/FileOfferRequest, +2 FileProgressReply, +3 FileUploadResult (also Replies.cs:178, :237); header 0x05 has its own dispatch, so 0x0902 beside the header-1 literal 0x0902 is harmless
+            { 11160, 0 }, // FileTransferSession.cs:275 first address in the MenuRecord
+            { 11164, 8000 }, // FileTransferSession.cs:279 data server UDP port, as :182
+            { 11168, 1 }, // FileTransferSession.cs:310 block index step
+            { 11172, 1 }, // FileTransferSession.cs:320 block index step
+            { 11176, 1 }, // FileTransferSession.cs:335 block index step
+            { 11180, 1 }, // FileTransferSession.cs:346 block index step
+            { 11184, 1 }, // FileTransferSession.cs:356 final status: succeeded = true
+            { 11188, 1 }, // FileTransferSession.cs:47 MapPath CreateDirectory = true (MapPath's default)
+            { 11192, 1 }, // FileTransferSession.cs:58 MapPath CreateDirectory = true
+            { 11196, 0 }, // FileTransferSession.cs:72 succeeded starts false, so a timeout returns null (:196)
+            { 11200, 16 }, // FileTransferSession.cs:77 random session key, 16 bytes like every key
+            // _001.0825_ImageSend.NET.cs
+            { 16906, 1 }, // _001.0825_ImageSend.NET.cs:46 MapPath CreateDirectory = true (MapPath's default)
+            { 16989, 2 }, // _001.0825_ImageSend.NET.cs:125 header lead, 2 bytes as MediaUploadRequest.cs:155 { 34, 0 }
+            { 16993, 0 }, // _001.0825_ImageSend.NET.cs:126 first byte
+            { 16997, 0x22 }, // _001.0825_ImageSend.NET.cs:126 = 34, as MediaUploadRequest.cs:155
+            { 17001, 3 }, // _001.0825_ImageSend.NET.cs:130 u32 = 3, as MediaUploadRequest.cs:156
+            { 17005, 0 }, // _001.0825_ImageSend.NET.cs:131 u32 = 0, as MediaUploadRequest.cs:157
+            { 17009, 0x0352 }, // _001.0825_ImageSend.NET.cs:9 FileUploadPacket command (commands.csv; reply CaptchaUploadPacket 13777)
+            // ServerRouteResponse.cs
+            { 15996, 1 }, // ServerRouteResponse.cs:111 one byte skipped after the sub-command: the reply code (ReplyCode is never set)
+            { 16000, 2 }, // ServerRouteResponse.cs:115 two bytes skipped after the address: the server port (UploadSession.cs:140 connects to 8080 regardless)
+            { 16004, 1 }, // ServerRouteResponse.cs:116 case 0 = Direction.Upload (1, Protocol.cs:155), the tokens UploadSession.cs:135-136 reads; case 1 = sub-command 2
+            // FileDataBlockRequest.cs
+            { 14085, 0x0902 }, // FileDataBlockRequest.cs:11 command, base+2 of the file family (brief; see NOTES)
+            { 14089, 1 }, // FileDataBlockRequest.cs:11 flag passed to RequestPacket (ignored there); true as FileInfoRequest passes (Replies.cs:178)
+            // FileBlockRequest.cs
+            { 14077, 0x0902 }, // FileBlockRequest.cs:10 command, base+2 of the file family, answered by FileProgressReply (case 2)
+            { 14081, 1 }, // FileBlockRequest.cs:10 flag passed to RequestPacket (ignored there); true as FileInfoRequest passes
+            // MediaUploadRequest.cs, UploadSession.cs: no ConstantPool ids
         };
 
         internal static int Get(int id) { return (int)Table[id]; }

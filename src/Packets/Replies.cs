@@ -5,6 +5,25 @@ using ValdaRio.Framework;
 
 namespace Packets
 {
+    /// <summary>
+    /// A login step's reply: a result byte, then fields (tag, length, value) that ParseFields
+    /// stores on the user. The touch reply is ExtendedReplyPacket, the password login's
+    /// GroupNoticeReply, the captcha's VerifyCodeReplyPacket and the session key's SessionRecord.
+    /// </summary>
+    internal abstract class LoginReply : InboundPacket
+    {
+        protected LoginReply(QQClient c, PacketBase d, byte[] e) : base(c, d, e) { }
+
+        public byte Result { get; private set; }
+
+        public override void OnReset()
+        {
+            var reader = new ByteBuffer(Data);
+            Result = reader.ReadByte();
+            ParseFields(reader);
+        }
+    }
+
     // Replies PacketFactory names that carry nothing the program reads: the packet is decrypted
     // and handed on as it is.
 
@@ -23,7 +42,7 @@ namespace Packets
         public FriendRequestReplyPacket(QQClient c, PacketBase d, byte[] e) : base(c, d, e) { }
     }
 
-    internal sealed class VerifyCodeReplyPacket : InboundPacket
+    internal sealed class VerifyCodeReplyPacket : LoginReply
     {
         public VerifyCodeReplyPacket(QQClient c, PacketBase d, byte[] e) : base(c, d, e) { }
     }
@@ -48,12 +67,12 @@ namespace Packets
         public RequestRecord(QQClient c, PacketBase d, byte[] e) : base(c, d, e) { }
     }
 
-    internal sealed class ExtendedReplyPacket : InboundPacket
+    internal sealed class ExtendedReplyPacket : LoginReply
     {
         public ExtendedReplyPacket(QQClient c, PacketBase d, byte[] e) : base(c, d, e) { }
     }
 
-    internal sealed class SessionRecord : InboundPacket
+    internal sealed class SessionRecord : LoginReply
     {
         public SessionRecord(QQClient c, PacketBase d, byte[] e) : base(c, d, e) { }
     }
@@ -63,7 +82,7 @@ namespace Packets
         public HttpServerListReply(QQClient c, PacketBase d, byte[] e) : base(c, d, e) { }
     }
 
-    internal sealed class GroupNoticeReply : InboundPacket
+    internal sealed class GroupNoticeReply : LoginReply
     {
         public GroupNoticeReply(QQClient c, PacketBase d, byte[] e) : base(c, d, e) { }
     }
