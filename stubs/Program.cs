@@ -1,5 +1,8 @@
-// Starts a stand-in server: "licence [port]" (default port 8089).
+// Starts a stand-in server: "licence [port]" (default port 8089), or
+// "qq [port] qq:password[:nickname[:captcha code]] ..." (default port 8000), which then reads
+// commands from standard input, one a line ("quit" ends it).
 using System;
+using System.Linq;
 using System.Threading;
 
 namespace Stubs
@@ -17,7 +20,22 @@ namespace Stubs
                     Thread.Sleep(Timeout.Infinite);
                 }
             }
-            Console.Error.WriteLine("usage: Stubs.exe licence [port]");
+            if (args.Length > 0 && args[0] == "qq")
+            {
+                int port = args.Length > 1 && !args[1].Contains(":") ? int.Parse(args[1]) : 8000;
+                var accounts = args.Skip(1).Where(a => a.Contains(":")).Select(QQServer.Account.Parse).ToList();
+                using (var server = new QQServer(port, accounts))
+                {
+                    Console.WriteLine("QQ stand-in on 127.0.0.1:{0} (udp)", port);
+                    string line;
+                    while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+                    {
+                        if (line.Trim().Length > 0) Console.WriteLine("unknown command: {0}", line);
+                    }
+                }
+                return 0;
+            }
+            Console.Error.WriteLine("usage: Stubs.exe licence [port] | qq [port] qq:password[:nickname[:captcha]] ...");
             return 2;
         }
     }

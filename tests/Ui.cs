@@ -41,25 +41,55 @@ namespace Back.Tests
         }
 
         /// <summary>
+        /// Pumps the thread's messages until condition holds; false when it did not within the
+        /// time.
+        /// </summary>
+        public static bool WaitFor(Func<bool> condition, int seconds = 10)
+        {
+            var until = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > until) return false;
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// While the result is not disposed, every form that opens is handed once to answer,
+        /// modal ones included.
+        /// </summary>
+        public static IDisposable Answering(Action<Form> answer)
+        {
+            var answered = new HashSet<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && answered.Add(f)).ToList())
+                {
+                    answer(form);
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
         /// Runs action while every message box it shows is answered; returns the boxes' texts.
         /// </summary>
         public static List<string> AnswerMessageBoxes(DialogResult answer, Action action)
         {
             var texts = new List<string>();
-            var answered = new HashSet<Form>();
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += delegate
+            using (Answering(box =>
             {
-                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    if (!answered.Add(box)) continue;
-                    texts.Add(Get<string>(box, "msgbox_text"));
-                    box.DialogResult = answer;
-                }
-            };
-            timer.Start();
-            try { action(); }
-            finally { timer.Dispose(); }
+                if (box.GetType().Name != "MessageBoxForm") return;
+                texts.Add(Get<string>(box, "msgbox_text"));
+                box.DialogResult = answer;
+            }))
+            {
+                action();
+            }
             return texts;
         }
     }
