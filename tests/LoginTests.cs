@@ -134,7 +134,24 @@ namespace Back.Tests
         public void RestartArgumentsLogInAtOnce()
         {
             var md5 = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("secret")).ToHex("");
-            Ui.Run(() => typeof(Program).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "10004", md5 } }));
+            bool mainWindow = false;
+            Ui.Run(() =>
+            {
+                // The main window follows the login; it is put away without closing, since
+                // closing it ends the process.
+                EventHandler idle = null;
+                idle = delegate
+                {
+                    var main = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible);
+                    if (main == null) return;
+                    Application.Idle -= idle;
+                    mainWindow = true;
+                    main.Dispose();
+                };
+                Application.Idle += idle;
+                typeof(Program).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "10004", md5 } });
+            });
+            Assert.True(mainWindow);
             Assert.Contains(10004u, server.Online);
             Assert.Equal(10004, Database.GetAccounts().Single().QQ);
         }

@@ -43,17 +43,21 @@ namespace Packets
                 QQLog.Error("Database initialization failed", e);
             }
         }
-        internal static List<T> QueryPage<T>(ref long count, string name = null, int page = 1, int pagesize = 10, string key = "Id", string desc = "DESC")
+        internal static List<T> QueryPage<T>(ref long count, string name = null, int page = 1, int pagesize = 10, string key = "Id", string desc = "DESC", object param = null)
         {
+            // The lists' sort columns and directions start empty; empty means the default order.
+            if (string.IsNullOrWhiteSpace(key)) key = "Id";
+            if (string.IsNullOrWhiteSpace(desc)) desc = "DESC";
             lock (SyncRoot) using (var db = new Database())
             {
                 if (!string.IsNullOrWhiteSpace(name))
                 {
-                    // name is a WHERE condition. The total is only queried when the caller passes
-                    // zero or less; passing back the earlier count skips the COUNT on later pages.
-                    if (count <= 0) count = db.Conn.Query<long>(string.Format("select count(*) from {0} where {1}", typeof(T).Name, name)).FirstOrDefault();
+                    // name is a WHERE condition, with its values in param. The total is only
+                    // queried when the caller passes zero or less; passing back the earlier count
+                    // skips the COUNT on later pages.
+                    if (count <= 0) count = db.Conn.Query<long>(string.Format("select count(*) from {0} where {1}", typeof(T).Name, name), param).FirstOrDefault();
                     // Page 3 with pagesize 10 gives LIMIT 20,10.
-                    return db.Conn.Query<T>(string.Format("select * from {0} where {1} order by {2} {3} LIMIT {4},{5}", typeof(T).Name, name, key, desc, (page - 1) * pagesize, pagesize)).ToList();
+                    return db.Conn.Query<T>(string.Format("select * from {0} where {1} order by {2} {3} LIMIT {4},{5}", typeof(T).Name, name, key, desc, (page - 1) * pagesize, pagesize), param).ToList();
                 }
                 else
                 {

@@ -80,6 +80,36 @@ namespace Packets {
   return value as TransferStatusResponse ;
   }
   }
+  sealed class ObjectArrayLength {
+  internal static nuint GetLength( object[] array ) {
+  return (nuint)array.Length ;
+  }
+  }
+  sealed class ObjectAsCard {
+  internal static Dapper.Card TryCast( object value ) {
+  return value as Dapper.Card ;
+  }
+  }
+  sealed class ObjectToQQStatus {
+  internal static ValdaRio.Framework.QQStatus UnboxTo( object value ) {
+  return(ValdaRio.Framework.QQStatus )value;
+  }
+  }
+  sealed class ObjectToWshShell {
+  internal static IWshRuntimeLibrary.WshShell Cast( object value ) {
+  return(IWshRuntimeLibrary.WshShell )value;
+  }
+  }
+  sealed class ToolStripMenuItemCaster {
+  internal static System.Windows.Forms.ToolStripMenuItem SafeCast( object value ) {
+  return value as System.Windows.Forms.ToolStripMenuItem ;
+  }
+  }
+  sealed class QQStatusTypeHandle {
+  internal static System.RuntimeTypeHandle GetTypeHandle(){
+  return typeof( ValdaRio.Framework.QQStatus).TypeHandle ;
+  }
+  }
   sealed class ObjectAsString {
   internal static string TryCast( object value ) {
   return value as string ;
@@ -88,12 +118,37 @@ namespace Packets {
   sealed class StringHolder {
   internal static string Text = "" ;
   }
+  sealed class ThreadStartHolder {
+  internal static System.Threading.ThreadStart ThreadStart ;
+  }
+  sealed class FontStyleHolder {
+  internal static ValdaRio.Framework.Entities.FontStyle FontStyle ;
+  }
+  sealed class StringMapHolder {
+  internal static System.Collections.Generic.Dictionary<string,string> StringMap ;
+  }
+  sealed class AccountFilterHolder {
+  internal static System.Func<Dapper.Account,bool> AccountFilter ;
+  }
+  sealed class IndexMaps {
+  internal static System.Collections.Generic.Dictionary<string,int> IndexMapC ;
+  }
   sealed class ExceptionHolder {
   internal static System.Exception Exception ;
   }
   sealed class StringEqualityComparer {
   internal static bool AreEqual( string left ,string right ) {
   return left == right ;
+  }
+  }
+  sealed class DateTimeComparer {
+  internal static bool IsGreaterThan( System.DateTime left ,System.DateTime right ) {
+  return left > right ;
+  }
+  }
+  sealed class StringComparer {
+  internal static bool NotEqual( string left ,string right ) {
+  return left != right ;
   }
   }
   sealed class StringConcat2 {

@@ -38,6 +38,7 @@ namespace Packets
 			this.fallbackLabel = StringResolver.Resolve(51629);
 			this.fallbackSuffix = StringResolver.Resolve(51763);
 			this.InitializeComponent();
+			this.AddStatusItems();
 			this.qqClient = c;
 		}
 

@@ -34,6 +34,7 @@ namespace Packets
                     return;
                 }
             }
+            Application.Run(new MainForm(client));
         }
     }
 }

@@ -22,7 +22,7 @@ namespace ValdaRio.Framework
     /// touch, password login (with captcha rounds), session key, status; then a keep-alive
     /// runs until logout or until the server stops answering it.
     /// </summary>
-    public class QQClient
+    public partial class QQClient
     {
         /// <summary>
         /// The client version that the login signature is computed with.
