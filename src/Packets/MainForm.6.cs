@@ -124,14 +124,14 @@ namespace Packets
 		}
 
 		/// <summary>
-		/// A click on the sorted column reverses the order; another column is sorted in the order
-		/// kept.
+		/// A click on the sorted column reverses the order (no order yet is descending); another
+		/// column is sorted in the order kept.
 		/// </summary>
 		static void SortBy(string column, ref string sorted, ref string order)
 		{
 			if (sorted == column)
 			{
-				order = order == "DESC" ? "ASC" : "DESC";
+				order = order == "ASC" ? "DESC" : "ASC";
 			}
 			else
 			{
