@@ -1,6 +1,7 @@
 // Starts a stand-in server: "licence [port]" (default port 8089), or
 // "qq [port] qq:password[:nickname[:captcha code]] ..." (default port 8000), which then reads
-// commands from standard input, one a line ("quit" ends it).
+// commands from standard input, one a line: friend <from> <text>, temp <from> <group> <text>,
+// group <group> <from> <text>, discussion <discussion> <from> <text> ("quit" ends it).
 using System;
 using System.Linq;
 using System.Threading;
@@ -30,7 +31,7 @@ namespace Stubs
                     string line;
                     while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
                     {
-                        if (line.Trim().Length > 0) Console.WriteLine("unknown command: {0}", line);
+                        if (line.Trim().Length > 0) server.Command(line);
                     }
                 }
                 return 0;

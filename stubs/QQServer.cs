@@ -1,8 +1,9 @@
 // Stand-in for the QQ login and messaging service, which can't be reached from here. It is not
 // the real service: it holds a few accounts, answers the login handshake the program's packet
 // classes imply (touch, password login, captcha, session key, status) and its keep-alives, and
-// logs every packet a client sends, decoded. It speaks the program's own layouts and constants
-// (ByteBuffer, PacketCipher, ConstantPool).
+// logs every packet a client sends, decoded, messages with their text. Commands push friend,
+// temp, group and discussion messages to the accounts online. It speaks the program's own layouts
+// and constants (ByteBuffer, PacketCipher, ConstantPool, FontStyle).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -54,6 +55,7 @@ namespace Stubs
             public IPEndPoint Client;
             public byte[] TgtgtKey, Key3, Key4, SessionKey, Token2, Token6, VerifySession;
             public uint AliveCount;
+            public int Pushes;
         }
 
         readonly UdpClient udp;
@@ -274,10 +276,209 @@ namespace Stubs
                     .Write(0x7F000001u).Write((ushort)session.Client.Port).Write((ushort)10).Write(DateTime.Now)
                     .Write(new byte[ConstantPool.GetInt32(14650)]).ToByteArray());
             }
+            else if (command == ConstantPool.GetValue(15558))
+            {
+                var message = new ByteBuffer(body);
+                message.ReadUInt32();
+                uint to = message.ReadUInt32();
+                Write("<- 0x{0:X4} message {1} -> {2}: {3}", command, account.QQ, to, FriendText(body));
+                Reply(command, sequence, account.QQ, session.SessionKey, new byte[] { 0 });
+            }
+            else if (command == ConstantPool.GetInt(13228))
+            {
+                var request = new ByteBuffer(body);
+                byte sub = request.ReadByte();
+                if (sub == ConstantPool.GetInt32(13393))
+                {
+                    uint group = request.ReadUInt32();
+                    Write("<- 0x{0:X4} group message {1} -> {2}: {3}", command, account.QQ, group, GroupText(new ByteBuffer(request.ReadBlob())));
+                }
+                else if (sub == ConstantPool.GetInt32(13484))
+                {
+                    request.ReadByte();
+                    request.ReadUInt32();
+                    uint discussion = request.ReadUInt32();
+                    Write("<- 0x{0:X4} discussion message {1} -> {2}: {3}", command, account.QQ, discussion, GroupText(new ByteBuffer(request.ReadBytesOrEmpty(request.ReadUInt16()))));
+                }
+                else
+                {
+                    Write("<- 0x{0:X4} group command 0x{1:X2} from {2}", command, sub, account.QQ);
+                }
+                Reply(command, sequence, account.QQ, session.SessionKey, new byte[] { sub, 0 });
+            }
+            else if (command == ConstantPool.GetInt(15696))
+            {
+                var request = new ByteBuffer(body);
+                request.ReadBytesOrEmpty((uint)ConstantPool.GetInt(15688));
+                Write("<- 0x{0:X4} signature {1}: {2}", command, account.QQ, Encoding.UTF8.GetString(request.ReadBlob()));
+                Reply(command, sequence, account.QQ, session.SessionKey, new byte[] { 0 });
+            }
+            else if (sequence >= 0x8000 && (command == Packets.Command.SEND_MESSAGE || command == Packets.Command.LOGIN_BUDDY))
+            {
+                Write("<- 0x{0:X4} ack {1} of push 0x{2:X4}", command, account.QQ, sequence);
+            }
             else
             {
                 Write("<- 0x{0:X4} from {1}, {2} bytes", command, account.QQ, body == null ? 0 : body.Length);
             }
+        }
+
+        /// <summary>
+        /// The text of a friend message (its body after the header and the digest) or of a temp
+        /// message (after its tokens, header, font).
+        /// </summary>
+        static string FriendText(byte[] body)
+        {
+            var message = new ByteBuffer(body);
+            message.ReadBytesOrEmpty(8 + (uint)ConstantPool.GetValue(15366) + 10 + 16);
+            if (message.ReadUInt16() == (ushort)Layer.Friend)
+            {
+                message.ReadBytesOrEmpty(2 + 4 + 2 + (uint)ConstantPool.GetValue(15408));
+                return Elements(new ByteBuffer(message.ReadBlob()));
+            }
+            message = new ByteBuffer(body);
+            message.ReadBytesOrEmpty(8 + (uint)ConstantPool.GetInt(15720));
+            message.ReadBlob();
+            message.ReadBlob();
+            message.ReadBytesOrEmpty(10 + 16 + 2 + 2 + 4 + (uint)ConstantPool.GetInt(15760) + (uint)ConstantPool.GetInt(15776) + 8);
+            new ValdaRio.Framework.Entities.FontStyle().ReadFrom(message);
+            return Elements(message);
+        }
+
+        /// <summary>
+        /// The text of a group or discussion message body: header, fragments, time, id, font.
+        /// </summary>
+        static string GroupText(ByteBuffer body)
+        {
+            body.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(13362) + 2 + (uint)ConstantPool.GetInt32(13374) + 8);
+            new ValdaRio.Framework.Entities.FontStyle().ReadFrom(body);
+            return Elements(body);
+        }
+
+        /// <summary>
+        /// Text elements as the program writes them: a tag, a length, a byte, the text's length,
+        /// the text.
+        /// </summary>
+        static string Elements(ByteBuffer elements)
+        {
+            var text = new StringBuilder();
+            while (elements.Remaining >= 6)
+            {
+                elements.ReadByte();
+                elements.ReadUInt16();
+                elements.ReadByte();
+                text.Append(Encoding.UTF8.GetString(elements.ReadBytesOrEmpty(elements.ReadUInt16())));
+            }
+            return text.ToString();
+        }
+
+        /// <summary>
+        /// Reads a command line: friend &lt;from&gt; &lt;text&gt;, temp &lt;from&gt; &lt;group&gt;
+        /// &lt;text&gt;, group &lt;group&gt; &lt;from&gt; &lt;text&gt;, discussion
+        /// &lt;discussion&gt; &lt;from&gt; &lt;text&gt;; each goes to every account online.
+        /// </summary>
+        public void Command(string line)
+        {
+            var words = line.Trim().Split(new[] { ' ' }, 4);
+            try
+            {
+                switch (words[0])
+                {
+                    case "friend":
+                        PushMessage(uint.Parse(words[1]), 0, string.Join(" ", words.Skip(2)));
+                        return;
+                    case "temp":
+                        PushMessage(uint.Parse(words[1]), uint.Parse(words[2]), words[3]);
+                        return;
+                    case "group":
+                        PushGroupMessage(uint.Parse(words[1]), uint.Parse(words[2]), words[3], false);
+                        return;
+                    case "discussion":
+                        PushGroupMessage(uint.Parse(words[1]), uint.Parse(words[2]), words[3], true);
+                        return;
+                }
+            }
+            catch (Exception e)
+            {
+                Write("bad command {0}: {1}", line, e.Message);
+                return;
+            }
+            Write("unknown command: {0}", line);
+        }
+
+        /// <summary>
+        /// A friend message, or with a group a temp message through that group; sent is when the
+        /// sender sent it (now when not given).
+        /// </summary>
+        public void PushMessage(uint from, uint group, string text, DateTime? sent = null)
+        {
+            DateTime time = sent ?? DateTime.Now;
+            foreach (var session in OnlineSessions())
+            {
+                var body = Header(from, session.Key, group == 0 ? (ushort)9 : (ushort)ReplyCode.TempSession).Write(new byte[ConstantPool.GetValue(15566)]);
+                if (group != 0)
+                {
+                    var temp = new ByteBuffer().Write(new byte[ConstantPool.GetValue(15578)]).Write((byte)1).Write(group).WriteBlob(Util.GenerateRandomBytes(16));
+                    body.Write((ushort)0).WriteBlob(temp.ToByteArray());
+                }
+                body.Write((ushort)0).Write((ushort)0).Write(from).Write(session.Key).Write(new byte[5]).Write((ushort)Layer._9)
+                    .Write((ushort)0).Write(time).Write((ushort)0)
+                    .Write(new byte[5]).Write((byte)1).Write((byte)0).Write((ushort)0).Write((byte)0).Write(new byte[14]).Write(time).Write(++session.Value.AliveCount);
+                new ValdaRio.Framework.Entities.FontStyle().WriteTo(body);
+                body.Write(TextElement(text));
+                Push(session.Key, session.Value, Packets.Command.SEND_MESSAGE, body.ToByteArray());
+                Write("-> {0} {1} {2}{3}: {4}", group == 0 ? "friend message" : "temp message", from, session.Key, group == 0 ? "" : " through " + group, text);
+            }
+        }
+
+        /// <summary>
+        /// A group message, or a discussion message; the group's number and id are the same.
+        /// </summary>
+        public void PushGroupMessage(uint group, uint from, string text, bool discussion)
+        {
+            foreach (var session in OnlineSessions())
+            {
+                var body = Header(group, session.Key, discussion ? (ushort)ErrorCode.mew1e : (ushort)ErrorCode.mew83).Write((ushort)0).WriteBlob(new byte[0]);
+                if (discussion)
+                {
+                    body.Write(group).Write((byte)0).Write(group).Write(from).Write(new byte[2]).Write(DateTime.Now).Write(0x7F000001u).Write((ushort)0).Write((ushort)0);
+                }
+                else
+                {
+                    body.Write(group).Write((byte)0).Write(from).Write((ushort)0).Write((ushort)0).Write(DateTime.Now).Write(0u).Write((ushort)0).Write((ushort)0);
+                }
+                body.Write((byte)1).Write((byte)0).Write((ushort)1).Write(new byte[20]).Write(DateTime.Now).Write(0x7F000001u);
+                new ValdaRio.Framework.Entities.FontStyle().WriteTo(body);
+                body.Write(TextElement(text));
+                Push(session.Key, session.Value, Packets.Command.LOGIN_BUDDY, body.ToByteArray());
+                Write("-> {0} {1} from {2} to {3}: {4}", discussion ? "discussion message" : "group message", group, from, session.Key, text);
+            }
+        }
+
+        static ByteBuffer Header(uint sender, uint receiver, ushort type)
+        {
+            return new ByteBuffer().Write(sender).Write(receiver).Write(0u).Write(new byte[] { 127, 0, 0, 1 }).Write((ushort)8000).Write(type);
+        }
+
+        static byte[] TextElement(string text)
+        {
+            var element = new ByteBuffer().Write((byte)1).WriteBlob(Encoding.UTF8.GetBytes(text)).ToByteArray();
+            return new ByteBuffer().Write((byte)0).WriteBlob(element).ToByteArray();
+        }
+
+        List<KeyValuePair<uint, Session>> OnlineSessions()
+        {
+            lock (sessions) return sessions.Where(s => s.Value.SessionKey != null).ToList();
+        }
+
+        /// <summary>
+        /// A push carries the server's own sequence, from 0x8000 on.
+        /// </summary>
+        void Push(uint qq, Session session, int command, byte[] body)
+        {
+            var packet = new ByteBuffer().Write((byte)0x02).Write((ushort)0x3625).Write((ushort)command).Write((ushort)(0x8000 + session.Pushes++)).Write(qq)
+                .Write(new byte[3]).Write(PacketCipher.Encrypt(body, session.SessionKey)).Write((byte)0x03).ToByteArray();
+            udp.Send(packet, packet.Length, session.Client);
         }
 
         static byte[] Field(int tag, ByteBuffer value)

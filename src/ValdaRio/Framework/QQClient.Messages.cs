@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text;
 using Packets;
 using ValdaRio.Framework.Entities;
 using ValdaRio.Framework.SDK;
@@ -22,6 +23,42 @@ namespace ValdaRio.Framework
         public event EventHandler<AddedToClusterInviteQQEventArgs> AddedToClusterInvite;
         public event EventHandler<VerifyImageQQEventArgs> VerifyImage;
         public event EventHandler<QQClientStatusChangedQQEventArgs> QQClientStatusChanged;
+
+        const string NoAnswer = "服务器没有应答";
+
+        /// <summary>
+        /// What the server pushes: friend and temp messages, group and discussion messages.
+        /// </summary>
+        void OnPush(InboundPacket packet)
+        {
+            var incoming = packet as IncomingMessagePacket;
+            if (incoming != null && incoming.Message != null && incoming.Message.Message != null)
+            {
+                var chat = incoming.Message;
+                if (incoming.Type == ReplyCode.TempSession)
+                {
+                    ReceiveTempIM?.Invoke(this, new ReceiveTempIMQQEventArgs { QQ = incoming.Sender, ExternalId = incoming.Session == null ? 0 : incoming.Session.ClusterId, Message = chat.Message, SendTime = chat.SendTime, Style = chat.FontStyle });
+                }
+                else
+                {
+                    ReceiveNormalIM?.Invoke(this, new ReceiveNormalIMQQEventArgs { QQ = incoming.Sender, Message = chat.Message, SendTime = chat.SendTime, Style = chat.FontStyle });
+                }
+                return;
+            }
+            var push = packet as ClusterPacket;
+            var im = push == null ? null : push.ClusterMessage;
+            if (im == null) return;
+            if (push.Type == ErrorCode.mew83)
+            {
+                // A group first heard of here has no number yet; the robot answers through it.
+                if (push.Cluster.ExternalId == 0) push.Cluster.ExternalId = im.ExternalId;
+                ReceiveClusterIM?.Invoke(this, new ReceiveClusterIMQQEventArgs { Cluster = push.Cluster, ClusterMember = push.ClusterMember, Message = im.Message, SendTime = im.SendTime, Style = im.FontStyle });
+            }
+            else if (push.Type == ErrorCode.mew1e)
+            {
+                ReceiveSubjectIM?.Invoke(this, new ReceiveSubjectIMQQEventArgs { ClusterId = im.ClusterId, QQ = im.Sender, Message = im.Message, SendTime = im.SendTime, Style = im.FontStyle });
+            }
+        }
 
         /// <summary>
         /// The friend with this number; one that is not in the list is named by its number.
@@ -59,34 +96,110 @@ namespace ValdaRio.Framework
             }
         }
 
+        /// <summary>
+        /// A friend message, in as many packets as its text needs; null when the server took
+        /// them all, else why not.
+        /// </summary>
         public string SendMessage(uint qq, string text, FontStyle font, bool autoReply)
         {
+            var fragments = ChatMessage.BuildFragments(this, new[] { text }, qq);
+            for (int i = 0; i < fragments.Count; i++)
+            {
+                var packet = new SendMessagePacket(this)
+                {
+                    MsgType = Layer.Friend,
+                    Receive = qq,
+                    FontStyle = font,
+                    Message = new ChatMessage(this) { MessageBytes = fragments[i], TotalFragments = (byte)fragments.Count, FragmentSequence = (byte)i }
+                };
+                if (SendAndWait(packet) == null) return NoAnswer;
+            }
             return null;
         }
 
+        /// <summary>
+        /// A message to someone who is not a friend, through the temp session their message
+        /// opened.
+        /// </summary>
         public string SendTempMessage(uint externalId, uint qq, string text, FontStyle font)
         {
+            TempSession session;
+            lock (User.TempSessions)
+            {
+                session = User.TempSessions.FirstOrDefault(s => s.Receive == qq);
+            }
+            if (session == null) return "没有与该QQ的临时会话";
+            foreach (var fragment in ChatMessage.BuildFragments(this, new[] { text }, qq))
+            {
+                var packet = new MessageSendRequest(this)
+                {
+                    MsgType = Layer.TempSession,
+                    Receive = qq,
+                    ExternalId = externalId,
+                    Token = session.Token,
+                    FontStyle = font,
+                    Message = new ChatMessage(this) { MessageBytes = fragment }
+                };
+                if (SendAndWait(packet) == null) return NoAnswer;
+            }
             return null;
         }
 
+        /// <summary>
+        /// A discussion message. Its text is sent as plain text: the patterns that find faces and
+        /// links in it are among the program's hidden strings.
+        /// </summary>
         public string SendSubjectMessage(uint clusterId, string text, FontStyle font)
         {
+            var fragments = ClusterIM.BuildPackets(this, new[] { text }, clusterId, false);
+            for (int i = 0; i < fragments.Count; i++)
+            {
+                var packet = new ClusterMessageExRequest(this)
+                {
+                    ClusterId = clusterId,
+                    FontStyle = font,
+                    ClusterMessage = new ClusterIM(this) { MessageBytes = fragments[i], TotalFragments = (byte)fragments.Count, FragmentSequence = (byte)i }
+                };
+                var reply = SendAndWait(packet);
+                if (reply == null) return NoAnswer;
+                if (reply.Data.Length > 1 && reply.Data[1] != 0) return "发送失败";
+            }
             return null;
         }
 
+        /// <summary>
+        /// A group message; with parse the text's faces, links and mentions are looked for first.
+        /// </summary>
         public string SendClusterMessage(Cluster cluster, ClusterMember member, string text, FontStyle font, bool atMember, bool parse)
         {
+            var fragments = ClusterIM.BuildPackets(this, new[] { text }, cluster.ExternalId, parse);
+            for (int i = 0; i < fragments.Count; i++)
+            {
+                var packet = new ClusterMessageRequest(this)
+                {
+                    ClusterId = cluster.ClusterId,
+                    FontStyle = font,
+                    ClusterMessage = new ClusterIM(this) { MessageBytes = fragments[i], TotalFragments = (byte)fragments.Count, FragmentSequence = (byte)i }
+                };
+                var reply = SendAndWait(packet);
+                if (reply == null) return NoAnswer;
+                if (reply.Data.Length > 1 && reply.Data[1] != 0) return "发送失败";
+            }
             return null;
         }
 
+        /// <summary>
+        /// The signature goes as hex, which SignatureRequest turns back into the text's bytes.
+        /// </summary>
         public bool ModifySignature(string signature)
         {
-            return false;
+            var reply = SendAndWait(new SignatureRequest(this) { Signature = Util.ToHex(Encoding.UTF8.GetBytes(signature), "") }) as ReplyCodeResponse;
+            return reply != null && reply.ReplyCode == 0;
         }
 
         public bool ChangeQQStatus(QQStatus status, string text)
         {
-            return false;
+            return SendAndWait(new StatusRequest(this) { QQStatus = status, StatusInfo = text }) is StatusResponse;
         }
 
         public bool AgreeFriendInvite(uint qq, byte type, string text)

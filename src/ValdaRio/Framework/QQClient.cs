@@ -258,6 +258,10 @@ namespace ValdaRio.Framework
                 var reply = (KeepAliveReply)packet;
                 KeepAlive?.Invoke(this, new KeepAliveQQEventArgs { AliveCount = reply.AliveCount, QQStatus = reply.QQStatus, ServerTime = reply.ServerTime });
             }
+            else if (e.outPacket == null)
+            {
+                OnPush(packet);
+            }
         }
 
         void OnLoginReply(LoginReply reply)
