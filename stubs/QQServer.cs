@@ -276,6 +276,17 @@ namespace Stubs
                     .Write(0x7F000001u).Write((ushort)session.Client.Port).Write((ushort)10).Write(DateTime.Now)
                     .Write(new byte[ConstantPool.GetInt32(14650)]).ToByteArray());
             }
+            else if (command == ConstantPool.GetInt32(14501))
+            {
+                // The friends are the server's other accounts, in one page.
+                var page = new ByteBuffer().Write((byte)ConstantPool.GetInt32(14485));
+                foreach (var friend in accounts.Values.Where(a => a.QQ != account.QQ))
+                {
+                    page.Write(friend.QQ).Write((byte)10).WriteBlob(Encoding.UTF8.GetBytes(friend.Nick));
+                }
+                Write("<- 0x{0:X4} friend list {1}", command, account.QQ);
+                Reply(command, sequence, account.QQ, session.SessionKey, page.ToByteArray());
+            }
             else if (command == ConstantPool.GetValue(15558))
             {
                 var message = new ByteBuffer(body);

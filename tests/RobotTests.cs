@@ -20,7 +20,7 @@ namespace Back.Tests
     {
         const uint Robot = 40001, Admin = 40009;
 
-        readonly QQServer server = new QQServer(8000, new[] { QQServer.Account.Parse(Robot + ":secret:Robot") });
+        readonly QQServer server = new QQServer(8000, new[] { Robot + ":secret:Robot", "40013:secret:好友" }.Select(QQServer.Account.Parse));
 
         public void Dispose()
         {
@@ -190,10 +190,11 @@ namespace Back.Tests
         }
 
         [Fact]
-        public void TheStatusChosenInTheMainWindowReachesTheServer()
+        public void TheFriendListFillsAndTheStatusChosenInTheMainWindowReachesTheServer()
         {
             WithRobot(Settings(), (form, client) =>
             {
+                Assert.True(Ui.WaitFor(() => client.User.Friends.Any(f => f.QQ == 40013 && f.NickName == "好友")));
                 var item = Ui.Get<ContextMenuStrip>(form, "trayMenu").Items.Cast<ToolStripItem>().First(i => i.Text == QQStatus.离开.ToString());
                 item.PerformClick();
                 Answered("<- 0x00EC status 40001: " + (byte)QQStatus.离开);

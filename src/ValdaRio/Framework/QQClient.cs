@@ -258,6 +258,12 @@ namespace ValdaRio.Framework
                 var reply = (KeepAliveReply)packet;
                 KeepAlive?.Invoke(this, new KeepAliveQQEventArgs { AliveCount = reply.AliveCount, QQStatus = reply.QQStatus, ServerTime = reply.ServerTime });
             }
+            else if (packet is FriendListReply)
+            {
+                // The friends come a page at a time; the next page starts after the last friend.
+                var page = (FriendListReply)packet;
+                if (!page.Finished) connection?.SendPacket(new FriendListRequest(this) { StartPosition = page.Position });
+            }
             else if (e.outPacket == null)
             {
                 OnPush(packet);
@@ -322,6 +328,7 @@ namespace ValdaRio.Framework
         {
             ChangeStatus(LoginStatus.Login, null);
             keepAlive = new Timer(delegate { connection?.SendPacket(new ClientInfoRequest(this)); }, null, KeepAliveSeconds * 1000, KeepAliveSeconds * 1000);
+            connection?.SendPacket(new FriendListRequest(this));
             loginSuccessed?.Invoke(this, new LoginSuccessedQQEventArgs());
         }
 
