@@ -1,7 +1,8 @@
 // Starts a stand-in server: "licence [port]" (default port 8089), or
 // "qq [port] qq:password[:nickname[:captcha code]] ..." (default port 8000), which then reads
 // commands from standard input, one a line: friend <from> <text>, temp <from> <group> <text>,
-// group <group> <from> <text>, discussion <discussion> <from> <text> ("quit" ends it).
+// group <group> <from> <text>, discussion <discussion> <from> <text>, addreq, added, invite, pay,
+// kick, mute, unmute (see QQServer.Command; "quit" ends it); or "smtp [port]" (default port 25).
 using System;
 using System.Linq;
 using System.Threading;
@@ -36,7 +37,16 @@ namespace Stubs
                 }
                 return 0;
             }
-            Console.Error.WriteLine("usage: Stubs.exe licence [port] | qq [port] qq:password[:nickname[:captcha]] ...");
+            if (args.Length > 0 && args[0] == "smtp")
+            {
+                int port = args.Length > 1 ? int.Parse(args[1]) : 25;
+                using (new SmtpSink(port))
+                {
+                    Console.WriteLine("mail stand-in on 127.0.0.1:{0}", port);
+                    Thread.Sleep(Timeout.Infinite);
+                }
+            }
+            Console.Error.WriteLine("usage: Stubs.exe licence [port] | qq [port] qq:password[:nickname[:captcha]] ... | smtp [port]");
             return 2;
         }
     }

@@ -63,6 +63,7 @@ namespace Stubs
         readonly Dictionary<uint, Session> sessions = new Dictionary<uint, Session>();
         readonly List<string> log = new List<string>();
         readonly DateTime started = DateTime.Now;
+        bool muted;
 
         public QQServer(int port, IEnumerable<Account> accounts)
         {
@@ -271,6 +272,11 @@ namespace Stubs
             }
             else if (command == ConstantPool.Get(13673))
             {
+                if (muted)
+                {
+                    Write("<- 0x{0:X4} keep-alive {1}, not answered", command, account.QQ);
+                    return;
+                }
                 Write("<- 0x{0:X4} keep-alive {1}", command, account.QQ);
                 Reply(command, sequence, account.QQ, session.SessionKey, new ByteBuffer().Write((byte)0).Write(++session.AliveCount)
                     .Write(0x7F000001u).Write((ushort)session.Client.Port).Write((ushort)10).Write(DateTime.Now)
@@ -304,6 +310,12 @@ namespace Stubs
                     uint group = request.ReadUInt32();
                     Write("<- 0x{0:X4} group message {1} -> {2}: {3}", command, account.QQ, group, GroupText(new ByteBuffer(request.ReadBlob())));
                 }
+                else if (sub == ConstantPool.GetInt(13310))
+                {
+                    uint group = request.ReadUInt32();
+                    byte answer = request.ReadByte();
+                    Write("<- 0x{0:X4} group invite {1} {2}: {3}", command, group, account.QQ, answer == ConstantPool.GetInt(13280) + 1 ? "agreed" : "refused");
+                }
                 else if (sub == ConstantPool.GetInt32(13484))
                 {
                     request.ReadByte();
@@ -316,6 +328,13 @@ namespace Stubs
                     Write("<- 0x{0:X4} group command 0x{1:X2} from {2}", command, sub, account.QQ);
                 }
                 Reply(command, sequence, account.QQ, session.SessionKey, new byte[] { sub, 0 });
+            }
+            else if (command == ConstantPool.GetValue(13697))
+            {
+                var request = new ByteBuffer(body);
+                byte answer = request.ReadByte();
+                Write("<- 0x{0:X4} friend request {1} <- {2}: answer {3}", command, account.QQ, request.ReadUInt32(), answer);
+                Reply(command, sequence, account.QQ, session.SessionKey, new byte[] { 0 });
             }
             else if (command == ConstantPool.GetInt(15696))
             {
@@ -386,7 +405,10 @@ namespace Stubs
         /// <summary>
         /// Reads a command line: friend &lt;from&gt; &lt;text&gt;, temp &lt;from&gt; &lt;group&gt;
         /// &lt;text&gt;, group &lt;group&gt; &lt;from&gt; &lt;text&gt;, discussion
-        /// &lt;discussion&gt; &lt;from&gt; &lt;text&gt;; each goes to every account online.
+        /// &lt;discussion&gt; &lt;from&gt; &lt;text&gt;, addreq &lt;from&gt; &lt;nickname&gt;
+        /// [text], added &lt;qq&gt; [text], invite &lt;group&gt; &lt;admin&gt; [text], pay
+        /// &lt;payer&gt; &lt;fee&gt; &lt;order&gt; [intro], kick [text]; each goes to every
+        /// account online. mute and unmute stop and restart answering keep-alives.
         /// </summary>
         public void Command(string line)
         {
@@ -407,6 +429,37 @@ namespace Stubs
                     case "discussion":
                         PushGroupMessage(uint.Parse(words[1]), uint.Parse(words[2]), words[3], true);
                         return;
+                    case "addreq":
+                        PushNotice(uint.Parse(words[1]), ErrorCode.mewDE, FriendRequest(words[2], words.Length > 3 ? words[3] : ""));
+                        Write("-> friend request from {0} ({1})", words[1], words[2]);
+                        return;
+                    case "added":
+                        PushNotice(uint.Parse(words[1]), ErrorCode.mewD0, new ByteBuffer().Write(new byte[ConstantPool.GetInt32(14369)]).WriteBlob(new byte[0])
+                            .Write((byte)0).Write(uint.Parse(words[1])).WriteBlob(Encoding.UTF8.GetBytes(string.Join(" ", words.Skip(2)))).WriteBlob(new byte[16]));
+                        Write("-> friend added: {0}", words[1]);
+                        return;
+                    case "invite":
+                        PushNotice(uint.Parse(words[1]), ErrorCode.mew3c, new ByteBuffer().Write(new byte[ConstantPool.GetInt32(14333)]).WriteBlob(new byte[0])
+                            .Write(uint.Parse(words[1])).Write((byte)0).Write(uint.Parse(words[2])).Write(Short(words.Length > 3 ? words[3] : "")).WriteBlob(new byte[16]));
+                        Write("-> group invite to {0} from {1}", words[1], words[2]);
+                        return;
+                    case "pay":
+                        var pay = words[3].Split(new[] { ' ' }, 2);
+                        PushPayment(uint.Parse(words[1]), words[2], pay[0], pay.Length > 1 ? pay[1] : "");
+                        return;
+                    case "kick":
+                        PushNotice(0, ErrorCode.mew30, new ByteBuffer().Write((ushort)0).WriteBlob(new byte[0]).Write((byte)0)
+                            .Write(Short(string.Join(" ", words.Skip(1)))).Write(0x7F000001u).Write(0x7F000001u));
+                        Write("-> kick: {0}", string.Join(" ", words.Skip(1)));
+                        return;
+                    case "mute":
+                        muted = true;
+                        Write("keep-alives are not answered");
+                        return;
+                    case "unmute":
+                        muted = false;
+                        Write("keep-alives are answered");
+                        return;
                 }
             }
             catch (Exception e)
@@ -426,17 +479,7 @@ namespace Stubs
             DateTime time = sent ?? DateTime.Now;
             foreach (var session in OnlineSessions())
             {
-                var body = Header(from, session.Key, group == 0 ? (ushort)9 : (ushort)ReplyCode.TempSession).Write(new byte[ConstantPool.GetValue(15566)]);
-                if (group != 0)
-                {
-                    var temp = new ByteBuffer().Write(new byte[ConstantPool.GetValue(15578)]).Write((byte)1).Write(group).WriteBlob(Util.GenerateRandomBytes(16));
-                    body.Write((ushort)0).WriteBlob(temp.ToByteArray());
-                }
-                body.Write((ushort)0).Write((ushort)0).Write(from).Write(session.Key).Write(new byte[5]).Write((ushort)Layer._9)
-                    .Write((ushort)0).Write(time).Write((ushort)0)
-                    .Write(new byte[5]).Write((byte)1).Write((byte)0).Write((ushort)0).Write((byte)0).Write(new byte[14]).Write(time).Write(++session.Value.AliveCount);
-                new ValdaRio.Framework.Entities.FontStyle().WriteTo(body);
-                body.Write(TextElement(text));
+                var body = MessageHeader(from, group, session, time).Write(TextElement(text));
                 Push(session.Key, session.Value, Packets.Command.SEND_MESSAGE, body.ToByteArray());
                 Write("-> {0} {1} {2}{3}: {4}", group == 0 ? "friend message" : "temp message", from, session.Key, group == 0 ? "" : " through " + group, text);
             }
@@ -464,6 +507,93 @@ namespace Stubs
                 Push(session.Key, session.Value, Packets.Command.LOGIN_BUDDY, body.ToByteArray());
                 Write("-> {0} {1} from {2} to {3}: {4}", discussion ? "discussion message" : "group message", group, from, session.Key, text);
             }
+        }
+
+        /// <summary>
+        /// A notice (friend request, friend added, group invite, kick) from sender to every
+        /// account online.
+        /// </summary>
+        void PushNotice(uint sender, ErrorCode type, ByteBuffer notice)
+        {
+            foreach (var session in OnlineSessions())
+            {
+                Push(session.Key, session.Value, Packets.Command.LOGIN_BUDDY, Header(sender, session.Key, (ushort)type).Write(notice.ToByteArray()).ToByteArray());
+            }
+        }
+
+        static ByteBuffer FriendRequest(string nick, string message)
+        {
+            return new ByteBuffer().Write(new byte[ConstantPool.GetInt32(14381)]).WriteBlob(new byte[0]).Write((byte)0).Write(Short(message))
+                .Write(new byte[ConstantPool.GetInt32(14385)]).Write(Short(nick));
+        }
+
+        /// <summary>
+        /// A text with a one-byte length.
+        /// </summary>
+        static byte[] Short(string text)
+        {
+            var bytes = Encoding.UTF8.GetBytes(text);
+            return new ByteBuffer().Write((byte)bytes.Length).Write(bytes).ToByteArray();
+        }
+
+        /// <summary>
+        /// A QQ-pay notice: a friend message from the payer whose only element is the payment
+        /// (protobuf: 24 { 1 { 1 payer, 2 { 3 fee, 4 caption, 5 intro, 6 address||order } } }).
+        /// </summary>
+        public void PushPayment(uint payer, string fee, string order, string intro)
+        {
+            var detail = new ByteBuffer().Write(Field(3, fee + "元")).Write(Field(4, "QQ转账")).Write(Field(5, intro)).Write(Field(6, "https://pay.qq.com/||" + order));
+            var info = new ByteBuffer().Write((byte)0x08).Write(Varint(payer)).Write(Field(2, detail.ToByteArray()));
+            var container = Field(1, info.ToByteArray());
+            var envelope = new ByteBuffer().Write(new byte[] { 0xC2, 0x01 }).Write(Varint((uint)container.Length)).Write(container).ToByteArray();
+            var element = new ByteBuffer().Write((byte)42).WriteBlob(new ByteBuffer().Write((byte)10).WriteBlob(envelope).ToByteArray()).ToByteArray();
+            foreach (var session in OnlineSessions())
+            {
+                var body = MessageHeader(payer, 0, session, DateTime.Now);
+                Push(session.Key, session.Value, Packets.Command.SEND_MESSAGE, body.Write(element).ToByteArray());
+                Write("-> payment {0} from {1} to {2}, order {3}", fee, payer, session.Key, order);
+            }
+        }
+
+        static byte[] Field(int number, string text)
+        {
+            return Field(number, Encoding.UTF8.GetBytes(text));
+        }
+
+        static byte[] Field(int number, byte[] value)
+        {
+            return new ByteBuffer().Write((byte)(number << 3 | 2)).Write(Varint((uint)value.Length)).Write(value).ToByteArray();
+        }
+
+        static byte[] Varint(uint value)
+        {
+            var bytes = new List<byte>();
+            do
+            {
+                byte b = (byte)(value & 0x7F);
+                value >>= 7;
+                bytes.Add(value != 0 ? (byte)(b | 0x80) : b);
+            }
+            while (value != 0);
+            return bytes.ToArray();
+        }
+
+        /// <summary>
+        /// A friend message up to its elements; with a group, a temp message through it.
+        /// </summary>
+        static ByteBuffer MessageHeader(uint from, uint group, KeyValuePair<uint, Session> session, DateTime time)
+        {
+            var body = Header(from, session.Key, group == 0 ? (ushort)9 : (ushort)ReplyCode.TempSession).Write(new byte[ConstantPool.GetValue(15566)]);
+            if (group != 0)
+            {
+                var temp = new ByteBuffer().Write(new byte[ConstantPool.GetValue(15578)]).Write((byte)1).Write(group).WriteBlob(Util.GenerateRandomBytes(16));
+                body.Write((ushort)0).WriteBlob(temp.ToByteArray());
+            }
+            body.Write((ushort)0).Write((ushort)0).Write(from).Write(session.Key).Write(new byte[5]).Write((ushort)Layer._9)
+                .Write((ushort)0).Write(time).Write((ushort)0)
+                .Write(new byte[5]).Write((byte)1).Write((byte)0).Write((ushort)0).Write((byte)0).Write(new byte[14]).Write(time).Write(++session.Value.AliveCount);
+            new ValdaRio.Framework.Entities.FontStyle().WriteTo(body);
+            return body;
         }
 
         static ByteBuffer Header(uint sender, uint receiver, ushort type)

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Net;
 using System.Windows.Forms;
 using Dapper;
@@ -8,6 +11,8 @@ using Packets;
 using Stubs;
 using ValdaRio.Framework;
 using ValdaRio.Framework.Entities;
+using ValdaRio.Framework.SDK;
+using ValdaRio.Framework.Utils;
 using Xunit;
 
 namespace Back.Tests
@@ -199,6 +204,147 @@ namespace Back.Tests
                 item.PerformClick();
                 Answered("<- 0x00EC status 40001: " + (byte)QQStatus.离开);
             });
+        }
+
+        [Fact]
+        public void FriendRequestsAreAcceptedAndOnlyAdminsInvitesToGroups()
+        {
+            WithRobot(Settings(), (form, client) =>
+            {
+                server.Command("addreq 40020 路人 加个好友");
+                Answered("<- 0x00A8 friend request 40001 <- 40020: answer 1");
+                server.Command("invite 80001 " + Admin + " 进群");
+                Answered("<- 0x0002 group invite 80001 40001: agreed");
+                Assert.Contains(client.User.Clusters, c => c.ExternalId == 80001);
+                server.Command("invite 80002 40021 进群");
+                Ui.WaitFor(() => false, 1);
+                Assert.DoesNotContain(server.Log, l => l.Contains("group invite 80002 40001"));
+            });
+        }
+
+        [Fact]
+        public void AQQPaymentCreditsThePayerAndIsStored()
+        {
+            using (var db = new Database()) { db.Conn.Execute("delete from [User]"); db.Conn.Execute("delete from [Trade]"); }
+            var config = Settings();
+            config.QQPaySuccessReply = "到账#充值金额#元，余额#余额#元";
+            WithRobot(config, (form, client) =>
+            {
+                server.Command("pay 40022 12.50 ORD-1 转账");
+                Answered("<- 0x0083 message 40001 -> 40022: 到账12.50元，余额12.50元");
+                Assert.True(Ui.WaitFor(() => Ui.Get<ListView>(form, "messageList").Items.Cast<ListViewItem>().Any(i => i.SubItems[4].Text == "ORD-1")));
+            });
+            Assert.Equal(12.5m, Database.GetOrCreateUser(40022).Money);
+            Assert.Equal(12.5m, Database.GetTrade("ORD-1").Amount);
+        }
+
+        [Fact]
+        public void AnAlipayRechargeIsPolledUntilPaidAndLimited()
+        {
+            using (var db = new Database()) { db.Conn.Execute("delete from [User]"); db.Conn.Execute("delete from [Trade]"); }
+            var config = Settings();
+            config.AlipayStatus = true;
+            config.CmdPay = "^充值(?<amount>\\d+)$";
+            config.PayReply = "请扫码#二维码URL#";
+            config.AlipayCreatedReply = "订单已创建";
+            config.AlipaySuccessReply = "支付成功，余额#余额#";
+            config.PayLimitReply = "未付款订单过多";
+            config.TradeLimit = 2;
+            config.QuerySleep = 1;
+            config.QueryTimeout = 5;
+            WithRobot(config, (form, client) =>
+            {
+                server.PushMessage(40023, 0, "充值30");
+                Assert.True(Ui.WaitFor(() => Database.GetTrades().Any(t => t.QQ == 40023)));
+                var order = Database.GetTrades().Single(t => t.QQ == 40023).TradeNo;
+                Answered("<- 0x0083 message 40001 -> 40023: 请扫码https://qr.alipay.com/" + order);
+                Answered("<- 0x0083 message 40001 -> 40023: 订单已创建");
+                Assert.Equal(0m, Database.GetOrCreateUser(40023).Money);
+                Assert.Equal("", Database.GetTrade(order).Status);
+
+                Aop.Api.DefaultAopClient.MarkPaid(order);
+                Answered("<- 0x0083 message 40001 -> 40023: 支付成功，余额30");
+                Ui.WaitFor(() => false, 2);
+                Assert.Equal(30m, Database.GetOrCreateUser(40023).Money);
+                Assert.Single(server.Log, l => l.StartsWith("<- 0x0083 message 40001 -> 40023: 支付成功"));
+
+                server.PushMessage(40023, 0, "充值10");
+                Assert.True(Ui.WaitFor(() => Database.GetTrades().Count(t => t.QQ == 40023) == 2));
+                server.PushMessage(40023, 0, "充值10");
+                Answered("<- 0x0083 message 40001 -> 40023: 未付款订单过多");
+            });
+        }
+
+        [Fact]
+        public void TheFirstKeepAliveFindsTheLicenceEndedAndClosesTheMainWindow()
+        {
+            WithRobot(Settings(), (form, client) =>
+            {
+                // Closing asks first; the test answers no, so the process goes on.
+                var asked = new List<string>();
+                using (Ui.Answering(box =>
+                {
+                    if (box.GetType().Name != "MessageBoxForm") return;
+                    asked.Add(Ui.Get<string>(box, "msgbox_text"));
+                    box.DialogResult = DialogResult.Cancel;
+                }))
+                {
+                    Assert.True(Ui.WaitFor(() => asked.Count > 0, 30));
+                }
+                Assert.Contains(server.Log, l => l.StartsWith("<- 0x0058 keep-alive 40001"));
+                Assert.True(form.Visible);
+            });
+        }
+
+        [Fact]
+        public void UnansweredKeepAlivesLoseTheConnection()
+        {
+            var client = new QQClient(Settings()) { User = new QQUser(Robot, "secret") };
+            LostConnectionQQEventArgs lost = null;
+            client.LostConnection += (s, e) => lost = e;
+            client.Login(new IPEndPoint(IPAddress.Loopback, 8000));
+            Assert.True(Ui.WaitFor(() => client.User.LoginStatus == LoginStatus.Login));
+            server.Command("mute");
+            Assert.True(Ui.WaitFor(() => lost != null, 35));
+            Assert.Contains(server.Log, l => l.StartsWith("<- 0x0058 keep-alive 40001, not answered"));
+            Assert.False(client.Logout());
+        }
+
+        [Fact]
+        public void TheAdminsAreMailedAtLoginAndWhenTheConnectionIsLostAndTheProgramEnds()
+        {
+            var config = Settings();
+            config.Protocol = "Udp";
+            config.Servers = "127.0.0.1";
+            config.EmailAccount = "robot@localhost";
+            config.EmailPassword = "secret";
+            config.SSL = false;
+            config.AdminEmails = "admin@localhost";
+            Database.SaveSetting(config, Program.SpecifyProtocol, true);
+            Database.SaveAccounts(new List<Dapper.Account>());
+            using (var mail = new SmtpSink(25))
+            {
+                var md5 = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("secret")).ToHex("");
+                var start = new ProcessStartInfo("mono", typeof(Program).Assembly.Location + " " + Robot + " " + md5) { UseShellExecute = false };
+                start.EnvironmentVariables["MONO_IOMAP"] = "all";
+                using (var program = Process.Start(start))
+                {
+                    try
+                    {
+                        Assert.True(Ui.WaitFor(() => server.Online.Contains(Robot), 20));
+                        Assert.True(Ui.WaitFor(() => mail.Mails.Length == 1, 10));
+                        server.Command("kick 在别处登录");
+                        Assert.True(program.WaitForExit(10000));
+                        Assert.Equal(0, program.ExitCode);
+                    }
+                    finally
+                    {
+                        if (!program.HasExited) program.Kill();
+                    }
+                }
+                Ui.WaitFor(() => mail.Mails.Length == 2, 5);
+                Assert.Equal(new[] { "admin@localhost", "admin@localhost" }, mail.Mails.Select(m => m.To.Single()));
+            }
         }
     }
 }

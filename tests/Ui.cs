@@ -6,12 +6,24 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using Xunit.Abstractions;
 
-// Tests share one database file and one display, so they run one at a time.
+// Tests share one database file and one display, so they run one at a time, and in the order of
+// their class names: once the robot has used System.Web (an Alipay reply), Mono reads the app
+// settings from a web configuration, and the login window's licence address is gone.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("Back.Tests.ByName", "Back.Tests")]
 
 namespace Back.Tests
 {
+    public sealed class ByName : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections)
+        {
+            return collections.OrderBy(c => c.DisplayName, System.StringComparer.Ordinal);
+        }
+    }
+
     /// <summary>
     /// Drives the program's forms from tests: runs them on a thread of their own, reaches their
     /// controls and handlers, and answers their message boxes.
@@ -19,6 +31,7 @@ namespace Back.Tests
     static class Ui
     {
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
 
         public static void Run(Action body)
         {

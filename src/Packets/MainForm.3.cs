@@ -51,6 +51,12 @@ namespace Packets
 
         private void OnPaymentReceived(object c, QQPayEventArgs d)
         {
+            // The notice comes on the connection's thread; the lists are the UI thread's.
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new ThreadStart(() => OnPaymentReceived(c, d)));
+                return;
+            }
             Dapper.Trade trade = new Dapper.Trade
             {
                 Amount = d.Fee,
@@ -69,8 +75,8 @@ namespace Packets
             string text = this.qqClient.Config.QQPaySuccessReply
                 .Replace("#充值金额#", d.Fee.ToString()).Replace("#余额#", user.Money.ToString());
             string result = this.qqClient.SendMessage(d.QQ, text, null, false);
-            this.ReloadTrades(25);
-            this.LoadUsers(26);
+            this.ReloadTrades(1);
+            this.LoadUsers(1);
         }
 
         private void ApplyFloodControl(uint c, ref string d)

@@ -383,8 +383,52 @@ namespace Packets
 			public MainForm owner;
 			public Aop.Api.IAopClient aopClient;
 
+			/// <summary>
+			/// A pending recharge: once the buyer has scanned the code they are told the order is
+			/// made; once paid, the amount is credited and they are told the balance; past the
+			/// query time-out they are told it timed out. Paid and timed-out trades get their
+			/// status, which ends the polling.
+			/// </summary>
 			public void QueryTrade(Dapper.Trade trade)
 			{
+				if (IsTradeFinished(trade)) return;
+				var config = owner.qqClient.Config;
+				var request = new Aop.Api.Request.AlipayTradeQueryRequest { BizContent = JSON.Serialize(new { out_trade_no = trade.TradeNo }) };
+				var response = aopClient.Execute(request);
+				string reply = null;
+				if (response.TradeStatus == "TRADE_SUCCESS" || response.TradeStatus == "TRADE_FINISHED")
+				{
+					var user = Database.GetOrCreateUser(trade.QQ);
+					user.Money += trade.Amount;
+					Database.SaveUser(user);
+					trade.Status = response.TradeStatus;
+					reply = Fill(config.AlipaySuccessReply, trade).Replace("#余额#", user.Money.ToString());
+				}
+				else if (trade.TradeTime.AddMinutes(config.QueryTimeout) < DateTime.Now)
+				{
+					trade.Status = "TRADE_CLOSED";
+					reply = Fill(config.TimeoutReply, trade);
+				}
+				else if (response.TradeStatus == "WAIT_BUYER_PAY" && string.IsNullOrEmpty(trade.UserName))
+				{
+					trade.UserName = response.BuyerLogonId;
+					reply = Fill(config.AlipayCreatedReply, trade);
+				}
+				else
+				{
+					return;
+				}
+				Database.SaveTrade(trade);
+				if (!string.IsNullOrWhiteSpace(reply))
+				{
+					owner.qqClient.SendMessage((uint)trade.QQ, reply, null, false);
+				}
+			}
+
+			static string Fill(string reply, Dapper.Trade trade)
+			{
+				return (reply ?? "").Replace("#QQ#", trade.QQ.ToString()).Replace("#买家#", trade.UserName)
+					.Replace("#充值金额#", trade.Amount.ToString("0.00")).Replace("#时间#", DateTime.Now.ToString());
 			}
 		}
 

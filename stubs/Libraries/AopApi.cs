@@ -69,6 +69,7 @@ namespace Aop.Api
                     Code = "10000",
                     Msg = "Success",
                     OutTradeNo = order,
+                    BuyerLogonId = "buyer@" + order,
                     TotalAmount = Orders[order].ToString("0.00"),
                     TradeStatus = Paid.Contains(order) ? "TRADE_SUCCESS" : "WAIT_BUYER_PAY"
                 };
@@ -112,6 +113,11 @@ namespace Aop.Api.Response
         public string TradeStatus { get; set; }
 
         public string TotalAmount { get; set; }
+
+        /// <summary>
+        /// The buyer's account, once they have scanned the code.
+        /// </summary>
+        public string BuyerLogonId { get; set; }
     }
 }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Packets;
@@ -27,12 +28,18 @@ namespace ValdaRio.Framework
         const string NoAnswer = "服务器没有应答";
 
         /// <summary>
+        /// Group invites waiting for an answer, by the group's number.
+        /// </summary>
+        readonly Dictionary<uint, ClusterPacket> invites = new Dictionary<uint, ClusterPacket>();
+
+        /// <summary>
         /// What the server pushes: friend and temp messages, group and discussion messages.
         /// </summary>
         void OnPush(InboundPacket packet)
         {
             var incoming = packet as IncomingMessagePacket;
-            if (incoming != null && incoming.Message != null && incoming.Message.Message != null)
+            // A message with no text (a payment notice, say) has nothing to answer.
+            if (incoming != null && incoming.Message != null && !string.IsNullOrEmpty(incoming.Message.Message))
             {
                 var chat = incoming.Message;
                 if (incoming.Type == ReplyCode.TempSession)
@@ -46,7 +53,27 @@ namespace ValdaRio.Framework
                 return;
             }
             var push = packet as ClusterPacket;
-            var im = push == null ? null : push.ClusterMessage;
+            if (push == null) return;
+            var im = push.ClusterMessage;
+            switch (push.Type)
+            {
+                case ErrorCode.mewDE:
+                    AddMeFriendNeedAuth?.Invoke(this, push.AddMeFriendNeedAuth);
+                    return;
+                case ErrorCode.mewD0:
+                    AddMeFriend?.Invoke(this, new AddMeFriendQQEventArgs { QQ = push.Qq });
+                    return;
+                case ErrorCode.mew3c:
+                    lock (invites) invites[push.Cluster.ExternalId] = push;
+                    AddedToClusterInvite?.Invoke(this, new AddedToClusterInviteQQEventArgs { Cluster = push.Cluster, ClusterMember = push.ClusterMember, ClusterMemberAdmin = push.ClusterMemberAdmin });
+                    return;
+                case ErrorCode.mew30:
+                    // Signed in elsewhere, or put off by the server.
+                    Disconnect();
+                    User.LoginStatus = LoginStatus.Logout;
+                    LostConnection?.Invoke(this, new LostConnectionQQEventArgs { Message = push.x30Message });
+                    return;
+            }
             if (im == null) return;
             if (push.Type == ErrorCode.mew83)
             {
@@ -92,7 +119,7 @@ namespace ValdaRio.Framework
             foreach (var to in (Config.AdminEmails ?? "").Split(new[] { ',', '，' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 Email.Send(Config.EmailAccount, Config.EmailPassword, Config.SSL, Config.EmailName, to.Trim(),
-                    string.IsNullOrEmpty(subject) ? body : subject, body);
+                    string.IsNullOrEmpty(subject) ? "机器人通知" : subject, body);
             }
         }
 
@@ -202,13 +229,51 @@ namespace ValdaRio.Framework
             return SendAndWait(new StatusRequest(this) { QQStatus = status, StatusInfo = text }) is StatusResponse;
         }
 
+        /// <summary>
+        /// Answers a friend request: the answer, the requester, a text.
+        /// </summary>
         public bool AgreeFriendInvite(uint qq, byte type, string text)
         {
-            return false;
+            int command = ConstantPool.GetValue(13697);
+            var packet = new OutgoingCommandPacket(this, (StatusCode)command)
+            {
+                Cmd = (ushort)command,
+                Body = new ByteBuffer().Write(type).Write(qq).WriteBlob(Encoding.UTF8.GetBytes(text ?? "")).ToByteArray()
+            };
+            var reply = SendAndWait(packet);
+            return reply != null && reply.Data.Length > 0 && reply.Data[0] == 0;
         }
 
+        /// <summary>
+        /// Answers the invite to the group whose number is externalId, with the token the invite
+        /// brought; null when the server took it, else why not.
+        /// </summary>
         public string AgreeAddedToClusterInvite(uint externalId, bool agree, string text)
         {
+            ClusterPacket invite;
+            lock (invites)
+            {
+                if (!invites.TryGetValue(externalId, out invite)) return "没有该群的邀请";
+                invites.Remove(externalId);
+            }
+            var packet = new SendMessageCommand(this)
+            {
+                ClusterId = invite.Cluster.ClusterId,
+                x08SubCommand = (LinkKind)(ConstantPool.GetInt(13280) + (agree ? 1 : 2)),
+                QQ = invite.ClusterMemberAdmin.QQ,
+                Message = text,
+                token = invite.x56token
+            };
+            var reply = SendAndWait(packet);
+            if (reply == null) return NoAnswer;
+            if (reply.Data.Length > 1 && reply.Data[1] != 0) return "加入失败";
+            if (agree)
+            {
+                lock (User.Clusters)
+                {
+                    if (!User.Clusters.Any(c => c.ClusterId == invite.Cluster.ClusterId)) User.Clusters.Add(invite.Cluster);
+                }
+            }
             return null;
         }
 

@@ -257,6 +257,12 @@ namespace ValdaRio.Framework
             {
                 var reply = (KeepAliveReply)packet;
                 KeepAlive?.Invoke(this, new KeepAliveQQEventArgs { AliveCount = reply.AliveCount, QQStatus = reply.QQStatus, ServerTime = reply.ServerTime });
+                // The server reports the account in another status than the one it had.
+                if (reply.QQStatus != User.Status)
+                {
+                    User.Status = reply.QQStatus;
+                    QQClientStatusChanged?.Invoke(this, new QQClientStatusChangedQQEventArgs { Count = (int)reply.AliveCount });
+                }
             }
             else if (packet is FriendListReply)
             {

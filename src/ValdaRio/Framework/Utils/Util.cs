@@ -519,7 +519,7 @@ namespace ValdaRio.Framework.Utils
             {
                 return str;
             }
-            return Regex.Replace(str, @"\x0003[\x0001-\x00FF]\w", "", RegexOptions.None);
+            return Regex.Replace(str, @"\u0003[\u0001-\u00FF]\w", "", RegexOptions.None);
         }
 
         /// <summary>
