@@ -178,20 +178,8 @@ namespace ValdaRio.Framework
         /// </summary>
         public string SendSubjectMessage(uint clusterId, string text, FontStyle font)
         {
-            var fragments = ClusterIM.BuildPackets(this, new[] { text }, clusterId, false);
-            for (int i = 0; i < fragments.Count; i++)
-            {
-                var packet = new ClusterMessageExRequest(this)
-                {
-                    ClusterId = clusterId,
-                    FontStyle = font,
-                    ClusterMessage = new ClusterIM(this) { MessageBytes = fragments[i], TotalFragments = (byte)fragments.Count, FragmentSequence = (byte)i }
-                };
-                var reply = SendAndWait(packet);
-                if (reply == null) return NoAnswer;
-                if (reply.Data.Length > 1 && reply.Data[1] != 0) return "发送失败";
-            }
-            return null;
+            return SendGroupFragments(ClusterIM.BuildPackets(this, new[] { text }, clusterId, false),
+                message => new ClusterMessageExRequest(this) { ClusterId = clusterId, FontStyle = font, ClusterMessage = message });
         }
 
         /// <summary>
@@ -199,16 +187,18 @@ namespace ValdaRio.Framework
         /// </summary>
         public string SendClusterMessage(Cluster cluster, ClusterMember member, string text, FontStyle font, bool atMember, bool parse)
         {
-            var fragments = ClusterIM.BuildPackets(this, new[] { text }, cluster.ExternalId, parse);
+            return SendGroupFragments(ClusterIM.BuildPackets(this, new[] { text }, cluster.ExternalId, parse),
+                message => new ClusterMessageRequest(this) { ClusterId = cluster.ClusterId, FontStyle = font, ClusterMessage = message });
+        }
+
+        /// <summary>
+        /// Each fragment in the request request builds; the reply's second byte is its result.
+        /// </summary>
+        string SendGroupFragments(List<byte[]> fragments, Func<ClusterIM, PacketBase> request)
+        {
             for (int i = 0; i < fragments.Count; i++)
             {
-                var packet = new ClusterMessageRequest(this)
-                {
-                    ClusterId = cluster.ClusterId,
-                    FontStyle = font,
-                    ClusterMessage = new ClusterIM(this) { MessageBytes = fragments[i], TotalFragments = (byte)fragments.Count, FragmentSequence = (byte)i }
-                };
-                var reply = SendAndWait(packet);
+                var reply = SendAndWait(request(new ClusterIM(this) { MessageBytes = fragments[i], TotalFragments = (byte)fragments.Count, FragmentSequence = (byte)i }));
                 if (reply == null) return NoAnswer;
                 if (reply.Data.Length > 1 && reply.Data[1] != 0) return "发送失败";
             }
