@@ -22,6 +22,9 @@ namespace ValdaRio.Framework
         public event EventHandler<AddMeFriendNeedAuthQQEventArgs> AddMeFriendNeedAuth;
         public event EventHandler<AddMeFriendQQEventArgs> AddMeFriend;
         public event EventHandler<AddedToClusterInviteQQEventArgs> AddedToClusterInvite;
+        /// <summary>
+        /// Declared for the main window; no packet asks for a captcha during the session.
+        /// </summary>
         public event EventHandler<VerifyImageQQEventArgs> VerifyImage;
         public event EventHandler<QQClientStatusChangedQQEventArgs> QQClientStatusChanged;
 
@@ -33,7 +36,8 @@ namespace ValdaRio.Framework
         readonly Dictionary<uint, ClusterPacket> invites = new Dictionary<uint, ClusterPacket>();
 
         /// <summary>
-        /// What the server pushes: friend and temp messages, group and discussion messages.
+        /// What the server pushes: friend and temp messages, friend requests, new friends, group
+        /// invites, being put off, group and discussion messages.
         /// </summary>
         void OnPush(InboundPacket packet)
         {
