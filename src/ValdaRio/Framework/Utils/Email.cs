@@ -116,9 +116,9 @@ namespace ValdaRio.Framework.Utils
                     message.BodyEncoding = System.Text.Encoding.Default;
                     files?.ToList().ForEach(c => message.Attachments.Add(new Attachment(c)));
 
-                    // SendAsync returns before delivery, so the success text means queued only.
-                    // Errors raised later are not caught here.
-                    client.SendAsync(message, null);
+                    // Sent before returning: a caller that exits next (the lost-connection mail)
+                    // would otherwise drop it, and a failure reaches the catch below.
+                    client.Send(message);
 
                     return "发送成功";
                 }
