@@ -350,11 +350,11 @@ namespace ValdaRio.Framework
             {
                 Disconnect();
                 User.LoginStatus = LoginStatus.Logout;
-                LostConnection?.Invoke(this, new LostConnectionQQEventArgs { Message = "服务器没有应答" });
+                LostConnection?.Invoke(this, new LostConnectionQQEventArgs { Message = NoAnswer });
             }
             else if (User.LoginStatus != LoginStatus.Login && IsLoginStep(e.outPacket))
             {
-                Fail("服务器没有应答");
+                Fail(NoAnswer);
             }
         }
 

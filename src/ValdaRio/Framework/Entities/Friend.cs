@@ -30,7 +30,7 @@ namespace ValdaRio.Framework.Entities
 
         internal void ReadExtendedFields(ByteBuffer buffer)
         {
-            NickName = buffer.ReadString();
+            ReadBasicInfo(buffer);
         }
 
         internal void ReadFullProfile(ByteBuffer buffer)
@@ -41,8 +41,7 @@ namespace ValdaRio.Framework.Entities
 
         internal void ReadShortProfile(ByteBuffer buffer)
         {
-            QQ = buffer.ReadUInt32();
-            NickName = buffer.ReadString();
+            ReadFullProfile(buffer);
         }
     }
 }
