@@ -171,13 +171,20 @@ namespace Back.Tests
             Assert.True(Ui.WaitFor(() => server.Log.Any(l => l.StartsWith("<- 0x0062 from unknown account 10009"))));
         }
 
-        [Fact]
-        public void ALoginTheServerDoesNotAnswerFails()
+        /// <summary>
+        /// The stand-in takes the packets of an account it does not hold and never answers; on
+        /// port 1 nothing listens, so the connection is refused.
+        /// </summary>
+        [Theory]
+        [InlineData(true, 8000)]
+        [InlineData(true, 1)]
+        [InlineData(false, 1)]
+        public void ALoginTheServerDoesNotAnswerOrRefusesFails(bool udp, int port)
         {
-            var client = new QQClient(new ValdaRioConfig()) { User = new QQUser(10009, "secret") };
+            var client = new QQClient(new ValdaRioConfig()) { User = new QQUser(10009, "secret") { IsUdp = udp } };
             var statuses = new List<LoginStatusChangedQQEventArgs>();
             client.LoginStatusChanged += (s, e) => { lock (statuses) statuses.Add(e); };
-            client.Login(new IPEndPoint(IPAddress.Loopback, 8000));
+            client.Login(new IPEndPoint(IPAddress.Loopback, port));
             Assert.True(Ui.WaitFor(() => client.User.LoginStatus == LoginStatus.Failed));
             Assert.Equal(new[] { LoginStatus.Logining, LoginStatus.Failed }, statuses.Select(e => e.LoginStatus));
             Assert.False(string.IsNullOrEmpty(statuses.Last().Other));

@@ -39,7 +39,7 @@ namespace Packets
         private PacketBuilder packetBuilder;
         private IPEndPoint server;
         private byte[] Buffer;
-        private AutoResetEvent receiveEvent = new AutoResetEvent(true);
+        private AutoResetEvent receiveEvent = new AutoResetEvent(false);
         private Timer timer;
 
         public SocketConnection(QQClient c, AddressFamily a, SocketType s, ProtocolType p)
@@ -82,7 +82,9 @@ namespace Packets
             {
                 this.Server = client;
                 IAsyncResult r = this.receiver.BeginConnect(client, new AsyncCallback(ConnectCallback), receiver);
-                if (this.receiveEvent.WaitOne(Constant.CONNECT_TIMEOUT))
+                // A connect that completes at once (UDP) gets no callback under Mono; its result is
+                // already known.
+                if (r.CompletedSynchronously ? Connected : this.receiveEvent.WaitOne(Constant.CONNECT_TIMEOUT))
                 {
                     this.ReceiveBuffer(receiver);
                     return true;
@@ -415,9 +417,10 @@ namespace Packets
                 lock (this) /* Synchronized */
                 {
                     // Expired requests with resends left are sent again. Their count drops later
-                    // in CompleteSend, not here.
+                    // in CompleteSend, not here; once the socket is no longer connected (a refused
+                    // connection), nothing can be sent, so their resends are used up at once.
                     var tom = callbacks.Where(c => c.ResendCount > 0 && c.TimeOut < DateTime.Now).ToList();
-                    tom.ForEach(c => SendPacket(c));
+                    tom.ForEach(c => { if (Connected) SendPacket(c); else c.ResendCount = 0; });
 
                     // Expired requests with no resends left are reported once through Resend with
                     // a null inbound packet, then dropped.
