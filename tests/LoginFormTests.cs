@@ -12,6 +12,14 @@ namespace Back.Tests
 {
     public class LoginFormTests
     {
+        /// <summary>
+        /// No saved account signs in by itself when a window opens.
+        /// </summary>
+        public LoginFormTests()
+        {
+            Database.SaveAccounts(new List<Account>());
+        }
+
         static Account Saved(long qq, string password, string status, bool autoLogin, int hoursAgo)
         {
             return new Account { QQ = qq, Password = password, LoginStatus = status, AutoLogin = autoLogin, LastTime = DateTime.Now.AddHours(-hoursAgo) };
