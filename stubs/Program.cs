@@ -28,7 +28,7 @@ namespace Stubs
                 var accounts = args.Skip(1).Where(a => a.Contains(":")).Select(QQServer.Account.Parse).ToList();
                 using (var server = new QQServer(port, accounts))
                 {
-                    Console.WriteLine("QQ stand-in on 127.0.0.1:{0} (udp)", port);
+                    Console.WriteLine("QQ stand-in on 127.0.0.1:{0} (udp) and 127.0.0.1:80 (tcp)", port);
                     string line;
                     while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
                     {

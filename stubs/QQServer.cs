@@ -3,7 +3,10 @@
 // classes imply (touch, password login, captcha, session key, status) and its keep-alives, and
 // logs every packet a client sends, decoded, messages with their text. Commands push friend,
 // temp, group and discussion messages to the accounts online. It speaks the program's own layouts
-// and constants (ByteBuffer, PacketCipher, ConstantPool, FontStyle).
+// and constants (ByteBuffer, PacketCipher, ConstantPool, FontStyle). It takes Udp on the port it is
+// given and Tcp on 127.0.0.1 port 80, the ports the login window uses for each (binding port 80
+// needs root); over Tcp each packet comes after its two-byte length and each answer goes out as 68
+// bytes and the packet, in one write, as the program's SocketConnection reads it.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -53,12 +56,15 @@ namespace Stubs
         sealed class Session
         {
             public IPEndPoint Client;
+            public Action<byte[]> Send;
             public byte[] TgtgtKey, Key3, Key4, SessionKey, Token2, Token6, VerifySession;
             public uint AliveCount;
             public int Pushes;
         }
 
         readonly UdpClient udp;
+        readonly TcpListener tcp = new TcpListener(IPAddress.Loopback, 80);
+        readonly List<TcpClient> tcpClients = new List<TcpClient>();
         readonly Dictionary<uint, Account> accounts;
         readonly Dictionary<uint, Session> sessions = new Dictionary<uint, Session>();
         readonly List<string> log = new List<string>();
@@ -70,6 +76,9 @@ namespace Stubs
             this.accounts = accounts.ToDictionary(a => a.QQ);
             udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, port));
             new Thread(Serve) { IsBackground = true }.Start();
+            tcp.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            tcp.Start();
+            new Thread(ServeTcp) { IsBackground = true }.Start();
         }
 
         /// <summary>
@@ -104,12 +113,72 @@ namespace Stubs
                 try { data = udp.Receive(ref from); }
                 catch (SocketException) { continue; }
                 catch (ObjectDisposedException) { return; }
-                try { Handle(data, from); }
-                catch (Exception e) { Write("bad packet from {0}: {1}", from, e.Message); }
+                HandleSafely(data, from, packet => udp.Send(packet, packet.Length, from));
             }
         }
 
-        void Handle(byte[] data, IPEndPoint from)
+        void ServeTcp()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try { client = tcp.AcceptTcpClient(); }
+                catch (SocketException) { return; }
+                catch (ObjectDisposedException) { return; }
+                client.NoDelay = true;
+                lock (tcpClients) tcpClients.Add(client);
+                new Thread(() => ServeTcp(client)) { IsBackground = true }.Start();
+            }
+        }
+
+        void ServeTcp(TcpClient client)
+        {
+            var from = (IPEndPoint)client.Client.RemoteEndPoint;
+            var stream = client.GetStream();
+            Action<byte[]> send = packet =>
+            {
+                var framed = new byte[68 + packet.Length];
+                packet.CopyTo(framed, 68);
+                // Like a datagram to a client that is gone, an answer to a closed connection is lost.
+                try { lock (client) stream.Write(framed, 0, framed.Length); }
+                catch (IOException) { }
+                catch (ObjectDisposedException) { }
+            };
+            try
+            {
+                byte[] length;
+                while ((length = ReadFully(stream, 2)) != null)
+                {
+                    var data = ReadFully(stream, (length[0] << 8 | length[1]) - 2);
+                    if (data == null) break;
+                    HandleSafely(data, from, send);
+                }
+            }
+            catch (IOException) { }
+            catch (ObjectDisposedException) { }
+            client.Close();
+        }
+
+        /// <summary>
+        /// Reads count bytes; null when the connection ends first.
+        /// </summary>
+        static byte[] ReadFully(Stream stream, int count)
+        {
+            var data = new byte[count];
+            for (int read = 0, n; read < count; read += n)
+            {
+                if ((n = stream.Read(data, read, count - read)) == 0) return null;
+            }
+            return data;
+        }
+
+        void HandleSafely(byte[] data, IPEndPoint from, Action<byte[]> send)
+        {
+            try { Handle(data, from, send); }
+            catch (Exception e) { Write("bad packet from {0}: {1}", from, e.Message); }
+        }
+
+        void Handle(byte[] data, IPEndPoint from, Action<byte[]> send)
         {
             var reader = new ByteBuffer(data);
             reader.ReadByte();
@@ -138,6 +207,7 @@ namespace Stubs
                 if (!sessions.TryGetValue(qq, out session)) sessions[qq] = session = new Session();
             }
             session.Client = from;
+            session.Send = send;
 
             if (command == ConstantPool.Get(12534))
             {
@@ -619,7 +689,7 @@ namespace Stubs
         {
             var packet = new ByteBuffer().Write((byte)0x02).Write((ushort)0x3625).Write((ushort)command).Write((ushort)(0x8000 + session.Pushes++)).Write(qq)
                 .Write(new byte[3]).Write(PacketCipher.Encrypt(body, session.SessionKey)).Write((byte)0x03).ToByteArray();
-            udp.Send(packet, packet.Length, session.Client);
+            session.Send(packet);
         }
 
         static byte[] Field(int tag, ByteBuffer value)
@@ -648,12 +718,14 @@ namespace Stubs
             lock (sessions) session = sessions[qq];
             var packet = new ByteBuffer().Write((byte)0x02).Write((ushort)0x3625).Write((ushort)command).Write(sequence).Write(qq)
                 .Write(new byte[3]).Write(PacketCipher.Encrypt(body, key)).Write((byte)0x03).ToByteArray();
-            udp.Send(packet, packet.Length, session.Client);
+            session.Send(packet);
         }
 
         public void Dispose()
         {
             udp.Close();
+            tcp.Stop();
+            lock (tcpClients) tcpClients.ForEach(c => c.Close());
         }
     }
 }

@@ -130,11 +130,20 @@ namespace Back.Tests
             Assert.DoesNotContain(10003u, server.Online);
         }
 
-        [Fact]
-        public void RestartArgumentsLogInAtOnce()
+        /// <summary>
+        /// Over Tcp the stand-in listens on port 80, the login window's port for Tcp.
+        /// </summary>
+        [Theory]
+        [InlineData("Udp")]
+        [InlineData("Tcp")]
+        public void RestartArgumentsLogInAtOnceAndTheRobotAnswers(string protocol)
         {
+            var config = Database.GetSetting<ValdaRioConfig>(Program.SpecifyProtocol);
+            config.Protocol = protocol;
+            config.faq = "价格=十元";
+            Database.SaveSetting(config, Program.SpecifyProtocol, true);
             var md5 = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("secret")).ToHex("");
-            bool mainWindow = false;
+            bool mainWindow = false, answered = false;
             Ui.Run(() =>
             {
                 // The main window follows the login; it is put away without closing, since
@@ -146,12 +155,15 @@ namespace Back.Tests
                     if (main == null) return;
                     Application.Idle -= idle;
                     mainWindow = true;
+                    server.PushMessage(40002, 0, "价格");
+                    answered = Ui.WaitFor(() => server.Log.Contains("<- 0x0083 message 10004 -> 40002: 十元"), 5);
                     main.Dispose();
                 };
                 Application.Idle += idle;
                 typeof(Program).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "10004", md5 } });
             });
             Assert.True(mainWindow);
+            Assert.True(answered);
             Assert.Contains(10004u, server.Online);
             Assert.Equal(10004, Database.GetAccounts().Single().QQ);
         }
