@@ -127,11 +127,11 @@ namespace Stubs
                 catch (ObjectDisposedException) { return; }
                 client.NoDelay = true;
                 lock (tcpClients) tcpClients.Add(client);
-                new Thread(() => ServeTcp(client)) { IsBackground = true }.Start();
+                new Thread(() => Converse(client)) { IsBackground = true }.Start();
             }
         }
 
-        void ServeTcp(TcpClient client)
+        void Converse(TcpClient client)
         {
             var from = (IPEndPoint)client.Client.RemoteEndPoint;
             var stream = client.GetStream();
