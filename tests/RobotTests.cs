@@ -344,7 +344,12 @@ namespace Back.Tests
                 }
                 Ui.WaitFor(() => mail.Mails.Length == 2, 5);
                 Assert.Equal(new[] { "admin@localhost", "admin@localhost" }, mail.Mails.Select(m => m.To.Single()));
+                Assert.Equal("发送成功", Email.Send("smtp.localhost|25|false|robot@localhost|secret", "admin@localhost", "s", "b").Result);
+                Assert.Equal(3, mail.Mails.Length);
             }
+            // With no mail server there, each way of sending says it failed.
+            Assert.Equal("发送失败", Email.Send(config.EmailAccount, config.EmailPassword, false, "", "admin@localhost", "s", "b"));
+            Assert.Equal("发送失败", Email.Send("smtp.localhost|25|false|robot@localhost|secret", "admin@localhost", "s", "b").Result);
         }
     }
 }

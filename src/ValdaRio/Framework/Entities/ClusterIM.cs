@@ -480,7 +480,7 @@ namespace ValdaRio.Framework.Entities
                             image.SubCmd = 0x02;
                             image.ExternalId = ClusterId;
                             image.Uri = file.Groups[1].Value;
-                            if (image.TryLoadFileData() && image.FileData.Length > 0)
+                            if (image.TryLoadFileData() && image.FileData.Length > 3)
                             {
                                 // The direct upload is tried only when the data starts with the
                                 // bytes 01 01 03 09. Any other content goes through
@@ -582,11 +582,18 @@ namespace ValdaRio.Framework.Entities
                     var BlockCenter = message[i];
 
                     //纯文本信息生成
-                    uint limit = 1000 - data.Position;
+                    // A text element takes 6 bytes besides its text, so a chunk without room for
+                    // them is flushed first, and the text gets what is left of the 1000 bytes.
+                    if (data.Position + 6 > 1000)
+                    {
+                        msglist.Add(data.ToByteArray());
+                        data = new ByteBuffer();
+                    }
+                    uint limit = 1000 - 6 - data.Position;
                     var chartype = new ByteBuffer();
-                    // Text is measured one char at a time in UTF-8, so a split never falls inside
-                    // one char's bytes.
-                    foreach (var item in BlockCenter)
+                    // Text is measured one char, or one surrogate pair, at a time in UTF-8, so a
+                    // split never falls inside one char's bytes.
+                    foreach (var item in Regex.Matches(BlockCenter, @"[\uD800-\uDBFF][\uDC00-\uDFFF]|[\s\S]").Cast<Match>())
                     {
                         var chare = Encoding.UTF8.GetBytes(item.ToString());
                         if (chartype.Position + chare.Length > limit)
@@ -602,6 +609,7 @@ namespace ValdaRio.Framework.Entities
                             msglist.Add(data.ToByteArray());
                             data = new ByteBuffer();
                             chartype = new ByteBuffer();
+                            limit = 1000 - 6;
                         }
                         var ir = chartype.Write(chare);
                     }

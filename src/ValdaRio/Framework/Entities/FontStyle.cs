@@ -38,7 +38,8 @@ namespace ValdaRio.Framework.Entities
                 var v = value.Split(',');
                 this.FontName = v[0];
                 this.FontSize = byte.Parse(v[1]);
-                this.Color = ColorTranslator.FromHtml(v[2].StartsWith("#") ? v[2] : "#" + v[2]);
+                // ToHtml writes a named colour by its name, which takes no '#'.
+                this.Color = ColorTranslator.FromHtml(v[2].StartsWith("#") || Color.FromName(v[2]).IsKnownColor ? v[2] : "#" + v[2]);
                 // FontFlag is parsed by its enum name, because ToString writes the name rather
                 // than the number.
                 this.FontFlag = (FontFlag)Enum.Parse(typeof(FontFlag), v[3]);

@@ -16,11 +16,12 @@ namespace ValdaRio.Framework.Utils
         /// <param name="subject">标题</param>
         /// <param name="body">文本主体</param>
         /// <param name="smtp">SMTP1|端口|是否SSL|用户名|密码;SMTP2|端口|是否SSL|用户名|密码;</param>
-        public static void Send(string smtp, string to, string subject, string body, IList<string> files = null)
+        /// <returns>发送结果</returns>
+        public static Task<string> Send(string smtp, string to, string subject, string body, IList<string> files = null)
         {
-            // Fire-and-forget: the task is never awaited, so this returns at once and the caller
-            // never learns whether the mail went out. Any failure is dropped by the empty catch.
-            var task = Task.Factory.StartNew(() =>
+            // Returns at once; the task's result tells whether the mail went out, as the other
+            // overloads' result does, and a failure is logged.
+            return Task.Factory.StartNew(() =>
             {
                 try
                 {
@@ -35,15 +36,15 @@ namespace ValdaRio.Framework.Utils
                         smtp = strs[new Random().Next(strs.Length)];
 
                         // The fields are positional: host|port|ssl|user|password. A missing field,
-                        // a non-numeric port or an ssl value other than true/false throws and is
-                        // silently swallowed.
+                        // a non-numeric port or an ssl value other than true/false throws, and the
+                        // send fails.
                         var ss = smtp.Split("|".ToCharArray());
-                        var client = new SmtpClient(ss[0]);
+                        using var client = new SmtpClient(ss[0]);
                         client.Port = int.Parse(ss[1]);
                         client.EnableSsl = bool.Parse(ss[2]);
                         client.Credentials = new System.Net.NetworkCredential(ss[3], ss[4]);
 
-                        var message = new MailMessage();
+                        using var message = new MailMessage();
                         // The user name doubles as the sender address, so it must be a full e-mail
                         // address.
                         message.From = new MailAddress(ss[3]);
@@ -56,12 +57,14 @@ namespace ValdaRio.Framework.Utils
                         files?.ToList().ForEach(c => message.Attachments.Add(new Attachment(c)));
 
                         client.Send(message);
+                        return "发送成功";
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
-                    // do nothing
+                    QQLog.Error("发送邮件失败", ex);
                 }
+                return "发送失败";
             });
         }
 
@@ -101,11 +104,11 @@ namespace ValdaRio.Framework.Utils
                 if (!string.IsNullOrWhiteSpace(username) && !string.IsNullOrWhiteSpace(password) && !string.IsNullOrWhiteSpace(to))
                 {
                     var strs = username.Split("@".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-                    var client = new SmtpClient("smtp." + strs[1]);
+                    using var client = new SmtpClient("smtp." + strs[1]);
                     client.Credentials = new System.Net.NetworkCredential(username, password);
                     client.EnableSsl = ssl;
 
-                    var message = new MailMessage();
+                    using var message = new MailMessage();
                     message.From = new MailAddress(string.Format("{0}<{1}>", nick, username));
                     message.To.Add(to);
                     // Only the text before the first ';' becomes the subject. A subject made only

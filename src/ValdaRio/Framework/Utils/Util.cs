@@ -139,9 +139,9 @@ namespace ValdaRio.Framework.Utils
         {;
             for (int i = 0; i < c.Length; i++)
             {
-                if (c[i] != 0) return true;
+                if (c[i] != 0) return false;
             }
-            return false;
+            return true;
         }
 
         static internal string FormatBytesMasked(byte[] c)
@@ -320,8 +320,9 @@ namespace ValdaRio.Framework.Utils
         {
             var n = new byte[AlphanumericChars.Length];
             SecureRandom.GetBytes(n);
-            Array.Sort(n, AlphanumericChars);
-            return string.Join("", AlphanumericChars.Take(c));
+            var chars = AlphanumericChars.ToArray();
+            Array.Sort(n, chars);
+            return string.Join("", chars.Take(c));
         }
 
         /// <summary>
@@ -445,7 +446,7 @@ namespace ValdaRio.Framework.Utils
             var path = MapPath("Cquery0x211", true);
             string file_path = P.Combine(path, (uin.ToString() + "_vkey.jpg"));
 
-            var fm = FileMode.OpenOrCreate;
+            var fm = FileMode.Create;
             if (content.Length > 4)
             {
                 if (content[0] == 0xFF && content[1] == 0xD8 && content[2] == 0xFF && content[3] == 0xE0)
@@ -485,10 +486,11 @@ namespace ValdaRio.Framework.Utils
         {
             var data = Encoding.UTF8.GetBytes(str);
             var md5Key = Encoding.UTF8.GetBytes(key); ;
-            md5Key = new MD5CryptoServiceProvider().TransformFinalBlock(md5Key, 0, md5Key.Length);
-            var iv = md5Key.Take(16).ToArray();
+            md5Key = new MD5CryptoServiceProvider().ComputeHash(md5Key);
+            // Each text gets a random IV, sent before the cipher text, so equal texts differ.
+            var iv = GenerateRandomBytes(16);
             var ecdata = new AesManaged().CreateEncryptor(md5Key, iv).TransformFinalBlock(data, 0, data.Length);
-            return Convert.ToBase64String(ecdata);
+            return Convert.ToBase64String(iv.Concat(ecdata).ToArray());
         }
 
         /// <summary>
@@ -500,11 +502,11 @@ namespace ValdaRio.Framework.Utils
         public static string Decrypt(string str, string key)
         {
             var md5Key = Encoding.UTF8.GetBytes(key); ;
-            md5Key = new MD5CryptoServiceProvider().TransformFinalBlock(md5Key, 0, md5Key.Length);
-            var iv = md5Key.Take(16).ToArray();
+            md5Key = new MD5CryptoServiceProvider().ComputeHash(md5Key);
 
             var data = Convert.FromBase64String(str);
-            var ecdata = new AesManaged().CreateDecryptor(md5Key, iv).TransformFinalBlock(data, 0, data.Length);
+            var iv = data.Take(16).ToArray();
+            var ecdata = new AesManaged().CreateDecryptor(md5Key, iv).TransformFinalBlock(data, 16, data.Length - 16);
             return Encoding.UTF8.GetString(ecdata);
         }
 
