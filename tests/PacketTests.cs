@@ -7,6 +7,7 @@ using System.Threading;
 using Dapper;
 using Packets;
 using ValdaRio.Framework;
+using ValdaRio.Framework.Entities;
 using Xunit;
 
 namespace Back.Tests
@@ -80,6 +81,8 @@ namespace Back.Tests
                 var sent = server.Receive(ref from);
                 Assert.Equal(0x0058, sent[3] << 8 | sent[4]);
 
+                // Data too short for a packet is passed over, and the reply after it still read.
+                server.Send(new byte[10], 10, from);
                 var time = new DateTime(2026, 12, 1, 8, 0, 0);
                 var body = new ByteBuffer().Write((byte)0).Write(1u).Write(0x0100007Fu).Write((ushort)4000).Write((ushort)10).Write(time).ToByteArray();
                 var reply = ServerPacket(0x0058, request.Sequence, body);
@@ -100,6 +103,35 @@ namespace Back.Tests
                 Assert.Null(received[1].outPacket);
                 connection.Disconnect();
             }
+        }
+
+        [Fact]
+        public void AGroupPageRequestCarriesItsCursor()
+        {
+            var request = new ClusterNextRequest(SignedIn()) { ClusterId = 5, Next = 7 };
+            Assert.Equal(new byte[] { 37, 0, 0, 0, 5, 0, 0, 0, 7 }, request.BuildPayload());
+        }
+
+        /// <summary>
+        /// Friend fragments keep their text to 900 bytes, group chunks theirs with its 6 header
+        /// bytes to 1000; faces are 7 bytes each.
+        /// </summary>
+        [Fact]
+        public void AMessageIsSplitIntoFragmentsThatEachFitAPacket()
+        {
+            var client = SignedIn();
+            var face = "<FONT color=\"#1\">2</FONT>";
+            Assert.Equal(new byte[] { 2, 0, 4, 1, 0, 1, 162, 1, 0, 4, 0, 0, 2, (byte)'O', (byte)'K' },
+                ChatMessage.BuildFragments(client, new[] { face, "OK" }, 1).Single());
+
+            var text = new string('字', 700);
+            Assert.Equal(new[] { 904, 906, 378 },
+                ChatMessage.BuildFragments(client, Enumerable.Repeat(face, 10).Concat(new[] { text }).ToArray(), 1).Select(f => f.Length));
+            Assert.Equal(new[] { 910, 906, 906, 306 },
+                ChatMessage.BuildFragments(client, Enumerable.Repeat(face, 130).Concat(new[] { text }).ToArray(), 1).Select(f => f.Length));
+
+            Assert.Equal(new[] { 1000, 1000, 525 },
+                ClusterIM.BuildPackets(client, new[] { new string('a', 1000), "b" + new string('c', 1500) }, 1, false).Select(c => c.Length));
         }
     }
 }

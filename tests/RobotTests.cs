@@ -99,10 +99,14 @@ namespace Back.Tests
             var user = Database.GetOrCreateUser(40002);
             user.Money = 12.5m;
             Database.SaveUser(user);
-            WithRobot(Settings(), (form, client) =>
+            var config = Settings();
+            config.faq += "\nok=OK";
+            WithRobot(config, (form, client) =>
             {
                 server.PushMessage(40002, 0, "价格");
                 Answered("<- 0x0083 message 40001 -> 40002: 十元");
+                server.PushMessage(40002, 0, "ok");
+                Answered("<- 0x0083 message 40001 -> 40002: OK");
                 server.PushMessage(40002, 0, "余额");
                 Answered("<- 0x0083 message 40001 -> 40002: 余额12.5");
                 server.PushMessage(40002, 0, "查号K1----3");

@@ -291,8 +291,8 @@ namespace Packets
 						}
 						byte[] face = ByteArrayFactory.CreateArray(7);
 						ConstantPool.InitializeArray(face, 10292);
-						face[5] = byte.Parse(match.Groups[2].Value);
-						face[6] = (byte)(160 + byte.Parse(match.Groups[3].Value));
+						face[5] = byte.Parse(match.Groups[1].Value);
+						face[6] = (byte)(160 + byte.Parse(match.Groups[2].Value));
 						buffer.Write(face);
 						continue;
 					}
@@ -356,13 +356,20 @@ namespace Packets
 						d[index] = "[语音]";
 					}
 					int limit = 900;
+					// An image may fill a fragment up to 1000 bytes, past this limit; such a fragment
+					// is sent before the text, and after each split the text has the whole limit.
+					if (buffer.Position > limit)
+					{
+						list.Add(buffer.ToByteArray());
+						buffer = new ByteBuffer();
+					}
 					uint available = (uint)limit - buffer.Position;
 					ByteBuffer textBuffer = new ByteBuffer();
 					string text = d[index];
 					for (int charIndex = 0; charIndex < text.Length; charIndex++)
 					{
 						char ch = text[charIndex];
-						byte[] charBytes = Encoding.UTF8.GetBytes(ch.ToString());
+						byte[] charBytes = Encoding.UTF8.GetBytes(char.IsSurrogatePair(text, charIndex) ? text.Substring(charIndex++, 2) : ch.ToString());
 						if ((ulong)textBuffer.Position + (ulong)charBytes.Length > (ulong)available)
 						{
 							buffer.Write((byte)1);
@@ -373,10 +380,11 @@ namespace Packets
 							list.Add(buffer.ToByteArray());
 							buffer = new ByteBuffer();
 							textBuffer = new ByteBuffer();
+							available = (uint)limit;
 						}
 						textBuffer.Write(charBytes);
 					}
-					if (textBuffer.Position > 2u)
+					if (textBuffer.Position > 0u)
 					{
 						buffer.Write((byte)1);
 						buffer.Write((ushort)(textBuffer.Position + 2u));
@@ -685,8 +693,9 @@ namespace Packets
 								};
 								this.client.OnQQPay(this.client, e);
 							}
-							catch
+							catch (Exception exception)
 							{
+								QQLog.Error("支付消息异常", exception);
 							}
 						}
 					}

@@ -14,9 +14,10 @@ namespace Packets
         public override byte[] BuildPayload()
         {
             ByteBuffer writer = new ByteBuffer();
-            // Payload is the subcommand byte followed by the group id and nothing else.
+            // Payload is the subcommand byte, the group id and the Next paging cursor.
             writer.Write((byte)SubCommand);
             writer.Write(ClusterId);
+            writer.Write(Next);
             return writer.ToByteArray();
         }
     }

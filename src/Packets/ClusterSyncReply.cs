@@ -63,9 +63,10 @@ namespace Packets
                 Next = data.ReadUInt32();
                 data.Position = position;
 
+                // Each miss steps back three of the four bytes read, so every offset is tried.
                 while (data.Length > 2 && data.ReadUInt32() != Next)
                 {
-                    data.Position -= 1;
+                    data.Position -= 3;
                 }
 
                 Finished = data.ReadByte() == 249;

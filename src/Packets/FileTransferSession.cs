@@ -193,6 +193,9 @@ namespace Packets
             // The outcome is read from succeeded, which only OnConnectionFailed and the final
             // status packet change; after a timeout it keeps the value given in the constructor.
             Boolean done = this.reset.WaitOne(timeout);
+            // The transfer is over, whatever its outcome, so its connection and event are released.
+            this.connection.Disconnect();
+            this.reset.Close();
             if (!this.succeeded) return null;
             Byte fileType = (Byte) ConstantPool.GetInt32(11005);
             if (this.FileName.EndsWith(StringResolver.GetString(32983),
@@ -245,6 +248,8 @@ namespace Packets
 
         private void Connect(IPEndPoint c)
         {
+            // A redirect replaces the connection, so the one it came on is closed first.
+            if (this.connection != null) this.connection.Disconnect();
             this.connection =
                 new SocketConnection(this.client, (AddressFamily) ConstantPool.GetInt32(11140),
                                      (SocketType) ConstantPool.GetInt32(11144),

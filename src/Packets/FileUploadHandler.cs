@@ -246,10 +246,9 @@ namespace Packets
                             {
                                 webClient.Timeout = ConstantPool.GetInt32(17242);
                                 webClient.Headers.Add(StringResolver.Resolve(328444), StringResolver.Resolve(328465));
-                                // Starts the upload without waiting for it, so the catch only sees
-                                // failures raised while starting. The loop therefore normally
-                                // stops at the first address.
-                                webClient.UploadDataAsync(new Uri(UrlPath), StringResolver.Resolve(33224), c.FileData);
+                                // Waits for the upload, as above, so a failure moves on to the next
+                                // address and the confirmation follows a finished upload.
+                                Byte[] result = webClient.UploadData(new Uri(UrlPath), StringResolver.Resolve(33224), c.FileData);
                             }
                         }
                         catch (Exception ex)

@@ -64,7 +64,7 @@ namespace Packets
 			{
 				if (!string.IsNullOrWhiteSpace(Uri))
 				{
-					if (Uri.StartsWith("http://", StringComparison.OrdinalIgnoreCase))
+					if (Uri.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || Uri.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
 					{
 						FileData = new HttpWebClient().DownloadData(Uri);
 					}
@@ -102,7 +102,7 @@ namespace Packets
 				extension = extension.Substring(0, extension.IndexOf('?'));
 			}
 			FileName = string.Format("{0}{1}", Guid.Parse(Util.ToHex(Md5, "", false)).ToString().ToUpper(), extension);
-			Image image;
+			Image image = null;
 			byte[] body = Util.ProtoSerialize<UploadEnvelope>(new UploadEnvelope
 			{
 				MediaType = SubCmd,
@@ -141,6 +141,7 @@ namespace Packets
 					Option14 = 1005
 				} : null)
 			});
+			image?.Dispose();
 			ByteBuffer byteBuffer = new ByteBuffer();
 			byteBuffer.Write(new byte[1] { 8 });
 			byteBuffer.Write((uint)ByteArrayLength.GetLength(body));

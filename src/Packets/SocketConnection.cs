@@ -84,7 +84,7 @@ namespace Packets
                 IAsyncResult r = this.receiver.BeginConnect(client, new AsyncCallback(ConnectCallback), receiver);
                 // A connect that completes at once (UDP) gets no callback under Mono; its result is
                 // already known.
-                if (r.CompletedSynchronously ? Connected : this.receiveEvent.WaitOne(Constant.CONNECT_TIMEOUT))
+                if ((r.CompletedSynchronously || this.receiveEvent.WaitOne(Constant.CONNECT_TIMEOUT)) && Connected)
                 {
                     this.ReceiveBuffer(receiver);
                     return true;
@@ -99,15 +99,20 @@ namespace Packets
         }
 
         /// <summary>
-        /// Only a successful connection signals the event; a failed attempt leaves ConnectCore
-        /// waiting out its timeout.
+        /// Ends the attempt, logging a failure, and signals the event either way; ConnectCore
+        /// then reads the outcome from Connected.
         /// </summary>
         private void ConnectCallback(IAsyncResult ar)
         {
-            if (Connected)
+            try
             {
-                receiveEvent.Set();
+                ((Socket)ar.AsyncState).EndConnect(ar);
             }
+            catch (Exception e)
+            {
+                QQLog.Error(QQLog.SocketIO, e);
+            }
+            receiveEvent.Set();
         }
 
         private void ReceiveBuffer(Socket receive)
@@ -135,13 +140,17 @@ namespace Packets
                 }
 
                 int n = receiver.EndReceive(ar);
+                // Data too short for a packet is ignored and the next read posted; only no data
+                // over Tcp, the server closing the connection, ends the reads.
                 if (n <= Command.CTCNET_COMMAND_LEN)
                 {
+                    if (n > 0 || qqUser.IsUdp) ReceiveBuffer(receiver);
                     return;
                 }
                 if (n < Command.MIN_PACKET_LEN)
                 {
                     QQLog.Write("Ignored illegal data : {0}", new object[1]);
+                    ReceiveBuffer(receiver);
                     return;
                 }
 
@@ -390,7 +399,10 @@ namespace Packets
         }
         public void Disconnect()
         {
-            if (!Connected) return;
+            // The resend timer stops with the connection, and a socket that never connected is
+            // released too.
+            StopResend();
+            if (this.receiver == null) return;
 
             ((IDisposable)this.receiver).Dispose();
             // With receiver null, Connected is false, so pending receives, sends and resends

@@ -226,18 +226,17 @@ namespace Packets
             if (omibin.AvailableCount > 0x21)
             {
                 byte[] Unknow1 = omibin.ReadBytesOrEmpty(0x20); //此数据还未知
-                // A marker above 0x0E means two length-prefixed sections follow. Each section's
-                // bytes are consumed only when its length byte exceeds 20; otherwise just the
-                // length byte is read.
+                // A marker above 0x0E means two length-prefixed sections follow, each a length
+                // byte and that many bytes.
                 if (omibin.ReadByte() > 0x0E)
                 {
                     Byte Unknow2 = omibin.ReadByte(); 
-                    if(Unknow2 > 20)
+                    if(Unknow2 > 0)
                     {
                         var Unknow3 = omibin.ReadBytesOrEmpty(Unknow2); //此数据还未知
                     };
                     Unknow2 = omibin.ReadByte();
-                    if (Unknow2 > 20)
+                    if (Unknow2 > 0)
                     {
                         var Unknow3 = omibin.ReadBytesOrEmpty(Unknow2); //此数据还未知
                     };
