@@ -102,7 +102,9 @@ namespace Back.Tests
             {
                 using (Ui.Answering(AnswerCaptcha("ABCD", shown)))
                 {
-                    TypeAndLogin(form, "10002", "secret");
+                    // The password is remembered as it was used: without the spaces around it.
+                    Ui.Get<CheckBox>(form, "savepass_checkBox").Checked = true;
+                    TypeAndLogin(form, "10002", " secret ");
                     Assert.True(Ui.WaitFor(() => form.DialogResult == DialogResult.OK));
                 }
                 Assert.Same(LoginStatus.Login, client.User.LoginStatus);
@@ -111,6 +113,7 @@ namespace Back.Tests
             Assert.True(shown.Single());
             Assert.Contains(10002u, server.Online);
             Assert.Equal(10002, Database.GetAccounts().Single().QQ);
+            Assert.Equal(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("secret")).ToHex(""), Database.GetAccounts().Single().Password, true);
             Assert.Equal("127.0.0.1", Database.GetSetting<ValdaRioConfig>(Program.SpecifyProtocol).Servers);
         }
 

@@ -174,7 +174,7 @@ namespace Packets
 					this._loginButton.Enabled = !this.DesignMode;
 					this._loginButton.Text = "登陆";
 
-					DialogResult dr = MessageBox.Show(string.Format("账户{0:8}登陆状态发生变更\r\n聚火账户，建议使用手机QQ登陆", new object[1]));
+					DialogResult dr = MessageBox.Show(string.Format("账户{0}登陆状态发生变更\r\n聚火账户，建议使用手机QQ登陆", qqclient.User.QQ));
 					Process.Start("chrome.exe" + qqclient.User.QQ.ToString());
 				}
 				else if (e.LoginStatus == LoginStatus.WrongPassword)
@@ -205,11 +205,11 @@ namespace Packets
 					// 登陆成功，保存设置
 					Database.SaveSetting(qqclient.Config, Program.SpecifyProtocol, true);
 
-					// 保存密码和账号
-					string password = this.passwordTextBox.Text;
+					// 保存密码和账号：登陆所用的密码，去掉首尾空格，截取8个字符
+					string password = this.passwordTextBox.Text.Trim();
 					if (password.Length != 32)
 					{
-						password = FormsAuthentication.HashPasswordForStoringInConfigFile(password, "MD5");
+						password = FormsAuthentication.HashPasswordForStoringInConfigFile(password.Length > 8 ? password.Substring(0, 8) : password, "MD5");
 					}
 					var account = this.accounts.FirstOrDefault(d => d.QQ == long.Parse(this.accountComboBox.Text));
 					if (account == null)
@@ -413,7 +413,7 @@ namespace Packets
 					{
 						this.accounts.Remove(account);
 						Database.SaveAccounts(accounts);
-						this.accountComboBox.Items.RemoveAt(this.accountComboBox.SelectedIndex);
+						this.accountComboBox.Items.Remove(account.QQ);
 						if (this.accountComboBox.Items.Count > 0)
 						{
 							this.accountComboBox.SelectedIndex = 0;
@@ -426,8 +426,9 @@ namespace Packets
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				DialogResult dr = MessageBox.Show(ex.Message);
 			}
 		}
 
@@ -565,6 +566,14 @@ namespace Packets
 			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
+			}
+			// The client lives on after the window, so its events are let go of here.
+			if (disposing)
+			{
+				this.qqclient.LoginStatusChanged -= qqClient_LoginStatusChanged;
+				this.qqclient.Licence -= qqClient_Licence;
+				this.qqclient.SystemMessage -= qqClient_SystemMessage;
+				this._loginTimer.Dispose();
 			}
 			base.Dispose(disposing);
 		}

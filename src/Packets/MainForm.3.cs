@@ -169,7 +169,7 @@ namespace Packets
                         if (match.Success)
                         {
                             bool flag = this.qqClient.ModifySignature(match.Groups["signature"].Value.Trim());
-                            return "修改签名成功";
+                            return flag ? "修改签名成功" : "修改签名失败";
                         }
                         match = Regex.Match(e, "^\\/(?<other>.+)$");
                         if (match.Success)
@@ -195,7 +195,7 @@ namespace Packets
                  where o.Length > 1
                  select o).ToList<string[]>().ForEach(delegate (string[] o)
                  {
-                     this.faqCache.Add(o[0], o[1]);
+                     this.faqCache[o[0]] = o[1];
                  });
             }
             if (this.faqCache.ContainsKey(e))

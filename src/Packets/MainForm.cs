@@ -95,7 +95,7 @@ namespace Packets
 				// entry, apart from a failure while logging the request.
 				try
 				{
-					VerifyCodeForm verifyCodeForm = new VerifyCodeForm(d.Message, d.ImageFile);
+					using VerifyCodeForm verifyCodeForm = new VerifyCodeForm(d.Message, d.ImageFile);
 					// ShowDialog blocks the UI thread until the operator closes the verification
 					// window. The code is sent only for the expected dialog result, so a cancelled
 					// window sends nothing.
