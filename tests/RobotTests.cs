@@ -100,13 +100,15 @@ namespace Back.Tests
             user.Money = 12.5m;
             Database.SaveUser(user);
             var config = Settings();
-            config.faq += "\nok=OK";
+            config.faq += "\nok=OK\n网址=http://x/?id=5";
             WithRobot(config, (form, client) =>
             {
                 server.PushMessage(40002, 0, "价格");
                 Answered("<- 0x0083 message 40001 -> 40002: 十元");
                 server.PushMessage(40002, 0, "ok");
                 Answered("<- 0x0083 message 40001 -> 40002: OK");
+                server.PushMessage(40002, 0, "网址");
+                Answered("<- 0x0083 message 40001 -> 40002: http://x/?id=5");
                 server.PushMessage(40002, 0, "余额");
                 Answered("<- 0x0083 message 40001 -> 40002: 余额12.5");
                 server.PushMessage(40002, 0, "查号K1----3");
@@ -117,6 +119,8 @@ namespace Back.Tests
                 Answered("<- 0x0083 message 40001 -> 40002: 余额不足差37.5");
                 server.PushMessage(40002, 0, "提号K1----3");
                 Answered("<- 0x0083 message 40001 -> 40002: 卡密K1----3");
+                server.PushMessage(40002, 0, "提号K1----3");
+                Assert.True(Ui.WaitFor(() => server.Log.Count(l => l == "<- 0x0083 message 40001 -> 40002: 无此卡") == 2, 5));
                 server.PushMessage(40002, 0, "你好");
                 Answered("<- 0x0083 message 40001 -> 40002: 默认回复");
             });

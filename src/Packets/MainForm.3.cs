@@ -191,7 +191,7 @@ namespace Packets
                  select o.Split(new char[]
                  {
                          '='
-                 }, StringSplitOptions.RemoveEmptyEntries) into o
+                 }, 2, StringSplitOptions.RemoveEmptyEntries) into o
                  where o.Length > 1
                  select o).ToList<string[]>().ForEach(delegate (string[] o)
                  {
@@ -226,7 +226,8 @@ namespace Packets
                 if (match.Success)
                 {
                     Dapper.Card card2 = Database.GetCard(match.Groups["cardno"].Value.Trim());
-                    if (card2 == null)
+                    // A card that has its buyer is sold, and is not sold again.
+                    if (card2 == null || card2.QQ != null)
                     {
                         return this.qqClient.Config.NotExistsReply;
                     }
