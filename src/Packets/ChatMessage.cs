@@ -356,8 +356,9 @@ namespace Packets
 						d[index] = "[语音]";
 					}
 					int limit = 900;
-					// An image may fill a fragment up to 1000 bytes, past this limit; such a fragment
-					// is sent before the text, and after each split the text has the whole limit.
+					// Faces and images may fill a fragment past this limit (to 950 and 1000 bytes);
+					// such a fragment is sent before the text, and after each split the text has the
+					// whole limit.
 					if (buffer.Position > limit)
 					{
 						list.Add(buffer.ToByteArray());

@@ -446,16 +446,8 @@ namespace ValdaRio.Framework.Utils
             var path = MapPath("Cquery0x211", true);
             string file_path = P.Combine(path, (uin.ToString() + "_vkey.jpg"));
 
-            var fm = FileMode.Create;
-            if (content.Length > 4)
-            {
-                if (content[0] == 0xFF && content[1] == 0xD8 && content[2] == 0xFF && content[3] == 0xE0)
-                {
-                    fm = FileMode.Create;
-                }
-            }
-
-            using (FileStream fs = new FileStream(file_path, fm, FileAccess.Write, FileShare.Read))
+            // Each image replaces the one before it whole, whatever its format.
+            using (FileStream fs = new FileStream(file_path, FileMode.Create, FileAccess.Write, FileShare.Read))
             {
                 fs.Write(content, 0, content.Length);
                 fs.Close();
