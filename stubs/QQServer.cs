@@ -113,6 +113,8 @@ namespace Stubs
                 try { data = udp.Receive(ref from); }
                 catch (SocketException) { continue; }
                 catch (ObjectDisposedException) { return; }
+                // Mono's UdpClient throws this when Dispose closes it during the wait.
+                catch (NullReferenceException) { return; }
                 HandleSafely(data, from, packet => udp.Send(packet, packet.Length, from));
             }
         }
