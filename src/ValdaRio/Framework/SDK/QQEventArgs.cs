@@ -715,7 +715,7 @@ namespace ValdaRio.Framework.SDK
     public class AddedToClusterInviteQQEventArgs : QQEventArgs
     {
         private Cluster _cluster;
-        private ClusterMember _admin;
+        private ClusterMember _clusterMember;
         private ClusterMember _clusterMemberAdmin;
 
         public AddedToClusterInviteQQEventArgs() { }
@@ -732,18 +732,18 @@ namespace ValdaRio.Framework.SDK
             }
         }
         /// <summary>
-        /// This is backed by the field _admin, while ClusterMemberAdmin uses _clusterMemberAdmin.
+        /// This is backed by the field _clusterMember, while ClusterMemberAdmin uses _clusterMemberAdmin.
         /// The two are separate values, so setting one never changes the other.
         /// </summary>
         public ClusterMember ClusterMember
         {
             get
             {
-                return this._admin;
+                return this._clusterMember;
             }
             set
             {
-                this._admin = value;
+                this._clusterMember = value;
             }
         }
         public ClusterMember ClusterMemberAdmin
@@ -764,7 +764,7 @@ namespace ValdaRio.Framework.SDK
         private Cluster _cluster;
         private uint _qq;
         private uint _time;
-        private ClusterMember _admin;
+        private ClusterMember _clusterMember;
         private ClusterMember _clusterMemberAdmin;
 
         public SilencedQQEventArgs() { }
@@ -807,18 +807,18 @@ namespace ValdaRio.Framework.SDK
             }
         }
         /// <summary>
-        /// This is backed by _admin and is separate from ClusterMemberAdmin, which uses
+        /// This is backed by _clusterMember and is separate from ClusterMemberAdmin, which uses
         /// _clusterMemberAdmin.
         /// </summary>
         public ClusterMember ClusterMember
         {
             get
             {
-                return this._admin;
+                return this._clusterMember;
             }
             set
             {
-                this._admin = value;
+                this._clusterMember = value;
             }
         }
         public ClusterMember ClusterMemberAdmin
@@ -899,10 +899,6 @@ namespace ValdaRio.Framework.SDK
                 this._clusterMember = value;
             }
         }
-        /// <summary>
-        /// The backing fields here are crossed compared with the invite event: ClusterMemberAdmin
-        /// is stored in _admin, and ClusterMember in _clusterMember.
-        /// </summary>
         public ClusterMember ClusterMemberAdmin
         {
             get
@@ -919,7 +915,7 @@ namespace ValdaRio.Framework.SDK
     public class RejectJoinClusterQQEventArgs : QQEventArgs
     {
         private Cluster _cluster;
-        private ClusterMember _member;
+        private ClusterMember _clusterMemberAdmin;
         private string _message;
 
         public RejectJoinClusterQQEventArgs() { }
@@ -936,18 +932,17 @@ namespace ValdaRio.Framework.SDK
             }
         }
         /// <summary>
-        /// This is stored in _member but exposed as ClusterMemberAdmin. This event has no
-        /// ClusterMember property.
+        /// This event has no ClusterMember property.
         /// </summary>
         public ClusterMember ClusterMemberAdmin
         {
             get
             {
-                return this._member;
+                return this._clusterMemberAdmin;
             }
             set
             {
-                this._member = value;
+                this._clusterMemberAdmin = value;
             }
         }
         public string Message
