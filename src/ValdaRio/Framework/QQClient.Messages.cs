@@ -196,7 +196,7 @@ namespace ValdaRio.Framework
         }
 
         /// <summary>
-        /// Each fragment in the request request builds; the reply's second byte is its result.
+        /// Sends each fragment in the packet that request builds; the reply's second byte is its result.
         /// </summary>
         string SendGroupFragments(List<byte[]> fragments, Func<ClusterIM, PacketBase> request)
         {
