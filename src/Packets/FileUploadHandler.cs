@@ -112,14 +112,14 @@ namespace Packets
             // protobuf body length, then a fixed-size block that is skipped, then the sub-command
             // byte, then the body. Reordering these reads shifts every later field.
             UInt32 num1 = binaryPacket2.ReadUInt32();
-            UInt32 num2 = binaryPacket2.ReadUInt32();
+            UInt32 bodyLength = binaryPacket2.ReadUInt32();
             Byte[] buffer = binaryPacket2.ReadBytesOrEmpty((UInt32)ConstantPool.GetInt32(17013));
             this.SubCmd = binaryPacket2.ReadByte();
-            Byte[] proto = binaryPacket2.ReadBytesOrEmpty(num2);
-            // The protobuf body is exactly the num2 bytes read above. If it cannot be parsed into
+            Byte[] proto = binaryPacket2.ReadBytesOrEmpty(bodyLength);
+            // The protobuf body is exactly the bodyLength bytes read above. If it cannot be parsed into
             // a reply, RetCode is left unset and no confirmation is built.
-            UploadResponse _SubC9 = Serializer.Deserialize<UploadResponse>(new MemoryStream(proto));
-            if (_SubC9 == null) return;
+            UploadResponse response = Serializer.Deserialize<UploadResponse>(new MemoryStream(proto));
+            if (response == null) return;
             String UrlPath;
             HttpWebClient webClient;
             // The sub-command chooses which reply block drives the upload: Target here, AltTarget
@@ -128,21 +128,21 @@ namespace Packets
             {
                 // Uploads only when the server reports that the file is not already stored and has
                 // supplied a token. Otherwise the code goes straight to building the confirmation.
-                if (!_SubC9.Target.Exists && _SubC9.Target.token != null)
+                if (!response.Target.Exists && response.Target.token != null)
                 {
                     // The token is rendered as hex with no separator and uppercased when placed in
                     // the URL.
-                    String strToken = Util.ToHex(_SubC9.Target.token, "", StringResolver.Resolve(47360));
+                    String strToken = Util.ToHex(response.Target.token, "", StringResolver.Resolve(47360));
                     // Tries each offered server in turn. A throwing attempt moves on to the next
                     // address, and the first attempt that does not throw ends the loop. If every
                     // server fails, the confirmation below is still built.
-                    for (int i = ConstantPool.GetInt32(17021); i < _SubC9.Target.ip.LongLength; i += ConstantPool.GetInt32(17053))
+                    for (int i = ConstantPool.GetInt32(17021); i < response.Target.ip.LongLength; i += ConstantPool.GetInt32(17053))
                     {
                         try
                         {
                             String strURI = StringResolver.Resolve(328218);
                             object[] obj = new object[ConstantPool.GetInt32(17025)];
-                            obj[ConstantPool.GetInt32(17029)] = new IPAddress(_SubC9.Target.ip[i]);
+                            obj[ConstantPool.GetInt32(17029)] = new IPAddress(response.Target.ip[i]);
                             obj[ConstantPool.GetInt32(17033)] = strToken.ToUpper();
                             obj[ConstantPool.GetInt32(17037)] = c.Size;
                             obj[ConstantPool.GetInt32(17041)] = client.User.QQ;
@@ -152,7 +152,7 @@ namespace Packets
                             {
                                 webClient.Timeout = ConstantPool.GetInt32(17049);
                                 webClient.Headers.Add(StringResolver.Resolve(328444), StringResolver.Resolve(328465));
-                                Byte[] result = webClient.UploadData(new Uri(UrlPath), StringResolver.Resolve(33224), c.FileData);
+                                webClient.UploadData(new Uri(UrlPath), StringResolver.Resolve(33224), c.FileData);
                             }
                         }
                         catch (Exception ex)
@@ -171,16 +171,16 @@ namespace Packets
                 binaryPacket.WriteBlob(Encoding.UTF8.GetBytes(c.FileName));
                 binaryPacket.WriteUInt8((Byte)ConstantPool.GetInt32(17069));
                 binaryPacket.WriteUInt16((UInt16)ConstantPool.GetInt32(17073));
-                binaryPacket.Write(_SubC9.Target.FileIndex);
+                binaryPacket.Write(response.Target.FileIndex);
                 binaryPacket.WriteUInt8((Byte)ConstantPool.GetInt32(17077));
                 binaryPacket.WriteUInt16((UInt16)ConstantPool.GetInt32(17081));
                 // Indexes the reply's ip array directly, whichever server took the upload. The
                 // reply must carry at least that many entries, or this throws.
-                binaryPacket.Write((UInt32)_SubC9.Target.ip[ConstantPool.GetInt32(17085)]);
+                binaryPacket.Write((UInt32)response.Target.ip[ConstantPool.GetInt32(17085)]);
                 binaryPacket.WriteUInt8((Byte)ConstantPool.GetInt32(17089));
                 binaryPacket.WriteUInt16((UInt16)ConstantPool.GetInt32(17093));
                 // Same rule for the port array.
-                binaryPacket.Write((UInt32)_SubC9.Target.port[ConstantPool.GetInt32(17097)]);
+                binaryPacket.Write((UInt32)response.Target.port[ConstantPool.GetInt32(17097)]);
                 Byte[] marker1 = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(17101));
                 ConstantPool.InitializeArray(marker1, 17105);
                 binaryPacket.Write(marker1);
@@ -199,16 +199,12 @@ namespace Packets
                 Byte[] marker2 = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(17151));
                 ConstantPool.InitializeArray(marker2, 17155);
                 binaryPacket3.Write(marker2);
-                // binaryPacket4 and binaryPacket5 refer to the same buffer as binaryPacket3, so
-                // these writes land in binaryPacket3 in the order shown.
-                ByteBuffer binaryPacket4 = binaryPacket3;
-                UInt32 CheckSum2 = _SubC9.Target.FileIndex;
-                binaryPacket4.WriteString(CheckSum2.ToString(StringResolver.Resolve(325711)));
-                ByteBuffer binaryPacket5 = binaryPacket3;
+                UInt32 fileIndex = response.Target.FileIndex;
+                binaryPacket3.WriteString(fileIndex.ToString(StringResolver.Resolve(325711)));
                 // Casting the Int64 address to UInt32 keeps only its low 32 bits, so 0x100000001
                 // becomes 1.
-                UInt32 CheckSum3 = (UInt32)(_SubC9.Target.ip[ConstantPool.GetInt32(17165)]);
-                binaryPacket5.WriteString(CheckSum3.ToString(StringResolver.Resolve(325711)));
+                UInt32 address = (UInt32)(response.Target.ip[ConstantPool.GetInt32(17165)]);
+                binaryPacket3.WriteString(address.ToString(StringResolver.Resolve(325711)));
                 Byte[] marker3 = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(17169));
                 ConstantPool.InitializeArray(marker3, 17173);
                 binaryPacket3.Write(marker3);
@@ -226,18 +222,18 @@ namespace Packets
             }
             if (SubCmd == ConstantPool.GetInt32(17214))
             {
-                if (_SubC9.AltTarget.token != null)
+                if (response.AltTarget.token != null)
                 {
-                    String strToken = Util.ToHex(_SubC9.AltTarget.token, "", StringResolver.Resolve(47360));
+                    String strToken = Util.ToHex(response.AltTarget.token, "", StringResolver.Resolve(47360));
                     // Same retry loop as above, but the URL carries the file's MD5 in hex instead
                     // of the account number.
-                    for (int i = ConstantPool.GetInt32(17218); i < _SubC9.AltTarget.ip.LongLength; i += ConstantPool.GetInt32(17246))
+                    for (int i = ConstantPool.GetInt32(17218); i < response.AltTarget.ip.LongLength; i += ConstantPool.GetInt32(17246))
                     {
                         try
                         {
                             String strURI = StringResolver.Resolve(328482);
                             object[] obj = new object[ConstantPool.GetInt32(17222)];
-                            obj[ConstantPool.GetInt32(17226)] = new IPAddress(_SubC9.AltTarget.ip[i]);
+                            obj[ConstantPool.GetInt32(17226)] = new IPAddress(response.AltTarget.ip[i]);
                             obj[ConstantPool.GetInt32(17230)] = strToken.ToUpper();
                             obj[ConstantPool.GetInt32(17234)] = c.Size;
                             obj[ConstantPool.GetInt32(17238)] = Util.ToHex(c.Md5, "", StringResolver.Resolve(47360));
@@ -248,7 +244,7 @@ namespace Packets
                                 webClient.Headers.Add(StringResolver.Resolve(328444), StringResolver.Resolve(328465));
                                 // Waits for the upload, as above, so a failure moves on to the next
                                 // address and the confirmation follows a finished upload.
-                                Byte[] result = webClient.UploadData(new Uri(UrlPath), StringResolver.Resolve(33224), c.FileData);
+                                webClient.UploadData(new Uri(UrlPath), StringResolver.Resolve(33224), c.FileData);
                             }
                         }
                         catch (Exception ex)
