@@ -95,9 +95,9 @@ namespace Packets
             //构造消息内容（该数据包将被压缩发送）
             ByteBuffer package = new ByteBuffer();
             //添加数据包固定
-            ByteBuffer a1 = package.Write(CurrentUser.QQ);
+            package.Write(CurrentUser.QQ);
             //接收者QQ
-            ByteBuffer a2 = package.Write(Receive);
+            package.Write(Receive);
             // Only Friend, Discussion and Mobile write a prefix here. Other types go straight on
             // to the packet type.
             switch (MsgType)
@@ -105,36 +105,36 @@ namespace Packets
                 case Layer.Friend:
                     byte[] head = ByteArrayFactory.CreateArray(ConstantPool.GetValue(15366));
                     ConstantPool.FillArray(head, 15370);
-                    ByteBuffer a3 = package.Write(head);
+                    package.Write(head);
                     break;
                 case Layer.Discussion:
                 case Layer.Mobile:
-                    ByteBuffer a5 = package.Write((uint)ConstantPool.GetValue(15388));
+                    package.Write((uint)ConstantPool.GetValue(15388));
                     break;
             }
             // Sender and receiver are written a second time after the packet type.
-            ByteBuffer a7 = package.Write(TransferConstants.PacketType);
-            ByteBuffer a8 = package.Write(CurrentUser.QQ);
-            ByteBuffer a9 = package.Write(Receive);
+            package.Write(TransferConstants.PacketType);
+            package.Write(CurrentUser.QQ);
+            package.Write(Receive);
 
             //构建加密密钥
-            ByteBuffer b = new ByteBuffer();
+            ByteBuffer keySource = new ByteBuffer();
             //接受信息的QQ
-            ByteBuffer c = b.Write(Receive);
+            keySource.Write(Receive);
             //使用SessionKey
-            ByteBuffer b2 = b.Write(CurrentUser.SessionKey);
+            keySource.Write(CurrentUser.SessionKey);
             //使用MD5生成密钥
-            byte[] d = System.Security.Cryptography.MD5.Create().ComputeHash(b.ToByteArray());
+            byte[] key = System.Security.Cryptography.MD5.Create().ComputeHash(keySource.ToByteArray());
             //添加消息加密密钥
-            ByteBuffer a0 = package.Write(d);
+            package.Write(key);
             //添加消息类型
-            ByteBuffer a10 = package.Write((ushort)MsgType);
+            package.Write((ushort)MsgType);
             //添加包体版本
-            ByteBuffer b3 = package.Write(PacketBase.GetBodyVersion());
+            package.Write(PacketBase.GetBodyVersion());
             //添加当前时间
-            ByteBuffer av = package.Write(DateTime.Now);
+            package.Write(DateTime.Now);
             //添加固定值
-            ByteBuffer a11 = package.Write((ushort)ConstantPool.GetValue(15392));
+            package.Write((ushort)ConstantPool.GetValue(15392));
 
             // Discussion and Mobile have no case here, so their payload ends with the fixed ushort
             // above.
@@ -148,45 +148,45 @@ namespace Packets
                     // CreateArray returned.
                     friendHead[ConstantPool.GetValue(15412)] = (byte)ConstantPool.GetValue(15416);
                     friendHead[ConstantPool.GetValue(15420)] = (byte)ConstantPool.GetValue(15424);
-                    ByteBuffer a12 = package.Write(friendHead);
+                    package.Write(friendHead);
                     //添加消息内容
-                    ByteBuffer a12b = package.WriteBlob(Message.MessageBytes);
+                    package.WriteBlob(Message.MessageBytes);
                     // A fixed trailing block follows the friend message blob.
-                    ByteBuffer a12c = package.Write(ByteArrayFactory.CreateArray(ConstantPool.GetValue(15428)));
+                    package.Write(ByteArrayFactory.CreateArray(ConstantPool.GetValue(15428)));
                     break;
                 //临时会话消息
                 case Layer.TempSession:
                     // The temporary-session body holds no message text, only a block, the receiver
                     // again and a fixed uint.
-                    ByteBuffer a13 = package.Write(ByteArrayFactory.CreateArray(ConstantPool.GetValue(15432)));
-                    ByteBuffer a14 = package.Write(Receive);
-                    ByteBuffer a15 = package.Write((uint)ConstantPool.GetValue(15436));
+                    package.Write(ByteArrayFactory.CreateArray(ConstantPool.GetValue(15432)));
+                    package.Write(Receive);
+                    package.Write((uint)ConstantPool.GetValue(15436));
                     break;
                 //群消息
                 case Layer.Group:
                     //添加未知字段
-                    ByteBuffer a16 = package.Write(ByteArrayFactory.CreateArray(ConstantPool.GetValue(15440)));
+                    package.Write(ByteArrayFactory.CreateArray(ConstantPool.GetValue(15440)));
 
                     //添加分包数量
-                    ByteBuffer a17 = package.Write(Message.TotalFragments);
+                    package.Write(Message.TotalFragments);
                     //添加当前分包索引
-                    ByteBuffer a18 = package.Write(Message.FragmentSequence);
+                    package.Write(Message.FragmentSequence);
 
                     //添加序号
-                    ByteBuffer a19 = package.Write(NextSequence());
+                    package.Write(NextSequence());
                     //添加未知字段
-                    ByteBuffer a20 = package.Write((byte)ConstantPool.GetValue(15444));
+                    package.Write((byte)ConstantPool.GetValue(15444));
                     //添加未知内容
                     byte[] fontHead = ByteArrayFactory.CreateArray(ConstantPool.GetValue(15448));
                     // The pool fills this block before it is written, so it is never sent as bare
                     // CreateArray output.
                     ConstantPool.FillArray(fontHead, 15452);
-                    ByteBuffer a21 = package.Write(fontHead);
+                    package.Write(fontHead);
 
                     //添加当前时间
-                    ByteBuffer a22 = package.Write(DateTime.Now);
+                    package.Write(DateTime.Now);
                     //添加消息ID
-                    ByteBuffer a23 = package.Write(MessageId);
+                    package.Write(MessageId);
 
                     // The default is stored in the property, so later builds on this instance
                     // reuse it.
@@ -199,10 +199,10 @@ namespace Packets
                     {
                         byte[] ipFlag = ByteArrayFactory.CreateArray(ConstantPool.GetValue(15461));
                         ConstantPool.FillArray(ipFlag, 15465);
-                        ByteBuffer a24 = package.Write(ipFlag);
+                        package.Write(ipFlag);
                     }
                     // Group text is written with Write, not WriteBlob as in the friend case.
-                    ByteBuffer a25 = package.Write(Message.MessageBytes);
+                    package.Write(Message.MessageBytes);
                     break;
             }
 
