@@ -137,8 +137,8 @@ namespace Packets
         public override byte[] BuildPayload()
         {
             var c = new ByteBuffer();
-            var qq = c.Write(CurrentUser.QQ);
-            var receive = c.Write(Receive);
+            c.Write(CurrentUser.QQ);
+            c.Write(Receive);
             // For one message type a prefix follows the two ids, and which of two prefixes is used
             // depends on whether ExternalId is above a threshold.
             if ((ushort)MsgType == ConstantPool.GetInt(15712))
@@ -147,53 +147,53 @@ namespace Packets
                 {
                     byte[] longIdPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15720));
                     ConstantPool.FillArray(longIdPrefix, 15724);
-                    var longIdBuffer = c.Write(longIdPrefix);
+                    c.Write(longIdPrefix);
                 }
                 else
                 {
                     byte[] shortIdPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15738));
                     ConstantPool.FillArray(shortIdPrefix, 15742);
-                    var shortIdBuffer = c.Write(shortIdPrefix);
+                    c.Write(shortIdPrefix);
                 }
             }
             // TokenAE and Token must be set before building and are written as blobs in this
             // order.
-            var tokenAe = c.WriteBlob(TokenAE);
-            var token = c.WriteBlob(Token);
-            var b = c.Write(TransferConstants.PacketType);
-            var _QQ = c.Write(CurrentUser.QQ);
-            var _receive = c.Write(Receive);
+            c.WriteBlob(TokenAE);
+            c.WriteBlob(Token);
+            c.Write(TransferConstants.PacketType);
+            c.Write(CurrentUser.QQ);
+            c.Write(Receive);
             // The digest is MD5 over Receive followed by the session key; changing that order
             // changes the hash.
             var buffer2 = new ByteBuffer();
-            var buffer5 = buffer2.Write(Receive);
-            var buffer6 = buffer2.Write(CurrentUser.SessionKey);
-            var buffer7 = MD5.Create().ComputeHash(buffer2.ToByteArray());
-            var md5 = c.Write(buffer7);
-            var msgType = c.Write((ushort)MsgType);
+            buffer2.Write(Receive);
+            buffer2.Write(CurrentUser.SessionKey);
+            var digest = MD5.Create().ComputeHash(buffer2.ToByteArray());
+            c.Write(digest);
+            c.Write((ushort)MsgType);
             // A new sequence number is taken on every build, so building the same request twice
             // uses two numbers.
-            var sequence = c.Write(PacketBase.NextSequence());
-            var time = c.Write(DateTime.Now);
+            c.Write(PacketBase.NextSequence());
+            c.Write(DateTime.Now);
             // Content is appended only for one message type; other types end after the timestamp
             // and carry no text.
             if ((ushort)MsgType == ConstantPool.GetInt(15756))
             {
                 byte[] contentPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15760));
                 ConstantPool.FillArray(contentPrefix, 15764);
-                var contentHeader = c.Write(contentPrefix);
+                c.Write(contentPrefix);
                 buffer2 = new ByteBuffer();
                 byte[] bodyPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15776));
                 ConstantPool.FillArray(bodyPrefix, 15780);
-                var buffer10 = buffer2.Write(bodyPrefix);
+                buffer2.Write(bodyPrefix);
                 // This takes its own DateTime.Now reading, so it can differ slightly from the
                 // outer timestamp.
-                var otherTime = buffer2.Write(DateTime.Now);
+                buffer2.Write(DateTime.Now);
                 // Going through int and back to uint wraps on overflow in an unchecked context
                 // instead of throwing.
                 int num = (int)messageCounter + ConstantPool.GetInt(15789);
                 messageCounter = (uint)num;
-                var curTime = buffer2.Write((uint)num);
+                buffer2.Write((uint)num);
                 // A missing font style is replaced by a default and stored on the request, so
                 // later builds reuse it.
                 if (FontStyle == null)
@@ -203,8 +203,8 @@ namespace Packets
                 FontStyle.WriteTo(buffer2);
                 // Message must not be null for this type; its bytes follow the font style
                 // directly.
-                var msgContent = buffer2.Write(Message.MessageBytes);
-                var content = c.Write(buffer2.ToByteArray());
+                buffer2.Write(Message.MessageBytes);
+                c.Write(buffer2.ToByteArray());
             }
             return c.ToByteArray();
         }
