@@ -14,22 +14,20 @@ namespace Packets
 		public override byte[] BuildPayload()
 		{
 			ByteBuffer c = new ByteBuffer();
-			ByteBuffer d = c;
-			byte[] e = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15606));
-			ConstantPool.FillArray(e, 15610);
-			ByteBuffer f = d.Write(e);
-			ByteBuffer g = c.Write(TransferConstants.MinChunkSize);
-			ByteBuffer h = c.Write(TransferConstants.SessionId);
-			ByteBuffer i = c.Write(TransferConstants.TimeoutMs);
-			ByteBuffer m = c.WriteBlob(CurrentUser.bufSigPic);
-			ByteBuffer n = c.WriteUInt8((byte)ConstantPool.GetInt(15621));
-			ByteBuffer r = c.WriteBlob(CurrentUser.x0836x20Bytes2);
-			ByteBuffer s = c.WriteUInt8((byte)ConstantPool.GetInt(15625));
-			ByteBuffer w = c.WriteBlob(CurrentUser.x0836x20Bytes12);
-			ByteBuffer x = c;
-			byte[] y = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15629));
-			ConstantPool.FillArray(y, 15633);
-			ByteBuffer z = x.Write(y);
+			byte[] prefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15606));
+			ConstantPool.FillArray(prefix, 15610);
+			c.Write(prefix);
+			c.Write(TransferConstants.MinChunkSize);
+			c.Write(TransferConstants.SessionId);
+			c.Write(TransferConstants.TimeoutMs);
+			c.WriteBlob(CurrentUser.bufSigPic);
+			c.WriteUInt8((byte)ConstantPool.GetInt(15621));
+			c.WriteBlob(CurrentUser.x0836x20Bytes2);
+			c.WriteUInt8((byte)ConstantPool.GetInt(15625));
+			c.WriteBlob(CurrentUser.x0836x20Bytes12);
+			byte[] suffix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15629));
+			ConstantPool.FillArray(suffix, 15633);
+			c.Write(suffix);
 			return PacketCipher.Encrypt(c.ToByteArray(), CurrentUser.x0836key3);
 		}
 

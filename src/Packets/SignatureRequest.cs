@@ -30,11 +30,10 @@ namespace Packets
 		public override byte[] BuildPayload()
 		{
 			ByteBuffer c = new ByteBuffer();
-			ByteBuffer d = c;
-			byte[] e = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15688));
-			ConstantPool.FillArray(e, 15692);
-			ByteBuffer f = d.Write(e);
-			ByteBuffer j = c.WriteBlob(Util.ToBytes(Signature));
+			byte[] prefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15688));
+			ConstantPool.FillArray(prefix, 15692);
+			c.Write(prefix);
+			c.WriteBlob(Util.ToBytes(Signature));
 			return c.ToByteArray();
 		}
 	}
