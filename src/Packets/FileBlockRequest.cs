@@ -3,13 +3,13 @@ namespace Packets
 {
     internal sealed class FileBlockRequest : RequestPacket
     {
-        private ByteBuffer jceStructSender;
+        private ByteBuffer fileData;
         private uint fileId;
         private ushort blockId;
         private uint blockSize;
         public FileBlockRequest(QQClient c, ByteBuffer d) : base(c, (StatusCode)ConstantPool.GetInt32(14077), ConstantPool.GetInt32(14081) != 0)
         {
-            jceStructSender = d;
+            fileData = d;
         }
 
         public uint FileIndex
@@ -35,7 +35,7 @@ namespace Packets
         /// </summary>
         public override byte[] BuildPayload()
         {
-            return new ByteBuffer().Write(BlockIndex).Write(jceStructSender.ReadBytesOrEmpty(BlockSize)).ToByteArray();
+            return new ByteBuffer().Write(BlockIndex).Write(fileData.ReadBytesOrEmpty(BlockSize)).ToByteArray();
         }
         /// <summary>
         /// The header is FileIndex, then the session token as a blob. Set FileIndex before

@@ -11,7 +11,7 @@ namespace Packets
 		private Byte[] __sendBuffer;
 		private Socket __socket;
 		protected ErrorCallback handler;
-		private Int32 __sending;
+		private Int32 __offset;
 		/// <summary>
 		/// Starts the handler.
 		/// </summary>
@@ -81,7 +81,7 @@ namespace Packets
 		protected Int32 GetOffset()
 		{
 			// The offset starts at 0 and changes only through SetOffset.
-			return this.__sending;
+			return this.__offset;
 		}
 
 		/// <summary>
@@ -90,7 +90,7 @@ namespace Packets
 		/// <param name="offset">The offset.</param>
 		protected void SetOffset(Int32 offset)
 		{
-			this.__sending = offset;
+			this.__offset = offset;
 		}
 	}
 }
