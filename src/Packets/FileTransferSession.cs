@@ -192,7 +192,7 @@ namespace Packets
             sock.SendPacket(p);
             // The outcome is read from succeeded, which only OnConnectionFailed and the final
             // status packet change; after a timeout it keeps the value given in the constructor.
-            Boolean done = this.reset.WaitOne(timeout);
+            this.reset.WaitOne(timeout);
             // The transfer is over, whatever its outcome, so its connection and event are released.
             this.connection.Disconnect();
             this.reset.Close();
@@ -258,13 +258,13 @@ namespace Packets
                 new EventHandler<PacketEventArgs<InboundPacket, PacketBase>>(this.OnPacketReceived);
             this.connection.Resend +=
                 new EventHandler<PacketEventArgs<InboundPacket, PacketBase>>(this.OnConnectionFailed);
-            Boolean done = this.connection.Connect(c);
+            this.connection.Connect(c);
         }
 
         private void OnConnectionFailed(Object c, PacketEventArgs<InboundPacket, PacketBase> d)
         {
             this.succeeded = ConstantPool.GetInt32(11152) != 0;
-            Boolean isReset = this.reset.Set();
+            this.reset.Set();
         }
 
         private void OnPacketReceived(Object c, PacketEventArgs<InboundPacket, PacketBase> d)
@@ -359,7 +359,7 @@ namespace Packets
                 {
                     // The final status sets the result flag and releases the wait in ReceiveFile.
                     this.succeeded = ConstantPool.GetInt32(11184) != 0;
-                    Boolean isReset = this.reset.Set();
+                    this.reset.Set();
                     break;
                 }
             }

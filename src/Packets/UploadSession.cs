@@ -144,7 +144,7 @@ namespace Packets
             SendNextChunk();
             // The wait result is not used. Only completed decides the outcome, so a timeout closes
             // the socket and returns null.
-            bool signaled = reset.WaitOne(timeout);
+            reset.WaitOne(timeout);
             socket.Close();
             if (completed)
             {
@@ -185,7 +185,7 @@ namespace Packets
                 return;
             }
             receiveBuffer.Initialize();
-            IAsyncResult receiveResult = target.BeginReceive(receiveBuffer, 0, receiveBuffer.Length, SocketFlags.None, new AsyncCallback(OnReceive), target);
+            target.BeginReceive(receiveBuffer, 0, receiveBuffer.Length, SocketFlags.None, new AsyncCallback(OnReceive), target);
         }
 
         private void OnReceive(IAsyncResult result)
@@ -211,7 +211,7 @@ namespace Packets
                 {
                     // Set before Set() so UploadFile sees it once woken.
                     completed = true;
-                    bool signaled = reset.Set();
+                    reset.Set();
                 }
             }
             BeginReceive(socket);
@@ -237,7 +237,7 @@ namespace Packets
                 // The request body starts with UserKey, the file hash in hex and the file size,
                 // followed by the raw chunk bytes.
                 byte[] data = new ByteBuffer().WriteString(header).Write(chunk).ToByteArray();
-                IAsyncResult sendResult = socket.BeginSend(data, 0, data.Length, SocketFlags.None,new AsyncCallback(OnSend), null);
+                socket.BeginSend(data, 0, data.Length, SocketFlags.None,new AsyncCallback(OnSend), null);
             }
         }
 
@@ -248,7 +248,7 @@ namespace Packets
                 if (!socket.Connected)
                     return;
 
-                int sent = socket.EndSend(result);
+                socket.EndSend(result);
             }
         }
     }
