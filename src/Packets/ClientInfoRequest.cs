@@ -13,11 +13,11 @@ namespace Packets
 
         public override byte[] BuildPayload()
         {
-            byte[] writerEncode = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(14654));
-            writerEncode[ConstantPool.GetInt32(14658)] = (byte)ConstantPool.GetInt32(14662);
-            writerEncode[ConstantPool.GetInt32(14666)] = (byte)ConstantPool.GetInt32(14670);
+            byte[] payload = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(14654));
+            payload[ConstantPool.GetInt32(14658)] = (byte)ConstantPool.GetInt32(14662);
+            payload[ConstantPool.GetInt32(14666)] = (byte)ConstantPool.GetInt32(14670);
 
-            return writerEncode;
+            return payload;
         }
     }
 }

@@ -12,8 +12,8 @@ namespace Packets
         }
         #endregion
 
-        #region public byte SerchType + byte
-        public byte SerchType
+        #region public byte SearchType + byte
+        public byte SearchType
         {
             get
             {
