@@ -37,25 +37,25 @@ namespace Packets
 		{
 			var buf2 = new ByteBuffer(Data);
 			var serviceType = buf2.ReadByte();
-			var ugly = buf2.ReadBytesOrEmpty((uint)ConstantPool.GetInt(15827));
+			buf2.ReadBytesOrEmpty((uint)ConstantPool.GetInt(15827));
 
 			var length = buf2.ReadUInt16();
 			var table = new Hashtable();
 			Result = new List<string>();
 			while (buf2.HasRemaining)
 			{
-				var buf3 = Encoding.UTF8.GetString(buf2.ReadBlob());
-				Result.Add(buf3);
+				var entry = Encoding.UTF8.GetString(buf2.ReadBlob());
+				Result.Add(entry);
                 // Each string is split into a key and a value; only splits with the expected part
                 // count are kept, and the first occurrence of a key wins over later duplicates.
-                var key = buf3.Split(StringResolver.GetString(32262).ToCharArray(), ConstantPool.GetInt(15831), (StringSplitOptions)ConstantPool.GetInt(15835));
-				if (key != null)
+                var pair = entry.Split(StringResolver.GetString(32262).ToCharArray(), ConstantPool.GetInt(15831), (StringSplitOptions)ConstantPool.GetInt(15835));
+				if (pair != null)
 				{
-                    if (StringArrayLength.GetLength(key) == ConstantPool.GetInt(15839))
+                    if (StringArrayLength.GetLength(pair) == ConstantPool.GetInt(15839))
 					{
-                        if (!table.ContainsKey(key[ConstantPool.GetInt(15843)]))
+                        if (!table.ContainsKey(pair[ConstantPool.GetInt(15843)]))
 						{
-							table.Add(key[ConstantPool.GetInt(15847)], key[ConstantPool.GetInt(15851)]);
+							table.Add(pair[ConstantPool.GetInt(15847)], pair[ConstantPool.GetInt(15851)]);
 						}
 					}
 				}

@@ -60,7 +60,7 @@ namespace Packets
         public override void OnReset()
         {
             var c = new ByteBuffer(Data);
-            var ugly = c.ReadUInt16();
+            c.ReadUInt16();
             var serviceType = c.ReadByte();
             ReplyCode = c.ReadByte();
             if (ReplyCode != 0)
