@@ -33,9 +33,9 @@ namespace Packets
 		/// </summary>
 		public override void OnReset()
 		{
-			ByteBuffer jce=new ByteBuffer(Data);
-			FileIndex = jce.ReadUInt32();
-			jce.ReadUInt32();
+			ByteBuffer reader=new ByteBuffer(Data);
+			FileIndex = reader.ReadUInt32();
+			reader.ReadUInt32();
 		}		
 	}	
 }

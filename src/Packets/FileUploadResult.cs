@@ -27,9 +27,9 @@ namespace Packets
         /// </summary>
         public override void OnReset()
         {
-            ByteBuffer jce=new ByteBuffer(Data);
-             FileIndex=jce.ReadUInt32();
-             Finished=jce.ReadUInt16();
+            ByteBuffer reader=new ByteBuffer(Data);
+             FileIndex=reader.ReadUInt32();
+             Finished=reader.ReadUInt16();
         }		
     }		
 }

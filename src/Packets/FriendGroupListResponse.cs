@@ -12,16 +12,16 @@ namespace Packets
 		public FriendGroupListResponse(QQClient c, PacketBase d, byte[] e) : base(c, d, e) {}		
 		public override void OnReset()
 		{
-            ByteBuffer jce=new ByteBuffer(Data);
+            ByteBuffer reader=new ByteBuffer(Data);
             // A fixed-length prefix and one byte come before the groups.
-            jce.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14101));
-            jce.ReadByte();
+            reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14101));
+            reader.ReadByte();
             // The list is replaced, not appended to, on each reply.
             CurrentUser.FriendGroups = new List<Group>();
             // Stops at the threshold, so a tail of that size is never parsed as a group.
-            while (jce.Remaining > (uint)ConstantPool.GetInt32(14105))
+            while (reader.Remaining > (uint)ConstantPool.GetInt32(14105))
             {
-                CurrentUser.FriendGroups.Add(new Group().ReadFriendGroup(jce.ReadBlob()));
+                CurrentUser.FriendGroups.Add(new Group().ReadFriendGroup(reader.ReadBlob()));
             }
 		}
 	}

@@ -18,8 +18,8 @@ namespace Packets
         /// </summary>
         public override void OnReset()
         {
-            ByteBuffer jce=new ByteBuffer(Data);
-             ReplyCode = jce.ReadByte();
+            ByteBuffer reader=new ByteBuffer(Data);
+             ReplyCode = reader.ReadByte();
         }
     }
 }
