@@ -130,7 +130,7 @@ namespace ValdaRio.Framework.Entities
                 // saves the last random colour.
                 if(this.RandColor)
                 {
-                    this.Color = ValdaRio.Framework.Utils.Util.GetRandomColor();
+                    this.Color = Util.GetRandomColor();
                 }
                 // The colour goes out as B, G, R, and ReadFrom reads it back in the same order.
                 bw.Write(this.color.B);//B
@@ -169,7 +169,7 @@ namespace ValdaRio.Framework.Entities
                 this.FontFlag = (FontFlag)reader.ReadByte();//字体风格
 
                 // Skips the seven fixed bytes that WriteTo emits after the style byte.
-                byte[] unk = reader.ReadBytesOrEmpty((uint)0x07);
+                byte[] unk = reader.ReadBytesOrEmpty(0x07);
                 byte fontNameLen = reader.ReadByte();//字体长度
                 this.FontName = reader.ReadStringOfLength(fontNameLen);//字体名称
 
@@ -188,7 +188,7 @@ namespace ValdaRio.Framework.Entities
         {
             try
             {
-                byte[] unk = reader.ReadBytesOrEmpty((uint)4);
+                byte[] unk = reader.ReadBytesOrEmpty(4);
                 byte dest = reader.ReadByte();
                 // One byte packs the style into the top 3 bits and the size into the low 5 (0–31).
                 // For example, 0x2C gives flag 1 and size 12.
@@ -201,9 +201,9 @@ namespace ValdaRio.Framework.Entities
 
                 byte unk2 = reader.ReadByte();
 
-                byte[] fontB = reader.ReadBytesOrEmpty((uint)9);
+                byte[] fontB = reader.ReadBytesOrEmpty(9);
                 // The name takes every remaining byte except the final one.
-                this.FontName = reader.ReadStringWithEncoding(reader.Length - reader.Position - (uint)1);
+                this.FontName = reader.ReadStringWithEncoding(reader.Length - reader.Position - 1);
                 byte unk3 = reader.ReadByte();
 
             }
