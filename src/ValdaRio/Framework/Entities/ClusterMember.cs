@@ -117,7 +117,7 @@ namespace ValdaRio.Framework.Entities
         public bool IsAdmin()
         {
             // Bit 0x02 of Role marks an admin; Role 0x06 is both admin and moderator.
-            return (Role & 0x02) == 0x02 ? true : false;
+            return (Role & 0x02) == 0x02;
         }
 
         internal byte Organization { get; set; }
@@ -138,7 +138,7 @@ namespace ValdaRio.Framework.Entities
         internal bool IsModerator()
         {
             // Bit 0x04 of Role, independent of the admin bit.
-            return (Role & 0x04) == 0x04 ? true : false;
+            return (Role & 0x04) == 0x04;
         }
     }
 
