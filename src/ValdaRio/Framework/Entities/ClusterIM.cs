@@ -54,7 +54,7 @@ namespace ValdaRio.Framework.Entities
                 SendTime = c.ReadDateTime();
                 c.ReadUInt32();
                 c.ReadUInt16();
-                byte[] x = c.ReadBytesOrEmpty(13);
+                c.ReadBytesOrEmpty(13);
                 // Fragment count and index here come from ConstantPool, not from the packet.
                 TotalFragments = (byte)ConstantPool.GetInt32(8810);
                 FragmentSequence = (byte)ConstantPool.GetInt32(8814);
@@ -69,18 +69,18 @@ namespace ValdaRio.Framework.Entities
                     {
                         // The wire face byte is one above the tag number, so 0x0F becomes
                         // [face:14]. BuildPackets adds the 1 back when sending.
-                        ByteBuffer ir = dr.Write(Encoding.Default.GetBytes(string.Format("[face:{0}]", c.ReadByte() - 1)));
+                        dr.Write(Encoding.Default.GetBytes(string.Format("[face:{0}]", c.ReadByte() - 1)));
                     }
                     else
                     {
-                        ByteBuffer ir = dr.Write(type);
+                        dr.Write(type);
                     }
                 }
                 // Non-face bytes are copied as they are, so the whole buffer is decoded as code
                 // page 936 (GBK). The ASCII face tags decode the same way.
                 Message = Encoding.GetEncoding(936).GetString(dr.ToByteArray());
                 //FontStyle包数据
-                var ir2 = FontStyle.ReadCompact(c);
+                FontStyle.ReadCompact(c);
             }
             catch (Exception ex)
             {
@@ -111,14 +111,14 @@ namespace ValdaRio.Framework.Entities
                 FragmentSequence = c.ReadByte();
                 MessageId = c.ReadUInt16();
 
-                byte[] len1 = c.ReadBytesOrEmpty(8);
-                byte[] len2 = c.ReadBytesOrEmpty(12);
+                c.ReadBytesOrEmpty(8);
+                c.ReadBytesOrEmpty(12);
 
                 SendTime = c.ReadDateTime();
                 uint 发送IP = c.ReadUInt32();
 
                 //FontStyle包数据
-                var fontStyle = FontStyle.ReadFrom(c);
+                FontStyle.ReadFrom(c);
                 Message = this.DecodeContent(c);
 
             }
@@ -150,14 +150,14 @@ namespace ValdaRio.Framework.Entities
                 FragmentSequence = c.ReadByte();
                 MessageId = c.ReadUInt16();
 
-                byte[] len1 = c.ReadBytesOrEmpty(8);
-                byte[] len2 = c.ReadBytesOrEmpty(12);
+                c.ReadBytesOrEmpty(8);
+                c.ReadBytesOrEmpty(12);
 
                 SendTime = c.ReadDateTime();
                 uint 发送IP2 = c.ReadUInt32();
 
                 //FontStyle包数据
-                var fontStyle = FontStyle.ReadFrom(c);
+                FontStyle.ReadFrom(c);
                 Message = this.DecodeContent(c);
             }
             catch (Exception ex)
@@ -226,7 +226,7 @@ namespace ValdaRio.Framework.Entities
                                     if (type2 == 0x00)
                                     {
                                         m = new ByteBuffer(m.ReadBlob());
-                                        byte[] x = m.ReadBytesOrEmpty(4);
+                                        m.ReadBytesOrEmpty(4);
                                         type = m.ReadByte();
                                         if (type == 0x00) builder.AppendFormat("[At:{0}]", m.ReadUInt32());
                                         if (type == 0x01) builder.Append("[AtAll]");
@@ -240,7 +240,7 @@ namespace ValdaRio.Framework.Entities
                             {
                                 ByteBuffer m2 = new ByteBuffer(data1);
                                 // Two bytes before the face number and four after it are skipped.
-                                byte[] x = m2.ReadBytesOrEmpty(2);
+                                m2.ReadBytesOrEmpty(2);
                                 builder.AppendFormat("[face:{0}]", m2.ReadByte());
                                 byte[] 类型 = m2.ReadBytesOrEmpty(4);
                                 break;
@@ -306,7 +306,7 @@ namespace ValdaRio.Framework.Entities
                                     }
                                     else
                                     {
-                                        byte[] data4 = m3.ReadBytesOrEmpty(len);
+                                        m3.ReadBytesOrEmpty(len);
                                     }
                                     // This is the loop's only exit: it stops after handling the
                                     // record whose type equals ConstantPool.GetInt32(8930).
@@ -417,7 +417,7 @@ namespace ValdaRio.Framework.Entities
                             // byte.Parse throws on values over 255 or on non-digits.
                             empty[1] = (byte)(byte.Parse(html.Groups[2].Value) + 1);
                             empty[2] = byte.Parse(html.Groups[3].Value);
-                            var ir0 = data.Write(empty);
+                            data.Write(empty);
                             continue;
                         }
                         Match weburl = Regex.Match(message[i], StringResolver.Resolve(55075), (RegexOptions)ConstantPool.GetInt32(9069));
@@ -434,8 +434,8 @@ namespace ValdaRio.Framework.Entities
                                 barray[1] = (byte)(buf.Length + 1);
                                 barray[2] = 0x00;
                                 barray[3] = 0x01;
-                                var ir0 = data.Write(barray);
-                                var ir1 = data.WriteBlob(buf);
+                                data.Write(barray);
+                                data.WriteBlob(buf);
 
                                 continue;
                             }
@@ -464,7 +464,7 @@ namespace ValdaRio.Framework.Entities
                                     msglist.Add(data.ToByteArray());
                                     data = new ByteBuffer();
                                 }
-                                var ir0 = data.Write(key);
+                                data.Write(key);
                                 continue;
                             }
                             // When the image yields no key, the segment is replaced in the
@@ -512,7 +512,7 @@ namespace ValdaRio.Framework.Entities
                                     msglist.Add(data.ToByteArray());
                                     data = new ByteBuffer();
                                 }
-                                var ir0 = data.Write(FileBody);
+                                data.Write(FileBody);
                                 continue;
                             }
                             // As with images, a file that yields no body is replaced in the
@@ -536,7 +536,7 @@ namespace ValdaRio.Framework.Entities
                             }
                             var atAllBody = new byte[ConstantPool.GetInt32(9205)];
                             ConstantPool.FillArray(atAllBody, 9209);
-                            var ir0 = data.Write(atAllBody);
+                            data.Write(atAllBody);
                             continue;
                         }
                         Match at = Regex.Match(message[i], StringResolver.Resolve(55245), (RegexOptions)ConstantPool.GetInt32(9245));
@@ -553,18 +553,18 @@ namespace ValdaRio.Framework.Entities
                                     // Once the body is built, the position returns to len and the
                                     // placeholder is overwritten with the number of bytes after
                                     // it. For a 30-byte body with len = 1, it becomes 27.
-                                    var atQQ = empty.Write((byte)0x00);
+                                    empty.Write((byte)0x00);
                                     var len = empty.Position;
-                                    var QQCode = empty.Write((ushort)0x0001);
-                                    var unknown0 = empty.Write((byte)0x01);
+                                    empty.Write((ushort)0x0001);
+                                    empty.Write((byte)0x01);
                                     // Uses the group card when it is non-blank, otherwise the
                                     // nickname.
-                                    var Nick = empty.WriteBlob(Encoding.UTF8.GetBytes(StringResolver.Resolve(44932) + (string.IsNullOrWhiteSpace(member.Card) ? member.Nick : member.Card)));
-                                    var unknown1 = empty.Write(new byte[] { 0x00, 0x01, 0x00, 0x05 });
-                                    var unknown2 = empty.Write(member.QQ);
-                                    var unknown3 = empty.Write((ushort)0x02);
+                                    empty.WriteBlob(Encoding.UTF8.GetBytes(StringResolver.Resolve(44932) + (string.IsNullOrWhiteSpace(member.Card) ? member.Nick : member.Card)));
+                                    empty.Write(new byte[] { 0x00, 0x01, 0x00, 0x05 });
+                                    empty.Write(member.QQ);
+                                    empty.Write((ushort)0x02);
                                     empty.Position = len;
-                                    var ir0 = empty.Write((ushort)(empty.Length - len - 2));
+                                    empty.Write((ushort)(empty.Length - len - 2));
                                 }
                             }
                             if (data.Position + empty.Length > 1000)
@@ -575,7 +575,7 @@ namespace ValdaRio.Framework.Entities
                             // An unknown member or cluster leaves the body empty, so the mention
                             // is dropped.
                             if (empty.Length <= 0) continue;
-                            var ir1 = data.Write(empty.ToByteArray());
+                            data.Write(empty.ToByteArray());
                             continue;
                         }
                     }
@@ -601,25 +601,25 @@ namespace ValdaRio.Framework.Entities
                             // Text element layout: 0x01, a ushort for what follows (n + 4), 0x01,
                             // a ushort n, then n UTF-8 bytes. For "hi", n = 2 and the outer length
                             // is 6.
-                            var ir5 = data.Write((byte)0x01);
-                            var ir6 = data.Write((ushort)(chartype.Position + 4));
-                            var ir7 = data.Write((byte)0x01);
-                            var ir8 = data.Write((ushort)chartype.Position);
-                            var ir9 = data.Write(chartype.ToByteArray());
+                            data.Write((byte)0x01);
+                            data.Write((ushort)(chartype.Position + 4));
+                            data.Write((byte)0x01);
+                            data.Write((ushort)chartype.Position);
+                            data.Write(chartype.ToByteArray());
                             msglist.Add(data.ToByteArray());
                             data = new ByteBuffer();
                             chartype = new ByteBuffer();
                             limit = 1000 - 6;
                         }
-                        var ir = chartype.Write(chare);
+                        chartype.Write(chare);
                     }
                     if (chartype.Position > 0)
                     {
-                        var ir0 = data.Write((byte)0x01);
-                        var ir1 = data.Write((ushort)(chartype.Position + 4));
-                        var ir2 = data.Write((byte)0x01);
-                        var ir3 = data.Write((ushort)chartype.Position);
-                        var ir4 = data.Write(chartype.ToByteArray());
+                        data.Write((byte)0x01);
+                        data.Write((ushort)(chartype.Position + 4));
+                        data.Write((byte)0x01);
+                        data.Write((ushort)chartype.Position);
+                        data.Write(chartype.ToByteArray());
                     }
                 }
                 // The last partial chunk is flushed here. An empty message array gives an empty
@@ -647,21 +647,21 @@ namespace ValdaRio.Framework.Entities
 
             byte[] array = ZlibStream.CompressString(c);
             var data0 = new ByteBuffer();
-            var data1 = data0.WriteUInt8(0x02);
-            var data2 = data0.Write(array);
+            data0.WriteUInt8(0x02);
+            data0.Write(array);
             byte[] RoutingHead = data0.ToByteArray();
 
             data0 = new ByteBuffer();
-            var data3 = data0.WriteUInt8(0x03);
-            var data4 = data0.WriteBlob(RoutingHead);
+            data0.WriteUInt8(0x03);
+            data0.WriteBlob(RoutingHead);
             var trailer = new byte[ConstantPool.GetInt32(9348)];
             ConstantPool.FillArray(trailer, 9352);
-            var data5 = data0.Write(trailer);
+            data0.Write(trailer);
             RoutingHead = data0.ToByteArray();
 
             data0 = new ByteBuffer();
-            var data6 = data0.WriteUInt8((byte)ConstantPool.GetInt32(9360));
-            var data7 = data0.WriteBlob(RoutingHead);
+            data0.WriteUInt8((byte)ConstantPool.GetInt32(9360));
+            data0.WriteBlob(RoutingHead);
 
             temp.Add(data0.ToByteArray());
             return temp;
