@@ -61,7 +61,7 @@ namespace ValdaRio.Framework.Entities
                 // The byte at Length - 21 gives the size of the trailing block. Content runs up to
                 // len bytes before the end, and the font style is read from what remains.
                 byte len = c.ReadByteAt(c.Length - 21);
-                ByteBuffer dr = new ByteBuffer();
+                ByteBuffer content = new ByteBuffer();
                 while (c.Position < c.Length - len)
                 {
                     byte type = c.ReadByte();
@@ -69,16 +69,16 @@ namespace ValdaRio.Framework.Entities
                     {
                         // The wire face byte is one above the tag number, so 0x0F becomes
                         // [face:14]. BuildPackets adds the 1 back when sending.
-                        dr.Write(Encoding.Default.GetBytes(string.Format("[face:{0}]", c.ReadByte() - 1)));
+                        content.Write(Encoding.Default.GetBytes(string.Format("[face:{0}]", c.ReadByte() - 1)));
                     }
                     else
                     {
-                        dr.Write(type);
+                        content.Write(type);
                     }
                 }
                 // Non-face bytes are copied as they are, so the whole buffer is decoded as code
                 // page 936 (GBK). The ASCII face tags decode the same way.
-                Message = Encoding.GetEncoding(936).GetString(dr.ToByteArray());
+                Message = Encoding.GetEncoding(936).GetString(content.ToByteArray());
                 //FontStyle包数据
                 FontStyle.ReadCompact(c);
             }
@@ -411,13 +411,13 @@ namespace ValdaRio.Framework.Entities
                                 msglist.Add(data.ToByteArray());
                                 data = new ByteBuffer();
                             }
-                            var empty = new byte[3];
-                            empty[0] = 0x03;
+                            var face = new byte[3];
+                            face[0] = 0x03;
                             // The face number gets +1, mirroring the -1 in ParseMessage.
                             // byte.Parse throws on values over 255 or on non-digits.
-                            empty[1] = (byte)(byte.Parse(html.Groups[2].Value) + 1);
-                            empty[2] = byte.Parse(html.Groups[3].Value);
-                            data.Write(empty);
+                            face[1] = (byte)(byte.Parse(html.Groups[2].Value) + 1);
+                            face[2] = byte.Parse(html.Groups[3].Value);
+                            data.Write(face);
                             continue;
                         }
                         Match weburl = Regex.Match(message[i], StringResolver.Resolve(55075), (RegexOptions)ConstantPool.GetInt32(9069));
@@ -444,17 +444,17 @@ namespace ValdaRio.Framework.Entities
                         if (img.Success)
                         {
                             byte[] key = null;
-                            var ave = new MediaUploadRequest(c);
-                            ave.SubCmd = 0x02;
-                            ave.ExternalId = ClusterId;
-                            ave.Uri = img.Groups[1].Value;
-                            if (ave.TryLoadFileData())
+                            var imageUpload = new MediaUploadRequest(c);
+                            imageUpload.SubCmd = 0x02;
+                            imageUpload.ExternalId = ClusterId;
+                            imageUpload.Uri = img.Groups[1].Value;
+                            if (imageUpload.TryLoadFileData())
                             {
-                                var work = c.SendAndReceive(ave, ConstantPool.GetInt32(9121));
-                                var ware = work as FileUploadHandler;
-                                if (ware != null && ware.RetCode != null)
+                                var reply = c.SendAndReceive(imageUpload, ConstantPool.GetInt32(9121));
+                                var uploadReply = reply as FileUploadHandler;
+                                if (uploadReply != null && uploadReply.RetCode != null)
                                 {
-                                    key = ware.RetCode;
+                                    key = uploadReply.RetCode;
                                 }
                             }
                             if (key != null)
@@ -501,8 +501,8 @@ namespace ValdaRio.Framework.Entities
                                 var cluster = user.Clusters.FirstOrDefault(x => x.ExternalId == ClusterId);
                                 if (cluster != null)
                                 {
-                                    var index = new FileTransferSession(c, cluster.ClusterId, file.Groups[1].Value);
-                                    FileBody = index.ReceiveFile(ConstantPool.GetInt32(9185));
+                                    var session = new FileTransferSession(c, cluster.ClusterId, file.Groups[1].Value);
+                                    FileBody = session.ReceiveFile(ConstantPool.GetInt32(9185));
                                 }
                             }
                             if (FileBody != null)
@@ -542,7 +542,7 @@ namespace ValdaRio.Framework.Entities
                         Match at = Regex.Match(message[i], StringResolver.Resolve(55245), (RegexOptions)ConstantPool.GetInt32(9245));
                         if (at.Success)
                         {
-                            var empty = new ByteBuffer();
+                            var mention = new ByteBuffer();
                             var cluster = c.User.Clusters.FirstOrDefault(x => x.ExternalId == ClusterId);
                             if (cluster != null)
                             {
@@ -553,33 +553,33 @@ namespace ValdaRio.Framework.Entities
                                     // Once the body is built, the position returns to len and the
                                     // placeholder is overwritten with the number of bytes after
                                     // it. For a 30-byte body with len = 1, it becomes 27.
-                                    empty.Write((byte)0x00);
-                                    var len = empty.Position;
-                                    empty.Write((ushort)0x0001);
-                                    empty.Write((byte)0x01);
+                                    mention.Write((byte)0x00);
+                                    var len = mention.Position;
+                                    mention.Write((ushort)0x0001);
+                                    mention.Write((byte)0x01);
                                     // Uses the group card when it is non-blank, otherwise the
                                     // nickname.
-                                    empty.WriteBlob(Encoding.UTF8.GetBytes(StringResolver.Resolve(44932) + (string.IsNullOrWhiteSpace(member.Card) ? member.Nick : member.Card)));
-                                    empty.Write(new byte[] { 0x00, 0x01, 0x00, 0x05 });
-                                    empty.Write(member.QQ);
-                                    empty.Write((ushort)0x02);
-                                    empty.Position = len;
-                                    empty.Write((ushort)(empty.Length - len - 2));
+                                    mention.WriteBlob(Encoding.UTF8.GetBytes(StringResolver.Resolve(44932) + (string.IsNullOrWhiteSpace(member.Card) ? member.Nick : member.Card)));
+                                    mention.Write(new byte[] { 0x00, 0x01, 0x00, 0x05 });
+                                    mention.Write(member.QQ);
+                                    mention.Write((ushort)0x02);
+                                    mention.Position = len;
+                                    mention.Write((ushort)(mention.Length - len - 2));
                                 }
                             }
-                            if (data.Position + empty.Length > 1000)
+                            if (data.Position + mention.Length > 1000)
                             {
                                 msglist.Add(data.ToByteArray());
                                 data = new ByteBuffer();
                             }
                             // An unknown member or cluster leaves the body empty, so the mention
                             // is dropped.
-                            if (empty.Length <= 0) continue;
-                            data.Write(empty.ToByteArray());
+                            if (mention.Length <= 0) continue;
+                            data.Write(mention.ToByteArray());
                             continue;
                         }
                     }
-                    var BlockCenter = message[i];
+                    var segment = message[i];
 
                     //纯文本信息生成
                     // A text element takes 6 bytes besides its text, so a chunk without room for
@@ -590,36 +590,36 @@ namespace ValdaRio.Framework.Entities
                         data = new ByteBuffer();
                     }
                     uint limit = 1000 - 6 - data.Position;
-                    var chartype = new ByteBuffer();
+                    var textBytes = new ByteBuffer();
                     // Text is measured one char, or one surrogate pair, at a time in UTF-8, so a
                     // split never falls inside one char's bytes.
-                    foreach (var item in Regex.Matches(BlockCenter, @"[\uD800-\uDBFF][\uDC00-\uDFFF]|[\s\S]").Cast<Match>())
+                    foreach (var item in Regex.Matches(segment, @"[\uD800-\uDBFF][\uDC00-\uDFFF]|[\s\S]").Cast<Match>())
                     {
-                        var chare = Encoding.UTF8.GetBytes(item.ToString());
-                        if (chartype.Position + chare.Length > limit)
+                        var charBytes = Encoding.UTF8.GetBytes(item.ToString());
+                        if (textBytes.Position + charBytes.Length > limit)
                         {
                             // Text element layout: 0x01, a ushort for what follows (n + 4), 0x01,
                             // a ushort n, then n UTF-8 bytes. For "hi", n = 2 and the outer length
                             // is 6.
                             data.Write((byte)0x01);
-                            data.Write((ushort)(chartype.Position + 4));
+                            data.Write((ushort)(textBytes.Position + 4));
                             data.Write((byte)0x01);
-                            data.Write((ushort)chartype.Position);
-                            data.Write(chartype.ToByteArray());
+                            data.Write((ushort)textBytes.Position);
+                            data.Write(textBytes.ToByteArray());
                             msglist.Add(data.ToByteArray());
                             data = new ByteBuffer();
-                            chartype = new ByteBuffer();
+                            textBytes = new ByteBuffer();
                             limit = 1000 - 6;
                         }
-                        chartype.Write(chare);
+                        textBytes.Write(charBytes);
                     }
-                    if (chartype.Position > 0)
+                    if (textBytes.Position > 0)
                     {
                         data.Write((byte)0x01);
-                        data.Write((ushort)(chartype.Position + 4));
+                        data.Write((ushort)(textBytes.Position + 4));
                         data.Write((byte)0x01);
-                        data.Write((ushort)chartype.Position);
-                        data.Write(chartype.ToByteArray());
+                        data.Write((ushort)textBytes.Position);
+                        data.Write(textBytes.ToByteArray());
                     }
                 }
                 // The last partial chunk is flushed here. An empty message array gives an empty
@@ -643,28 +643,28 @@ namespace ValdaRio.Framework.Entities
             // compressed bytes, then that as a blob after 0x03 with a fixed trailer, then that as
             // a blob after a constant type byte. This always yields exactly one packet, whatever
             // the size.
-            var temp = new List<byte[]>();
+            var packets = new List<byte[]>();
 
             byte[] array = ZlibStream.CompressString(c);
             var data0 = new ByteBuffer();
             data0.WriteUInt8(0x02);
             data0.Write(array);
-            byte[] RoutingHead = data0.ToByteArray();
+            byte[] inner = data0.ToByteArray();
 
             data0 = new ByteBuffer();
             data0.WriteUInt8(0x03);
-            data0.WriteBlob(RoutingHead);
+            data0.WriteBlob(inner);
             var trailer = new byte[ConstantPool.GetInt32(9348)];
             ConstantPool.FillArray(trailer, 9352);
             data0.Write(trailer);
-            RoutingHead = data0.ToByteArray();
+            inner = data0.ToByteArray();
 
             data0 = new ByteBuffer();
             data0.WriteUInt8((byte)ConstantPool.GetInt32(9360));
-            data0.WriteBlob(RoutingHead);
+            data0.WriteBlob(inner);
 
-            temp.Add(data0.ToByteArray());
-            return temp;
+            packets.Add(data0.ToByteArray());
+            return packets;
         }
 
         /// <summary>
