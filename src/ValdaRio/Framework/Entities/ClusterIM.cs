@@ -195,10 +195,10 @@ namespace ValdaRio.Framework.Entities
 
         /// <summary>
         /// Reads type-byte and blob pairs until the end of the buffer. Unknown types add nothing,
-        /// and since their blob is already consumed the stream stays aligned. cb turns on picture
+        /// and since their blob is already consumed the stream stays aligned. downloadPictures turns on picture
         /// download. On an exception, the text decoded so far is returned.
         /// </summary>
-        internal string DecodeContent(ByteBuffer c, bool cb = true)
+        internal string DecodeContent(ByteBuffer c, bool downloadPictures = true)
         {
             StringBuilder builder = new StringBuilder();
             try
@@ -259,7 +259,7 @@ namespace ValdaRio.Framework.Entities
                                     {
                                         string filename = m3.ReadStringOfLength(len);
                                         builder.AppendFormat("[Picture:{0}]", filename);
-                                        if (cb)
+                                        if (downloadPictures)
                                         {
                                             try
                                             {
@@ -385,10 +385,10 @@ namespace ValdaRio.Framework.Entities
         }
 
         //合并当前信息格式
-        internal static List<byte[]> BuildPackets(QQClient c, string[] message, uint ClusterId, bool cb = true)
+        internal static List<byte[]> BuildPackets(QQClient c, string[] message, uint ClusterId, bool parse = true)
         {
             // Each entry of message is one segment, tried in order as HTML face, web token, image,
-            // file, @all, mention, then plain text. With cb false, every segment is sent as plain
+            // file, @all, mention, then plain text. With parse false, every segment is sent as plain
             // text. Any exception ends the build, and the list then holds only the chunks already
             // flushed.
             var msglist = new List<byte[]>();
@@ -398,7 +398,7 @@ namespace ValdaRio.Framework.Entities
                 for (int i = 0; i < message.Length; i++)
                 {
                     //HTML元素生成
-                    if (cb)
+                    if (parse)
                     {
                         Match html = Regex.Match(message[i], StringResolver.Resolve(55026), (RegexOptions)ConstantPool.GetInt32(9020));
                         if (html.Success)
