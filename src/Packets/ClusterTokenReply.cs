@@ -35,7 +35,7 @@ namespace Packets
                 // The token blob is read starting three bytes before the end of the data, not from
                 // the current position.
                 data.Position = data.End - 3;
-                cluster.x7aToken = data.ReadBlob();
+                cluster.Token = data.ReadBlob();
             }
         }
     }

@@ -16,7 +16,7 @@ namespace ValdaRio.Framework.Entities
         public string Description { get; set; }
         public uint Offset { get; set; }
         public List<ClusterMember> members { get; } = new List<ClusterMember>();
-        public byte[] x7aToken { get; set; }
+        public byte[] Token { get; set; }
 
         /// <summary>
         /// Member entries (QQ, organization, role) to the end of the buffer; known members are
