@@ -57,7 +57,7 @@ namespace Packets
                 // Tag 21 reads Next near the end of the data and restores the cursor. It then
                 // scans forward until those four bytes appear, or until Length falls to 2. The
                 // byte after them is the finished flag (249).
-                cluster.ApplyBinary(data);
+                cluster.ReadNameAndDescription(data);
                 var position = data.Position;
                 data.Position = data.End - 2;
                 Next = data.ReadUInt32();
@@ -77,8 +77,8 @@ namespace Packets
                 Next = data.ReadUInt32();
                 Finished = data.ReadByte() == 255;
             }
-            // Every tag, including unknown ones, ends with ReadBinary on the remaining bytes.
-            cluster.ReadBinary(data);
+            // Every tag, including unknown ones, ends with ReadTrailingMembers on the remaining bytes.
+            cluster.ReadTrailingMembers(data);
         }
     }
 }

@@ -44,7 +44,7 @@ namespace ValdaRio.Framework.Entities
         /// <summary>
         /// The group's name and description from a sync reply.
         /// </summary>
-        internal void ApplyBinary(ByteBuffer buffer)
+        internal void ReadNameAndDescription(ByteBuffer buffer)
         {
             Name = buffer.ReadString();
             Description = buffer.ReadString();
@@ -53,7 +53,7 @@ namespace ValdaRio.Framework.Entities
         /// <summary>
         /// The members that end a sync reply.
         /// </summary>
-        internal void ReadBinary(ByteBuffer buffer)
+        internal void ReadTrailingMembers(ByteBuffer buffer)
         {
             ReadMembers(buffer);
         }
