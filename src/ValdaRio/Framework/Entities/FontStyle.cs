@@ -189,11 +189,11 @@ namespace ValdaRio.Framework.Entities
             try
             {
                 byte[] unk = reader.ReadBytesOrEmpty(4);
-                byte dest = reader.ReadByte();
+                byte styleAndSize = reader.ReadByte();
                 // One byte packs the style into the top 3 bits and the size into the low 5 (0–31).
                 // For example, 0x2C gives flag 1 and size 12.
-                this.FontFlag = (FontFlag)(dest >> 5);//字体风格
-                this.FontSize = (byte)(dest & 0x1F);//字体大小
+                this.FontFlag = (FontFlag)(styleAndSize >> 5);//字体风格
+                this.FontSize = (byte)(styleAndSize & 0x1F);//字体大小
                 byte B = reader.ReadByte();//蓝
                 byte G = reader.ReadByte();//绿
                 byte R = reader.ReadByte();//红
