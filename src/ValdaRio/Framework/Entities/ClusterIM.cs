@@ -385,7 +385,7 @@ namespace ValdaRio.Framework.Entities
         }
 
         //合并当前信息格式
-        internal static List<byte[]> BuildPackets(QQClient c, string[] message, uint ClusterId, bool parse = true)
+        internal static List<byte[]> BuildPackets(QQClient c, string[] message, uint externalId, bool parse = true)
         {
             // Each entry of message is one segment, tried in order as HTML face, web token, image,
             // file, @all, mention, then plain text. With parse false, every segment is sent as plain
@@ -446,7 +446,7 @@ namespace ValdaRio.Framework.Entities
                             byte[] key = null;
                             var imageUpload = new MediaUploadRequest(c);
                             imageUpload.SubCmd = 0x02;
-                            imageUpload.ExternalId = ClusterId;
+                            imageUpload.ExternalId = externalId;
                             imageUpload.Uri = img.Groups[1].Value;
                             if (imageUpload.TryLoadFileData())
                             {
@@ -478,7 +478,7 @@ namespace ValdaRio.Framework.Entities
                             byte[] FileBody = null;
                             var image = new MediaUploadRequest(c);
                             image.SubCmd = 0x02;
-                            image.ExternalId = ClusterId;
+                            image.ExternalId = externalId;
                             image.Uri = file.Groups[1].Value;
                             if (image.TryLoadFileData() && image.FileData.Length > 3)
                             {
@@ -498,7 +498,7 @@ namespace ValdaRio.Framework.Entities
                             if (FileBody == null)
                             {
                                 var user = c.User;
-                                var cluster = user.Clusters.FirstOrDefault(x => x.ExternalId == ClusterId);
+                                var cluster = user.Clusters.FirstOrDefault(x => x.ExternalId == externalId);
                                 if (cluster != null)
                                 {
                                     var session = new FileTransferSession(c, cluster.ClusterId, file.Groups[1].Value);
@@ -522,7 +522,7 @@ namespace ValdaRio.Framework.Entities
                         Match atAll = Regex.Match(message[i], StringResolver.Resolve(55210), (RegexOptions)ConstantPool.GetInt32(9193));
                         if (atAll.Success)
                         {
-                            var cluster = c.GetCluster(ClusterId);
+                            var cluster = c.GetCluster(externalId);
                             if (cluster == null) continue;
                             var self = cluster.members.FirstOrDefault(x => x.QQ == c.User.QQ);
                             if (self == null) continue;
@@ -543,7 +543,7 @@ namespace ValdaRio.Framework.Entities
                         if (at.Success)
                         {
                             var mention = new ByteBuffer();
-                            var cluster = c.User.Clusters.FirstOrDefault(x => x.ExternalId == ClusterId);
+                            var cluster = c.User.Clusters.FirstOrDefault(x => x.ExternalId == externalId);
                             if (cluster != null)
                             {
                                 var member = cluster.members.FirstOrDefault(x => x.QQ == uint.Parse(at.Groups[1].Value));
