@@ -259,7 +259,7 @@ namespace Packets
             // ChatMessage.cs
             { 10292, new byte[] { 0x02, 0x00, 0x04, 0x01, 0x00, 0x00, 0x00 } }, // ChatMessage.cs:293 friend face element, 7 bytes (CreateArray(7) at :292): tag 0x02 (this writer uses tag 0x01 for text, :368), u16 length 4, sub-tag 0x01, 0x00; [5] face and [6] 160+n are overwritten at :294-295
             // ClusterAckResponse.cs
-            { 13413, 0x2D }, // ClusterAckResponse.cs:10 never dispatched by PacketFactory; paired with ClusterAckRequest (literal 45 = 0x2D), as ClusterIdReply2 (53) pairs with ClusterMessageSettingRequest (53)
+            { 13413, 0x2D }, // ClusterAckResponse.cs:10 never dispatched by PacketFactory; paired with ClusterAckRequest (literal 45 = 0x2D), as ClusterMessageSettingReply (53) pairs with ClusterMessageSettingRequest (53)
             // ClusterCommand.cs
             { 13228, 0x0002 }, // ClusterCommand.cs:9 command of every group request (commands.csv; = PacketFactory 13633+1)
             // ClusterCreateResponse.cs
@@ -320,10 +320,10 @@ namespace Packets
             { 13354, 0x0F }, // ClusterSubCommandRequest.cs:5 sub-only request; distinct from every other sub (reply = generic SubCommandPacket)
             // ClusterSyncReply.cs
             { 13520, 0x1D }, // ClusterSyncReply.cs:18 own SubCommand = PacketFactory 13837 (commands.csv 0x1D); TempSessionReply (literal 30) = 0x1D+1
-            // ClusterSyncRequest2.cs
-            { 15955, 1 }, // ClusterSyncRequest2.cs:16 command prefix length: 1 byte
-            { 15959, new byte[] { 0x01 } }, // ClusterSyncRequest2.cs:17 1-byte prefix (length 15955): 0x01
-            { 15968, 0x0195 }, // ClusterSyncRequest2.cs:9 command of the group-list request; commands.csv marks it unused -> a value distinct from every other command
+            // ClusterListRequest.cs
+            { 15955, 1 }, // ClusterListRequest.cs:16 command prefix length: 1 byte
+            { 15959, new byte[] { 0x01 } }, // ClusterListRequest.cs:17 1-byte prefix (length 15955): 0x01
+            { 15968, 0x0195 }, // ClusterListRequest.cs:9 command of the group-list request; commands.csv marks it unused -> a value distinct from every other command
             // GetClusterInfoReply.cs
             { 13252, 1 }, // GetClusterInfoReply.cs:60 GetClusterInfoReply: 1 byte (group type) between ExternalId and Creator
             { 13256, 2 }, // GetClusterInfoReply.cs:62 GetClusterInfoReply: 2 bytes between Creator and the name length byte

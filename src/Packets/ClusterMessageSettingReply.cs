@@ -1,12 +1,12 @@
 namespace Packets
 {
-    internal sealed class ClusterIdReply2 : SubCommandPacket
+    internal sealed class ClusterMessageSettingReply : SubCommandPacket
     {
         public byte ReplyCode { get; set; }
 
         public uint ClusterId { get; set; }
 
-        public ClusterIdReply2(SubCommandPacket c)
+        public ClusterMessageSettingReply(SubCommandPacket c)
             : base((MessageKind)53, c)
         {
         }

@@ -3,9 +3,9 @@ namespace Packets
     /// <summary>
     /// Request Cluster List
     /// </summary>
-    internal sealed class ClusterSyncRequest2 : PacketBase
+    internal sealed class ClusterListRequest : PacketBase
     {
-        public ClusterSyncRequest2(ValdaRio.Framework.QQClient client)
+        public ClusterListRequest(ValdaRio.Framework.QQClient client)
             : base(client, (StatusCode)(ushort)ConstantPool.GetInt32(15968))
         {
         }
