@@ -528,10 +528,10 @@ namespace Packets
                     uint externalId = c.ReadUInt32();
                     c.ReadByte();
                     x54QQ = c.ReadUInt32();
-                    byte fd = c.ReadByte();
-                    // Text is read only when fd exceeds the pool value. Otherwise no bytes are
+                    byte textLength = c.ReadByte();
+                    // Text is read only when textLength exceeds the pool value. Otherwise no bytes are
                     // consumed for it and x54Message is empty.
-                    x54Message = fd > ConstantPool.GetInt32(14321) ? Encoding.UTF8.GetString(c.ReadBytesOrEmpty(fd)) : string.Empty;
+                    x54Message = textLength > ConstantPool.GetInt32(14321) ? Encoding.UTF8.GetString(c.ReadBytesOrEmpty(textLength)) : string.Empty;
                     x54Key = Encoding.UTF8.GetString(c.ReadBlob());
                     x54Token = c.ReadBlob();
                     // Each packet appends a new token record keyed by cluster id, externalId and
@@ -591,8 +591,8 @@ namespace Packets
                     {
                         QQ = c.ReadUInt32()
                     };
-                    byte hh = c.ReadByte();
-                    x56Message = c.ReadStringOfLength(hh);
+                    byte messageLength = c.ReadByte();
+                    x56Message = c.ReadStringOfLength(messageLength);
                     x56token = c.ReadBlob();
                     break;
                 }
@@ -601,22 +601,22 @@ namespace Packets
                 case ErrorCode.mew24: {
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14337));
                     c.ReadBlob();
-                    uint xcv = c.ReadUInt32();
+                    uint externalId = c.ReadUInt32();
                     Cluster = CurrentUser.Clusters.FirstOrDefault(x => x.ClusterId == Sender);
-                    if (Cluster == null) { Cluster = new Cluster { ClusterId = Sender, ExternalId = xcv }; }
+                    if (Cluster == null) { Cluster = new Cluster { ClusterId = Sender, ExternalId = externalId }; }
                     c.ReadByte();
-                    byte uiy = c.ReadByte();
+                    byte memberKind = c.ReadByte();
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14341));
-                    // uiy picks the member. One value means the current user, and no bytes are
+                    // memberKind picks the member. One value means the current user, and no bytes are
                     // read. Another value means a QQ follows, which consumes four more bytes. Any
                     // other value leaves ClusterMember null and reads nothing here.
-                    if (uiy == ConstantPool.GetInt32(14345)) {
+                    if (memberKind == ConstantPool.GetInt32(14345)) {
                         ClusterMember = new ClusterMember
                         {
                             QQ = CurrentUser.QQ,
                             Nick = CurrentUser.NickName
                         };
-                    } else if (uiy == ConstantPool.GetInt32(14349)) {
+                    } else if (memberKind == ConstantPool.GetInt32(14349)) {
                         ClusterMember = new ClusterMember()
                         {
                             QQ = c.ReadUInt32()
@@ -632,23 +632,23 @@ namespace Packets
                     x57Token30 = c.ReadBlob();
 
                     // Only x57Token20 is cached; x57Token30 stays on the packet. The record is
-                    // keyed to the admin's QQ for one uiy value and to the member's QQ for the
+                    // keyed to the admin's QQ for one memberKind value and to the member's QQ for the
                     // other. Every matching packet appends a new record.
-                    if (uiy == ConstantPool.GetInt32(14353)) {
+                    if (memberKind == ConstantPool.GetInt32(14353)) {
                         CurrentUser.ClusterTokens.Add(new CacheRecord
                         {
                             Type = (ushort)ConstantPool.GetInt32(14357),
                             ClusterId = Cluster.ClusterId,
-                            ExternalId = xcv,
+                            ExternalId = externalId,
                             QQ = ClusterMemberAdmin.QQ,
                             TokenData = x57Token20
                         });
-                    } else if (uiy == ConstantPool.GetInt32(14361)) {
+                    } else if (memberKind == ConstantPool.GetInt32(14361)) {
                         CurrentUser.ClusterTokens.Add(new CacheRecord
                         {
                             Type = (ushort)ConstantPool.GetInt32(14365),
                             ClusterId = Cluster.ClusterId,
-                            ExternalId = xcv,
+                            ExternalId = externalId,
                             QQ = ClusterMember.QQ,
                             TokenData = x57Token20
                         });
@@ -676,15 +676,15 @@ namespace Packets
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14381));
                     c.ReadBlob();
                     c.ReadByte();
-                    byte fk = c.ReadByte();
+                    byte length = c.ReadByte();
                     AddMeFriendNeedAuth = new AddMeFriendNeedAuthQQEventArgs();
                     AddMeFriendNeedAuth.QQ = Sender;
                     // The request text has a one-byte length prefix, capping it at 255 units. The
                     // nickname below is prefixed the same way.
-                    AddMeFriendNeedAuth.Message = c.ReadStringOfLength(fk);
+                    AddMeFriendNeedAuth.Message = c.ReadStringOfLength(length);
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14385));
-                    fk = c.ReadByte();
-                    AddMeFriendNeedAuth.Nick = c.ReadStringOfLength(fk);
+                    length = c.ReadByte();
+                    AddMeFriendNeedAuth.Nick = c.ReadStringOfLength(length);
                     break;
                 }
 
@@ -746,16 +746,16 @@ namespace Packets
                     } else if (SubType == ConstantPool.GetInt32(14429)) {
                         // The signature is parsed from its own buffer over the blob, so reads
                         // inside it cannot move the outer packet's cursor.
-                        ByteBuffer bftt = new ByteBuffer(c.ReadBlob());
-                        bftt.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14433));
+                        ByteBuffer signBuffer = new ByteBuffer(c.ReadBlob());
+                        signBuffer.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14433));
                         // One extra byte is skipped when the marker byte differs from the pool
                         // value.
-                        if (bftt.ReadByte() != ConstantPool.GetInt32(14437)) { bftt.ReadByte(); }
-                        bftt.ReadByte();
-                        bftt.ReadUInt16();
-                        byte body = bftt.ReadByte();
-                        bftt.ReadByte();
-                        SignMessage = Encoding.UTF8.GetString(bftt.ReadBytesOrEmpty(body));
+                        if (signBuffer.ReadByte() != ConstantPool.GetInt32(14437)) { signBuffer.ReadByte(); }
+                        signBuffer.ReadByte();
+                        signBuffer.ReadUInt16();
+                        byte signLength = signBuffer.ReadByte();
+                        signBuffer.ReadByte();
+                        SignMessage = Encoding.UTF8.GetString(signBuffer.ReadBytesOrEmpty(signLength));
                     }
                     break;
                 }

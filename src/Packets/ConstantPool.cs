@@ -206,16 +206,16 @@ namespace Packets
             { 14305, 1 }, // ClusterPacket.cs:443 mew5F: one type byte after the external id (as the other cases read), then the event time
             { 14309, 1 }, // ClusterPacket.cs:445 mew5F: one byte between the event time and the QQ
             { 14313, 2 }, // ClusterPacket.cs:450 mew5F XML header = the u16 read at :449, counted in the declared length
-            { 14321, 0 }, // ClusterPacket.cs:534 mew2e: text is read when its length byte fd > 0, an empty text otherwise
+            { 14321, 0 }, // ClusterPacket.cs:534 mew2e: text is read when its length byte textLength > 0, an empty text otherwise
             { 14325, 0x54 }, // ClusterPacket.cs:541 mew2e CacheRecord.Type: the x54 token kind (property names); no code reads Type
             { 14333, 2 }, // ClusterPacket.cs:579 mew3c (group invite): the u16 read before the blob, like the ReadUInt16()+ReadBlob() of the other cases
             { 14337, 2 }, // ClusterPacket.cs:602 ClusterToken/mew24: u16 before the blob, as in the other cases
-            { 14341, 1 }, // ClusterPacket.cs:609 ClusterToken/mew24: one byte skipped after uiy
-            { 14345, 1 }, // ClusterPacket.cs:613 uiy 1 = the member is the current user, nothing read
-            { 14349, 2 }, // ClusterPacket.cs:619 uiy 2 = a member QQ follows (u32)
-            { 14353, 1 }, // ClusterPacket.cs:637 uiy 1 (self, :613) -> token keyed to the admin QQ
+            { 14341, 1 }, // ClusterPacket.cs:609 ClusterToken/mew24: one byte skipped after memberKind
+            { 14345, 1 }, // ClusterPacket.cs:613 memberKind 1 = the member is the current user, nothing read
+            { 14349, 2 }, // ClusterPacket.cs:619 memberKind 2 = a member QQ follows (u32)
+            { 14353, 1 }, // ClusterPacket.cs:637 memberKind 1 (self, :613) -> token keyed to the admin QQ
             { 14357, 0x57 }, // ClusterPacket.cs:640 CacheRecord.Type of the x57 token (admin-keyed); no code reads Type
-            { 14361, 2 }, // ClusterPacket.cs:646 uiy 2 (member QQ read at :622, so ClusterMember is non-null) -> token keyed to the member; distinct from 14353
+            { 14361, 2 }, // ClusterPacket.cs:646 memberKind 2 (member QQ read at :622, so ClusterMember is non-null) -> token keyed to the member; distinct from 14353
             { 14365, 0x57 }, // ClusterPacket.cs:649 CacheRecord.Type of the x57 token (member-keyed): same token kind, only the key QQ differs
             { 14369, 2 }, // ClusterPacket.cs:660 mewD0 (friend added): u16 before the blob, as in the other cases
             { 14373, 2 }, // ClusterPacket.cs:670 mew50: the u16 every body starts with
