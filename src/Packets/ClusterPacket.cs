@@ -282,11 +282,11 @@ namespace Packets
             set { xd0Token24Value = value; }
         }
 
-        private string xdoMessageValue;
-        public string xdoMessage
+        private string xd0MessageValue;
+        public string xd0Message
         {
-            get { return xdoMessageValue; }
-            set { xdoMessageValue = value; }
+            get { return xd0MessageValue; }
+            set { xd0MessageValue = value; }
         }
 
         private string signMessage;
@@ -661,7 +661,7 @@ namespace Packets
                     c.ReadBlob();
                     c.ReadByte();
                     Qq = c.ReadUInt32();
-                    xdoMessage = Encoding.UTF8.GetString(c.ReadBlob());
+                    xd0Message = Encoding.UTF8.GetString(c.ReadBlob());
                     xd0Token24 = c.ReadBlob();
                     break;
                 }
