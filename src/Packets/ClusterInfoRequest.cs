@@ -27,10 +27,10 @@ namespace Packets
 		public override byte[] BuildPayload()
 		{
 			ByteBuffer c = new ByteBuffer();
-			ByteBuffer f = c.Write((byte)this.SubCommand);
-			ByteBuffer g = c.Write((byte)ConstantPool.GetInt32(13401));
-			ByteBuffer h = c.Write((uint)ConstantPool.GetInt32(13405));
-			ByteBuffer k = c.Write((uint)this.ClusterId);
+			c.Write((byte)this.SubCommand);
+			c.Write((byte)ConstantPool.GetInt32(13401));
+			c.Write((uint)ConstantPool.GetInt32(13405));
+			c.Write(this.ClusterId);
 			return c.ToByteArray();
 		}
 	}

@@ -60,8 +60,8 @@ namespace Packets
 		{
 			ClusterWriteContext c = new ClusterWriteContext();
 			c.writer = new ByteBuffer();
-			ByteBuffer f = c.writer.Write((byte)this.SubCommand);
-			ByteBuffer i = c.writer.Write((uint)this.ClusterId);
+			c.writer.Write((byte)this.SubCommand);
+			c.writer.Write(this.ClusterId);
 			if (this.Members != null)
 			{
 				this.Members.ForEach(new Action<ClusterMember>(c.WriteMember));
@@ -74,7 +74,7 @@ namespace Packets
 			// payload ends after the lists.
 			if (this.QQ > (uint)ConstantPool.GetInt32(13342))
 			{
-				ByteBuffer q = c.writer.Write((uint)this.QQ);
+				c.writer.Write(this.QQ);
 			}
 			return c.writer.ToByteArray();
 		}
@@ -93,12 +93,12 @@ namespace Packets
 
 			public void WriteMember(ClusterMember c)
 			{
-				ByteBuffer f = this.writer.Write((uint)c.QQ);
+				this.writer.Write(c.QQ);
 			}
 
 			public void WriteQQ(uint c)
 			{
-				ByteBuffer d = this.writer.Write(c);
+				this.writer.Write(c);
 			}
 		}
 	}

@@ -63,30 +63,30 @@ namespace Packets
 				this.FontStyle = new FontStyle();
 			}
 			ByteBuffer c = new ByteBuffer();
-			ByteBuffer i = c.Write((byte)this.SubCommand);
-			ByteBuffer j = c.Write((byte)ConstantPool.GetInt32(13445));
-			ByteBuffer k = c.Write((uint)ConstantPool.GetInt32(13449));
-			ByteBuffer n = c.Write((uint)this.ClusterId);
+			c.Write((byte)this.SubCommand);
+			c.Write((byte)ConstantPool.GetInt32(13445));
+			c.Write((uint)ConstantPool.GetInt32(13449));
+			c.Write(this.ClusterId);
 			ByteBuffer d = new ByteBuffer();
 			ByteBuffer o = d;
 			byte[] e = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(13453));
 			e[ConstantPool.GetInt32(13457)] = (byte)ConstantPool.GetInt32(13461);
-			ByteBuffer q = o.Write(e);
-			ByteBuffer u = d.Write((byte)this.ClusterMessage.TotalFragments);
-			ByteBuffer y = d.Write((byte)this.ClusterMessage.FragmentSequence);
+			o.Write(e);
+			d.Write(this.ClusterMessage.TotalFragments);
+			d.Write(this.ClusterMessage.FragmentSequence);
 			ByteBuffer z = d;
 			byte[] aa = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(13465));
 			ConstantPool.InitializeArray(aa, 13469);
-			ByteBuffer ab = z.Write(aa);
+			z.Write(aa);
 			// The time is read at build, so rebuilding changes the bytes.
-			ByteBuffer ae = d.Write(DateTime.Now);
-			ByteBuffer ah = d.Write((uint)this.MessageId);
+			d.Write(DateTime.Now);
+			d.Write(this.MessageId);
 			this.FontStyle.WriteTo(d);
-			ByteBuffer am = d.Write(this.ClusterMessage.MessageBytes);
+			d.Write(this.ClusterMessage.MessageBytes);
 			// The length is cast to ushort, so a body of 65536 bytes would be sent as 0. It must
 			// be written before the body bytes.
-			ByteBuffer ap = c.Write((ushort)d.Length);
-			ByteBuffer @as = c.Write(d.ToByteArray());
+			c.Write((ushort)d.Length);
+			c.Write(d.ToByteArray());
 			return c.ToByteArray();
 		}
 	}

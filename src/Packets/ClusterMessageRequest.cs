@@ -63,26 +63,26 @@ namespace Packets
 				this.FontStyle = new FontStyle();
 			}
 			ByteBuffer c = new ByteBuffer();
-			ByteBuffer i = c.Write((byte)this.SubCommand);
-			ByteBuffer l = c.Write((uint)this.ClusterId);
+			c.Write((byte)this.SubCommand);
+			c.Write(this.ClusterId);
 			ByteBuffer d = new ByteBuffer();
 			ByteBuffer m = d;
 			byte[] e = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(13362));
 			e[ConstantPool.GetInt32(13366)] = (byte)ConstantPool.GetInt32(13370);
-			ByteBuffer o = m.Write(e);
+			m.Write(e);
 			// Fragment count and sequence are cast to byte, so 256 would be sent as 0.
-			ByteBuffer s = d.Write((byte)this.ClusterMessage.TotalFragments);
-			ByteBuffer w = d.Write((byte)this.ClusterMessage.FragmentSequence);
+			d.Write(this.ClusterMessage.TotalFragments);
+			d.Write(this.ClusterMessage.FragmentSequence);
 			ByteBuffer x = d;
 			byte[] y = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(13374));
 			ConstantPool.InitializeArray(y, 13378);
-			ByteBuffer z = x.Write(y);
+			x.Write(y);
 			// The time is taken at build, so each rebuild gives a different payload.
-			ByteBuffer ac = d.Write(DateTime.Now);
-			ByteBuffer af = d.Write((uint)this.MessageId);
+			d.Write(DateTime.Now);
+			d.Write(this.MessageId);
 			this.FontStyle.WriteTo(d);
-			ByteBuffer ak = d.Write(this.ClusterMessage.MessageBytes);
-			ByteBuffer an = c.WriteBlob(d.ToByteArray());
+			d.Write(this.ClusterMessage.MessageBytes);
+			c.WriteBlob(d.ToByteArray());
 			return c.ToByteArray();
 		}
 	}

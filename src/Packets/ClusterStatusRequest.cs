@@ -17,7 +17,7 @@ namespace Packets
 			byte[] d = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(13417));
 			d[ConstantPool.GetInt32(13421)] = (byte)ConstantPool.GetInt32(13425);
 			d[ConstantPool.GetInt32(13429)] = (byte)ConstantPool.GetInt32(13433);
-			ByteBuffer g = e.Write(d);
+			e.Write(d);
 			return c.ToByteArray();
 		}
 	}

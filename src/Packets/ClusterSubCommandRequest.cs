@@ -12,7 +12,7 @@ namespace Packets
 		public override byte[] BuildPayload()
 		{
 			ByteBuffer c = new ByteBuffer();
-			ByteBuffer f = c.Write((byte)this.SubCommand);
+			c.Write((byte)this.SubCommand);
 			return c.ToByteArray();
 		}
 	}
