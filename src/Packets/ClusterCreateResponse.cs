@@ -11,7 +11,7 @@ namespace Packets
 		public ClusterCreateResponse(SubCommandPacket c) : base((MessageKind)ConstantPool.GetInt32(13358), (InboundPacket)c)
 		{
 			ByteBuffer d = new ByteBuffer(c.Data);
-			byte f = d.ReadByte();
+			d.ReadByte();
 			this.ReplyCode = d.ReadByte();
 			// A nonzero reply code stops parsing, so ClusterId stays at its default. ExternalId is
 			// never read from this reply.

@@ -11,7 +11,7 @@ namespace Packets
 		public ClusterInviteResponse(SubCommandPacket c) : base((MessageKind)ConstantPool.GetInt32(13441), (InboundPacket)c)
 		{
 			ByteBuffer d = new ByteBuffer(c.Data);
-			byte f = d.ReadByte();
+			d.ReadByte();
 			this.ReplyCode = d.ReadByte();
 			// A nonzero reply code ends parsing and leaves both ids at their defaults. On success,
 			// one byte is skipped before the external id and then the cluster id.
@@ -19,7 +19,7 @@ namespace Packets
 			{
 				return;
 			}
-			byte j = d.ReadByte();
+			d.ReadByte();
 			this.ExternalId = d.ReadUInt32();
 			this.ClusterId = d.ReadUInt32();
 		}

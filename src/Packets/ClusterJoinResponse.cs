@@ -13,9 +13,9 @@ namespace Packets
 			// Layout: leading byte, reply code, one skipped byte, external id, cluster id. Unlike
 			// the create and invite replies, the ids are read whatever the reply code.
 			ByteBuffer d = new ByteBuffer(c.Data);
-			byte f = d.ReadByte();
+			d.ReadByte();
 			this.ReplyCode = d.ReadByte();
-			byte i = d.ReadByte();
+			d.ReadByte();
 			this.ExternalId = d.ReadUInt32();
 			this.ClusterId = d.ReadUInt32();
 		}

@@ -14,7 +14,7 @@ namespace Packets
         public override void OnReset()
         {
             var data = new ByteBuffer(Data);
-            var type = data.ReadByte();
+            data.ReadByte();
             ReplyCode = data.ReadByte();
             // ClusterId is read even when ReplyCode is nonzero.
             ClusterId = data.ReadUInt32();

@@ -29,7 +29,7 @@ namespace Packets
 		public override void OnReset()
 		{
 			ByteBuffer c = new ByteBuffer(base.Data);
-			byte e = c.ReadByte();
+			c.ReadByte();
 			this.ReplyCode = c.ReadByte();
 		}
 	}

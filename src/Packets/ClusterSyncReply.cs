@@ -26,7 +26,7 @@ namespace Packets
         public override void OnReset()
         {
             var data = new ByteBuffer(Data);
-            var type = data.ReadByte();
+            data.ReadByte();
             ReplyCode = data.ReadByte();
             if (ReplyCode != 0)
             {

@@ -20,7 +20,7 @@ namespace Packets
         public override void OnReset()
         {
             var data = new ByteBuffer(Data);
-            var sessiontype = data.ReadByte();
+            data.ReadByte();
             ReplyCode = data.ReadByte();
             if (ReplyCode != 0)
             {
