@@ -7,9 +7,9 @@ namespace Packets
 		/// <summary>
 		/// The body is wrapped but never read, so ReplyCode stays zero unless a caller sets it.
 		/// </summary>
-		public ClusterAckResponse(SubCommandPacket c) : base((MessageKind)ConstantPool.GetInt32(13413), (InboundPacket)c)
+		public ClusterAckResponse(SubCommandPacket packet) : base((MessageKind)ConstantPool.GetInt32(13413), packet)
 		{
-			new ByteBuffer(c.Data);
+			new ByteBuffer(packet.Data);
 		}
 
 		public byte ReplyCode

@@ -8,9 +8,9 @@ namespace Packets
 
 		private uint externalId;
 
-		public ClusterCreateResponse(SubCommandPacket c) : base((MessageKind)ConstantPool.GetInt32(13358), (InboundPacket)c)
+		public ClusterCreateResponse(SubCommandPacket packet) : base((MessageKind)ConstantPool.GetInt32(13358), packet)
 		{
-			ByteBuffer d = new ByteBuffer(c.Data);
+			ByteBuffer d = new ByteBuffer(packet.Data);
 			d.ReadByte();
 			this.ReplyCode = d.ReadByte();
 			// A nonzero reply code stops parsing, so ClusterId stays at its default. ExternalId is

@@ -2,7 +2,7 @@ namespace Packets
 {
 	internal sealed class ClusterIdReply : SubCommandPacket
 	{
-		public ClusterIdReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13276), (InboundPacket)packet)
+		public ClusterIdReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13276), packet)
 		{
 		}
 

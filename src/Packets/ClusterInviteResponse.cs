@@ -8,9 +8,9 @@ namespace Packets
 
 		private uint externalId;
 
-		public ClusterInviteResponse(SubCommandPacket c) : base((MessageKind)ConstantPool.GetInt32(13441), (InboundPacket)c)
+		public ClusterInviteResponse(SubCommandPacket packet) : base((MessageKind)ConstantPool.GetInt32(13441), packet)
 		{
-			ByteBuffer d = new ByteBuffer(c.Data);
+			ByteBuffer d = new ByteBuffer(packet.Data);
 			d.ReadByte();
 			this.ReplyCode = d.ReadByte();
 			// A nonzero reply code ends parsing and leaves both ids at their defaults. On success,

@@ -2,7 +2,7 @@ namespace Packets
 {
 	internal sealed class ClusterJoinReply : SubCommandPacket
 	{
-		public ClusterJoinReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13314), (InboundPacket)packet)
+		public ClusterJoinReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13314), packet)
 		{
 		}
 

@@ -8,11 +8,11 @@ namespace Packets
 
 		private uint externalId;
 
-		public ClusterJoinResponse(SubCommandPacket c) : base((MessageKind)ConstantPool.GetInt32(13397), (InboundPacket)c)
+		public ClusterJoinResponse(SubCommandPacket packet) : base((MessageKind)ConstantPool.GetInt32(13397), packet)
 		{
 			// Layout: leading byte, reply code, one skipped byte, external id, cluster id. Unlike
 			// the create and invite replies, the ids are read whatever the reply code.
-			ByteBuffer d = new ByteBuffer(c.Data);
+			ByteBuffer d = new ByteBuffer(packet.Data);
 			d.ReadByte();
 			this.ReplyCode = d.ReadByte();
 			d.ReadByte();

@@ -6,7 +6,7 @@ namespace Packets
 {
 	internal sealed class ClusterListReply : SubCommandPacket
 	{
-		public ClusterListReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13338), (InboundPacket)packet)
+		public ClusterListReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13338), packet)
 		{
 		}
 

@@ -4,7 +4,7 @@ namespace Packets
 	{
 		private byte replyCode;
 
-		public ClusterReplyResponse(SubCommandPacket c) : base((MessageKind)ConstantPool.GetInt32(13350), (InboundPacket)c)
+		public ClusterReplyResponse(SubCommandPacket packet) : base((MessageKind)ConstantPool.GetInt32(13350), packet)
 		{
 		}
 

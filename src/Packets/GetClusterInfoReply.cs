@@ -4,7 +4,7 @@ namespace Packets
 {
 	internal sealed class GetClusterInfoReply : SubCommandPacket
 	{
-		public GetClusterInfoReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13264), (InboundPacket)packet)
+		public GetClusterInfoReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13264), packet)
 		{
 		}
 
