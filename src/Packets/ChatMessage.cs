@@ -238,27 +238,27 @@ namespace Packets
 			}
 		}
 
-		internal static ChatMessage Merge(List<ChatMessage> c)
+		internal static ChatMessage Merge(List<ChatMessage> fragments)
 		{
 			ChatMessage result;
 			try
 			{
-				if (c.Count<ChatMessage>() == 0)
+				if (fragments.Count<ChatMessage>() == 0)
 				{
 					result = null;
 				}
 				else
 				{
 					StringBuilder sb = new StringBuilder();
-					c.ForEach(delegate(ChatMessage item)
+					fragments.ForEach(delegate(ChatMessage item)
 					{
 						sb.Append(item.Message);
 					});
 					result = new ChatMessage
 					{
-						AutoReply = c[0].AutoReply,
-						Sender = c[0].Sender,
-						SendTime = c[0].SendTime,
+						AutoReply = fragments[0].AutoReply,
+						Sender = fragments[0].Sender,
+						SendTime = fragments[0].SendTime,
 						Message = sb.ToString()
 					};
 				}
@@ -271,15 +271,15 @@ namespace Packets
 			return result;
 		}
 
-		internal static List<byte[]> BuildFragments(QQClient c, string[] d, uint e)
+		internal static List<byte[]> BuildFragments(QQClient client, string[] parts, uint receiver)
 		{
 			List<byte[]> list = new List<byte[]>();
 			try
 			{
 				ByteBuffer buffer = new ByteBuffer();
-				for (int index = 0; index < d.Length; index++)
+				for (int index = 0; index < parts.Length; index++)
 				{
-					string input = d[index];
+					string input = parts[index];
 					string pattern = "<FONT color=\"#(.+?)\">(.+?)(</FONT>|$)";
 					Match match = Regex.Match(input, pattern, RegexOptions.Singleline);
 					if (match.Success)
@@ -296,7 +296,7 @@ namespace Packets
 						buffer.Write(face);
 						continue;
 					}
-					string input2 = d[index];
+					string input2 = parts[index];
 					string pattern2 = "<FONT face=\"(黑体|宋体|隶书|幼圆|新宋体|微软雅黑)\">(.+?)(</FONT>|$)";
 					Match match2 = Regex.Match(input2, pattern2, RegexOptions.Singleline);
 					if (match2.Success)
@@ -314,19 +314,19 @@ namespace Packets
 							continue;
 						}
 					}
-					string input3 = d[index];
+					string input3 = parts[index];
 					string pattern3 = "<IMG src='(http://.*?)'(.+?)";
 					Match match3 = Regex.Match(input3, pattern3, RegexOptions.Singleline);
 					if (match3.Success)
 					{
-						FileUploadPacket uploadPacket = new FileUploadPacket(c);
+						FileUploadPacket uploadPacket = new FileUploadPacket(client);
 						uploadPacket.Subcommand = 8;
-						uploadPacket.ReceiveQQ = e;
+						uploadPacket.ReceiveQQ = receiver;
 						uploadPacket.Uri = match3.Groups[1].Value;
 						byte[] imageCode = null;
 						if (uploadPacket.TryLoadFileData())
 						{
-							CaptchaUploadPacket response = ObjectAsTypeFour.TryCast(c.SendAndWait(uploadPacket, 2));
+							CaptchaUploadPacket response = ObjectAsTypeFour.TryCast(client.SendAndWait(uploadPacket, 2));
 							if (response != null && response.ImageCode != null)
 							{
 								imageCode = response.ImageCode;
@@ -342,18 +342,18 @@ namespace Packets
 							buffer.Write(imageCode);
 							continue;
 						}
-						d[index] = "[图片]";
+						parts[index] = "[图片]";
 					}
-					string input4 = d[index];
+					string input4 = parts[index];
 					string pattern4 = "<a href=\"send:x(\\d+)x\">.+?</a>";
 					Match match4 = Regex.Match(input4, pattern4, RegexOptions.Singleline);
 					if (match4.Success)
 					{
-						if (c.SendAudio(e, match4.Groups[1].Value))
+						if (client.SendAudio(receiver, match4.Groups[1].Value))
 						{
 							continue;
 						}
-						d[index] = "[语音]";
+						parts[index] = "[语音]";
 					}
 					int limit = 900;
 					// Faces and images may fill a fragment past this limit (to 950 and 1000 bytes);
@@ -366,7 +366,7 @@ namespace Packets
 					}
 					uint available = (uint)limit - buffer.Position;
 					ByteBuffer textBuffer = new ByteBuffer();
-					string text = d[index];
+					string text = parts[index];
 					for (int charIndex = 0; charIndex < text.Length; charIndex++)
 					{
 						char ch = text[charIndex];
@@ -564,13 +564,13 @@ namespace Packets
 			}
 		}
 
-		internal string ReadText(uint c, ByteBuffer d)
+		internal string ReadText(uint sender, ByteBuffer reader)
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			while (d.HasRemaining)
+			while (reader.HasRemaining)
 			{
-				byte tag = d.ReadByte();
-				byte[] data = d.ReadBlob();
+				byte tag = reader.ReadByte();
+				byte[] data = reader.ReadBlob();
 				switch (tag)
 				{
 				case 0:
@@ -615,7 +615,7 @@ namespace Packets
 					}
 					FileUploadPacket downloadPacket = new FileUploadPacket(this.client);
 					downloadPacket.Subcommand = 6;
-					downloadPacket.FromQQ = c;
+					downloadPacket.FromQQ = sender;
 					downloadPacket.token = token;
 					CaptchaUploadPacket response = ObjectAsTypeFour.TryCast(this.client.SendAndWait(downloadPacket, 2));
 					if (response == null || response.Urls == null || response.Urls.Count <= 0)
