@@ -50,16 +50,16 @@ namespace Packets
 			this.FragmentSequence = 0;
 		}
 
-		public ChatMessage(QQClient c)
+		public ChatMessage(QQClient client)
 		{
-			this.client = c;
+			this.Client = client;
 		}
 
 		private static ushort sequenceCounter = 1;
 
 		private static List<ChatMessage> fragmentBuffer = new List<ChatMessage>();
 
-		public QQClient client
+		public QQClient Client
 		{
 			get
 			{
@@ -613,11 +613,11 @@ namespace Packets
 							token = Encoding.UTF8.GetString(fieldData);
 						}
 					}
-					FileUploadPacket downloadPacket = new FileUploadPacket(this.client);
+					FileUploadPacket downloadPacket = new FileUploadPacket(this.Client);
 					downloadPacket.Subcommand = 6;
 					downloadPacket.FromQQ = sender;
 					downloadPacket.token = token;
-					CaptchaUploadPacket response = ObjectAsTypeFour.TryCast(this.client.SendAndWait(downloadPacket, 2));
+					CaptchaUploadPacket response = ObjectAsTypeFour.TryCast(this.Client.SendAndWait(downloadPacket, 2));
 					if (response == null || response.Urls == null || response.Urls.Count <= 0)
 					{
 						continue;
@@ -692,7 +692,7 @@ namespace Packets
 									Intro = detail.Intro,
 									QQ = envelope.Payload.Info.QQ
 								};
-								this.client.OnQQPay(this.client, e);
+								this.Client.OnQQPay(this.Client, e);
 							}
 							catch (Exception exception)
 							{
