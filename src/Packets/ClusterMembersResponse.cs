@@ -83,7 +83,7 @@ namespace Packets {
 			}
 
 			ClusterId = buffer.ReadUInt32();
-			Cluster = System.Linq.Enumerable.FirstOrDefault<ValdaRio.Framework.Entities.Cluster>((System.Collections.Generic.IEnumerable<ValdaRio.Framework.Entities.Cluster>) CurrentUser.Clusters, new System.Func<ValdaRio.Framework.Entities.Cluster, bool>(MatchesClusterId));
+			Cluster = System.Linq.Enumerable.FirstOrDefault<ValdaRio.Framework.Entities.Cluster>(CurrentUser.Clusters, new System.Func<ValdaRio.Framework.Entities.Cluster, bool>(MatchesClusterId));
 			// Only clusters already in CurrentUser.Clusters are filled in; otherwise the rest of
 			// the body is left unread.
 			if (Cluster == null) {
