@@ -6,8 +6,8 @@ namespace Packets
 
         public uint ClusterId { get; set; }
 
-        public ClusterMessageSettingReply(SubCommandPacket c)
-            : base((MessageKind)53, c)
+        public ClusterMessageSettingReply(SubCommandPacket packet)
+            : base((MessageKind)53, packet)
         {
         }
 
