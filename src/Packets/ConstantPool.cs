@@ -120,20 +120,20 @@ namespace Packets
             // OutgoingCommandPacket.cs
             { 14093, 0 }, // OutgoingCommandPacket.cs:33 TCP length placeholder
             { 14097, 0 }, // OutgoingCommandPacket.cs:48 the length is the first field
-            // App.cs (TokenRequest, StatusRequest)
-            { 14127, 0x00AE }, // App.cs:8 TokenRequest command (reply 13641)
-            { 14131, 18 }, // App.cs:71 padding when no status text
-            { 14135, new byte[18] }, // App.cs:72 zero padding
-            { 14153, 0x7FFF }, // App.cs:79 the status-text sequence wraps here
-            { 14157, 1 }, // App.cs:81 and starts again at 1
-            { 14161, 1 }, // App.cs:84 step
-            { 14165, 2 }, // App.cs:87 header before the text
-            { 14169, 0 }, // App.cs:88 first byte of it
-            { 14173, 0x01 }, // App.cs:88 set to 1
-            { 14177, 8 }, // App.cs:94 trailer after the text
-            { 14181, new byte[8] }, // App.cs:95 zero trailer
-            { 14189, 0x00EC }, // App.cs:55 StatusRequest command (reply StatusResponse 13733)
-            { 14193, 1 }, // App.cs:52 first status-text sequence
+            // TokenAndStatusPackets.cs (TokenRequest, StatusRequest)
+            { 14127, 0x00AE }, // TokenAndStatusPackets.cs:8 TokenRequest command (reply 13641)
+            { 14131, 18 }, // TokenAndStatusPackets.cs:71 padding when no status text
+            { 14135, new byte[18] }, // TokenAndStatusPackets.cs:72 zero padding
+            { 14153, 0x7FFF }, // TokenAndStatusPackets.cs:79 the status-text sequence wraps here
+            { 14157, 1 }, // TokenAndStatusPackets.cs:81 and starts again at 1
+            { 14161, 1 }, // TokenAndStatusPackets.cs:84 step
+            { 14165, 2 }, // TokenAndStatusPackets.cs:87 header before the text
+            { 14169, 0 }, // TokenAndStatusPackets.cs:88 first byte of it
+            { 14173, 0x01 }, // TokenAndStatusPackets.cs:88 set to 1
+            { 14177, 8 }, // TokenAndStatusPackets.cs:94 trailer after the text
+            { 14181, new byte[8] }, // TokenAndStatusPackets.cs:95 zero trailer
+            { 14189, 0x00EC }, // TokenAndStatusPackets.cs:55 StatusRequest command (reply StatusResponse 13733)
+            { 14193, 1 }, // TokenAndStatusPackets.cs:52 first status-text sequence
             // SessionKeyReply.cs
             { 14457, 0x01 }, // SessionKeyReply.cs:35 sub-commands 0x01 client key, 0x02 x001d key and token
             { 14461, 0x10 }, // SessionKeyReply.cs:53 sub-commands 0x10-0x12 and 0x15 carry keys not kept
@@ -461,7 +461,7 @@ namespace Packets
             { 15984, 0 }, // FriendListRequest2.cs:35 index set in the prefix (< 2)
             { 15988, 0x01 }, // FriendListRequest2.cs:35 prefix[0] = 1: sub-command "get info of these QQs"
             { 15992, 0x0385 }, // FriendListRequest2.cs:11 command 0x0385 = FriendListResponse 13749+1 (commands.csv)
-            // sz_class_update.cs: no ConstantPool ids.
+            // AddressBookPackets.cs: no ConstantPool ids.
             // ClientStatusRequest.cs
             { 16448, 1 }, // ClientStatusRequest.cs:121 prefix length: one byte, the protobuf tag 0x0A opening the outer field 1 (len-delimited)
             { 16452, 0 }, // ClientStatusRequest.cs:122 the only byte of the prefix
@@ -646,14 +646,14 @@ namespace Packets
             { 11192, 1 }, // FileTransferSession.cs:58 MapPath CreateDirectory = true
             { 11196, 0 }, // FileTransferSession.cs:72 succeeded starts false, so a timeout returns null (:196)
             { 11200, 16 }, // FileTransferSession.cs:77 random session key, 16 bytes like every key
-            // _001.0825_ImageSend.NET.cs
-            { 16906, 1 }, // _001.0825_ImageSend.NET.cs:46 MapPath CreateDirectory = true (MapPath's default)
-            { 16989, 2 }, // _001.0825_ImageSend.NET.cs:125 header lead, 2 bytes as MediaUploadRequest.cs:155 { 34, 0 }
-            { 16993, 0 }, // _001.0825_ImageSend.NET.cs:126 first byte
-            { 16997, 0x22 }, // _001.0825_ImageSend.NET.cs:126 = 34, as MediaUploadRequest.cs:155
-            { 17001, 3 }, // _001.0825_ImageSend.NET.cs:130 u32 = 3, as MediaUploadRequest.cs:156
-            { 17005, 0 }, // _001.0825_ImageSend.NET.cs:131 u32 = 0, as MediaUploadRequest.cs:157
-            { 17009, 0x0352 }, // _001.0825_ImageSend.NET.cs:9 FileUploadPacket command (commands.csv; reply CaptchaUploadPacket 13777)
+            // FileUploadPacket.cs
+            { 16906, 1 }, // FileUploadPacket.cs:46 MapPath CreateDirectory = true (MapPath's default)
+            { 16989, 2 }, // FileUploadPacket.cs:125 header lead, 2 bytes as MediaUploadRequest.cs:155 { 34, 0 }
+            { 16993, 0 }, // FileUploadPacket.cs:126 first byte
+            { 16997, 0x22 }, // FileUploadPacket.cs:126 = 34, as MediaUploadRequest.cs:155
+            { 17001, 3 }, // FileUploadPacket.cs:130 u32 = 3, as MediaUploadRequest.cs:156
+            { 17005, 0 }, // FileUploadPacket.cs:131 u32 = 0, as MediaUploadRequest.cs:157
+            { 17009, 0x0352 }, // FileUploadPacket.cs:9 FileUploadPacket command (commands.csv; reply CaptchaUploadPacket 13777)
             // ServerRouteResponse.cs
             { 15996, 1 }, // ServerRouteResponse.cs:111 one byte skipped after the sub-command: the reply code (ReplyCode is never set)
             { 16000, 2 }, // ServerRouteResponse.cs:115 two bytes skipped after the address: the server port (UploadSession.cs:140 connects to 8080 regardless)
