@@ -139,7 +139,7 @@ namespace Back.Tests
                 using (Ui.Answering(f =>
                 {
                     if (!(f is AmountDialog)) return;
-                    ((AmountDialog)f).c71d43966f3fb453aa344c72913b618af.Value = 9.5m;
+                    ((AmountDialog)f).AmountUpDown.Value = 9.5m;
                     f.DialogResult = DialogResult.OK;
                 }))
                 {

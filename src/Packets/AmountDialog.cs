@@ -11,7 +11,7 @@ namespace Packets
         /// <summary>
         /// The amount.
         /// </summary>
-        public readonly NumericUpDown c71d43966f3fb453aa344c72913b618af = new NumericUpDown { DecimalPlaces = 2, Maximum = 1000000, Location = new Point(12, 12), Width = 180 };
+        public readonly NumericUpDown AmountUpDown = new NumericUpDown { DecimalPlaces = 2, Maximum = 1000000, Location = new Point(12, 12), Width = 180 };
 
         public AmountDialog()
         {
@@ -24,7 +24,7 @@ namespace Packets
             var cancelButton = new Button { Text = "取消", DialogResult = DialogResult.Cancel, Location = new Point(117, 44) };
             AcceptButton = okButton;
             CancelButton = cancelButton;
-            Controls.AddRange(new Control[] { c71d43966f3fb453aa344c72913b618af, okButton, cancelButton });
+            Controls.AddRange(new Control[] { AmountUpDown, okButton, cancelButton });
         }
     }
 }
