@@ -128,7 +128,7 @@ namespace Packets
             // 
             dataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             dataGridView.Location = new System.Drawing.Point(0, 0);
-            dataGridView.Name = "c0d3f3853de8f428cb016834266f8fc60";
+            dataGridView.Name = "dataGridView";
             dataGridView.RowTemplate.Height = 23;
             dataGridView.Size = new System.Drawing.Size(634, 243);
             dataGridView.TabIndex = 0;
@@ -138,7 +138,7 @@ namespace Packets
             userColumnComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             userColumnComboBox.FormattingEnabled = true;
             userColumnComboBox.Location = new System.Drawing.Point(62, 250);
-            userColumnComboBox.Name = "caf04fec443f0c3683e47945818ae75b3";
+            userColumnComboBox.Name = "userColumnComboBox";
             userColumnComboBox.Size = new System.Drawing.Size(121, 20);
             userColumnComboBox.TabIndex = 1;
             // 
@@ -146,7 +146,7 @@ namespace Packets
             // 
             userLabel.AutoSize = true;
             userLabel.Location = new System.Drawing.Point(14, 254);
-            userLabel.Name = "c9fa09715c5d96d9730e3c2f3ccb574ee";
+            userLabel.Name = "userLabel";
             userLabel.Size = new System.Drawing.Size(41, 12);
             userLabel.TabIndex = 2;
             userLabel.Text = "用户名";
@@ -156,7 +156,7 @@ namespace Packets
             passwordColumnComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             passwordColumnComboBox.FormattingEnabled = true;
             passwordColumnComboBox.Location = new System.Drawing.Point(264, 250);
-            passwordColumnComboBox.Name = "cfb84af58502a453c1f79c673ba346f40";
+            passwordColumnComboBox.Name = "passwordColumnComboBox";
             passwordColumnComboBox.Size = new System.Drawing.Size(121, 20);
             passwordColumnComboBox.TabIndex = 3;
             // 
@@ -164,7 +164,7 @@ namespace Packets
             // 
             passwordLabel.AutoSize = true;
             passwordLabel.Location = new System.Drawing.Point(196, 254);
-            passwordLabel.Name = "ca12707adf79ccdf5e2c146b3749d20f4";
+            passwordLabel.Name = "passwordLabel";
             passwordLabel.Size = new System.Drawing.Size(41, 12);
             passwordLabel.TabIndex = 4;
             passwordLabel.Text = "  密码";
