@@ -29,7 +29,7 @@ namespace Back.Tests
         {
             Ui.Run(() =>
             {
-                var config = Database.GetSetting<ValdaRioConfig>(Program.SpecifyProtocol);
+                var config = Database.GetSetting<ValdaRioConfig>(Program.ConfigKey);
                 config.Servers = "127.0.0.1";
                 using (var form = new LoginForm(new QQClient(config)))
                 {

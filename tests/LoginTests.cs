@@ -27,10 +27,10 @@ namespace Back.Tests
         public LoginTests()
         {
             Database.SaveAccounts(new List<Account>());
-            var config = Database.GetSetting<ValdaRioConfig>(Program.SpecifyProtocol);
+            var config = Database.GetSetting<ValdaRioConfig>(Program.ConfigKey);
             config.Protocol = "Udp";
             config.Servers = "127.0.0.1";
-            Database.SaveSetting(config, Program.SpecifyProtocol, true);
+            Database.SaveSetting(config, Program.ConfigKey, true);
         }
 
         public void Dispose()
@@ -42,7 +42,7 @@ namespace Back.Tests
         {
             Ui.Run(() =>
             {
-                var client = new QQClient(Database.GetSetting<ValdaRioConfig>(Program.SpecifyProtocol));
+                var client = new QQClient(Database.GetSetting<ValdaRioConfig>(Program.ConfigKey));
                 using (var form = new LoginForm(client))
                 {
                     form.Show();
@@ -114,7 +114,7 @@ namespace Back.Tests
             Assert.Contains(10002u, server.Online);
             Assert.Equal(10002, Database.GetAccounts().Single().QQ);
             Assert.Equal(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("secret")).ToHex(""), Database.GetAccounts().Single().Password, true);
-            Assert.Equal("127.0.0.1", Database.GetSetting<ValdaRioConfig>(Program.SpecifyProtocol).Servers);
+            Assert.Equal("127.0.0.1", Database.GetSetting<ValdaRioConfig>(Program.ConfigKey).Servers);
         }
 
         [Fact]
@@ -141,10 +141,10 @@ namespace Back.Tests
         [InlineData("Tcp")]
         public void RestartArgumentsLogInAtOnceAndTheRobotAnswers(string protocol)
         {
-            var config = Database.GetSetting<ValdaRioConfig>(Program.SpecifyProtocol);
+            var config = Database.GetSetting<ValdaRioConfig>(Program.ConfigKey);
             config.Protocol = protocol;
             config.faq = "价格=十元";
-            Database.SaveSetting(config, Program.SpecifyProtocol, true);
+            Database.SaveSetting(config, Program.ConfigKey, true);
             var md5 = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("secret")).ToHex("");
             bool mainWindow = false, answered = false;
             Ui.Run(() =>

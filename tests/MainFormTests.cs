@@ -24,7 +24,7 @@ namespace Back.Tests
         {
             Ui.Run(() =>
             {
-                var client = new QQClient(Database.GetSetting<ValdaRioConfig>(Program.SpecifyProtocol)) { User = new QQUser(30001, "secret") };
+                var client = new QQClient(Database.GetSetting<ValdaRioConfig>(Program.ConfigKey)) { User = new QQUser(30001, "secret") };
                 var form = new MainForm(client);
                 try
                 {
@@ -181,7 +181,7 @@ namespace Back.Tests
                 Assert.Equal("你好", buildReply.Invoke(form, new object[] { 0u, 30009u, "hello" }));
                 Assert.Equal("请发送“价格”", buildReply.Invoke(form, new object[] { 0u, 30009u, "在吗" }));
             });
-            var saved = Database.GetSetting<ValdaRioConfig>(Program.SpecifyProtocol);
+            var saved = Database.GetSetting<ValdaRioConfig>(Program.ConfigKey);
             Assert.Equal("价格=十元\nhello=你好", saved.faq);
             Assert.Equal("请发送“价格”", saved.DefaultReply);
         }

@@ -57,7 +57,7 @@ namespace Back.Tests
 
         void WithRobot(ValdaRioConfig config, Action<MainForm, QQClient> test)
         {
-            Database.SaveSetting(config, Program.SpecifyProtocol, true);
+            Database.SaveSetting(config, Program.ConfigKey, true);
             Ui.Run(() =>
             {
                 var client = new QQClient(config) { User = new QQUser(Robot, "secret") };
@@ -188,7 +188,7 @@ namespace Back.Tests
                 Ui.WaitFor(() => false, 1);
                 Assert.Equal(5, server.Log.Count(l => l.StartsWith("<- 0x0083 message 40001 -> 40008:")) + 1);
             });
-            Assert.Contains(40008u, Database.GetSetting<ValdaRioConfig>(Program.SpecifyProtocol).Black);
+            Assert.Contains(40008u, Database.GetSetting<ValdaRioConfig>(Program.ConfigKey).Black);
 
             config = Settings();
             config.IsBlack = false;
@@ -328,7 +328,7 @@ namespace Back.Tests
             config.EmailPassword = "secret";
             config.SSL = false;
             config.AdminEmails = "admin@localhost";
-            Database.SaveSetting(config, Program.SpecifyProtocol, true);
+            Database.SaveSetting(config, Program.ConfigKey, true);
             Database.SaveAccounts(new List<Dapper.Account>());
             using (var mail = new SmtpSink(25))
             {

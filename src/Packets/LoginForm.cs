@@ -203,7 +203,7 @@ namespace Packets
 					qqclient.Config.Servers = this.selectServerComboBox.Text;
 
 					// 登陆成功，保存设置
-					Database.SaveSetting(qqclient.Config, Program.SpecifyProtocol, true);
+					Database.SaveSetting(qqclient.Config, Program.ConfigKey, true);
 
 					// 保存密码和账号：登陆所用的密码，去掉首尾空格，截取8个字符
 					string password = this.passwordTextBox.Text.Trim();

@@ -11,7 +11,7 @@ namespace Packets
         /// <summary>
         /// The key the settings row is saved under.
         /// </summary>
-        internal const string SpecifyProtocol = "config";
+        internal const string ConfigKey = "config";
 
         /// <summary>
         /// Restart arguments, as the main window writes them when it restarts the program:
@@ -22,7 +22,7 @@ namespace Packets
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            var client = new QQClient(Database.GetSetting<ValdaRioConfig>(SpecifyProtocol));
+            var client = new QQClient(Database.GetSetting<ValdaRioConfig>(ConfigKey));
             if (args.Length >= 2)
             {
                 client.User = new QQUser(uint.Parse(args[0]), Util.ToBytes(args[1]));

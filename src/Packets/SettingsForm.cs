@@ -30,7 +30,7 @@ namespace Packets
         {
             // This runs on every close, however the dialog is dismissed, so there is no way to
             // discard edits made in the grid.
-            Database.SaveSetting(config, Program.SpecifyProtocol, true);
+            Database.SaveSetting(config, Program.ConfigKey, true);
         }
 
         private void SettingsForm_Load(object c, System.EventArgs d)
