@@ -56,7 +56,7 @@ namespace Packets {
 				} else if (code == ConstantPool.GetValue(13637)) {
 					packet = new ReplyCodeResponse(client, header, body);
 				} else if (code == ConstantPool.GetValue(13641)) {
-					packet = new ReplyCodeResponse3(client, header, body);
+					packet = new TokenResponse(client, header, body);
 				} else if (code == ConstantPool.GetValue(13649)) {
 					packet = new ClusterPacket(client, header, body);
 				} else if (code == ConstantPool.GetValue(13653)) {

@@ -27,9 +27,9 @@ namespace Packets
         }
     }
 
-    internal sealed class ReplyCodeResponse3 : InboundPacket
+    internal sealed class TokenResponse : InboundPacket
     {
-        public ReplyCodeResponse3(ValdaRio.Framework.QQClient client, PacketBase request, byte[] data)
+        public TokenResponse(ValdaRio.Framework.QQClient client, PacketBase request, byte[] data)
             : base(client, request, data)
         {
         }

@@ -581,8 +581,8 @@ namespace Packets {
   }
   }
   sealed class ModelSTryCaster {
-  internal static ReplyCodeResponse3 TryCastTo( object value ) {
-  return value as ReplyCodeResponse3 ;
+  internal static TokenResponse TryCastTo( object value ) {
+  return value as TokenResponse ;
   }
   }
   sealed class CharTypeHandleProvider {
