@@ -43,21 +43,21 @@ namespace Packets
                 QQLog.Error("Database initialization failed", e);
             }
         }
-        internal static List<T> QueryPage<T>(ref long count, string name = null, int page = 1, int pagesize = 10, string key = "Id", string desc = "DESC", object param = null)
+        internal static List<T> QueryPage<T>(ref long count, string condition = null, int page = 1, int pagesize = 10, string key = "Id", string desc = "DESC", object param = null)
         {
             // The lists' sort columns and directions start empty; empty means the default order.
             if (string.IsNullOrWhiteSpace(key)) key = "Id";
             if (string.IsNullOrWhiteSpace(desc)) desc = "DESC";
             lock (SyncRoot) using (var db = new Database())
             {
-                if (!string.IsNullOrWhiteSpace(name))
+                if (!string.IsNullOrWhiteSpace(condition))
                 {
-                    // name is a WHERE condition, with its values in param. The total is only
+                    // condition is the WHERE clause, with its values in param. The total is only
                     // queried when the caller passes zero or less; passing back the earlier count
                     // skips the COUNT on later pages.
-                    if (count <= 0) count = db.Conn.Query<long>(string.Format("select count(*) from {0} where {1}", typeof(T).Name, name), param).FirstOrDefault();
+                    if (count <= 0) count = db.Conn.Query<long>(string.Format("select count(*) from {0} where {1}", typeof(T).Name, condition), param).FirstOrDefault();
                     // Page 3 with pagesize 10 gives LIMIT 20,10.
-                    return db.Conn.Query<T>(string.Format("select * from {0} where {1} order by {2} {3} LIMIT {4},{5}", typeof(T).Name, name, key, desc, (page - 1) * pagesize, pagesize), param).ToList();
+                    return db.Conn.Query<T>(string.Format("select * from {0} where {1} order by {2} {3} LIMIT {4},{5}", typeof(T).Name, condition, key, desc, (page - 1) * pagesize, pagesize), param).ToList();
                 }
                 else
                 {
@@ -160,7 +160,7 @@ namespace Packets
         }
         #endregion
         #region Card
-        internal static List<Card> ImportCards(string c, int public2, int amount)
+        internal static List<Card> ImportCards(string text, int publicColumn, int amountColumn)
         {
             var cards = new List<Card>();
             lock (SyncRoot)
@@ -170,12 +170,12 @@ namespace Packets
                 db.BeginTransation();
                 // Splits on CR and LF separately and drops empty entries, so CRLF, LF and blank
                 // lines all work.
-                c.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries).ToList().ForEach(n => {
+                text.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries).ToList().ForEach(n => {
                     Card card;
                     var arr = n.Split(new string[] { "----" }, StringSplitOptions.RemoveEmptyEntries);
-                    // public2 and amount are zero-based field indexes; a line with too few fields
+                    // Both columns are zero-based field indexes; a line with too few fields
                     // or a non-numeric amount throws. Private keeps the whole trimmed line.
-                    card = new Card() { Public = arr[public2], Amount = decimal.Parse(arr[amount].Replace("￥", "").Trim()), Private = n.Trim() };
+                    card = new Card() { Public = arr[publicColumn], Amount = decimal.Parse(arr[amountColumn].Replace("￥", "").Trim()), Private = n.Trim() };
                     card.Id = db.Conn.Insert(card);
                     cards.Add(card);
                 });
@@ -208,12 +208,12 @@ namespace Packets
                     return db.Conn.Query<Card>("select * from [Card] where [Private]=@Private", new { Private }).FirstOrDefault();
                 }
         }
-        internal static List<Card> GetCardsByQuery(string category, int onlyID)
+        internal static List<Card> GetCardsByQuery(string category, int amount)
         {
             lock (SyncRoot)
                 using (var db = new Database())
                 {
-                    return db.Conn.Query<Card>("select * from [Card] where [Sold]=0 AND [CategoryId]=@CategoryId AND [Amount]=" + onlyID.ToString(), new { CategoryId = category }).ToList();
+                    return db.Conn.Query<Card>("select * from [Card] where [Sold]=0 AND [CategoryId]=@CategoryId AND [Amount]=" + amount.ToString(), new { CategoryId = category }).ToList();
                 }
         }
         #endregion
