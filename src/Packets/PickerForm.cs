@@ -27,13 +27,13 @@ namespace Packets
             InitializeComponent();
         }
 
-        public PickerForm(string c)
+        public PickerForm(string cardText)
             : this()
         {
-            cardText = c;
+            this.cardText = cardText;
         }
 
-        private void PickerForm_Load(object c, System.EventArgs d)
+        private void PickerForm_Load(object sender, System.EventArgs e)
         {
             // Splitting on both CR and LF with empty entries removed accepts any line ending and
             // skips blank lines.
@@ -43,10 +43,10 @@ namespace Packets
             // the prompt.
             if (lines.Length > 1)
             {
-                string frist = lines[0];
+                string first = lines[0];
                 // Only the first line sets the column count. Empty fields between separators are
                 // dropped, which shifts later fields left.
-                string[] column = frist.Split(new string[] { "----" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] column = first.Split(new string[] { "----" }, StringSplitOptions.RemoveEmptyEntries);
 
                 if (column.Length >= 2)
                 {
@@ -80,7 +80,7 @@ namespace Packets
             }
         }
 
-        private void importButton_Click(object c, System.EventArgs d)
+        private void importButton_Click(object sender, System.EventArgs e)
         {
             if(userColumnComboBox.SelectedIndex >= 0)
             {

@@ -20,20 +20,20 @@ namespace Packets
             InitializeComponent();
         }
 
-        public SettingsForm(Dapper.ValdaRioConfig c)
+        public SettingsForm(Dapper.ValdaRioConfig config)
             : this()
         {       
-            config = c;
+            this.config = config;
         }
 
-        private void SettingsForm_FormClosing(object c, System.Windows.Forms.FormClosingEventArgs d)
+        private void SettingsForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
             // This runs on every close, however the dialog is dismissed, so there is no way to
             // discard edits made in the grid.
             Database.SaveSetting(config, Program.ConfigKey, true);
         }
 
-        private void SettingsForm_Load(object c, System.EventArgs d)
+        private void SettingsForm_Load(object sender, System.EventArgs e)
         {
             // The grid edits this same instance in place, so the caller's config already holds the
             // changes before they are saved.
