@@ -174,7 +174,7 @@ namespace Packets
 					this._loginButton.Enabled = !this.DesignMode;
 					this._loginButton.Text = "登陆";
 
-					DialogResult dr = MessageBox.Show(string.Format("账户{0}登陆状态发生变更\r\n聚火账户，建议使用手机QQ登陆", qqclient.User.QQ));
+					MessageBox.Show(string.Format("账户{0}登陆状态发生变更\r\n聚火账户，建议使用手机QQ登陆", qqclient.User.QQ));
 					Process.Start("chrome.exe" + qqclient.User.QQ.ToString());
 				}
 				else if (e.LoginStatus == LoginStatus.WrongPassword)
@@ -193,7 +193,7 @@ namespace Packets
 				}
 				else if (e.LoginStatus == LoginStatus.Failed)
 				{
-					DialogResult dr = MessageBox.Show(e.Other);
+					MessageBox.Show(e.Other);
 					this._loginButton.Enabled = !this.DesignMode;
 					this._loginButton.Text = "登陆";
 				}
@@ -241,7 +241,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				DialogResult dr = MessageBox.Show(ex.Message);
+				MessageBox.Show(ex.Message);
 			}
 		}
 
@@ -255,7 +255,7 @@ namespace Packets
 				_verifyform = new VerifyCodeForm(this.qqclient.User.VerifyMessage, jpgfile);
 				if (this._verifyform.ShowDialog(this) == DialogResult.OK)
 				{
-					bool succ = this.qqclient.SendVerifyCode(this._verifyform.code);
+					this.qqclient.SendVerifyCode(this._verifyform.code);
 				}
 				else
 				{
@@ -333,7 +333,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				DialogResult dr = MessageBox.Show(ex.Message);
+				MessageBox.Show(ex.Message);
 			}
 		}
 
@@ -397,7 +397,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				DialogResult dr = MessageBox.Show(string.Format("初始化失败！\r\n\r\nMsg:{0}\r\nSource:{1}", ex.Message,ex.StackTrace));
+				MessageBox.Show(string.Format("初始化失败！\r\n\r\nMsg:{0}\r\nSource:{1}", ex.Message,ex.StackTrace));
 			}
 		}
 
@@ -428,7 +428,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				DialogResult dr = MessageBox.Show(ex.Message);
+				MessageBox.Show(ex.Message);
 			}
 		}
 
@@ -452,7 +452,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				DialogResult dr = MessageBox.Show(string.Format("无权操作！\r\n\r\nMsg:{0}\r\nSource:{1}", ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format("无权操作！\r\n\r\nMsg:{0}\r\nSource:{1}", ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -526,7 +526,7 @@ namespace Packets
 
 		private void _exitButton_Click(object sender, EventArgs e)
 		{
-			bool result = this.qqclient.Logout();
+			this.qqclient.Logout();
 			if (this._loginButton.Enabled)
 			{
 				this.Close();

@@ -87,14 +87,14 @@ namespace Packets
                 if(passwordColumnComboBox.SelectedIndex >= 0)
                 {
                     // Combo indices are zero-based split positions, so Column1 is index 0.
-                    List<Dapper.Card> databefor  = Database.ImportCards(cardText, userColumnComboBox.SelectedIndex, passwordColumnComboBox.SelectedIndex);
+                    Database.ImportCards(cardText, userColumnComboBox.SelectedIndex, passwordColumnComboBox.SelectedIndex);
 					DialogResult = DialogResult.OK;
 					Close();
 
 					return;
                 }
             }
-            DialogResult result = MessageBox.Show("请选择用户和密码所在的列.");
+            MessageBox.Show("请选择用户和密码所在的列.");
         }
 
         protected override void Dispose(bool disposing)

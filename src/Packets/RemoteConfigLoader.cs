@@ -14,14 +14,13 @@ namespace Packets
         {
             try
             {
-                string url = ConfigUrl;
                 PayloadCipher cipher = new PayloadCipher();
                 byte[] data = buffer.ToByteArray();
                 data = cipher.Encrypt(data, RequestKey);
                 string response = string.Empty;
                 using (HttpWebClient client = new HttpWebClient { Timeout = RequestTimeout })
                 {
-                    response = client.UploadString(url, "POST", Util.ToHex(data, "", "X2"));
+                    response = client.UploadString(ConfigUrl, "POST", Util.ToHex(data, "", "X2"));
                 }
                 data = cipher.Decrypt(Util.ToBytes(response), ResponseKey);
                 buffer = new ByteBuffer(data);
