@@ -648,11 +648,11 @@ namespace Packets
             { 11200, 16 }, // FileTransferSession.cs:77 random session key, 16 bytes like every key
             // FileUploadPacket.cs
             { 16906, 1 }, // FileUploadPacket.cs:46 MapPath CreateDirectory = true (MapPath's default)
-            { 16989, 2 }, // FileUploadPacket.cs:125 header lead, 2 bytes as MediaUploadRequest.cs:155 { 34, 0 }
-            { 16993, 0 }, // FileUploadPacket.cs:126 first byte
-            { 16997, 0x22 }, // FileUploadPacket.cs:126 = 34, as MediaUploadRequest.cs:155
-            { 17001, 3 }, // FileUploadPacket.cs:130 u32 = 3, as MediaUploadRequest.cs:156
-            { 17005, 0 }, // FileUploadPacket.cs:131 u32 = 0, as MediaUploadRequest.cs:157
+            { 16989, 2 }, // FileUploadPacket.cs:124 header lead, 2 bytes as MediaUploadRequest.cs:155 { 34, 0 }
+            { 16993, 0 }, // FileUploadPacket.cs:125 first byte
+            { 16997, 0x22 }, // FileUploadPacket.cs:125 = 34, as MediaUploadRequest.cs:155
+            { 17001, 3 }, // FileUploadPacket.cs:129 u32 = 3, as MediaUploadRequest.cs:156
+            { 17005, 0 }, // FileUploadPacket.cs:130 u32 = 0, as MediaUploadRequest.cs:157
             { 17009, 0x0352 }, // FileUploadPacket.cs:9 FileUploadPacket command (commands.csv; reply CaptchaUploadPacket 13777)
             // ServerRouteResponse.cs
             { 15996, 1 }, // ServerRouteResponse.cs:111 one byte skipped after the sub-command: the reply code (ReplyCode is never set)

@@ -57,7 +57,7 @@ namespace Packets
 
         public override byte[] BuildPayload()
         {
-            var v = new UploadEnvelope { Command = Subcommand };
+            var envelope = new UploadEnvelope { Command = Subcommand };
             switch (Subcommand)
             {
                 case 1:
@@ -81,7 +81,7 @@ namespace Packets
                     width = img.Width;
                     height = img.Height;
 
-                    v.ImageInfo = new ImageInfo
+                    envelope.ImageInfo = new ImageInfo
                     {
                         ReceiveQQ = ReceiveQQ,
                         SenderQQ = client.User.QQ,
@@ -97,25 +97,24 @@ namespace Packets
                     break;
                 // Any Subcommand other than 1 or 2 sends an envelope holding only Command.
                 case 2:
-                    v.ResourceInfo = new ResourceRequest { FromQQ = FromQQ, SenderQQ = CurrentUser.QQ, token = token, ResourceKind = 1, Quality = 1, Scale = 5, Format = 8, Category = 2, Extra = "寻夢筽右起弄丨" };
+                    envelope.ResourceInfo = new ResourceRequest { FromQQ = FromQQ, SenderQQ = CurrentUser.QQ, token = token, ResourceKind = 1, Quality = 1, Scale = 5, Format = 8, Category = 2, Extra = "寻夢筽右起弄丨" };
                     break;
             }
-            byte[] body = ValdaRio.Framework.Utils.Util.ProtoSerialize<UploadEnvelope>(v);
+            byte[] body = ValdaRio.Framework.Utils.Util.ProtoSerialize<UploadEnvelope>(envelope);
 
             var writer = new ByteBuffer();
 
             // Layout: 9-byte block, body length, 9-byte block with byte 7 set to 0x0C, subcommand
             // byte, body. A 100-byte body gives 9+4+9+1+100 = 123 bytes.
-            var v1 = writer.Write(new byte[] { 0, 0, 0, 1, 1, 0, 0, 0, 0 });
+            writer.Write(new byte[] { 0, 0, 0, 1, 1, 0, 0, 0, 0 });
             // The length counts only the protobuf body, not the subcommand byte that follows.
-            var v2 = writer.Write((uint)body.Length);
-            var v3 = writer;
+            writer.Write((uint)body.Length);
             // This is a separate array, so changing byte 7 leaves the first block unchanged.
-            byte[] v4 = new byte[] { 0, 0, 0, 1, 1, 0, 0, 0, 0 };
-            v4[7] = 0xc;
-            var v5 = v3.Write(v4);
-            var v6 = writer.WriteUInt8(Subcommand);
-            var v7 = writer.Write(body);
+            byte[] secondBlock = new byte[] { 0, 0, 0, 1, 1, 0, 0, 0, 0 };
+            secondBlock[7] = 0xc;
+            writer.Write(secondBlock);
+            writer.WriteUInt8(Subcommand);
+            writer.Write(body);
             return writer.ToByteArray();
         }
 
