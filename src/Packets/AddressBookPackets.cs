@@ -26,23 +26,23 @@ namespace Packets
         /// </summary>
         public override void OnReset()
         {
-            ByteBuffer omibin = new ByteBuffer(Data);
-            byte SentCmd = omibin.ReadByte();
+            ByteBuffer buffer = new ByteBuffer(Data);
+            byte SentCmd = buffer.ReadByte();
             switch (SentCmd)
             {
                 case 0x26: //通讯录信息
                 {
                     // The fields are read strictly in order. The first 12 bytes are skipped, and
                     // only the 1st to 4th strings are kept.
-                    uint ymdate = omibin.ReadUInt32();
-                    byte[] Unknow = omibin.ReadBytesOrEmpty(0x08);
-                    this.VIP = omibin.ReadString();
-                    this.Level = omibin.ReadString();
-                    this.ActiveDays = omibin.ReadString();
-                    this.UpgradeDays = omibin.ReadString();
-                    string Unknow1 = omibin.ReadString();
-                    string Unknow2 = omibin.ReadString();
-                    string Unknow3 = omibin.ReadString();
+                    uint ymdate = buffer.ReadUInt32();
+                    byte[] Unknow = buffer.ReadBytesOrEmpty(0x08);
+                    this.VIP = buffer.ReadString();
+                    this.Level = buffer.ReadString();
+                    this.ActiveDays = buffer.ReadString();
+                    this.UpgradeDays = buffer.ReadString();
+                    string Unknow1 = buffer.ReadString();
+                    string Unknow2 = buffer.ReadString();
+                    string Unknow3 = buffer.ReadString();
                     
                     break;
                 }
@@ -51,17 +51,17 @@ namespace Packets
                     this.Friends = new List<Friend>();
                     // Each record here is 8 bytes: a uint number, a ushort level and a skipped
                     // ushort. For example, 24 bytes yield three friends.
-                    while (omibin.AvailableBytes)
+                    while (buffer.AvailableBytes)
                     {
-                        var qq = omibin.ReadUInt32();
+                        var qq = buffer.ReadUInt32();
                         // Reuses the cached Friend from CurrentUser.Friends, so the level read
                         // below is written onto that shared object. An unknown number gets a fresh
                         // Friend that is not added to CurrentUser.Friends.
                         var fri = CurrentUser.Friends.FirstOrDefault(_ => _.QQ == qq);
                         if (fri == null)
                             fri = new Friend { QQ = qq };
-                        fri.Level = omibin.ReadUInt16();
-                        var unknow = omibin.ReadUInt16();
+                        fri.Level = buffer.ReadUInt16();
+                        var unknow = buffer.ReadUInt16();
                         this.Friends.Add(fri);
                     }
                     break;
@@ -147,30 +147,30 @@ namespace Packets
         /// <returns>字节数组</returns>
         public override byte[] BuildPayload()
         {
-            ByteBuffer omibin = new ByteBuffer();
+            ByteBuffer buffer = new ByteBuffer();
             // The command byte goes first, matching the first byte the response parsers switch on.
             // Any command other than 0x28, 0x26 or 0x29 sends this byte alone.
-            omibin.Write(this.Cmd);
+            buffer.Write(this.Cmd);
             switch (Cmd)
             {
                 case 0x28:
                 {
-                    omibin.Write(CurrentUser.QQ);
-                    omibin.Write((byte)0x35);
+                    buffer.Write(CurrentUser.QQ);
+                    buffer.Write((byte)0x35);
                     break;
                 }
                 case 0x26:
                 {
-                    omibin.Write((byte)0x04);
-                    omibin.Write((byte)0x00);
+                    buffer.Write((byte)0x04);
+                    buffer.Write((byte)0x00);
                     byte[] Unknow = new byte[] { 0x01, 0x00, 0x00, 0x00, 0x00, 0x00, 0x01, 0x00 };
-                    omibin.Write(Unknow);
-                    omibin.Write((uint)0x00000000);
+                    buffer.Write(Unknow);
+                    buffer.Write((uint)0x00000000);
                     // QQ must be non-null for commands 0x26 and 0x29, because List.ForEach on null
                     // throws. An empty list sends only the fixed header bytes.
                     this.QQ.ForEach(_ =>
                     {
-                        omibin.Write(_);
+                        buffer.Write(_);
                     });
                     break;
                 }
@@ -178,12 +178,12 @@ namespace Packets
                 {
                     this.QQ.ForEach(_ =>
                     {
-                        omibin.Write(_);
+                        buffer.Write(_);
                     });
                     break;
                 }
             }
-            return omibin.ToByteArray();
+            return buffer.ToByteArray();
         }
     }
 
@@ -206,49 +206,49 @@ namespace Packets
         /// </summary>
         public override void OnReset()
         {
-            ByteBuffer omibin = new ByteBuffer(Data);
-            byte SentCmd = omibin.ReadByte();
-            byte Flag = omibin.ReadByte();
+            ByteBuffer buffer = new ByteBuffer(Data);
+            byte SentCmd = buffer.ReadByte();
+            byte Flag = buffer.ReadByte();
             // Flag 5 is the short form carrying only the signature. In that case Friends stays
             // null.
             if (Flag == 5)
             {
-                byte DescLen = omibin.ReadByte();
-                this.Desc = Encoding.UTF8.GetString(omibin.ReadBytesOrEmpty(DescLen)); //好友个性签名数据
+                byte DescLen = buffer.ReadByte();
+                this.Desc = Encoding.UTF8.GetString(buffer.ReadBytesOrEmpty(DescLen)); //好友个性签名数据
                 return;
             }
-            byte[] Unknow = omibin.ReadBytesOrEmpty(0x06);
+            byte[] Unknow = buffer.ReadBytesOrEmpty(0x06);
             // The length is a single byte, so the signature is at most 255 UTF-8 bytes.
-            byte Len = omibin.ReadByte();
-            this.Desc = Encoding.UTF8.GetString(omibin.ReadBytesOrEmpty(Len)); //好友个性签名数据
+            byte Len = buffer.ReadByte();
+            this.Desc = Encoding.UTF8.GetString(buffer.ReadBytesOrEmpty(Len)); //好友个性签名数据
             // The friend block is parsed only when more than 0x21 (33) bytes remain, which covers
             // the 32 unknown bytes plus the marker byte.
-            if (omibin.AvailableCount > 0x21)
+            if (buffer.AvailableCount > 0x21)
             {
-                byte[] Unknow1 = omibin.ReadBytesOrEmpty(0x20); //此数据还未知
+                byte[] Unknow1 = buffer.ReadBytesOrEmpty(0x20); //此数据还未知
                 // A marker above 0x0E means two length-prefixed sections follow, each a length
                 // byte and that many bytes.
-                if (omibin.ReadByte() > 0x0E)
+                if (buffer.ReadByte() > 0x0E)
                 {
-                    Byte Unknow2 = omibin.ReadByte(); 
+                    Byte Unknow2 = buffer.ReadByte(); 
                     if(Unknow2 > 0)
                     {
-                        var Unknow3 = omibin.ReadBytesOrEmpty(Unknow2); //此数据还未知
+                        var Unknow3 = buffer.ReadBytesOrEmpty(Unknow2); //此数据还未知
                     };
-                    Unknow2 = omibin.ReadByte();
+                    Unknow2 = buffer.ReadByte();
                     if (Unknow2 > 0)
                     {
-                        var Unknow3 = omibin.ReadBytesOrEmpty(Unknow2); //此数据还未知
+                        var Unknow3 = buffer.ReadBytesOrEmpty(Unknow2); //此数据还未知
                     };
                 };
-                var fricount = omibin.ReadUInt16();
+                var fricount = buffer.ReadUInt16();
                 this.Friends = new List<Friend>();
                 // Stops at the declared count or when the buffer runs out, whichever comes first,
                 // so Friends can hold fewer entries than fricount.
-                while (omibin.AvailableBytes && fricount-- > 0)
+                while (buffer.AvailableBytes && fricount-- > 0)
                 {
                     Friend fri = new Friend();
-                    fri.ReadShortProfile(omibin);
+                    fri.ReadShortProfile(buffer);
                     this.Friends.Add(fri);
                 }
             }
@@ -387,23 +387,23 @@ namespace Packets
         /// <returns></returns>
         public override byte[] BuildPayload()
         {
-            ByteBuffer oib = new ByteBuffer();
+            ByteBuffer buffer = new ByteBuffer();
             // A 27-byte header that is all zero except offsets 16 and 17, which hold 0x2C and
             // 0x08.
             byte[] temp = new byte[27];
             temp[16] = 0x2C; temp[17] = 0x08;
-            oib.Write(temp);
+            buffer.Write(temp);
             /*性别*/
-            oib.Write(new byte[5]);
-            oib.Write(Gender);
+            buffer.Write(new byte[5]);
+            buffer.Write(Gender);
             /*所在地区*/
-            oib.Write(new byte[5]);
+            buffer.Write(new byte[5]);
             // Location and Country are written raw with no length prefix, so the caller must
             // supply exactly the bytes the layout expects.
-            oib.Write(Location);
+            buffer.Write(Location);
             /*年龄*/
-            oib.Write(new byte[5]);
-            oib.Write(Age);
+            buffer.Write(new byte[5]);
+            buffer.Write(Age);
             // Camera 0x47 forces Online to 0x0A before it is written. This overwrites the caller's
             // value, so reading the Online property afterwards also returns 0x0A.
             if (this.Camera == 0x47)
@@ -411,35 +411,35 @@ namespace Packets
                 Online = 0x0A;
             }
             /*QQ图标类型*/
-            oib.Write(new byte[5]);
-            oib.Write(Online);
+            buffer.Write(new byte[5]);
+            buffer.Write(Online);
             /*头像信息*/
-            oib.Write(new byte[5]);
-            oib.Write(Camera);
+            buffer.Write(new byte[5]);
+            buffer.Write(Camera);
             /*绿色QQ蓝钻红钻类型*/
-            oib.Write(new byte[5]);
-            oib.Write(Star);
+            buffer.Write(new byte[5]);
+            buffer.Write(Star);
             /*血型类型*/
-            oib.Write(new byte[5]);
-            oib.Write(BloodType);
+            buffer.Write(new byte[5]);
+            buffer.Write(BloodType);
             /*临时聊天标志*/
-            oib.Write(new byte[5]);
-            oib.Write(TempSession);
+            buffer.Write(new byte[5]);
+            buffer.Write(TempSession);
             /*国藉*/
-            oib.Write(new byte[5]);
-            oib.Write(Country);
-            oib.Write((ushort)0);
+            buffer.Write(new byte[5]);
+            buffer.Write(Country);
+            buffer.Write((ushort)0);
             /*昵称-临时聊天有效，0为不设置该属性*/
             if (string.IsNullOrWhiteSpace(Nickname))
-                oib.Write((ushort)0);
+                buffer.Write((ushort)0);
             else
             {
                 byte[] NickName = Encoding.UTF8.GetBytes(this.Nickname);
-                oib.WriteBlob(NickName);
+                buffer.WriteBlob(NickName);
             }
-            oib.Write((ushort)0);
-            oib.Write((ushort)0);
-            return oib.ToByteArray();
+            buffer.Write((ushort)0);
+            buffer.Write((ushort)0);
+            return buffer.ToByteArray();
         }
     }
 }
