@@ -150,11 +150,11 @@ namespace Packets
             lock (SyncRoot) using (var db = new Database())
                 {
                     // Value is NOT NULL, so null here means no row exists yet for this key.
-                    var exec = db.Conn.Query<string>("select [value] from config where [key]=@key", new { key }).FirstOrDefault();
+                    var existing = db.Conn.Query<string>("select [value] from config where [key]=@key", new { key }).FirstOrDefault();
                     // With json false the value must already be a string; anything else becomes
                     // null.
                     var config = json ? JSON.Serialize(value) : value as string;
-                    if (exec == null) db.Conn.Execute("insert into config([key],[value]) values(@key,@value)", new { key, value = config });
+                    if (existing == null) db.Conn.Execute("insert into config([key],[value]) values(@key,@value)", new { key, value = config });
                     else db.Conn.Execute("update config set [value]=@value where [key]=@key", new { key, value = config });
                 }
         }
