@@ -337,7 +337,7 @@ namespace Packets
 			}
 		}
 
-		private void client_Login_Load(object sender, EventArgs e)
+		private void LoginForm_Load(object sender, EventArgs e)
 		{
 			try
 			{
@@ -872,7 +872,7 @@ namespace Packets
 			this.Name = "LoginForm";
 			this.StartPosition = FormStartPosition.CenterScreen;
 			this.Text = "登陆";
-			this.Load += new EventHandler(this.client_Login_Load);
+			this.Load += new EventHandler(this.LoginForm_Load);
 			this.tabControl.ResumeLayout(false);
 			this.loginTabPage.ResumeLayout(false);
 			this.loginTabPage.PerformLayout();
