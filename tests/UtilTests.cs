@@ -25,8 +25,8 @@ namespace Back.Tests
             Assert.Equal(Color.Black.ToArgb(), new FontStyle(new FontStyle().ToString()).Color.ToArgb());
 
             var file = Path.Combine(Util.MapPath("Cquery0x211"), "123456_vkey.jpg");
-            Util.SaveContentById(123456, Enumerable.Repeat((byte)7, 100).ToArray());
-            Util.SaveContentById(123456, new byte[] { 1, 2, 3, 4, 5 });
+            Util.SaveCaptchaImage(123456, Enumerable.Repeat((byte)7, 100).ToArray());
+            Util.SaveCaptchaImage(123456, new byte[] { 1, 2, 3, 4, 5 });
             Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, File.ReadAllBytes(file));
         }
 

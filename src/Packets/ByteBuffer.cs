@@ -107,7 +107,7 @@ namespace Packets
         /// </summary>
         public byte ReadByteAt(uint position) { return stream.GetBuffer()[position]; }
 
-        public string ReadIPAddress() { return Util.FormatBytesMasked(ReadBytesOrEmpty(4)); }
+        public string ReadIPAddress() { return Util.FormatIPAddress(ReadBytesOrEmpty(4)); }
 
         public string ReadString() { return Encoding.UTF8.GetString(ReadBlob()); }
 

@@ -250,7 +250,7 @@ namespace Packets
 					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12678));
 					this.CurrentUser.x0836token6 = field.ReadBlob();
 					byte[] content = field.ReadBlob();
-					Util.SaveContentById(this.CurrentUser.QQ, content);
+					Util.SaveCaptchaImage(this.CurrentUser.QQ, content);
 					ushort third = field.ReadUInt16();
 					this.CurrentUser.VerifySession = field.ReadBlob();
 					break;

@@ -144,7 +144,7 @@ namespace ValdaRio.Framework.Utils
             return true;
         }
 
-        static internal string FormatBytesMasked(byte[] c)
+        static internal string FormatIPAddress(byte[] c)
         {
             var s = "{0}.{1}.{2}.{3}";
             var o = new object[4];
@@ -155,7 +155,7 @@ namespace ValdaRio.Framework.Utils
             return string.Format(s, o);
         }
 
-        static internal byte[] ParseDelimitedBytes(string c)
+        static internal byte[] ParseIPAddress(string c)
         {
             byte[] r = new byte[4];
             var ips = c.Split('.');
@@ -441,7 +441,7 @@ namespace ValdaRio.Framework.Utils
             return new HashSet<uint>(StrToList(str));
         }
 
-        static internal void SaveContentById(uint uin, byte[] content)
+        static internal void SaveCaptchaImage(uint uin, byte[] content)
         {
             var path = MapPath("Cquery0x211", true);
             string file_path = P.Combine(path, (uin.ToString() + "_vkey.jpg"));
