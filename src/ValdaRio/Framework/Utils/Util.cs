@@ -115,50 +115,50 @@ namespace ValdaRio.Framework.Utils
         /// <summary>
         /// 获取随机字节
         /// </summary>
-        /// <param name="c"></param>
+        /// <param name="length"></param>
         /// <returns></returns>
-        static internal byte[] GenerateRandomBytes(int c = 16)
+        static internal byte[] GenerateRandomBytes(int length = 16)
         {
-            var r = new byte[c];
+            var r = new byte[length];
             SecureRandom.GetBytes(r);
             return r;
         }
 
-        static internal long ToEpochMilliseconds(DateTime c)
+        static internal long ToEpochMilliseconds(DateTime time)
         {
-            return (long)(c - UnixEpoch).TotalMilliseconds;
+            return (long)(time - UnixEpoch).TotalMilliseconds;
         }
 
-        static internal DateTime FromEpochMilliseconds(long c)
+        static internal DateTime FromEpochMilliseconds(long milliseconds)
         {
-            var dt = UnixEpoch.AddTicks(c * 10000);
+            var dt = UnixEpoch.AddTicks(milliseconds * 10000);
             return dt.AddHours(8);
         }
 
-        static internal bool IsZeroBuffer(byte[] c)
+        static internal bool IsZeroBuffer(byte[] buffer)
         {;
-            for (int i = 0; i < c.Length; i++)
+            for (int i = 0; i < buffer.Length; i++)
             {
-                if (c[i] != 0) return false;
+                if (buffer[i] != 0) return false;
             }
             return true;
         }
 
-        static internal string FormatIPAddress(byte[] c)
+        static internal string FormatIPAddress(byte[] ip)
         {
             var s = "{0}.{1}.{2}.{3}";
             var o = new object[4];
-            o[0] = c[0] & 255;
-            o[1] = c[1] & 255;
-            o[2] = c[2] & 255;
-            o[3] = c[3] & 255;
+            o[0] = ip[0] & 255;
+            o[1] = ip[1] & 255;
+            o[2] = ip[2] & 255;
+            o[3] = ip[3] & 255;
             return string.Format(s, o);
         }
 
-        static internal byte[] ParseIPAddress(string c)
+        static internal byte[] ParseIPAddress(string ip)
         {
             byte[] r = new byte[4];
-            var ips = c.Split('.');
+            var ips = ip.Split('.');
             if (ips.Length == 4)
             {
                 for (int i = 0; i < 4; i++)
@@ -316,13 +316,13 @@ namespace ValdaRio.Framework.Utils
         /// 获取随机文本
         /// </summary>
         /// <returns></returns>
-        static internal string GenerateRandomString(int c)
+        static internal string GenerateRandomString(int length)
         {
             var n = new byte[AlphanumericChars.Length];
             SecureRandom.GetBytes(n);
             var chars = AlphanumericChars.ToArray();
             Array.Sort(n, chars);
-            return string.Join("", chars.Take(c));
+            return string.Join("", chars.Take(length));
         }
 
         /// <summary>
@@ -559,12 +559,12 @@ namespace ValdaRio.Framework.Utils
             public string longurl { get; set; }
         }
 
-        static internal byte[] ProtoSerialize<T>(T c)
+        static internal byte[] ProtoSerialize<T>(T value)
         {
             var ms = new MemoryStream();
             try
             {
-                ProtoBuf.Serializer.Serialize<T>(ms, c);
+                ProtoBuf.Serializer.Serialize<T>(ms, value);
                 var br = new BinaryReader(ms);
                 ms.Position = 0;
                 return br.ReadBytes((int)ms.Length);
