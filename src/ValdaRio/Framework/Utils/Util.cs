@@ -136,7 +136,7 @@ namespace ValdaRio.Framework.Utils
         }
 
         static internal bool IsZeroBuffer(byte[] buffer)
-        {;
+        {
             for (int i = 0; i < buffer.Length; i++)
             {
                 if (buffer[i] != 0) return false;
@@ -477,7 +477,7 @@ namespace ValdaRio.Framework.Utils
         public static string Encrypt(string str, string key)
         {
             var data = Encoding.UTF8.GetBytes(str);
-            var md5Key = Encoding.UTF8.GetBytes(key); ;
+            var md5Key = Encoding.UTF8.GetBytes(key);
             md5Key = new MD5CryptoServiceProvider().ComputeHash(md5Key);
             // Each text gets a random IV, sent before the cipher text, so equal texts differ.
             var iv = GenerateRandomBytes(16);
@@ -493,7 +493,7 @@ namespace ValdaRio.Framework.Utils
         /// <returns></returns>
         public static string Decrypt(string str, string key)
         {
-            var md5Key = Encoding.UTF8.GetBytes(key); ;
+            var md5Key = Encoding.UTF8.GetBytes(key);
             md5Key = new MD5CryptoServiceProvider().ComputeHash(md5Key);
 
             var data = Convert.FromBase64String(str);
