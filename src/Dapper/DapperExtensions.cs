@@ -18,7 +18,7 @@ namespace Dapper
             // Each entity is inserted by its own statement. The returned ids are discarded, and an
             // empty sequence does nothing.
             ts.ToList().ForEach(c => {
-                long id = connection.Insert(c);
+                connection.Insert(c);
             });
         }
 

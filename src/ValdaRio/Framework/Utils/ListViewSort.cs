@@ -48,10 +48,10 @@ namespace ValdaRio.Framework.Utils
                 case SortType.Value:
                     double a;
                     // Text that fails to parse becomes 0, so it sorts together with real zeros.
-                    var r = double.TryParse(aText, out a);
+                    double.TryParse(aText, out a);
 
                     double b;
-                    var s = double.TryParse(bText, out b);
+                    double.TryParse(bText, out b);
                     result = a.CompareTo(b);
                     break;
                 case SortType.DateTime:

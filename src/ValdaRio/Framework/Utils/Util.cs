@@ -250,7 +250,7 @@ namespace ValdaRio.Framework.Utils
             {
                 if (!Directory.Exists(path))
                 {
-                    var a = Directory.CreateDirectory(path);
+                    Directory.CreateDirectory(path);
                 }
             }
 
