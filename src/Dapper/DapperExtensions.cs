@@ -84,7 +84,7 @@ namespace Dapper
             // [Key] properties are left out, so the database generates the Id.
             GetInsertFieldNames(entityToInsert, parameters);
             parameters.Append(") values (");
-            GetInsertFieldNames2(entityToInsert, parameters);
+            GetInsertParameterNames(entityToInsert, parameters);
             parameters.Append(");");
             // Other connection types get no id query, so First() finds no row and throws.
             if (connection is System.Data.SQLite.SQLiteConnection)
@@ -94,7 +94,7 @@ namespace Dapper
             return connection.Query<long>(parameters.ToString(), entityToInsert).First();
         }
 
-        private static void GetInsertFieldNames2(object entityToInsert, StringBuilder parameters)
+        private static void GetInsertParameterNames(object entityToInsert, StringBuilder parameters)
         {
             // Keep this filter the same as GetSettableProps so each value lines up with its
             // column.
