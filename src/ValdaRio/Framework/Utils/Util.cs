@@ -14,7 +14,6 @@ using System.Media;
 using System.Drawing;
 using System.Threading;
 using Packets;
-using P = System.IO.Path;
 
 namespace ValdaRio.Framework.Utils
 {
@@ -242,10 +241,10 @@ namespace ValdaRio.Framework.Utils
         {
             if (string.IsNullOrWhiteSpace(path))
             {
-                return P.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             }
 
-            path = P.Combine(P.GetDirectoryName(Assembly.GetExecutingAssembly().Location), path);
+            path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), path);
             if (CreateDirectory)
             {
                 if (!Directory.Exists(path))
@@ -259,7 +258,7 @@ namespace ValdaRio.Framework.Utils
 
         public static string MapFile(string file)
         {
-            return P.Combine(MapPath(), file);
+            return Path.Combine(MapPath(), file);
         }
 
         /// <summary>
@@ -444,7 +443,7 @@ namespace ValdaRio.Framework.Utils
         static internal void SaveCaptchaImage(uint uin, byte[] content)
         {
             var path = MapPath("Cquery0x211", true);
-            string file_path = P.Combine(path, (uin.ToString() + "_vkey.jpg"));
+            string file_path = Path.Combine(path, (uin.ToString() + "_vkey.jpg"));
 
             // Each image replaces the one before it whole, whatever its format.
             using (FileStream fs = new FileStream(file_path, FileMode.Create, FileAccess.Write, FileShare.Read))
