@@ -88,9 +88,9 @@ namespace ValdaRio.Framework.Utils
         /// 获取时间戳
         /// </summary>
         /// <returns></returns>
-        public static DateTime GetDateTime(int TimeSpan)
+        public static DateTime GetDateTime(int timestamp)
         {
-            return UnixEpoch.AddSeconds(TimeSpan).ToLocalTime();
+            return UnixEpoch.AddSeconds(timestamp).ToLocalTime();
         }
 
 
@@ -103,12 +103,12 @@ namespace ValdaRio.Framework.Utils
         {
             hexStr = hexStr.Replace(" ", "");
             int len = hexStr.Length;
-            byte[] date = new byte[len / 2];
+            byte[] bytes = new byte[len / 2];
             for (int i = 0; i < len; i += 2)
             {
-                date[i / 2] = Convert.ToByte(hexStr.Substring(i, 2), 16);
+                bytes[i / 2] = Convert.ToByte(hexStr.Substring(i, 2), 16);
             }
-            return date;
+            return bytes;
         }
 
         /// <summary>
