@@ -367,11 +367,11 @@ namespace ValdaRio.Framework.Utils
             {
                 if (!string.IsNullOrWhiteSpace(str))
                 {
-                    var MArray = Regex.Match(str, @"\d+");
-                    while (MArray.Success)
+                    var match = Regex.Match(str, @"\d+");
+                    while (match.Success)
                     {
-                        list.Add(uint.Parse(MArray.Value));
-                        MArray = MArray.NextMatch();
+                        list.Add(uint.Parse(match.Value));
+                        match = match.NextMatch();
                     }
                 }
             }
@@ -392,11 +392,11 @@ namespace ValdaRio.Framework.Utils
             {
                 if (!string.IsNullOrWhiteSpace(str))
                 {
-                    var MArray = Regex.Match(str, @"\d+");
-                    while (MArray.Success)
+                    var match = Regex.Match(str, @"\d+");
+                    while (match.Success)
                     {
-                        list.Add(long.Parse(MArray.Value));
-                        MArray = MArray.NextMatch();
+                        list.Add(long.Parse(match.Value));
+                        match = match.NextMatch();
                     }
                 }
             }
@@ -417,11 +417,11 @@ namespace ValdaRio.Framework.Utils
             {
                 if (!string.IsNullOrWhiteSpace(str))
                 {
-                    var MArray = Regex.Match(str, @"\d+");
-                    while (MArray.Success)
+                    var match = Regex.Match(str, @"\d+");
+                    while (match.Success)
                     {
-                        list.Add(int.Parse(MArray.Value));
-                        MArray = MArray.NextMatch();
+                        list.Add(int.Parse(match.Value));
+                        match = match.NextMatch();
                     }
                 }
             }
