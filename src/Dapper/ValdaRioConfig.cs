@@ -24,7 +24,7 @@ namespace Dapper
             Servers = StringResolver.GetString(37898);
             // The array is copied into a List so admins can be added or removed in the grid's
             // collection editor.
-            uint[] adminQQs = UIntArrayFactory.CreateArray(ConstantPool.GetInt32(2626));
+            uint[] adminQQs = new uint[ConstantPool.GetInt32(2626)];
             adminQQs[ConstantPool.GetInt32(2630)] = (uint)ConstantPool.GetInt32(2634);
             AdminQQs = new List<uint>(adminQQs);
             AdminEmails = StringResolver.GetString(37907);
