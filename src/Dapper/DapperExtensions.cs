@@ -139,7 +139,7 @@ namespace Dapper
             parameters.AppendFormat(" SET ");
             GetUpdateFieldNames(entityToUpdate, parameters);
             parameters.Append(" WHERE ");
-            GetUpdateProperties(parameters, idProps.ToArray());
+            GetUpdateProperties(parameters, idProps);
             return connection.Execute(parameters.ToString(), entityToUpdate);
         }
 
@@ -162,7 +162,7 @@ namespace Dapper
             if (sql == null)
                 parameters.AppendFormat("DELETE FROM {0}", tableName);
             parameters.Append(" WHERE ");
-            GetUpdateProperties(parameters, idProps.ToArray());
+            GetUpdateProperties(parameters, idProps);
             return connection.Execute(parameters.ToString(), entityToDelete);
         }
 
