@@ -139,7 +139,7 @@ namespace Dapper
             parameters.AppendFormat(" SET ");
             GetUpdateFieldNames(entityToUpdate, parameters);
             parameters.Append(" WHERE ");
-            GetUpdateProperties(parameters, idProps);
+            GetWhereConditions(parameters, idProps);
             return connection.Execute(parameters.ToString(), entityToUpdate);
         }
 
@@ -162,11 +162,11 @@ namespace Dapper
             if (sql == null)
                 parameters.AppendFormat("DELETE FROM {0}", tableName);
             parameters.Append(" WHERE ");
-            GetUpdateProperties(parameters, idProps);
+            GetWhereConditions(parameters, idProps);
             return connection.Execute(parameters.ToString(), entityToDelete);
         }
 
-        private static void GetUpdateProperties(StringBuilder sb, IEnumerable<PropertyInfo> props)
+        private static void GetWhereConditions(StringBuilder sb, IEnumerable<PropertyInfo> props)
         {
             for (int i = 0; i < props.Count(); i++)
             {
