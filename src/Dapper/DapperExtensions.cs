@@ -190,17 +190,17 @@ namespace Dapper
         /// <summary>
         /// Public instance properties not marked [NoSQL]; every column list starts from these.
         /// </summary>
-        private static IEnumerable<PropertyInfo> GetAllProperties(object entityToInsert)
+        private static IEnumerable<PropertyInfo> GetAllProperties(object entity)
         {
-            return entityToInsert.GetType().GetProperties().Where
+            return entity.GetType().GetProperties().Where
                     (
                     c => !c.GetCustomAttributes(typeof(NoSQLAttribute), false).Any()
                     );
         }
 
-        private static IEnumerable<PropertyInfo> GetSettableProps(object entityToUpdate)
+        private static IEnumerable<PropertyInfo> GetSettableProps(object entity)
         {
-            return GetAllProperties(entityToUpdate).Where
+            return GetAllProperties(entity).Where
                     (
                     c => !c.GetCustomAttributes(typeof(KeyAttribute), false).Any()
                     );
