@@ -56,7 +56,7 @@ namespace Packets
 
         public ByteBuffer Write(uint value) { return Write((ushort)(value >> 16)).Write((ushort)value); }
 
-        public ByteBuffer Write(DateTime value) { return Write(Util.GetTimeSpan(value)); }
+        public ByteBuffer Write(DateTime value) { return Write(Util.GetTimestamp(value)); }
 
         public ByteBuffer WriteUInt8(byte value) { return Write(value); }
 

@@ -71,7 +71,7 @@ namespace ValdaRio.Framework.Utils
         /// 获取时间戳
         /// </summary>
         /// <returns></returns>
-        public static int GetTimeSpan()
+        public static int GetTimestamp()
         {
             return (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
         }
@@ -79,7 +79,7 @@ namespace ValdaRio.Framework.Utils
         /// 获取时间戳
         /// </summary>
         /// <returns></returns>
-        public static uint GetTimeSpan(DateTime time)
+        public static uint GetTimestamp(DateTime time)
         {
             return (uint)(time.ToUniversalTime() - new DateTime(1970, 1, 1)).TotalSeconds;
         }
