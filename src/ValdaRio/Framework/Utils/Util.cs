@@ -290,14 +290,14 @@ namespace ValdaRio.Framework.Utils
             bw.Write((uint)QQClient.OicqVersion);
             bw.Write(uin);
 
-            byte[] b4 = md5.ComputeHash(bw.ToByteArray());
+            byte[] innerHash = md5.ComputeHash(bw.ToByteArray());
             var sb = new StringBuilder();
-            b4.ToList().ForEach(c => sb.Append(c.ToString("X2")));
+            innerHash.ToList().ForEach(c => sb.Append(c.ToString("X2")));
             sb.Append(verifyCode.ToUpper());
 
-            byte[] b6 = md5.ComputeHash(Encoding.UTF8.GetBytes(sb.ToString()));
+            byte[] outerHash = md5.ComputeHash(Encoding.UTF8.GetBytes(sb.ToString()));
             sb.Clear();
-            b6.ToList().ForEach(c => sb.Append(c.ToString("X2")));
+            outerHash.ToList().ForEach(c => sb.Append(c.ToString("X2")));
 
             return sb.ToString();
         }
