@@ -12,7 +12,7 @@ using ValdaRio.Framework.Utils;
 namespace Packets
 {
 	/// <summary>
-	/// The trades and cards lists, built like the users list of MainForm.5.cs: a page of rows
+	/// The trades and cards lists, built like the users list of MainForm.CardSearchAndUsers.cs: a page of rows
 	/// from the database, a combo box of page numbers, sorting by the clicked column (a second
 	/// click reverses it) and a search; plus the log switch and the closures the handlers run on
 	/// the UI thread.
