@@ -702,126 +702,126 @@ namespace Packets
             { 8254, 1 }, // MainForm.cs:27 autoLoginEnabled on: AppendLog writes lines to the log box only when set
             { 8258, 0 }, // MainForm.cs:28 retryDelay starts at 0
             { 8262, 0 }, // MainForm.cs:32 searchOffset starts at 0 (card list count/offset; 0 makes QueryPage count)
-            { 8266, 0 }, // MainForm.cs:36 currentPage starts at 0 (user count; 0 makes QueryPage count, as MainForm.5.cs resets it)
-            // MainForm.2.cs
-            { 5414, 0 }, // MainForm.2.cs:36 licence-expired admin notice: array passed with no slot filled
-            { 5418, 3 }, // MainForm.2.cs:45 shared error format: handler name, message, stack trace
-            { 5422, 0 }, // MainForm.2.cs:46 slot: handler name (comment: first slot names the handler)
-            { 5426, 1 }, // MainForm.2.cs:47 slot: ex.Message
-            { 5430, 2 }, // MainForm.2.cs:48 slot: ex.StackTrace
-            { 5434, 2 }, // MainForm.2.cs:76 friend-auth request log: QQ, message
-            { 5438, 0 }, // MainForm.2.cs:77 slot: QQ
-            { 5442, 1 }, // MainForm.2.cs:78 slot: request message
-            { 5446, 1 }, // MainForm.2.cs:80 AgreeFriendInvite type byte: accept (comment: every request is accepted); no surviving enum, 1 by analogy with the agree bool at :170
-            { 5450, 3 }, // MainForm.2.cs:85 shared error format: handler name, message, stack trace
-            { 5454, 0 }, // MainForm.2.cs:86 slot: handler name
-            { 5458, 1 }, // MainForm.2.cs:87 slot: ex.Message
-            { 5462, 2 }, // MainForm.2.cs:88 slot: ex.StackTrace
-            { 5466, 1 }, // MainForm.2.cs:112 new-friend log: QQ only
-            { 5470, 0 }, // MainForm.2.cs:113 slot: QQ
-            { 5474, 0 }, // MainForm.2.cs:123 SendMessage last bool false (as the friend reply in MainForm.3.cs:40)
-            { 5478, 2 }, // MainForm.2.cs:125 greeting log: QQ, reply
-            { 5482, 0 }, // MainForm.2.cs:126 slot: QQ
-            { 5486, 1 }, // MainForm.2.cs:127 slot: reply
-            { 5490, 1 }, // MainForm.2.cs:131 Cancel = true after the greeting was sent (comment)
-            { 5494, 3 }, // MainForm.2.cs:137 shared error format: handler name, message, stack trace
-            { 5498, 0 }, // MainForm.2.cs:138 slot: handler name
-            { 5502, 1 }, // MainForm.2.cs:139 slot: ex.Message
-            { 5506, 2 }, // MainForm.2.cs:140 slot: ex.StackTrace
-            { 5510, 1 }, // MainForm.2.cs:170 agree = true: an invite from a listed admin is accepted
-            { 5514, 3 }, // MainForm.2.cs:177 shared error format: handler name, message, stack trace
-            { 5518, 0 }, // MainForm.2.cs:178 slot: handler name
-            { 5522, 1 }, // MainForm.2.cs:179 slot: ex.Message
-            { 5526, 2 }, // MainForm.2.cs:180 slot: ex.StackTrace
-            { 5530, 3 }, // MainForm.2.cs:205 temp-message log: QQ, external id (or fixed text), message
-            { 5534, 0 }, // MainForm.2.cs:206 slot: QQ
-            { 5538, 1 }, // MainForm.2.cs:209 slot: external id or fixed text
-            { 5542, 0 }, // MainForm.2.cs:209 threshold 0: any group number is logged, an unset (0) one gets the fixed text
-            { 5546, 2 }, // MainForm.2.cs:210 slot: message
-            { 5550, 2 }, // MainForm.2.cs:217 old-message log: QQ, message
-            { 5554, 0 }, // MainForm.2.cs:218 slot: QQ
-            { 5558, 1 }, // MainForm.2.cs:219 slot: message
-            { 5562, 1 }, // MainForm.2.cs:227 BuildReply kind for a temp message: non-zero (no friend-only DefaultReply, protocol.md 8.2) and not above 10000 (a fixed id is not a group number; the reply already goes out through SendTempMessage with the real ExternalId)
-            { 5566, 2 }, // MainForm.2.cs:237 reply log: QQ, reply
-            { 5570, 0 }, // MainForm.2.cs:238 slot: QQ
-            { 5574, 1 }, // MainForm.2.cs:239 slot: reply
-            { 5578, 1 }, // MainForm.2.cs:241 Cancel = true after a reply was sent
-            { 5582, 3 }, // MainForm.2.cs:248 shared error format: handler name, message, stack trace
-            { 5586, 0 }, // MainForm.2.cs:249 slot: handler name
-            { 5590, 1 }, // MainForm.2.cs:250 slot: ex.Message
-            { 5594, 2 }, // MainForm.2.cs:251 slot: ex.StackTrace
-            { 5598, 3 }, // MainForm.2.cs:276 discussion-message log: QQ, discussion id, message
-            { 5602, 0 }, // MainForm.2.cs:277 slot: QQ
-            { 5606, 1 }, // MainForm.2.cs:280 slot: ClusterId
-            { 5610, 2 }, // MainForm.2.cs:281 slot: message
-            { 5614, 2 }, // MainForm.2.cs:286 old-message log: discussion id, message
-            { 5618, 0 }, // MainForm.2.cs:287 slot: ClusterId
-            { 5622, 1 }, // MainForm.2.cs:288 slot: message
-            { 5626, 1 }, // MainForm.2.cs:293 BuildReply kind for a discussion: non-zero (default reply is friend-only, protocol.md 8.2), not above 10000 (no temp-session send to a fake group)
-            { 5630, 2 }, // MainForm.2.cs:299 reply log: QQ, reply
-            { 5634, 0 }, // MainForm.2.cs:300 slot: QQ
-            { 5638, 1 }, // MainForm.2.cs:301 slot: reply
-            { 5642, 1 }, // MainForm.2.cs:303 Cancel = true after a reply was sent
-            { 5646, 3 }, // MainForm.2.cs:310 shared error format: handler name, message, stack trace
-            { 5650, 0 }, // MainForm.2.cs:311 slot: handler name
-            { 5654, 1 }, // MainForm.2.cs:312 slot: ex.Message
-            { 5658, 2 }, // MainForm.2.cs:313 slot: ex.StackTrace
-            { 5662, 3 }, // MainForm.2.cs:338 group-message log: member, group, message
-            { 5666, 0 }, // MainForm.2.cs:339 slot: ClusterMember
-            { 5670, 1 }, // MainForm.2.cs:340 slot: Cluster
-            { 5674, 2 }, // MainForm.2.cs:341 slot: message
-            { 5678, 3 }, // MainForm.2.cs:350 old-message log: member, group, message
-            { 5682, 0 }, // MainForm.2.cs:351 slot: ClusterMember
-            { 5686, 1 }, // MainForm.2.cs:352 slot: Cluster
-            { 5690, 2 }, // MainForm.2.cs:353 slot: message
-            { 5694, 0 }, // MainForm.2.cs:366 SendClusterMessage first bool off (plain send, no surviving meaning, cf. SendMessage's false)
-            { 5698, 0 }, // MainForm.2.cs:366 SendClusterMessage second bool off (plain send, no surviving meaning)
-            { 5702, 3 }, // MainForm.2.cs:368 group reply log: group, member, reply
-            { 5706, 0 }, // MainForm.2.cs:369 slot: Cluster
-            { 5710, 1 }, // MainForm.2.cs:370 slot: ClusterMember
-            { 5714, 2 }, // MainForm.2.cs:371 slot: reply
-            { 5718, 1 }, // MainForm.2.cs:373 Cancel = true after a reply was sent
-            { 5722, 3 }, // MainForm.2.cs:381 shared error format: handler name, message, stack trace
-            { 5726, 0 }, // MainForm.2.cs:382 slot: handler name
-            { 5730, 1 }, // MainForm.2.cs:383 slot: ex.Message
-            { 5734, 2 }, // MainForm.2.cs:384 slot: ex.StackTrace
-            // MainForm.4.cs
-            { 5914, 0 }, // MainForm.4.cs:50 load log entry: array passed with no slot filled
-            { 5918, 2099 }, // MainForm.4.cs:53 expiry years after 2099 show the "never expires" text
-            { 5922, 0 }, // MainForm.4.cs:55 accountCombo.SelectedIndex: first item
-            { 5926, 0 }, // MainForm.4.cs:56 fieldComboBox.SelectedIndex: first item (empty filter, all cards)
-            { 5930, 1 }, // MainForm.4.cs:57 ReloadTrades: page 1
-            { 5934, 1 }, // MainForm.4.cs:58 ReloadCards: page 1
-            { 5938, 1 }, // MainForm.4.cs:59 LoadUsers: page 1
-            { 5942, 1000 }, // MainForm.4.cs:63 QuerySleep seconds to milliseconds
-            { 5946, 1 }, // MainForm.4.cs:65 queryTimer.Enabled = true
-            { 5962, 0 }, // MainForm.4.cs:115 restore: FormWindowState.Normal
-            { 5966, 0 }, // MainForm.4.cs:116 restore: tray icon hidden
-            { 5970, 1 }, // MainForm.4.cs:117 restore: shown in taskbar
-            { 5974, 0 }, // MainForm.4.cs:130 tray double-click restore: FormWindowState.Normal
-            { 5978, 0 }, // MainForm.4.cs:131 tray icon hidden
-            { 5982, 1 }, // MainForm.4.cs:132 shown in taskbar
-            { 5986, 1 }, // MainForm.4.cs:146 FormWindowState.Minimized
-            { 5990, 1 }, // MainForm.4.cs:148 minimised: tray icon visible
-            { 5994, 0 }, // MainForm.4.cs:149 minimised: not in taskbar
-            { 5998, 30000 }, // MainForm.4.cs:206 log box limit in characters
-            { 6002, 10000 }, // MainForm.4.cs:208 tail kept when the limit is passed
-            { 6006, 0 }, // MainForm.4.cs:214 format only when at least one argument is given
-            { 6010, 1 }, // MainForm.4.cs:250 AccessFlags.Confirm: ask before closing
-            { 6014, 2 }, // MainForm.4.cs:254 AccessFlags.Restart: restart wording
-            { 6018, 1 }, // MainForm.4.cs:254 MessageBoxButtons.OKCancel
-            { 6022, 32 }, // MainForm.4.cs:254 MessageBoxIcon.Question
-            { 6026, 1 }, // MainForm.4.cs:254 DialogResult.OK is the expected answer
-            { 6030, 1 }, // MainForm.4.cs:256 e.Cancel = true when the answer is not OK
-            { 6034, 2 }, // MainForm.4.cs:260 AccessFlags.Restart: start a new instance
-            { 6038, 0 }, // MainForm.4.cs:270 Environment.Exit(0)
-            { 6042, 1 }, // MainForm.4.cs:281 back to the initial AccessFlags.Confirm
-            { 6046, 1 }, // MainForm.4.cs:320 account.AutoLogin = true
-            { 6050, 0 }, // MainForm.4.cs:352 AppendFormat: array passed with no slot filled
-            { 6054, 3 }, // MainForm.4.cs:366 AccessFlags.Confirm | Restart: the restart menu item
-            { 6058, 16 }, // MainForm.4.cs:375 CSharpBinderFlags.ConvertExplicit (cast of CreateShortcut's dynamic result)
-            { 6062, 16 }, // MainForm.4.cs:377 Environment.SpecialFolder.DesktopDirectory: shortcut on the desktop
-            { 6066, 1 }, // MainForm.4.cs:380 shortcut WindowStyle 1: normal window
+            { 8266, 0 }, // MainForm.cs:36 currentPage starts at 0 (user count; 0 makes QueryPage count, as MainForm.CardSearchAndUsers.cs resets it)
+            // MainForm.ClientEvents.cs
+            { 5414, 0 }, // MainForm.ClientEvents.cs:36 licence-expired admin notice: array passed with no slot filled
+            { 5418, 3 }, // MainForm.ClientEvents.cs:45 shared error format: handler name, message, stack trace
+            { 5422, 0 }, // MainForm.ClientEvents.cs:46 slot: handler name (comment: first slot names the handler)
+            { 5426, 1 }, // MainForm.ClientEvents.cs:47 slot: ex.Message
+            { 5430, 2 }, // MainForm.ClientEvents.cs:48 slot: ex.StackTrace
+            { 5434, 2 }, // MainForm.ClientEvents.cs:76 friend-auth request log: QQ, message
+            { 5438, 0 }, // MainForm.ClientEvents.cs:77 slot: QQ
+            { 5442, 1 }, // MainForm.ClientEvents.cs:78 slot: request message
+            { 5446, 1 }, // MainForm.ClientEvents.cs:80 AgreeFriendInvite type byte: accept (comment: every request is accepted); no surviving enum, 1 by analogy with the agree bool at :170
+            { 5450, 3 }, // MainForm.ClientEvents.cs:85 shared error format: handler name, message, stack trace
+            { 5454, 0 }, // MainForm.ClientEvents.cs:86 slot: handler name
+            { 5458, 1 }, // MainForm.ClientEvents.cs:87 slot: ex.Message
+            { 5462, 2 }, // MainForm.ClientEvents.cs:88 slot: ex.StackTrace
+            { 5466, 1 }, // MainForm.ClientEvents.cs:112 new-friend log: QQ only
+            { 5470, 0 }, // MainForm.ClientEvents.cs:113 slot: QQ
+            { 5474, 0 }, // MainForm.ClientEvents.cs:123 SendMessage last bool false (as the friend reply in MainForm.Replies.cs:40)
+            { 5478, 2 }, // MainForm.ClientEvents.cs:125 greeting log: QQ, reply
+            { 5482, 0 }, // MainForm.ClientEvents.cs:126 slot: QQ
+            { 5486, 1 }, // MainForm.ClientEvents.cs:127 slot: reply
+            { 5490, 1 }, // MainForm.ClientEvents.cs:131 Cancel = true after the greeting was sent (comment)
+            { 5494, 3 }, // MainForm.ClientEvents.cs:137 shared error format: handler name, message, stack trace
+            { 5498, 0 }, // MainForm.ClientEvents.cs:138 slot: handler name
+            { 5502, 1 }, // MainForm.ClientEvents.cs:139 slot: ex.Message
+            { 5506, 2 }, // MainForm.ClientEvents.cs:140 slot: ex.StackTrace
+            { 5510, 1 }, // MainForm.ClientEvents.cs:170 agree = true: an invite from a listed admin is accepted
+            { 5514, 3 }, // MainForm.ClientEvents.cs:177 shared error format: handler name, message, stack trace
+            { 5518, 0 }, // MainForm.ClientEvents.cs:178 slot: handler name
+            { 5522, 1 }, // MainForm.ClientEvents.cs:179 slot: ex.Message
+            { 5526, 2 }, // MainForm.ClientEvents.cs:180 slot: ex.StackTrace
+            { 5530, 3 }, // MainForm.ClientEvents.cs:205 temp-message log: QQ, external id (or fixed text), message
+            { 5534, 0 }, // MainForm.ClientEvents.cs:206 slot: QQ
+            { 5538, 1 }, // MainForm.ClientEvents.cs:209 slot: external id or fixed text
+            { 5542, 0 }, // MainForm.ClientEvents.cs:209 threshold 0: any group number is logged, an unset (0) one gets the fixed text
+            { 5546, 2 }, // MainForm.ClientEvents.cs:210 slot: message
+            { 5550, 2 }, // MainForm.ClientEvents.cs:217 old-message log: QQ, message
+            { 5554, 0 }, // MainForm.ClientEvents.cs:218 slot: QQ
+            { 5558, 1 }, // MainForm.ClientEvents.cs:219 slot: message
+            { 5562, 1 }, // MainForm.ClientEvents.cs:227 BuildReply kind for a temp message: non-zero (no friend-only DefaultReply, protocol.md 8.2) and not above 10000 (a fixed id is not a group number; the reply already goes out through SendTempMessage with the real ExternalId)
+            { 5566, 2 }, // MainForm.ClientEvents.cs:237 reply log: QQ, reply
+            { 5570, 0 }, // MainForm.ClientEvents.cs:238 slot: QQ
+            { 5574, 1 }, // MainForm.ClientEvents.cs:239 slot: reply
+            { 5578, 1 }, // MainForm.ClientEvents.cs:241 Cancel = true after a reply was sent
+            { 5582, 3 }, // MainForm.ClientEvents.cs:248 shared error format: handler name, message, stack trace
+            { 5586, 0 }, // MainForm.ClientEvents.cs:249 slot: handler name
+            { 5590, 1 }, // MainForm.ClientEvents.cs:250 slot: ex.Message
+            { 5594, 2 }, // MainForm.ClientEvents.cs:251 slot: ex.StackTrace
+            { 5598, 3 }, // MainForm.ClientEvents.cs:276 discussion-message log: QQ, discussion id, message
+            { 5602, 0 }, // MainForm.ClientEvents.cs:277 slot: QQ
+            { 5606, 1 }, // MainForm.ClientEvents.cs:280 slot: ClusterId
+            { 5610, 2 }, // MainForm.ClientEvents.cs:281 slot: message
+            { 5614, 2 }, // MainForm.ClientEvents.cs:286 old-message log: discussion id, message
+            { 5618, 0 }, // MainForm.ClientEvents.cs:287 slot: ClusterId
+            { 5622, 1 }, // MainForm.ClientEvents.cs:288 slot: message
+            { 5626, 1 }, // MainForm.ClientEvents.cs:293 BuildReply kind for a discussion: non-zero (default reply is friend-only, protocol.md 8.2), not above 10000 (no temp-session send to a fake group)
+            { 5630, 2 }, // MainForm.ClientEvents.cs:299 reply log: QQ, reply
+            { 5634, 0 }, // MainForm.ClientEvents.cs:300 slot: QQ
+            { 5638, 1 }, // MainForm.ClientEvents.cs:301 slot: reply
+            { 5642, 1 }, // MainForm.ClientEvents.cs:303 Cancel = true after a reply was sent
+            { 5646, 3 }, // MainForm.ClientEvents.cs:310 shared error format: handler name, message, stack trace
+            { 5650, 0 }, // MainForm.ClientEvents.cs:311 slot: handler name
+            { 5654, 1 }, // MainForm.ClientEvents.cs:312 slot: ex.Message
+            { 5658, 2 }, // MainForm.ClientEvents.cs:313 slot: ex.StackTrace
+            { 5662, 3 }, // MainForm.ClientEvents.cs:338 group-message log: member, group, message
+            { 5666, 0 }, // MainForm.ClientEvents.cs:339 slot: ClusterMember
+            { 5670, 1 }, // MainForm.ClientEvents.cs:340 slot: Cluster
+            { 5674, 2 }, // MainForm.ClientEvents.cs:341 slot: message
+            { 5678, 3 }, // MainForm.ClientEvents.cs:350 old-message log: member, group, message
+            { 5682, 0 }, // MainForm.ClientEvents.cs:351 slot: ClusterMember
+            { 5686, 1 }, // MainForm.ClientEvents.cs:352 slot: Cluster
+            { 5690, 2 }, // MainForm.ClientEvents.cs:353 slot: message
+            { 5694, 0 }, // MainForm.ClientEvents.cs:366 SendClusterMessage first bool off (plain send, no surviving meaning, cf. SendMessage's false)
+            { 5698, 0 }, // MainForm.ClientEvents.cs:366 SendClusterMessage second bool off (plain send, no surviving meaning)
+            { 5702, 3 }, // MainForm.ClientEvents.cs:368 group reply log: group, member, reply
+            { 5706, 0 }, // MainForm.ClientEvents.cs:369 slot: Cluster
+            { 5710, 1 }, // MainForm.ClientEvents.cs:370 slot: ClusterMember
+            { 5714, 2 }, // MainForm.ClientEvents.cs:371 slot: reply
+            { 5718, 1 }, // MainForm.ClientEvents.cs:373 Cancel = true after a reply was sent
+            { 5722, 3 }, // MainForm.ClientEvents.cs:381 shared error format: handler name, message, stack trace
+            { 5726, 0 }, // MainForm.ClientEvents.cs:382 slot: handler name
+            { 5730, 1 }, // MainForm.ClientEvents.cs:383 slot: ex.Message
+            { 5734, 2 }, // MainForm.ClientEvents.cs:384 slot: ex.StackTrace
+            // MainForm.Window.cs
+            { 5914, 0 }, // MainForm.Window.cs:50 load log entry: array passed with no slot filled
+            { 5918, 2099 }, // MainForm.Window.cs:53 expiry years after 2099 show the "never expires" text
+            { 5922, 0 }, // MainForm.Window.cs:55 accountCombo.SelectedIndex: first item
+            { 5926, 0 }, // MainForm.Window.cs:56 fieldComboBox.SelectedIndex: first item (empty filter, all cards)
+            { 5930, 1 }, // MainForm.Window.cs:57 ReloadTrades: page 1
+            { 5934, 1 }, // MainForm.Window.cs:58 ReloadCards: page 1
+            { 5938, 1 }, // MainForm.Window.cs:59 LoadUsers: page 1
+            { 5942, 1000 }, // MainForm.Window.cs:63 QuerySleep seconds to milliseconds
+            { 5946, 1 }, // MainForm.Window.cs:65 queryTimer.Enabled = true
+            { 5962, 0 }, // MainForm.Window.cs:115 restore: FormWindowState.Normal
+            { 5966, 0 }, // MainForm.Window.cs:116 restore: tray icon hidden
+            { 5970, 1 }, // MainForm.Window.cs:117 restore: shown in taskbar
+            { 5974, 0 }, // MainForm.Window.cs:130 tray double-click restore: FormWindowState.Normal
+            { 5978, 0 }, // MainForm.Window.cs:131 tray icon hidden
+            { 5982, 1 }, // MainForm.Window.cs:132 shown in taskbar
+            { 5986, 1 }, // MainForm.Window.cs:146 FormWindowState.Minimized
+            { 5990, 1 }, // MainForm.Window.cs:148 minimised: tray icon visible
+            { 5994, 0 }, // MainForm.Window.cs:149 minimised: not in taskbar
+            { 5998, 30000 }, // MainForm.Window.cs:206 log box limit in characters
+            { 6002, 10000 }, // MainForm.Window.cs:208 tail kept when the limit is passed
+            { 6006, 0 }, // MainForm.Window.cs:214 format only when at least one argument is given
+            { 6010, 1 }, // MainForm.Window.cs:250 AccessFlags.Confirm: ask before closing
+            { 6014, 2 }, // MainForm.Window.cs:254 AccessFlags.Restart: restart wording
+            { 6018, 1 }, // MainForm.Window.cs:254 MessageBoxButtons.OKCancel
+            { 6022, 32 }, // MainForm.Window.cs:254 MessageBoxIcon.Question
+            { 6026, 1 }, // MainForm.Window.cs:254 DialogResult.OK is the expected answer
+            { 6030, 1 }, // MainForm.Window.cs:256 e.Cancel = true when the answer is not OK
+            { 6034, 2 }, // MainForm.Window.cs:260 AccessFlags.Restart: start a new instance
+            { 6038, 0 }, // MainForm.Window.cs:270 Environment.Exit(0)
+            { 6042, 1 }, // MainForm.Window.cs:281 back to the initial AccessFlags.Confirm
+            { 6046, 1 }, // MainForm.Window.cs:320 account.AutoLogin = true
+            { 6050, 0 }, // MainForm.Window.cs:352 AppendFormat: array passed with no slot filled
+            { 6054, 3 }, // MainForm.Window.cs:366 AccessFlags.Confirm | Restart: the restart menu item
+            { 6058, 16 }, // MainForm.Window.cs:375 CSharpBinderFlags.ConvertExplicit (cast of CreateShortcut's dynamic result)
+            { 6062, 16 }, // MainForm.Window.cs:377 Environment.SpecialFolder.DesktopDirectory: shortcut on the desktop
+            { 6066, 1 }, // MainForm.Window.cs:380 shortcut WindowStyle 1: normal window
         };
 
         internal static int Get(int id) { return (int)Table[id]; }
