@@ -70,7 +70,7 @@ namespace Packets
 		/// <summary>
 		/// The users list's row builder.
 		/// </summary>
-		private void cdf4a54306c5b69fce07a1d75fe3c6f68(Dapper.User user)
+		private void AddUserRow(Dapper.User user)
 		{
 			adminList.Items.Add(Row(user, user.Id, user.QQ, user.Money));
 		}
