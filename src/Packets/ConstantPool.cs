@@ -699,10 +699,10 @@ namespace Packets
             { 5406, 2 }, // MainForm.cs:202 slot: ex.StackTrace
             { 5410, 0 }, // MainForm.cs:210 AccessFlags none: a lost connection closes without asking or restarting
             { 8250, 1 }, // MainForm.cs:23 initial AccessFlags.Confirm: ask before closing
-            { 8254, 1 }, // MainForm.cs:27 autoLoginEnabled on: AppendLog writes lines to the log box only when set
-            { 8258, 0 }, // MainForm.cs:28 retryDelay starts at 0
-            { 8262, 0 }, // MainForm.cs:32 searchOffset starts at 0 (card list count/offset; 0 makes QueryPage count)
-            { 8266, 0 }, // MainForm.cs:36 currentPage starts at 0 (user count; 0 makes QueryPage count, as MainForm.CardSearchAndUsers.cs resets it)
+            { 8254, 1 }, // MainForm.cs:27 logShown on: AppendLog writes lines to the log box only when set
+            { 8258, 0 }, // MainForm.cs:28 tradeCount starts at 0
+            { 8262, 0 }, // MainForm.cs:32 cardCount starts at 0 (card list count/offset; 0 makes QueryPage count)
+            { 8266, 0 }, // MainForm.cs:36 userCount starts at 0 (user count; 0 makes QueryPage count, as MainForm.CardSearchAndUsers.cs resets it)
             // MainForm.ClientEvents.cs
             { 5414, 0 }, // MainForm.ClientEvents.cs:36 licence-expired admin notice: array passed with no slot filled
             { 5418, 3 }, // MainForm.ClientEvents.cs:45 shared error format: handler name, message, stack trace

@@ -47,10 +47,10 @@ namespace Packets
 
 		private void ReloadTrades(int page)
 		{
-			var trades = Database.QueryPage<Dapper.Trade>(ref retryDelay, pendingMessage, page, PageSize, primaryLabel, secondaryLabel, tradeSearch);
+			var trades = Database.QueryPage<Dapper.Trade>(ref tradeCount, tradeFilter, page, PageSize, tradeSort, tradeOrder, tradeSearch);
 			if (targetCombo.Items.Count == 0)
 			{
-				targetLabel.Text = ShowPages(targetCombo, retryDelay, page);
+				targetLabel.Text = ShowPages(targetCombo, tradeCount, page);
 			}
 			messageList.Items.Clear();
 			trades.ForEach(t => messageList.Items.Add(Row(t, t.Id, t.Type, t.TradeTime, t.Info, t.TradeNo, t.ExternalId, t.QQ, t.UserName, t.UserId, t.Amount, t.Status)));
@@ -58,10 +58,10 @@ namespace Packets
 
 		private void ReloadCards(int page)
 		{
-			var cards = Database.QueryPage<Dapper.Card>(ref searchOffset, lastError, page, PageSize, backupLabel, backupSuffix);
+			var cards = Database.QueryPage<Dapper.Card>(ref cardCount, cardFilter, page, PageSize, cardSort, cardOrder);
 			if (groupTargetCombo.Items.Count == 0)
 			{
-				groupTargetLabel.Text = ShowPages(groupTargetCombo, searchOffset, page);
+				groupTargetLabel.Text = ShowPages(groupTargetCombo, cardCount, page);
 			}
 			cardListView.Items.Clear();
 			cards.ForEach(c => cardListView.Items.Add(Row(c, c.Id, c.Public, c.Private, c.QQ, c.Amount, c.Time)));
@@ -109,17 +109,17 @@ namespace Packets
 
 		private void OnTradeColumnClick(object sender, ColumnClickEventArgs e)
 		{
-			SortBy(TradeColumns[e.Column], ref primaryLabel, ref secondaryLabel);
+			SortBy(TradeColumns[e.Column], ref tradeSort, ref tradeOrder);
 			targetCombo.Items.Clear();
-			retryDelay = 0;
+			tradeCount = 0;
 			ReloadTrades(1);
 		}
 
 		private void OnCardColumnClick(object sender, ColumnClickEventArgs e)
 		{
-			SortBy(CardColumns[e.Column], ref backupLabel, ref backupSuffix);
+			SortBy(CardColumns[e.Column], ref cardSort, ref cardOrder);
 			groupTargetCombo.Items.Clear();
-			searchOffset = 0;
+			cardCount = 0;
 			ReloadCards(1);
 		}
 
@@ -150,7 +150,7 @@ namespace Packets
 			DateTime day;
 			if (column == null)
 			{
-				pendingMessage = string.Empty;
+				tradeFilter = string.Empty;
 				tradeSearch = null;
 			}
 			else if (text.Length == 0)
@@ -165,15 +165,15 @@ namespace Packets
 					MessageBox.Show("日期格式不正确");
 					return;
 				}
-				pendingMessage = "[TradeTime]>=@from AND [TradeTime]<@to";
+				tradeFilter = "[TradeTime]>=@from AND [TradeTime]<@to";
 				tradeSearch = new { from = day.Date, to = day.Date.AddDays(1) };
 			}
 			else
 			{
-				pendingMessage = "[" + column + "] LIKE @text";
+				tradeFilter = "[" + column + "] LIKE @text";
 				tradeSearch = new { text = "%" + text + "%" };
 			}
-			retryDelay = 0;
+			tradeCount = 0;
 			targetCombo.Items.Clear();
 			ReloadTrades(1);
 		}
@@ -229,7 +229,7 @@ namespace Packets
 			{
 				if (picker.ShowDialog() == DialogResult.OK)
 				{
-					searchOffset = 0;
+					cardCount = 0;
 					groupTargetCombo.Items.Clear();
 					ReloadCards(1);
 				}
@@ -244,7 +244,7 @@ namespace Packets
 				return;
 			}
 			Database.DeleteCards(ids);
-			searchOffset = 0;
+			cardCount = 0;
 			groupTargetCombo.Items.Clear();
 			ReloadCards(1);
 		}
@@ -255,8 +255,8 @@ namespace Packets
 		/// </summary>
 		private void OnLogToggled(object sender, EventArgs e)
 		{
-			autoLoginEnabled = !autoLoginEnabled;
-			if (autoLoginEnabled)
+			logShown = !logShown;
+			if (logShown)
 			{
 				logBox.AppendText(logBuffer.ToString());
 				logBuffer.Clear();

@@ -218,7 +218,7 @@ namespace Packets
 				line = string.Format(StringResolver.Resolve(50920), DateTime.Now, context.message, Environment.NewLine);
 				// Lines go to the box only when this flag is set. Otherwise they collect in
 				// logBuffer.
-				if (this.autoLoginEnabled)
+				if (this.logShown)
 				{
 					this.logBox.AppendText(line);
 				}
@@ -247,17 +247,17 @@ namespace Packets
 			{
 				try
 				{
-					if (this.configStore.HasFlag((AccessFlags)ConstantPool.GetInt32(6010)))
+					if (this.closeFlags.HasFlag((AccessFlags)ConstantPool.GetInt32(6010)))
 					{
 						// Any answer other than the expected button cancels the close and leaves
 						// the form open.
-						if ((int)MessageBox.Show(this.configStore.HasFlag((AccessFlags)ConstantPool.GetInt32(6014)) ? StringResolver.Resolve(50998) : StringResolver.Resolve(50985), StringResolver.Resolve(47982), (MessageBoxButtons)ConstantPool.GetInt32(6018), (MessageBoxIcon)ConstantPool.GetInt32(6022)) != ConstantPool.GetInt32(6026))
+						if ((int)MessageBox.Show(this.closeFlags.HasFlag((AccessFlags)ConstantPool.GetInt32(6014)) ? StringResolver.Resolve(50998) : StringResolver.Resolve(50985), StringResolver.Resolve(47982), (MessageBoxButtons)ConstantPool.GetInt32(6018), (MessageBoxIcon)ConstantPool.GetInt32(6022)) != ConstantPool.GetInt32(6026))
 						{
 							e.Cancel = (ConstantPool.GetInt32(6030) != 0);
 							return;
 						}
 					}
-					if (this.configStore.HasFlag((AccessFlags)ConstantPool.GetInt32(6034)))
+					if (this.closeFlags.HasFlag((AccessFlags)ConstantPool.GetInt32(6034)))
 					{
 						// Start a new instance of this executable, passing the account number and
 						// md5_1 as hex, before the current process exits.
@@ -278,7 +278,7 @@ namespace Packets
 			{
 				// Flags set by OnExitMenuClick apply to one close attempt only. They are reset
 				// even when the close was cancelled.
-				this.configStore = (AccessFlags)ConstantPool.GetInt32(6042);
+				this.closeFlags = (AccessFlags)ConstantPool.GetInt32(6042);
 			}
 		}
 
@@ -363,7 +363,7 @@ namespace Packets
 		private void OnExitMenuClick(object sender, EventArgs e)
 		{
 			// OnFormClosing reads these flags to decide on the confirmation and the relaunch.
-			this.configStore = (AccessFlags)ConstantPool.GetInt32(6054);
+			this.closeFlags = (AccessFlags)ConstantPool.GetInt32(6054);
 			base.Close();
 		}
 

@@ -20,23 +20,23 @@ namespace Packets
 		public MainForm(QQClient c)
 		{
 			this.trades = Database.GetTrades();
-			this.configStore = (AccessFlags)ConstantPool.GetValue(8250);
+			this.closeFlags = (AccessFlags)ConstantPool.GetValue(8250);
 			this.floodRecords = new List<FloodRecord>();
 			this.logBuffer = new StringBuilder();
-			// Any nonzero configured value turns automatic login on.
-			this.autoLoginEnabled = (ConstantPool.GetValue(8254) != 0);
-			this.retryDelay = ConstantPool.GetValue(8258);
-			this.primaryLabel = StringResolver.Resolve(51629);
-			this.secondaryLabel = StringResolver.Resolve(51763);
-			this.pendingMessage = string.Empty;
-			this.searchOffset = ConstantPool.GetValue(8262);
-			this.backupLabel = StringResolver.Resolve(51629);
-			this.backupSuffix = StringResolver.Resolve(51763);
-			this.lastError = string.Empty;
-			this.currentPage = ConstantPool.GetValue(8266);
-			this.amountFilter = string.Empty;
-			this.fallbackLabel = StringResolver.Resolve(51629);
-			this.fallbackSuffix = StringResolver.Resolve(51763);
+			// Any nonzero configured value shows the log lines as they come.
+			this.logShown = (ConstantPool.GetValue(8254) != 0);
+			this.tradeCount = ConstantPool.GetValue(8258);
+			this.tradeSort = StringResolver.Resolve(51629);
+			this.tradeOrder = StringResolver.Resolve(51763);
+			this.tradeFilter = string.Empty;
+			this.cardCount = ConstantPool.GetValue(8262);
+			this.cardSort = StringResolver.Resolve(51629);
+			this.cardOrder = StringResolver.Resolve(51763);
+			this.cardFilter = string.Empty;
+			this.userCount = ConstantPool.GetValue(8266);
+			this.userFilter = string.Empty;
+			this.userSort = StringResolver.Resolve(51629);
+			this.userOrder = StringResolver.Resolve(51763);
 			this.InitializeComponent();
 			this.AddStatusItems();
 			this.qqClient = c;
@@ -207,8 +207,8 @@ namespace Packets
 			finally
 			{
 				// This block runs whether or not the log or e-mail step threw, so a lost
-				// connection always resets configStore and closes the form.
-				configStore = (AccessFlags)ConstantPool.GetValue(5410);
+				// connection always resets closeFlags and closes the form.
+				closeFlags = (AccessFlags)ConstantPool.GetValue(5410);
 				Close();
 			}
 		}
@@ -219,7 +219,7 @@ namespace Packets
 
 		private QQClient qqClient;
 
-		private AccessFlags configStore;
+		private AccessFlags closeFlags;
 
 		private List<MainForm.FloodRecord> floodRecords;
 
@@ -227,31 +227,31 @@ namespace Packets
 
 		private StringBuilder logBuffer;
 
-		private bool autoLoginEnabled;
+		private bool logShown;
 
-		private long retryDelay;
+		private long tradeCount;
 
-		private string primaryLabel;
+		private string tradeSort;
 
-		private string secondaryLabel;
+		private string tradeOrder;
 
-		private string pendingMessage;
+		private string tradeFilter;
 
-		private long searchOffset;
+		private long cardCount;
 
-		private string backupLabel;
+		private string cardSort;
 
-		private string backupSuffix;
+		private string cardOrder;
 
-		private string lastError;
+		private string cardFilter;
 
-		private long currentPage;
+		private long userCount;
 
-		private string amountFilter;
+		private string userFilter;
 
-		private string fallbackLabel;
+		private string userSort;
 
-		private string fallbackSuffix;
+		private string userOrder;
 
 		private IContainer components;
 
