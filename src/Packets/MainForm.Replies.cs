@@ -79,72 +79,72 @@ namespace Packets
             this.LoadUsers(1);
         }
 
-        private void ApplyFloodControl(uint c, ref string d)
+        private void ApplyFloodControl(uint qq, ref string reply)
         {
-            if (string.IsNullOrWhiteSpace(d))
+            if (string.IsNullOrWhiteSpace(reply))
             {
                 return;
             }
-            if (this.qqClient.Config.AdminQQs.Contains(c))
+            if (this.qqClient.Config.AdminQQs.Contains(qq))
             {
                 return;
             }
             if (this.qqClient.Config.IsBlack)
             {
-                if (this.qqClient.Config.Black.Contains(c))
+                if (this.qqClient.Config.Black.Contains(qq))
                 {
-                    d = null;
+                    reply = null;
                 }
                 else
                 {
                     this.floodRecords.RemoveAll(IsExpired);
                     this.floodRecords.Add(new MainForm.FloodRecord
                     {
-                        QQ = c,
+                        QQ = qq,
                         Time = DateTime.Now
                     });
                     int num = (from o in this.floodRecords
-                               where o.QQ == c
+                               where o.QQ == qq
                                select o).Count<MainForm.FloodRecord>();
                     if (num > this.qqClient.Config.BlackLimit)
                     {
-                        this.qqClient.Config.Black.Add(c);
+                        this.qqClient.Config.Black.Add(qq);
                         Database.SaveSetting(this.qqClient.Config, "config", true);
-                        d = this.qqClient.Config.BlackMsg;
+                        reply = this.qqClient.Config.BlackMsg;
                     }
                     else if (num > this.qqClient.Config.WarnLimit)
                     {
-                        d = this.qqClient.Config.WarnMsg;
+                        reply = this.qqClient.Config.WarnMsg;
                     }
                 }
             }
-            else if (!this.qqClient.Config.Black.Contains(c))
+            else if (!this.qqClient.Config.Black.Contains(qq))
             {
-                d = null;
+                reply = null;
             }
-            if (d == null)
+            if (reply == null)
             {
-                this.AppendLog("QQ‘{0}’触发了黑名单", new object[] { c });
+                this.AppendLog("QQ‘{0}’触发了黑名单", new object[] { qq });
             }
         }
 
-        private string BuildReply(uint c, uint d, string e)
+        private string BuildReply(uint externalId, uint qq, string message)
         {
-            if (e.Contains("buy 消费"))
+            if (message.Contains("buy 消费"))
             {
                 return null;
             }
             string text = string.Empty;
             Match match = null;
-            if (this.qqClient.Config.AdminQQs.Contains(d))
+            if (this.qqClient.Config.AdminQQs.Contains(qq))
             {
-                if (e.StartsWith("/"))
+                if (message.StartsWith("/"))
                 {
-                    if (e == "/")
+                    if (message == "/")
                     {
                         return "指令列表：\r\n";
                     }
-                    match = Regex.Match(e, "^/m (?<qq>\\d+)=(?<money>\\d+(\\.\\d+)?)$");
+                    match = Regex.Match(message, "^/m (?<qq>\\d+)=(?<money>\\d+(\\.\\d+)?)$");
                     if (match.Success)
                     {
                         decimal d2 = 100m;
@@ -159,19 +159,19 @@ namespace Packets
                     }
                     else
                     {
-                        match = Regex.Match(e, "^/m (?<qq>\\d+)$");
+                        match = Regex.Match(message, "^/m (?<qq>\\d+)$");
                         if (match.Success)
                         {
                             Dapper.User user2 = Database.GetOrCreateUser(long.Parse(match.Groups["qq"].Value));
                             return $"QQ号{user2.QQ}的账户余额为{user2.Money}RMB";
                         }
-                        match = Regex.Match(e, "^/signature=(?<signature>.+)$");
+                        match = Regex.Match(message, "^/signature=(?<signature>.+)$");
                         if (match.Success)
                         {
                             bool flag = this.qqClient.ModifySignature(match.Groups["signature"].Value.Trim());
                             return flag ? "修改签名成功" : "修改签名失败";
                         }
-                        match = Regex.Match(e, "^\\/(?<other>.+)$");
+                        match = Regex.Match(message, "^\\/(?<other>.+)$");
                         if (match.Success)
                         {
                             return "对不起，没有指令：" + match.Groups["other"].Value.Trim();
@@ -198,31 +198,31 @@ namespace Packets
                      this.faqCache[o[0]] = o[1];
                  });
             }
-            if (this.faqCache.ContainsKey(e))
+            if (this.faqCache.ContainsKey(message))
             {
-                return this.faqCache[e];
+                return this.faqCache[message];
             }
-            if (e == this.qqClient.Config.CmdQueryMoney)
+            if (message == this.qqClient.Config.CmdQueryMoney)
             {
-                Dapper.User user3 = Database.GetOrCreateUser(d);
+                Dapper.User user3 = Database.GetOrCreateUser(qq);
                 return this.qqClient.Config.QueryMoneyReply.Replace("#余额#", user3.Money.ToString());
             }
-            match = Regex.Match(e, this.qqClient.Config.CmdQueryCard);
+            match = Regex.Match(message, this.qqClient.Config.CmdQueryCard);
             if (match.Success)
             {
                 Dapper.Card card = Database.GetCard(match.Groups["cardno"].Value.Trim());
                 if (card != null)
                 {
-                    Dapper.User user4 = Database.GetOrCreateUser(d);
+                    Dapper.User user4 = Database.GetOrCreateUser(qq);
                     return this.qqClient.Config.ExistsReply.Replace("#卡内金额#", card.Amount.ToString()).Replace("#余额#", user4.Money.ToString())
                             .Replace("#差额#", (card.Amount - user4.Money).ToString())
-                            .Replace("#QQ#", d.ToString());
+                            .Replace("#QQ#", qq.ToString());
                 }
                 return this.qqClient.Config.NotExistsReply;
             }
             else
             {
-                match = Regex.Match(e, this.qqClient.Config.CmdPayCard);
+                match = Regex.Match(message, this.qqClient.Config.CmdPayCard);
                 if (match.Success)
                 {
                     Dapper.Card card2 = Database.GetCard(match.Groups["cardno"].Value.Trim());
@@ -231,7 +231,7 @@ namespace Packets
                     {
                         return this.qqClient.Config.NotExistsReply;
                     }
-                    Dapper.User user5 = Database.GetOrCreateUser(d);
+                    Dapper.User user5 = Database.GetOrCreateUser(qq);
                     if (user5.Money < card2.Amount)
                     {
                         return this.qqClient.Config.NoMoneyReply
@@ -240,24 +240,24 @@ namespace Packets
                     }
                     user5.Money -= card2.Amount;
                     Database.SaveUser(user5);
-                    card2.QQ = d;
+                    card2.QQ = qq;
                     card2.Time = DateTime.Now;
                     Database.UpdateCard(card2);
                     string text2 = this.qqClient.Config.QQTradeSuccessReply
                         .Replace("#卡内金额#", card2.Amount.ToString()).Replace("#余额#", user5.Money.ToString())
                         .Replace("#卡密#", card2.Private);
                     ValdaRio.Framework.Utils.Email.Send(this.qqClient.Config.EmailAccount,
-                        this.qqClient.Config.EmailPassword, this.qqClient.Config.SSL, this.qqClient.Config.EmailName, d + "@qq.com", text2, text2, null);
-                    this.AppendLog("已向QQ‘{0}’发送购买成功邮件“{1}”", new object[] { d, text2 });
-                    if (c > 10000u)
+                        this.qqClient.Config.EmailPassword, this.qqClient.Config.SSL, this.qqClient.Config.EmailName, qq + "@qq.com", text2, text2, null);
+                    this.AppendLog("已向QQ‘{0}’发送购买成功邮件“{1}”", new object[] { qq, text2 });
+                    if (externalId > 10000u)
                     {
                         this.AppendLog("已向QQ‘{1}’的私聊‘{0}’发送购买成功邮件“{2}”", new object[]
                         {
-                                c,
-                                d,
+                                externalId,
+                                qq,
                                 text2
                         });
-                        this.qqClient.SendTempMessage(c, d, text2, null);
+                        this.qqClient.SendTempMessage(externalId, qq, text2, null);
                         return this.qqClient.Config.QunTradeSuccessReply;
                     }
                     return text2;
@@ -266,10 +266,10 @@ namespace Packets
                 {
                     if (this.qqClient.Config.AlipayStatus)
                     {
-                        match = Regex.Match(e, this.qqClient.Config.CmdPay);
+                        match = Regex.Match(message, this.qqClient.Config.CmdPay);
                         if (match.Success)
                         {
-                            if (Database.CountRecentTrades(d) >= this.qqClient.Config.TradeLimit)
+                            if (Database.CountRecentTrades(qq) >= this.qqClient.Config.TradeLimit)
                             {
                                 return this.qqClient.Config.PayLimitReply;
                             }
@@ -283,8 +283,8 @@ namespace Packets
                                 Status = ""
                             };
                             trade.TradeNo = DateTime.Now.ToString("yyyyMMddHHmmsss") + new Random().Next(1000, 9999);
-                            trade.ExternalId = c;
-                            trade.QQ = d;
+                            trade.ExternalId = externalId;
+                            trade.QQ = qq;
                             Dapper.Trade trade2 = trade;
                             IAopClient aopClient = new DefaultAopClient(this.qqClient.Config.serverUrl, this.qqClient.Config.appId, this.qqClient.Config.privateKeyPem);
                             AlipayTradePrecreateRequest alipayTradePrecreateRequest = new AlipayTradePrecreateRequest();
@@ -307,7 +307,7 @@ namespace Packets
                             return "服务器通讯失败";
                         }
                     }
-                    if (c == 0u)
+                    if (externalId == 0u)
                     {
                         if (string.IsNullOrEmpty(text))
                         {
