@@ -163,7 +163,7 @@ namespace Packets
 			this.sendButton.TabIndex = 9;
 			this.sendButton.Text = "添加";
 			this.sendButton.UseVisualStyleBackColor = true;
-			this.sendButton.Click += new System.EventHandler(this.OnSearchTextChanged);
+			this.sendButton.Click += new System.EventHandler(this.OnTradeSearchClick);
 			// 
 			// messageBox
 			// 
@@ -358,7 +358,7 @@ namespace Packets
 			this.groupSendButton.TabIndex = 8;
 			this.groupSendButton.Text = "添加";
 			this.groupSendButton.UseVisualStyleBackColor = true;
-			this.groupSendButton.Click += new System.EventHandler(this.OnSearchClick);
+			this.groupSendButton.Click += new System.EventHandler(this.OnCardSearchClick);
 			// 
 			// groupMessageBox
 			// 
@@ -369,7 +369,7 @@ namespace Packets
 			this.groupMessageBox.Name = "textBox5";
 			this.groupMessageBox.Size = new System.Drawing.Size(262,21);
 			this.groupMessageBox.TabIndex = 7;
-			this.groupMessageBox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnSearchTextKeyDown);
+			this.groupMessageBox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnCardSearchKeyUp);
 			// 
 			// fieldComboBox
 			// 
@@ -553,7 +553,7 @@ namespace Packets
 			this.adminList.TabIndex = 0;
 			this.adminList.UseCompatibleStateImageBehavior = false;
 			this.adminList.View = System.Windows.Forms.View.Details;
-			this.adminList.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.OnColumnClick);
+			this.adminList.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.OnUserColumnClick);
 			// 
 			// adminNameHeader
 			// 
@@ -579,7 +579,7 @@ namespace Packets
 			this.adminSendButton.TabIndex = 8;
 			this.adminSendButton.Text = "添加常规菜单";
 			this.adminSendButton.UseVisualStyleBackColor = true;
-			this.adminSendButton.Click += new System.EventHandler(this.OnApplyAmountClick);
+			this.adminSendButton.Click += new System.EventHandler(this.OnUserSearchClick);
 			// 
 			// adminTextBox
 			// 
@@ -590,7 +590,7 @@ namespace Packets
 			this.adminTextBox.Name = "comboBox4";
 			this.adminTextBox.Size = new System.Drawing.Size(252,21);
 			this.adminTextBox.TabIndex = 7;
-			this.adminTextBox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnAmountTextKeyDown);
+			this.adminTextBox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnUserSearchKeyUp);
 			// 
 			// adminTargetLabel
 			// 
@@ -615,7 +615,7 @@ namespace Packets
 			this.adminCombo.Name = "comboBox5";
 			this.adminCombo.Size = new System.Drawing.Size(131,20);
 			this.adminCombo.TabIndex = 5;
-			this.adminCombo.SelectedIndexChanged += new System.EventHandler(this.OnPageChanged);
+			this.adminCombo.SelectedIndexChanged += new System.EventHandler(this.OnUserPageChanged);
 			// 
 			// adminLabel
 			// 
@@ -780,7 +780,7 @@ namespace Packets
 			this.aboutMenuItem.Name = "toolStripMenuItem6";
 			this.aboutMenuItem.Size = new System.Drawing.Size(90,20);
 			this.aboutMenuItem.Text = "其它功能-->";
-			this.aboutMenuItem.Click += new System.EventHandler(this.OnExitMenuClick);
+			this.aboutMenuItem.Click += new System.EventHandler(this.OnRestartClick);
 			// 
 			// trayExitItem
 			// 

@@ -143,7 +143,7 @@ namespace Packets
 		/// Searches the trades by the chosen field; an empty box is answered with a message unless
 		/// the field lists every trade.
 		/// </summary>
-		private void OnSearchTextChanged(object sender, EventArgs e)
+		private void OnTradeSearchClick(object sender, EventArgs e)
 		{
 			string column = TradeSearchColumns[Math.Max(accountCombo.SelectedIndex, 0)];
 			string text = messageBox.Text.Trim();

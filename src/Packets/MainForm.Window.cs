@@ -276,7 +276,7 @@ namespace Packets
 			}
 			finally
 			{
-				// Flags set by OnExitMenuClick apply to one close attempt only. They are reset
+				// Flags set by OnRestartClick apply to one close attempt only. They are reset
 				// even when the close was cancelled.
 				this.closeFlags = (AccessFlags)ConstantPool.GetInt32(6042);
 			}
@@ -360,7 +360,7 @@ namespace Packets
 			Process.Start(StringResolver.Resolve(51159), StringResolver.Resolve(51176) + text);
 		}
 
-		private void OnExitMenuClick(object sender, EventArgs e)
+		private void OnRestartClick(object sender, EventArgs e)
 		{
 			// OnFormClosing reads these flags to decide on the confirmation and the relaunch.
 			this.closeFlags = (AccessFlags)ConstantPool.GetInt32(6054);
