@@ -672,8 +672,8 @@ namespace Packets
             { 5298, 0 }, // MainForm.cs:70 slot: ex.Message
             { 5302, 1 }, // MainForm.cs:71 slot: ex.StackTrace
             { 5306, 2 }, // MainForm.cs:89 verify-request log: message, image file
-            { 5310, 0 }, // MainForm.cs:90 slot: d.Message
-            { 5314, 1 }, // MainForm.cs:91 slot: d.ImageFile
+            { 5310, 0 }, // MainForm.cs:90 slot: e.Message
+            { 5314, 1 }, // MainForm.cs:91 slot: e.ImageFile
             { 5318, 1 }, // MainForm.cs:101 DialogResult.OK: the code is sent only when the operator confirms (VerifyCodeForm's OK button)
             { 5322, 2 }, // MainForm.cs:108 dialog/SendVerifyCode error entry: message, stack trace
             { 5326, 0 }, // MainForm.cs:109 slot: ex.Message
@@ -689,7 +689,7 @@ namespace Packets
             { 5366, 1 }, // MainForm.cs:152 slot: ex.Message
             { 5370, 2 }, // MainForm.cs:153 slot: ex.StackTrace
             { 5374, 1 }, // MainForm.cs:182 connection-lost log: reason only
-            { 5378, 0 }, // MainForm.cs:183 slot: d.Message
+            { 5378, 0 }, // MainForm.cs:183 slot: e.Message
             { 5382, 2 }, // MainForm.cs:190 mail log: admin addresses, text
             { 5386, 0 }, // MainForm.cs:191 slot: AdminEmails
             { 5390, 1 }, // MainForm.cs:192 slot: mail text

@@ -17,7 +17,7 @@ namespace Packets
 		/// The trade list is read from the database once, when the form is built. The client is
 		/// stored only after InitializeComponent has created the controls.
 		/// </summary>
-		public MainForm(QQClient c)
+		public MainForm(QQClient client)
 		{
 			this.trades = Database.GetTrades();
 			this.closeFlags = (AccessFlags)ConstantPool.GetValue(8250);
@@ -39,7 +39,7 @@ namespace Packets
 			this.userOrder = StringResolver.Resolve(51763);
 			this.InitializeComponent();
 			this.AddStatusItems();
-			this.qqClient = c;
+			this.qqClient = client;
 		}
 
 		private static object syncRoot = new object();
@@ -48,14 +48,14 @@ namespace Packets
 		/// Reports a client status change to the log and to the administrators by chat message. A
 		/// failure is logged, not thrown, so it does not escape into the message loop.
 		/// </summary>
-		private void OnClientStatusChanged(object c, QQClientStatusChangedQQEventArgs d)
+		private void OnClientStatusChanged(object sender, QQClientStatusChangedQQEventArgs e)
 		{
 			// Client events may arrive on a worker thread. The handler posts itself to the UI
 			// thread with BeginInvoke and returns at once. The raising thread never waits for the
 			// form, and every control access below runs on the UI thread.
 			if (InvokeRequired)
 			{
-				BeginInvoke(new ThreadStart(() => OnClientStatusChanged(c, d)));
+				BeginInvoke(new ThreadStart(() => OnClientStatusChanged(sender, e)));
 				return;
 			}
 			try
@@ -78,30 +78,30 @@ namespace Packets
 		/// Logs the verification prompt and image file, then lets the operator type the code for
 		/// the waiting session.
 		/// </summary>
-		private void OnVerifyImageRequested(object c, VerifyImageQQEventArgs d)
+		private void OnVerifyImageRequested(object sender, VerifyImageQQEventArgs e)
 		{
 			if (InvokeRequired)
 			{
-				BeginInvoke(new ThreadStart(() => OnVerifyImageRequested(c, d)));
+				BeginInvoke(new ThreadStart(() => OnVerifyImageRequested(sender, e)));
 				return;
 			}
 			try
 			{
 				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5306));
-				args[ConstantPool.GetValue(5310)] = d.Message;
-				args[ConstantPool.GetValue(5314)] = d.ImageFile;
+				args[ConstantPool.GetValue(5310)] = e.Message;
+				args[ConstantPool.GetValue(5314)] = e.ImageFile;
 				AppendLog(StringResolver.Resolve(49084), args);
 				// The inner try logs a failure in the dialog or in SendVerifyCode under its own
 				// entry, apart from a failure while logging the request.
 				try
 				{
-					using VerifyCodeForm verifyCodeForm = new VerifyCodeForm(d.Message, d.ImageFile);
+					using VerifyCodeForm verifyCodeForm = new VerifyCodeForm(e.Message, e.ImageFile);
 					// ShowDialog blocks the UI thread until the operator closes the verification
 					// window. The code is sent only for the expected dialog result, so a cancelled
 					// window sends nothing.
 					if (verifyCodeForm.ShowDialog() == (DialogResult)ConstantPool.GetValue(5318))
 					{
-						qqClient.SendVerifyCode(d.Session, verifyCodeForm.code);
+						qqClient.SendVerifyCode(e.Session, verifyCodeForm.code);
 					}
 				}
 				catch (Exception ex)
@@ -125,11 +125,11 @@ namespace Packets
 		/// Logs the signed-in account and the running assembly version. The login time is e-mailed
 		/// only when mail is set up.
 		/// </summary>
-		private void OnLoginSucceeded(object c, LoginSuccessedQQEventArgs d)
+		private void OnLoginSucceeded(object sender, LoginSuccessedQQEventArgs e)
 		{
 			if (InvokeRequired)
 			{
-				BeginInvoke(new ThreadStart(() => OnLoginSucceeded(c, d)));
+				BeginInvoke(new ThreadStart(() => OnLoginSucceeded(sender, e)));
 				return;
 			}
 			try
@@ -156,11 +156,11 @@ namespace Packets
 			}
 		}
 
-		private void OnLoginStatusChanged(object c, LoginStatusChangedQQEventArgs d)
+		private void OnLoginStatusChanged(object sender, LoginStatusChangedQQEventArgs e)
 		{
 			if (InvokeRequired)
 			{
-				BeginInvoke(new ThreadStart(() => OnLoginStatusChanged(c, d)));
+				BeginInvoke(new ThreadStart(() => OnLoginStatusChanged(sender, e)));
 				return;
 			}
 		}
@@ -169,11 +169,11 @@ namespace Packets
 		/// Logs why the connection dropped and e-mails the administrators when mail is set up. The
 		/// form then closes in every case.
 		/// </summary>
-		private void OnConnectionLost(object c, LostConnectionQQEventArgs d)
+		private void OnConnectionLost(object sender, LostConnectionQQEventArgs e)
 		{
 			if (InvokeRequired)
 			{
-				BeginInvoke(new ThreadStart(() => OnConnectionLost(c, d)));
+				BeginInvoke(new ThreadStart(() => OnConnectionLost(sender, e)));
 				return;
 			}
 			try
@@ -181,13 +181,13 @@ namespace Packets
 				try
 				{
 					object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5374));
-					args[ConstantPool.GetValue(5378)] = d.Message;
+					args[ConstantPool.GetValue(5378)] = e.Message;
 					AppendLog(StringResolver.Resolve(49271), args);
 					// Same rule as at login: no e-mail unless both mail settings are non-blank.
 					// The reason for the drop is logged either way.
 					if (!string.IsNullOrWhiteSpace(qqClient.Config.EmailAccount) && !string.IsNullOrWhiteSpace(qqClient.Config.AdminEmails))
 					{
-						string text = string.Format(StringResolver.Resolve(49286), qqClient.User.QQ, d.Message);
+						string text = string.Format(StringResolver.Resolve(49286), qqClient.User.QQ, e.Message);
 						object[] mailArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5382));
 						mailArgs[ConstantPool.GetValue(5386)] = qqClient.Config.AdminEmails;
 						mailArgs[ConstantPool.GetValue(5390)] = text;
