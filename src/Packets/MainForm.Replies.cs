@@ -16,30 +16,30 @@ namespace Packets
 {
     internal sealed partial class MainForm : Form
     {
-        private void OnNormalMessageReceived(object c, ReceiveNormalIMQQEventArgs d)
+        private void OnNormalMessageReceived(object sender, ReceiveNormalIMQQEventArgs e)
         {
-            string e = null;
-            MainForm.ReceiveScope h = new MainForm.ReceiveScope();
-            h.sender = c;
-            h.eventArgs = d;
-            h.owner = this;
+            string reply = null;
+            MainForm.ReceiveScope state = new MainForm.ReceiveScope();
+            state.sender = sender;
+            state.eventArgs = e;
+            state.owner = this;
             if (this.InvokeRequired)
             {
-                ThreadStart callback = new ThreadStart(h.HandleMessageOnUiThread);
+                ThreadStart callback = new ThreadStart(state.HandleMessageOnUiThread);
                 IAsyncResult result = this.BeginInvoke(callback);
             }
             else
             {
                 try
                 {
-                    this.AppendLog("QQ‘{0}’向本机器人发送信息“{1}”", new object[] { h.eventArgs.QQ, h.eventArgs.Message });
-                    e = this.BuildReply(0u, h.eventArgs.QQ, h.eventArgs.Message.Trim());
-                    this.ApplyFloodControl(h.eventArgs.QQ, ref e);
-                    if (!string.IsNullOrWhiteSpace(e))
+                    this.AppendLog("QQ‘{0}’向本机器人发送信息“{1}”", new object[] { state.eventArgs.QQ, state.eventArgs.Message });
+                    reply = this.BuildReply(0u, state.eventArgs.QQ, state.eventArgs.Message.Trim());
+                    this.ApplyFloodControl(state.eventArgs.QQ, ref reply);
+                    if (!string.IsNullOrWhiteSpace(reply))
                     {
-                        string result = this.qqClient.SendMessage(h.eventArgs.QQ, e, null, false);
-                        this.AppendLog("机器人回复QQ‘{0}’信息“{1}”", new object[] { h.eventArgs.QQ, e });
-                        h.eventArgs.Cancel = true;
+                        string result = this.qqClient.SendMessage(state.eventArgs.QQ, reply, null, false);
+                        this.AppendLog("机器人回复QQ‘{0}’信息“{1}”", new object[] { state.eventArgs.QQ, reply });
+                        state.eventArgs.Cancel = true;
                     }
                 }
                 catch (Exception ex)
@@ -49,32 +49,32 @@ namespace Packets
             }
         }
 
-        private void OnPaymentReceived(object c, QQPayEventArgs d)
+        private void OnPaymentReceived(object sender, QQPayEventArgs e)
         {
             // The notice comes on the connection's thread; the lists are the UI thread's.
             if (this.InvokeRequired)
             {
-                this.BeginInvoke(new ThreadStart(() => OnPaymentReceived(c, d)));
+                this.BeginInvoke(new ThreadStart(() => OnPaymentReceived(sender, e)));
                 return;
             }
             Dapper.Trade trade = new Dapper.Trade
             {
-                Amount = d.Fee,
-                Info = d.Intro,
+                Amount = e.Fee,
+                Info = e.Intro,
                 Status = "自动支付",
-                TradeNo = d.Id,
+                TradeNo = e.Id,
                 TradeTime = DateTime.Now,
                 Type = "消费",
-                UserId = d.QQ.ToString(),
-                UserName = d.QQ.ToString()
+                UserId = e.QQ.ToString(),
+                UserName = e.QQ.ToString()
             };
-            Dapper.User user = Database.GetOrCreateUser(d.QQ);
+            Dapper.User user = Database.GetOrCreateUser(e.QQ);
             user.Money += trade.Amount;
             Database.SaveUser(user);
             Database.SaveTrade(trade);
             string text = this.qqClient.Config.QQPaySuccessReply
-                .Replace("#充值金额#", d.Fee.ToString()).Replace("#余额#", user.Money.ToString());
-            string result = this.qqClient.SendMessage(d.QQ, text, null, false);
+                .Replace("#充值金额#", e.Fee.ToString()).Replace("#余额#", user.Money.ToString());
+            string result = this.qqClient.SendMessage(e.QQ, text, null, false);
             this.ReloadTrades(1);
             this.LoadUsers(1);
         }
