@@ -37,7 +37,7 @@ namespace Packets
                     this.ApplyFloodControl(state.eventArgs.QQ, ref reply);
                     if (!string.IsNullOrWhiteSpace(reply))
                     {
-                        string result = this.qqClient.SendMessage(state.eventArgs.QQ, reply, null, false);
+                        this.qqClient.SendMessage(state.eventArgs.QQ, reply, null, false);
                         this.AppendLog("机器人回复QQ‘{0}’信息“{1}”", new object[] { state.eventArgs.QQ, reply });
                         state.eventArgs.Cancel = true;
                     }
@@ -74,7 +74,7 @@ namespace Packets
             Database.SaveTrade(trade);
             string text = this.qqClient.Config.QQPaySuccessReply
                 .Replace("#充值金额#", e.Fee.ToString()).Replace("#余额#", user.Money.ToString());
-            string result = this.qqClient.SendMessage(e.QQ, text, null, false);
+            this.qqClient.SendMessage(e.QQ, text, null, false);
             this.ReloadTrades(1);
             this.LoadUsers(1);
         }

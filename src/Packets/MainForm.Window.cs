@@ -60,7 +60,7 @@ namespace Packets
 				// System.Timers.Timer takes milliseconds, so QuerySleep is scaled before use.
 				// Elapsed fires on a thread-pool thread, which is why AppendLog marshals to the UI
 				// thread.
-				this.queryTimer = new System.Timers.Timer((double)(this.qqClient.Config.QuerySleep * ConstantPool.GetInt32(5942)));
+				this.queryTimer = new System.Timers.Timer(this.qqClient.Config.QuerySleep * ConstantPool.GetInt32(5942));
 				this.queryTimer.Elapsed += this.OnQueryTimerElapsed;
 				this.queryTimer.Enabled = (ConstantPool.GetInt32(5946) != 0);
 				this.queryTimer.Start();
@@ -99,7 +99,7 @@ namespace Packets
 				}
 				// Trades that IsTradeFinished accepts are dropped here, so the next tick only
 				// queries the ones still pending.
-				int num = list.RemoveAll(MainForm.isTradeMatch);
+				list.RemoveAll(MainForm.isTradeMatch);
 			}
 			finally
 			{
@@ -118,7 +118,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				DialogResult dialogResult = MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -133,7 +133,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				DialogResult dialogResult = MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -152,7 +152,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				DialogResult dialogResult = MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -164,7 +164,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				DialogResult dialogResult = MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -265,13 +265,13 @@ namespace Packets
 					}
 					if (this.qqClient != null && this.qqClient.User.LoginStatus == LoginStatus.Login)
 					{
-						bool flag = this.qqClient.Logout();
+						this.qqClient.Logout();
 					}
 					Environment.Exit(ConstantPool.GetInt32(6038));
 				}
 				catch (Exception ex)
 				{
-					DialogResult dialogResult = MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+					MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
 				}
 			}
 			finally
@@ -290,7 +290,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				DialogResult dialogResult = MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -320,11 +320,11 @@ namespace Packets
 					account.AutoLogin = (ConstantPool.GetInt32(6046) != 0);
 					Database.SaveAccounts(list2);
 				}
-				DialogResult dialogResult = MessageBox.Show(StringResolver.Resolve(51054));
+				MessageBox.Show(StringResolver.Resolve(51054));
 			}
 			catch (Exception ex)
 			{
-				DialogResult dialogResult2 = MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -335,11 +335,11 @@ namespace Packets
 				// The menu item's text must spell a QQStatus member exactly. Any other text makes
 				// Enum.Parse throw, and the message box shows the error.
 				QQStatus qqstatus = ObjectToQQStatus.UnboxTo(Enum.Parse(Type.GetTypeFromHandle(QQStatusTypeHandle.GetTypeHandle()), ToolStripMenuItemCaster.SafeCast(sender).Text));
-				bool flag = this.qqClient.ChangeQQStatus(qqstatus, "");
+				this.qqClient.ChangeQQStatus(qqstatus, "");
 			}
 			catch (Exception ex)
 			{
-				DialogResult dialogResult = MessageBox.Show(ex.Message);
+				MessageBox.Show(ex.Message);
 			}
 		}
 
@@ -349,7 +349,7 @@ namespace Packets
 			MainForm.FriendExportContext context = new MainForm.FriendExportContext();
 			context.builder = new StringBuilder(StringResolver.Resolve(51081));
 			this.qqClient.User.Friends.ForEach(new Action<ValdaRio.Framework.Entities.Friend>(context.AppendFriend));
-			StringBuilder stringBuilder = context.builder.AppendFormat(StringResolver.Resolve(51110), ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(6050)));
+			context.builder.AppendFormat(StringResolver.Resolve(51110), ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(6050)));
 			this.qqClient.User.Clusters.ForEach(new Action<ValdaRio.Framework.Entities.Cluster>(context.AppendCluster));
 			DateTime now = DateTime.Now;
 			// The file name comes from the current time, so repeated exports do not overwrite each
@@ -385,7 +385,7 @@ namespace Packets
 		private void OnFaqClick(object sender, EventArgs e)
 		{
 			string faq = this.qqClient.Config.faq;
-			DialogResult dialogResult = new SettingsForm(this.qqClient.Config).ShowDialog();
+			new SettingsForm(this.qqClient.Config).ShowDialog();
 			// The cache is replaced only when the dialog actually changed the FAQ text.
 			if (StringComparer.NotEqual(this.qqClient.Config.faq, faq))
 			{
@@ -395,7 +395,7 @@ namespace Packets
 
 		private void OnRsaClick(object sender, EventArgs e)
 		{
-			DialogResult dialogResult = new ValdaRio.Forms.FormRSA().ShowDialog();
+			new ValdaRio.Forms.FormRSA().ShowDialog();
 		}
 	}
 }
