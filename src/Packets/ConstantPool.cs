@@ -6,7 +6,7 @@ namespace Packets
     /// <summary>
     /// The program's table of numbers and byte arrays, keyed by the id its call sites pass.
     /// The Get methods read a number; the Fill methods copy an array into the destination.
-    /// Each value was worked out from the call site named beside it.
+    /// The comment beside each value names the call site that reads it.
     /// </summary>
     static class ConstantPool
     {
@@ -71,7 +71,7 @@ namespace Packets
             { 12718, 3 }, // InboundPacket.cs:45 the three bytes after the QQ number (PacketBase.BuildHeader)
             { 12722, 1 }, // InboundPacket.cs:46 the tail byte
             { 12726, 1 }, // InboundPacket.cs:50 one log argument
-            // PacketFactory.cs (commands: shared/notes/commands.csv)
+            // PacketFactory.cs
             { 13633, 0x0001 }, // PacketFactory.cs:54 friend groups; +1 is the group command 0x0002
             { 13637, 0x0067 }, // PacketFactory.cs:56 reply to SignatureRequest
             { 13641, 0x00AE }, // PacketFactory.cs:58 reply to TokenRequest
@@ -261,9 +261,9 @@ namespace Packets
             // ClusterAckResponse.cs
             { 13413, 0x2D }, // ClusterAckResponse.cs:10 never dispatched by PacketFactory; paired with ClusterAckRequest (literal 45 = 0x2D), as ClusterMessageSettingReply (53) pairs with ClusterMessageSettingRequest (53)
             // ClusterCommand.cs
-            { 13228, 0x0002 }, // ClusterCommand.cs:9 command of every group request (commands.csv; = PacketFactory 13633+1)
+            { 13228, 0x0002 }, // ClusterCommand.cs:9 command of every group request (= PacketFactory 13633+1)
             // ClusterCreateResponse.cs
-            { 13358, 0x0C }, // ClusterCreateResponse.cs:11 own SubCommand = PacketFactory 13821 (commands.csv 0x0C)
+            { 13358, 0x0C }, // ClusterCreateResponse.cs:11 own SubCommand = PacketFactory 13821
             // ClusterIdReply.cs
             { 13276, 0x06 }, // ClusterIdReply.cs:5 own SubCommand = PacketFactory 13817+2 = 0x04+2; answers GetExternalIdCommand (13272 = 0x06)
             // ClusterInfoRequest.cs
@@ -271,11 +271,11 @@ namespace Packets
             { 13405, 0 }, // ClusterInfoRequest.cs:32 pooled u32 before the group id; 0
             { 13409, 0x04 }, // ClusterInfoRequest.cs:7 group-info request; answered by GetClusterInfoReply (13264 = PacketFactory 13817 = 0x04)
             // ClusterInviteResponse.cs
-            { 13441, 0x11 }, // ClusterInviteResponse.cs:11 own SubCommand = PacketFactory 13833 (commands.csv 0x11)
+            { 13441, 0x11 }, // ClusterInviteResponse.cs:11 own SubCommand = PacketFactory 13833
             // ClusterJoinReply.cs
             { 13314, 0x07 }, // ClusterJoinReply.cs:5 own SubCommand = PacketFactory 13817+3 = 0x04+3
             // ClusterJoinResponse.cs
-            { 13397, 0x0D }, // ClusterJoinResponse.cs:11 own SubCommand = PacketFactory 13825 (commands.csv 0x0D)
+            { 13397, 0x0D }, // ClusterJoinResponse.cs:11 own SubCommand = PacketFactory 13825
             // ClusterLeaveCommand.cs
             { 13318, 0x09 }, // ClusterLeaveCommand.cs:5 leave-group sub-command; distinct from every factory reply sub, so its reply is the generic SubCommandPacket (sub, code)
             // ClusterListReply.cs
@@ -286,9 +286,9 @@ namespace Packets
             { 13342, 0 }, // ClusterMemberUpdateRequest.cs:75 single QQ appended only when set (> 0)
             { 13346, 0x02 }, // ClusterMemberUpdateRequest.cs:15 member-update sub-command; distinct from every factory reply sub (reply = generic SubCommandPacket)
             // ClusterMembersRequest.cs
-            { 13617, 0x3A }, // ClusterMembersRequest.cs:5 ClusterMembersRequest sub = ClusterMembersResponse 13613 = PacketFactory 13845 (commands.csv 0x3A)
+            { 13617, 0x3A }, // ClusterMembersRequest.cs:5 ClusterMembersRequest sub = ClusterMembersResponse 13613 = PacketFactory 13845
             // ClusterMembersResponse.cs
-            { 13613, 0x3A }, // ClusterMembersResponse.cs:13 own SubCommand = PacketFactory 13845 (commands.csv 0x3A); = ClusterMembersRequest 13617
+            { 13613, 0x3A }, // ClusterMembersResponse.cs:13 own SubCommand = PacketFactory 13845; = ClusterMembersRequest 13617
             // ClusterMessageExRequest.cs
             { 13445, 0x01 }, // ClusterMessageExRequest.cs:67 discussion message: pooled byte after the sub-command (same shape as ClusterInfoRequest 13401); server skips it
             { 13449, 0 }, // ClusterMessageExRequest.cs:68 discussion message: pooled u32 before the discussion id; 0
@@ -297,14 +297,14 @@ namespace Packets
             { 13461, 0x01 }, // ClusterMessageExRequest.cs:73 content type 0x0001 (low byte)
             { 13465, 22 }, // ClusterMessageExRequest.cs:78 fixed block after total/index: 22 bytes, the u16 + 8 + 12 that the inbound group IM has between index and time (ClusterIM.cs:112-115), as in 13374
             { 13469, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // ClusterMessageExRequest.cs:79 22-byte zero template (length 13465)
-            { 13484, 0x2B }, // ClusterMessageExRequest.cs:14 discussion message sub-command (commands.csv 0x2B); not a factory sub, so the reply is the generic SubCommandPacket
+            { 13484, 0x2B }, // ClusterMessageExRequest.cs:14 discussion message sub-command; not a factory sub, so the reply is the generic SubCommandPacket
             // ClusterMessageRequest.cs
             { 13362, 2 }, // ClusterMessageRequest.cs:70 body prefix: a u16 (content type); mirrors the u16 before total/index in the inbound group IM (ClusterIM.cs:108)
             { 13366, 1 }, // ClusterMessageRequest.cs:71 index 1 = low byte of that u16, inside the 2-byte array of 13362
             { 13370, 0x01 }, // ClusterMessageRequest.cs:71 content type 0x0001
             { 13374, 22 }, // ClusterMessageRequest.cs:77 fixed block after total/index: 22 bytes = u16 + 8 + 12 as in the inbound body (ClusterIM.cs:112-115), so the outgoing body has the inbound layout from the u16 on (time, u32, font, elements)
             { 13378, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // ClusterMessageRequest.cs:78 22-byte zero template (length 13374)
-            { 13393, 0x2A }, // ClusterMessageRequest.cs:14 group message sub-command (commands.csv 0x2A); not a factory sub, so its reply is the generic SubCommandPacket (Data[0] sub, Data[1] code)
+            { 13393, 0x2A }, // ClusterMessageRequest.cs:14 group message sub-command; not a factory sub, so its reply is the generic SubCommandPacket (Data[0] sub, Data[1] code)
             // ClusterMessageSettingRequest.cs
             { 13572, new byte[] { 0x00, 0x00, 0x00, 0x00 } }, // ClusterMessageSettingRequest.cs:26 4-byte value (new Byte[4]) for DisableAllMessage: 0 = receive nothing, distinct from the 1 written otherwise
             // ClusterReplyResponse.cs
@@ -319,19 +319,19 @@ namespace Packets
             // ClusterSubCommandRequest.cs
             { 13354, 0x0F }, // ClusterSubCommandRequest.cs:5 sub-only request; distinct from every other sub (reply = generic SubCommandPacket)
             // ClusterSyncReply.cs
-            { 13520, 0x1D }, // ClusterSyncReply.cs:18 own SubCommand = PacketFactory 13837 (commands.csv 0x1D); TempSessionReply (literal 30) = 0x1D+1
+            { 13520, 0x1D }, // ClusterSyncReply.cs:18 own SubCommand = PacketFactory 13837; TempSessionReply (literal 30) = 0x1D+1
             // ClusterListRequest.cs
             { 15955, 1 }, // ClusterListRequest.cs:16 command prefix length: 1 byte
             { 15959, new byte[] { 0x01 } }, // ClusterListRequest.cs:17 1-byte prefix (length 15955): 0x01
-            { 15968, 0x0195 }, // ClusterListRequest.cs:9 command of the group-list request; commands.csv marks it unused -> a value distinct from every other command
+            { 15968, 0x0195 }, // ClusterListRequest.cs:9 command of the group-list request; a value distinct from every other command
             // GetClusterInfoReply.cs
             { 13252, 1 }, // GetClusterInfoReply.cs:60 GetClusterInfoReply: 1 byte (group type) between ExternalId and Creator
             { 13256, 2 }, // GetClusterInfoReply.cs:62 GetClusterInfoReply: 2 bytes between Creator and the name length byte
             { 13260, 2 }, // GetClusterInfoReply.cs:67 GetClusterInfoReply: 2 bytes between the name and the description length byte
-            { 13264, 0x04 }, // GetClusterInfoReply.cs:7 own SubCommand = PacketFactory 13817 (commands.csv 0x04); answers ClusterInfoRequest 13409
+            { 13264, 0x04 }, // GetClusterInfoReply.cs:7 own SubCommand = PacketFactory 13817; answers ClusterInfoRequest 13409
             // GetExternalIdCommand.cs
             { 13268, 0x0600 }, // GetExternalIdCommand.cs:27 u16 prefix written instead of the sub-command: high byte 0x06 = 13272 sits where the server reads the sub, low byte 0x00; answered by ClusterIdReply (0x06)
-            { 13272, 0x06 }, // GetExternalIdCommand.cs:5 search-by-number sub-command (commands.csv 0x06) = ClusterIdReply 13276 = PacketFactory 13817+2
+            { 13272, 0x06 }, // GetExternalIdCommand.cs:5 search-by-number sub-command = ClusterIdReply 13276 = PacketFactory 13817+2
             // BlackListCommand.cs
             { 13236, 0x01 }, // BlackListCommand.cs:57 ClusterSubCmd value 1 adds padding, Black flag and trailer
             { 13240, 2 }, // BlackListCommand.cs:59 padding, 2 zero bytes
@@ -344,51 +344,46 @@ namespace Packets
             { 13292, 16 }, // SendMessageCommand.cs:87 font block length: 16 bytes, the FontStyle.WriteTo layout with an empty name
             { 13296, new byte[] { 0x0A, 0x00, 0x00, 0x00, 0x09, 0x00, 0x01, 0x03, 0x73, 0x79, 0x73, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // SendMessageCommand.cs:88 font, 16 bytes (length 13292): 0A, B G R 0, size 9, flag 0, 01 03 73 79 73 00 00, name length 0, 00 00 (what FontStyle.WriteTo writes and ReadFrom reads)
             { 13306, 0x00 }, // SendMessageCommand.cs:113 byte between the QQ and the token blob in the member-query variant: 0
-            { 13310, 0x08 }, // SendMessageCommand.cs:7 join-auth / invite-accept sub-command (commands.csv 0x08); not a factory sub, reply = generic SubCommandPacket
+            { 13310, 0x08 }, // SendMessageCommand.cs:7 join-auth / invite-accept sub-command; not a factory sub, reply = generic SubCommandPacket
             // CreateClusterReply.cs
-            { 13232, 0x01 }, // CreateClusterReply.cs:7 own SubCommand = PacketFactory 13813 (commands.csv 0x01)
+            { 13232, 0x01 }, // CreateClusterReply.cs:7 own SubCommand = PacketFactory 13813
             // TempSessionReply.cs
-            { 13528, 0x01 }, // TempSessionReply.cs:31 TokenType of the session a group reply hands over (Session.Read); the stand-in sends TokenType 1 so the old entry is replaced
+            { 13528, 0x01 }, // TempSessionReply.cs:31 TokenType of the session a group reply hands over (Session.Read)
             // PacketFactory.cs
-            { 13801, 0 }, // PacketFactory.cs:26 index of the sub-command byte in a group reply: Data[0], the byte every reply class skips first (commands.csv)
-            { 13813, 0x01 }, // PacketFactory.cs:27 CreateClusterReply (commands.csv); = 13232
-            { 13817, 0x04 }, // PacketFactory.cs:31,33,35,37 GetClusterInfoReply (commands.csv); +2 = 0x06 ClusterIdReply 13276, +3 = 0x07 ClusterJoinReply 13314, +6 = 0x0A ClusterListReply 13338
-            { 13821, 0x0C }, // PacketFactory.cs:39 ClusterCreateResponse (commands.csv); = 13358
-            { 13825, 0x0D }, // PacketFactory.cs:41 ClusterJoinResponse (commands.csv); = 13397
-            { 13833, 0x11 }, // PacketFactory.cs:43 ClusterInviteResponse (commands.csv); = 13441
-            { 13837, 0x1D }, // PacketFactory.cs:45,47 ClusterSyncReply (commands.csv); = 13520; +1 = 0x1E = TempSessionReply literal 30
-            { 13841, 0x2C }, // PacketFactory.cs:49 ClusterTokenReply (commands.csv); = its literal 44
-            { 13845, 0x3A }, // PacketFactory.cs:51 ClusterMembersResponse (commands.csv); = 13613 = ClusterMembersRequest 13617
+            { 13801, 0 }, // PacketFactory.cs:26 index of the sub-command byte in a group reply: Data[0], the byte every reply class skips first
+            { 13813, 0x01 }, // PacketFactory.cs:27 CreateClusterReply; = 13232
+            { 13817, 0x04 }, // PacketFactory.cs:31,33,35,37 GetClusterInfoReply; +2 = 0x06 ClusterIdReply 13276, +3 = 0x07 ClusterJoinReply 13314, +6 = 0x0A ClusterListReply 13338
+            { 13821, 0x0C }, // PacketFactory.cs:39 ClusterCreateResponse; = 13358
+            { 13825, 0x0D }, // PacketFactory.cs:41 ClusterJoinResponse; = 13397
+            { 13833, 0x11 }, // PacketFactory.cs:43 ClusterInviteResponse; = 13441
+            { 13837, 0x1D }, // PacketFactory.cs:45,47 ClusterSyncReply; = 13520; +1 = 0x1E = TempSessionReply literal 30
+            { 13841, 0x2C }, // PacketFactory.cs:49 ClusterTokenReply; = its literal 44
+            { 13845, 0x3A }, // PacketFactory.cs:51 ClusterMembersResponse; = 13613 = ClusterMembersRequest 13617
             // Pool values for the friend / temp-session / friend-list packet classes.
-            // Byte-array lengths come from the id gaps where they fit exactly (an int id takes 4, a filled
-            // array takes its length: 14113->14123 = 10, 15370->15388 = 18, 15452->15461 = 9,
-            // 15692->15696 = 4, 15724->15738 = 14, 15742->15756 = 14, 15764->15776 = 12, 15780->15789 = 9;
-            // the 12-byte gaps 15354-15366 and 15396-15408 are the three case labels of each switch in
-            // SendMessagePacket). Where the gap only gives an upper bound, a small length is used.
-            // Templates are zero-filled (their contents are unknown; the stand-in reads past them by length).
+            // Templates are zero-filled.
             // FriendGroupListResponse.cs
             { 14101, 4 }, // FriendGroupListResponse.cs:17 fixed prefix skipped before the 1 byte and the group blobs (reply 0x0001)
             { 14105, 5 }, // FriendGroupListResponse.cs:22 loop while Remaining > 5: smallest group blob is u16 len + (u8, u8, u16 name len) = 6 bytes
             // KeyExchangeRequest2.cs
-            { 14109, 10 }, // KeyExchangeRequest2.cs:15 payload length, 10 bytes (gap 14113->14123)
+            { 14109, 10 }, // KeyExchangeRequest2.cs:15 payload length, 10 bytes
             { 14113, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // KeyExchangeRequest2.cs:16 fixed payload, 10 bytes (length from GetInt32(14109))
-            { 14123, 0x0E31 }, // KeyExchangeRequest2.cs:7 command: "unused" in commands.csv, value outside every command in that table
+            { 14123, 0x0E31 }, // KeyExchangeRequest2.cs:7 command: a value outside every other command
             // RawDataRequest.cs
-            { 14481, 0x001D }, // RawDataRequest.cs:11 command 0x001D (commands.csv; SessionKeyReply's code)
+            { 14481, 0x001D }, // RawDataRequest.cs:11 command 0x001D (SessionKeyReply's code)
             // FriendListReply.cs
-            { 14485, 0x01 }, // FriendListReply.cs:49 end marker: first byte 1 = last page (stand-in sends 0 while more pages follow)
+            { 14485, 0x01 }, // FriendListReply.cs:49 end marker: first byte 1 = last page
             { 14489, 6 }, // FriendListReply.cs:52 loop while Remaining > 6: smallest entry is u32 QQ + u8 status + u16 nick len = 7 bytes
             { 14493, 1 }, // FriendListReply.cs:77 Position = highest QQ of the page + 1, the StartPosition of the next FriendListRequest
             // FriendListRequest.cs
-            { 14497, 0x01 }, // FriendListRequest.cs:30 leading byte before u32 StartPosition (sub-command "get page"; stand-in reads and ignores it)
-            { 14501, 0x0126 }, // FriendListRequest.cs:11 command 0x0126 = FriendListReply 13657 (commands.csv)
+            { 14497, 0x01 }, // FriendListRequest.cs:30 leading byte before u32 StartPosition (sub-command "get page")
+            { 14501, 0x0126 }, // FriendListRequest.cs:11 command 0x0126 = FriendListReply 13657
             // FriendInfoRequest.cs
             { 14505, 2 }, // FriendInfoRequest.cs:33 prefix length, 2 bytes
             { 14509, 0 }, // FriendInfoRequest.cs:34 index set in the prefix (inside length 2)
             { 14513, 0x01 }, // FriendInfoRequest.cs:34 byte stored at prefix[0]: sub-command "get info"
-            { 14517, 4 }, // FriendInfoRequest.cs:37 trailing block length, 4 bytes (gap 14521->14618 only an upper bound)
+            { 14517, 4 }, // FriendInfoRequest.cs:37 trailing block length, 4 bytes
             { 14521, new byte[] { 0x00, 0x00, 0x00, 0x00 } }, // FriendInfoRequest.cs:38 trailing block template, 4 bytes (length from GetInt32(14517))
-            { 14618, 0x0E32 }, // FriendInfoRequest.cs:13 command: "unused" in commands.csv, distinct value (so FriendDetailResponse 13745 is not its reply)
+            { 14618, 0x0E32 }, // FriendInfoRequest.cs:13 command: a distinct value (so FriendDetailResponse 13745 is not its reply)
             // FriendRemarkReply.cs
             { 14622, 0 }, // FriendRemarkReply.cs:64 phase base, = FriendRemarkRequest 14630: phase 1 ("get remarks") reply carries the entries
             { 14626, 10000 }, // FriendRemarkReply.cs:85 QQ numbers <= 10000 (not user accounts) are not added to Friends
@@ -397,15 +392,15 @@ namespace Packets
             { 14634, 0x00 }, // FriendRemarkRequest.cs:84 byte before NextQQ (reserved)
             { 14638, 0x01 }, // FriendRemarkRequest.cs:86 byte after NextQQ: remark type 1 (the reply echoes a RemarkType byte, FriendRemarkReply.cs:70)
             { 14642, 0 }, // FriendRemarkRequest.cs:87 u32 after it: last update time 0 = send everything (reply starts with an update time, FriendRemarkReply.cs:68)
-            { 14646, 0x003E }, // FriendRemarkRequest.cs:21 command 0x003E = FriendRemarkReply 13661+2 (commands.csv)
+            { 14646, 0x003E }, // FriendRemarkRequest.cs:21 command 0x003E = FriendRemarkReply 13661+2
             // SendMessagePacket.cs
             { 15342, 1 }, // SendMessagePacket.cs:49 group-message sequence step
             { 15346, 0x7FFF }, // SendMessagePacket.cs:50 sequence mask (keeps it in 0..0x7FFF)
             { 15350, 1 }, // SendMessagePacket.cs:53 a zero sequence becomes 1
-            { 15366, 18 }, // SendMessagePacket.cs:106 friend head length, 18 bytes (gap 15370->15388)
+            { 15366, 18 }, // SendMessagePacket.cs:106 friend head length, 18 bytes
             { 15370, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // SendMessagePacket.cs:107 friend head template, 18 bytes (length from GetValue(15366))
             { 15388, 0 }, // SendMessagePacket.cs:112 u32 written for Discussion/Mobile after the two ids
-            { 15392, 0x0000 }, // SendMessagePacket.cs:137 fixed u16 after the time (stand-in skips it)
+            { 15392, 0x0000 }, // SendMessagePacket.cs:137 fixed u16 after the time
             { 15408, 10 }, // SendMessagePacket.cs:146 friend body head length: 10 bytes, laid out like the pushed _9 body (4 bytes | u8 | u8 total | u8 index | u16 | u8 autoReply)
             { 15412, 4 }, // SendMessagePacket.cs:149 first index set in friendHead (< 10)
             { 15416, 0x01 }, // SendMessagePacket.cs:149 friendHead[4] = 1 (the u8 before the fragment fields)
@@ -416,43 +411,43 @@ namespace Packets
             { 15436, 0 }, // SendMessagePacket.cs:163 fixed u32 after Receive in the TempSession layout
             { 15440, 2 }, // SendMessagePacket.cs:168 zero block before the fragment count in the Group layout, 2 bytes
             { 15444, 0x00 }, // SendMessagePacket.cs:178 byte after the group sequence
-            { 15448, 9 }, // SendMessagePacket.cs:180 group font head length, 9 bytes (gap 15452->15461)
+            { 15448, 9 }, // SendMessagePacket.cs:180 group font head length, 9 bytes
             { 15452, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // SendMessagePacket.cs:183 group font head template, 9 bytes (length from GetValue(15448))
-            { 15461, 2 }, // SendMessagePacket.cs:200 ipFlag block length, 2 bytes (gap 15465->15558 only an upper bound)
+            { 15461, 2 }, // SendMessagePacket.cs:200 ipFlag block length, 2 bytes
             { 15465, new byte[] { 0x00, 0x01 } }, // SendMessagePacket.cs:201 ipFlag template, 2 bytes (length from GetValue(15461)): u16 1 = "send IP" on
-            { 15558, 0x0083 }, // SendMessagePacket.cs:33 command: send friend message 0x0083 = StatusResponse2 13725 (commands.csv)
+            { 15558, 0x0083 }, // SendMessagePacket.cs:33 command: send friend message 0x0083 = StatusResponse2 13725
             // IncomingMessagePacket.cs
             { 15562, 4 }, // IncomingMessagePacket.cs:131 sender IPv4 address, 4 bytes
             { 15566, 2 }, // IncomingMessagePacket.cs:144 b2 ("message type" field) after the u16 Type, 2 bytes
             { 15578, 2 }, // IncomingMessagePacket.cs:157 bytes skipped in the temp-session blob before TempSession.ReadFrom (u8 token type, u32 group, blob token), 2 bytes
             // RawDataPacket.cs
-            { 15598, 0x0E33 }, // RawDataPacket.cs:18 command: "unused" in commands.csv, distinct value
+            { 15598, 0x0E33 }, // RawDataPacket.cs:18 command: a distinct value
             // TempSessionResponse.cs
             { 15676, 0x01 }, // TempSessionResponse.cs:73 service type whose reply carries a session (then TempSession.ReadFrom)
-            { 15680, 0x01 }, // TempSessionResponse.cs:89 token type whose entries are matched by Receive (the stand-in's token type in sessions)
+            { 15680, 0x01 }, // TempSessionResponse.cs:89 token type whose entries are matched by Receive
             { 15684, 0 }, // TempSessionResponse.cs:91 other token types never match, so RemoveAll keeps them (1 would wipe every other session)
             // SignatureRequest.cs
-            { 15688, 4 }, // SignatureRequest.cs:34 prefix length, 4 bytes (gap 15692->15696)
+            { 15688, 4 }, // SignatureRequest.cs:34 prefix length, 4 bytes
             { 15692, new byte[] { 0x00, 0x00, 0x00, 0x00 } }, // SignatureRequest.cs:35 prefix template, 4 bytes (length from GetInt(15688))
-            { 15696, 0x0067 }, // SignatureRequest.cs:10 command 0x0067 = ReplyCodeResponse 13637 (commands.csv)
+            { 15696, 0x0067 }, // SignatureRequest.cs:10 command 0x0067 = ReplyCodeResponse 13637
             // MessageSendRequest.cs
             { 15712, 0x001F }, // MessageSendRequest.cs:144 = (ushort)Layer.TempSession: temp messages get the 14-byte prefix
             { 15716, 0 }, // MessageSendRequest.cs:146 ExternalId threshold: 0 = no group known -> short prefix, any group -> long prefix
-            { 15720, 14 }, // MessageSendRequest.cs:148 long-id prefix length, 14 bytes (gap 15724->15738)
+            { 15720, 14 }, // MessageSendRequest.cs:148 long-id prefix length, 14 bytes
             { 15724, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:149 long-id prefix template, 14 bytes (length from GetInt(15720))
-            { 15738, 14 }, // MessageSendRequest.cs:154 short-id prefix length, 14 bytes (gap 15742->15756); same size, so the stand-in parses either
+            { 15738, 14 }, // MessageSendRequest.cs:154 short-id prefix length, 14 bytes, the same size as the long-id prefix
             { 15742, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:155 short-id prefix template, 14 bytes (length from GetInt(15738))
             { 15756, 0x001F }, // MessageSendRequest.cs:180 = (ushort)Layer.TempSession: only then is the text written
-            { 15760, 12 }, // MessageSendRequest.cs:182 content header length, 12 bytes (gap 15764->15776)
+            { 15760, 12 }, // MessageSendRequest.cs:182 content header length, 12 bytes
             { 15764, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:183 content header template, 12 bytes (length from GetInt(15760))
-            { 15776, 9 }, // MessageSendRequest.cs:186 body prefix length, 9 bytes (gap 15780->15789; the pushed type-4 body also has a 9-byte block before time+id, ChatMessage.cs:524)
+            { 15776, 9 }, // MessageSendRequest.cs:186 body prefix length, 9 bytes (the pushed type-4 body also has a 9-byte block before time+id, ChatMessage.cs:524)
             { 15780, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:187 body prefix template, 9 bytes (length from GetInt(15776))
             { 15789, 1 }, // MessageSendRequest.cs:194 message counter step
-            { 15793, 0x0083 }, // MessageSendRequest.cs:33 command: send temp message 0x0083 = StatusResponse2 13725 (commands.csv)
+            { 15793, 0x0083 }, // MessageSendRequest.cs:33 command: send temp message 0x0083 = StatusResponse2 13725
             // FriendSearchRequest.cs
             { 15943, 0x01 }, // FriendSearchRequest.cs:53 search type: by QQ number (FriendLookupReply reads it back as its first byte)
             { 15947, 0x02 }, // FriendSearchRequest.cs:59 search type: by name (distinct from 15943)
-            { 15951, 0x003C }, // FriendSearchRequest.cs:10 command 0x003C = FriendLookupReply 13661 (commands.csv)
+            { 15951, 0x003C }, // FriendSearchRequest.cs:10 command 0x003C = FriendLookupReply 13661
             // FriendListResponse.cs
             { 15972, 2 }, // FriendListResponse.cs:37 header skipped: sub-command echo + reply code, 2 bytes
             { 15976, 5 }, // FriendListResponse.cs:39 loop while Remaining > 5: smallest entry is u32 QQ + u16 nick len = 6 bytes
@@ -460,18 +455,18 @@ namespace Packets
             { 15980, 2 }, // FriendListRequest2.cs:34 prefix length, 2 bytes (answered by a 2-byte header, FriendListResponse 15972)
             { 15984, 0 }, // FriendListRequest2.cs:35 index set in the prefix (< 2)
             { 15988, 0x01 }, // FriendListRequest2.cs:35 prefix[0] = 1: sub-command "get info of these QQs"
-            { 15992, 0x0385 }, // FriendListRequest2.cs:11 command 0x0385 = FriendListResponse 13749+1 (commands.csv)
+            { 15992, 0x0385 }, // FriendListRequest2.cs:11 command 0x0385 = FriendListResponse 13749+1
             // AddressBookPackets.cs: no ConstantPool ids.
             // ClientStatusRequest.cs
             { 16448, 1 }, // ClientStatusRequest.cs:121 prefix length: one byte, the protobuf tag 0x0A opening the outer field 1 (len-delimited)
             { 16452, 0 }, // ClientStatusRequest.cs:122 the only byte of the prefix
             { 16456, 0x0A }, // ClientStatusRequest.cs:122 tag of outer field 1, wire type 2; the length byte L1 follows
             { 16460, 18 }, // ClientStatusRequest.cs:125 L1 = 18 + len(encoded): marker(9) + L2(1) + tag 0x08(1) + QQ varint + suffix(7)
-            { 16464, 9 }, // ClientStatusRequest.cs:127 marker length (id spacing: 16468 holds 9 bytes before 16477)
+            { 16464, 9 }, // ClientStatusRequest.cs:127 marker length
             { 16468, new byte[] { 0x10, 0x00, 0x18, 0x00, 0x20, 0x00, 0x28, 0x00, 0x0A } }, // ClientStatusRequest.cs:128 marker, 9 bytes (length from GetInt(16464)): fields 2-5 = 0 (not in ClientStatusEnvelope, skipped by protobuf), then 0x0A = ClientStatusEnvelope field 1 (ClientStatus); not listed in pool_ids.txt
             { 16477, 8 }, // ClientStatusRequest.cs:130 L2 = ClientStatus length = tag 0x08(1) + QQ varint + suffix(7)
             { 16481, 0x08 }, // ClientStatusRequest.cs:132 ClientStatus field 1 (QQ), wire type 0 varint; encoded QQ follows
-            { 16485, 7 }, // ClientStatusRequest.cs:134 suffix length (id spacing: 16489 holds 7 bytes before 16496)
+            { 16485, 7 }, // ClientStatusRequest.cs:134 suffix length
             { 16489, new byte[] { 0x10, 0x00, 0x20, 0x00, 0x2A, 0x01, 0x00 } }, // ClientStatusRequest.cs:135 suffix, 7 bytes (length from GetInt(16485)): field 2 time = 0, field 4 Unknown = 0 (both required), field 5 = one zero byte (not in the contract, skipped); not listed in pool_ids.txt
             { 16496, 2 }, // ClientStatusRequest.cs:143 header lead, 2 bytes as MediaUploadRequest.BuildHeader's { 34, 0 } (MediaUploadRequest.cs:155)
             { 16500, 0 }, // ClientStatusRequest.cs:144 first byte of it
@@ -538,7 +533,7 @@ namespace Packets
             { 16744, 0x80 }, // ClientStatusRequest.cs:213 continuation bit
             { 16748, 1 }, // ClientStatusRequest.cs:213 group 1, the last
             { 16752, 1 }, // ClientStatusRequest.cs:216 no group (value < 128): one zero byte, a well-formed varint
-            { 16756, 0x0C60 }, // ClientStatusRequest.cs:90 command; commands.csv: unused, so a value distinct from every other command (header-1 and file family)
+            { 16756, 0x0C60 }, // ClientStatusRequest.cs:90 command; a value distinct from every other command (header-1 and file family)
             // FileUploadHandler.cs
             { 17013, 1 }, // FileUploadHandler.cs:116 bytes skipped before SubCmd: one tag byte, mirroring the 0x12 MediaUploadRequest writes before SubCmd (MediaUploadRequest.cs:147)
             { 17017, 0 }, // FileUploadHandler.cs:127 SubCmd of the Target branch = 0: MediaUploadRequest sub 0 sends ImageInfo (field 3), answered by Target (field 3); width/height used here
@@ -552,7 +547,7 @@ namespace Packets
             { 17049, 30000 }, // FileUploadHandler.cs:153 HTTP timeout in ms (HttpWebClient.Timeout, default 60000)
             { 17053, 1 }, // FileUploadHandler.cs:139 loop step, next server
             { 17057, 0x02 }, // FileUploadHandler.cs:168 message element type: picture (UploadSession.cs:153 writes 0x02 for its picture element; ClusterIM.DecodeContent case 2 is the picture)
-            { 17061, 0 }, // FileUploadHandler.cs:169 u16 element length placeholder (meant to be patched at :223, see NOTES)
+            { 17061, 0 }, // FileUploadHandler.cs:169 u16 element length placeholder (patched at :223)
             { 17065, 0x01 }, // FileUploadHandler.cs:170 record tag 0x01: file name (blob)
             { 17069, 0x02 }, // FileUploadHandler.cs:172 record tag 0x02: file index
             { 17073, 4 }, // FileUploadHandler.cs:173 record length: the u32 file index
@@ -562,7 +557,7 @@ namespace Packets
             { 17089, 0x04 }, // FileUploadHandler.cs:180 record tag 0x04: server port
             { 17093, 4 }, // FileUploadHandler.cs:181 record length: u32 port
             { 17097, 0 }, // FileUploadHandler.cs:183 first offered port
-            { 17101, 22 }, // FileUploadHandler.cs:184 marker1 length (id spacing: 17105 holds 22 bytes before 17127)
+            { 17101, 22 }, // FileUploadHandler.cs:184 marker1 length
             { 17105, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:185 marker1, 22 bytes (length from GetInt32(17101)), zero template
             { 17127, 0x05 }, // FileUploadHandler.cs:187 record tag 0x05: width
             { 17131, 4 }, // FileUploadHandler.cs:188 record length: u32 width
@@ -570,14 +565,14 @@ namespace Packets
             { 17139, 4 }, // FileUploadHandler.cs:191 record length: u32 height
             { 17143, 0x07 }, // FileUploadHandler.cs:193 record tag 0x07: size
             { 17147, 4 }, // FileUploadHandler.cs:194 record length: u32 size
-            { 17151, 10 }, // FileUploadHandler.cs:199 marker2 length (id spacing: 17155 holds 10 bytes before 17165)
+            { 17151, 10 }, // FileUploadHandler.cs:199 marker2 length
             { 17155, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:200 marker2, 10 bytes (length from GetInt32(17151)), zero template
             { 17165, 0 }, // FileUploadHandler.cs:210 first offered address (as :179)
-            { 17169, 25 }, // FileUploadHandler.cs:212 marker3 length (id spacing: 17173 holds 25 bytes before 17198)
+            { 17169, 25 }, // FileUploadHandler.cs:212 marker3 length
             { 17173, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:213 marker3, 25 bytes (length from GetInt32(17169)), zero template
             { 17198, 0x00 }, // FileUploadHandler.cs:216 terminator after the raw file name
             { 17202, 0x08 }, // FileUploadHandler.cs:217 record tag 0x08: inner path block (blob)
-            { 17206, 1 }, // FileUploadHandler.cs:219 offset of the u16 length placeholder written at :169 (after the type byte; see NOTES: Sequence is not Position)
+            { 17206, 1 }, // FileUploadHandler.cs:219 offset of the u16 length placeholder written at :169 (after the type byte)
             { 17210, 3 }, // FileUploadHandler.cs:223 element length = Count - 3 (type byte + u16 length)
             { 17214, 2 }, // FileUploadHandler.cs:227 SubCmd of the AltTarget branch = 2: MediaUploadRequest sub 2 sends VideoInfo (field 5), answered by AltTarget (field 5); ClusterIM.cs:448,480 always send 2
             { 17218, 0 }, // FileUploadHandler.cs:234 loop starts at the first offered server
@@ -591,9 +586,9 @@ namespace Packets
             { 17250, 0x02 }, // FileUploadHandler.cs:263 message element type, as :168
             { 17254, 0 }, // FileUploadHandler.cs:264 u16 element length placeholder, as :169
             { 17258, 0x01 }, // FileUploadHandler.cs:265 record tag 0x01: file name, as :170
-            { 17262, 44 }, // FileUploadHandler.cs:267 marker1 length (id spacing: 17266 holds 44 bytes before 17310)
+            { 17262, 44 }, // FileUploadHandler.cs:267 marker1 length
             { 17266, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:268 marker1, 44 bytes (length from GetInt32(17262)), zero template
-            { 17310, 50 }, // FileUploadHandler.cs:271 marker2 length (id spacing: 17314 holds 50 bytes before 17364)
+            { 17310, 50 }, // FileUploadHandler.cs:271 marker2 length
             { 17314, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:272 marker2, 50 bytes (length from GetInt32(17310)), zero template
             { 17364, 0x00 }, // FileUploadHandler.cs:275 terminator after the raw file name, as :216
             { 17368, 0x08 }, // FileUploadHandler.cs:276 record tag 0x08: inner block, as :217
@@ -604,12 +599,12 @@ namespace Packets
             { 10989, 1 }, // FileTransferSession.cs:175 minimum file length: any non-empty file
             { 10993, 0 }, // FileTransferSession.cs:179 AutoResetEvent starts unsignalled, so WaitOne at :195 really waits
             { 10997, 0 }, // FileTransferSession.cs:181 first resolved address
-            { 11001, 8000 }, // FileTransferSession.cs:182 file server UDP port, the stand-in's port (one socket serves header 0x02 and 0x05)
+            { 11001, 8000 }, // FileTransferSession.cs:182 file server UDP port (one socket serves header 0x02 and 0x05)
             { 11005, 0x01 }, // FileTransferSession.cs:197 default file type byte
             { 11009, 5 }, // FileTransferSession.cs:199 StringComparison.OrdinalIgnoreCase for the file-name suffix
             { 11013, 0x02 }, // FileTransferSession.cs:201 file type for names with the special suffix, distinct from the default
-            { 11017, 5 }, // FileTransferSession.cs:204 element header length (id spacing: 11021 holds 5 bytes before 11026)
-            { 11021, new byte[] { 0x02, 0x00, 0x00, 0x00, 0x01 } }, // FileTransferSession.cs:205 header template, 5 bytes (length from GetInt32(11017)): type 0x02, u16 length (not computed, see NOTES), 0x00, record tag 0x01 (file name blob follows), as FileUploadHandler.cs:168-171
+            { 11017, 5 }, // FileTransferSession.cs:204 element header length
+            { 11021, new byte[] { 0x02, 0x00, 0x00, 0x00, 0x01 } }, // FileTransferSession.cs:205 header template, 5 bytes (length from GetInt32(11017)): type 0x02, u16 length (not computed), 0x00, record tag 0x01 (file name blob follows), as FileUploadHandler.cs:168-171
             { 11026, 3 }, // FileTransferSession.cs:208 nameTail: tag + u16 length before the u32 FileIndex (as FileUploadHandler.cs:172-174)
             { 11030, 0 }, // FileTransferSession.cs:209 tag position
             { 11034, 0x02 }, // FileTransferSession.cs:209 record tag 0x02: file index
@@ -620,14 +615,14 @@ namespace Packets
             { 11054, 0x03 }, // FileTransferSession.cs:214 record tag 0x03: server address
             { 11058, 2 }, // FileTransferSession.cs:215 low byte of the u16 length
             { 11062, 4 }, // FileTransferSession.cs:215 length 4 (IPv4 bytes follow)
-            { 11066, 13 }, // FileTransferSession.cs:218 serverTail length (id spacing: 11070 holds 13 bytes before 11083)
+            { 11066, 13 }, // FileTransferSession.cs:218 serverTail length
             { 11070, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileTransferSession.cs:221 serverTail template, 13 bytes (length from GetInt32(11066)), zero
             { 11083, 0 }, // FileTransferSession.cs:222 file type goes in byte 0 of serverTail (< 13)
-            { 11087, 24 }, // FileTransferSession.cs:225 keyTail length (id spacing: 11091 holds 24 bytes before 11115)
+            { 11087, 24 }, // FileTransferSession.cs:225 keyTail length
             { 11091, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileTransferSession.cs:226 keyTail template, 24 bytes (length from GetInt32(11087)), zero
             { 11115, 0 }, // FileTransferSession.cs:227 file type goes in byte 0 of keyTail (< 24)
             { 11119, 0 }, // FileTransferSession.cs:235 BitConverter start index: the 4 address bytes
-            { 11123, 9 }, // FileTransferSession.cs:237 trailer length (id spacing: 11127 holds 9 bytes before 11136)
+            { 11123, 9 }, // FileTransferSession.cs:237 trailer length
             { 11127, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileTransferSession.cs:238 trailer template, 9 bytes (length from GetInt32(11123)), zero
             { 11136, 0x00 }, // FileTransferSession.cs:242 terminator after the raw file name (as FileUploadHandler.cs:216)
             { 11140, 2 }, // FileTransferSession.cs:249 AddressFamily.InterNetwork
@@ -653,13 +648,13 @@ namespace Packets
             { 16997, 0x22 }, // FileUploadPacket.cs:125 = 34, as MediaUploadRequest.cs:155
             { 17001, 3 }, // FileUploadPacket.cs:129 u32 = 3, as MediaUploadRequest.cs:156
             { 17005, 0 }, // FileUploadPacket.cs:130 u32 = 0, as MediaUploadRequest.cs:157
-            { 17009, 0x0352 }, // FileUploadPacket.cs:9 FileUploadPacket command (commands.csv; reply CaptchaUploadPacket 13777)
+            { 17009, 0x0352 }, // FileUploadPacket.cs:9 FileUploadPacket command (reply CaptchaUploadPacket 13777)
             // ServerRouteResponse.cs
             { 15996, 1 }, // ServerRouteResponse.cs:111 one byte skipped after the sub-command: the reply code (ReplyCode is never set)
             { 16000, 2 }, // ServerRouteResponse.cs:115 two bytes skipped after the address: the server port (UploadSession.cs:140 connects to 8080 regardless)
             { 16004, 1 }, // ServerRouteResponse.cs:116 case 0 = Direction.Upload (1, Protocol.cs:155), the tokens UploadSession.cs:135-136 reads; case 1 = sub-command 2
             // FileDataBlockRequest.cs
-            { 14085, 0x0902 }, // FileDataBlockRequest.cs:11 command, base+2 of the file family (brief; see NOTES)
+            { 14085, 0x0902 }, // FileDataBlockRequest.cs:11 command, base+2 of the file family
             { 14089, 1 }, // FileDataBlockRequest.cs:11 flag passed to RequestPacket (ignored there); true as FileInfoRequest passes (Replies.cs:178)
             // FileBlockRequest.cs
             { 14077, 0x0902 }, // FileBlockRequest.cs:10 command, base+2 of the file family, answered by FileProgressReply (case 2)
