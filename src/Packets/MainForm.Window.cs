@@ -372,7 +372,7 @@ namespace Packets
 			IWshRuntimeLibrary.WshShell wshShell = ObjectToWshShell.Cast(Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid(StringResolver.Resolve(51193)))));
 			if (MainForm.CallSiteCache.ShortcutConverter == null)
 			{
-				MainForm.CallSiteCache.ShortcutConverter = CallSite<Func<CallSite, object, IWshRuntimeLibrary.IWshShortcut>>.Create(Microsoft.CSharp.RuntimeBinder.Binder.Convert((Microsoft.CSharp.RuntimeBinder.CSharpBinderFlags)ConstantPool.GetInt32(6058), Type.GetTypeFromHandle(WshShortcutTypeHandleProvider.GetTypeHandle()), Type.GetTypeFromHandle(ModelJTypeHandleProvider.GetTypeHandle())));
+				MainForm.CallSiteCache.ShortcutConverter = CallSite<Func<CallSite, object, IWshRuntimeLibrary.IWshShortcut>>.Create(Microsoft.CSharp.RuntimeBinder.Binder.Convert((Microsoft.CSharp.RuntimeBinder.CSharpBinderFlags)ConstantPool.GetInt32(6058), Type.GetTypeFromHandle(WshShortcutTypeHandleProvider.GetTypeHandle()), Type.GetTypeFromHandle(MainFormTypeHandleProvider.GetTypeHandle())));
 			}
 			IWshRuntimeLibrary.IWshShortcut wshShortcut = MainForm.CallSiteCache.ShortcutConverter.Target(MainForm.CallSiteCache.ShortcutConverter, wshShell.CreateShortcut(Environment.GetFolderPath((Environment.SpecialFolder)ConstantPool.GetInt32(6062)) + StringResolver.Resolve(51266) + ValdaRio.Framework.SDK.SoftOEM.Instance.SoftName + StringResolver.Resolve(51269)));
 			wshShortcut.TargetPath = Assembly.GetExecutingAssembly().Location;

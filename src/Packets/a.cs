@@ -38,7 +38,7 @@ namespace Packets {
   return typeof( System.Data.DataSet).TypeHandle ;
   }
   }
-  sealed class ModelACastHelper {
+  sealed class FriendLookupReplyTryCaster {
   internal static FriendLookupReply TryCastTo( object value ) {
   // Returns null both for null input and for a value of another type, so callers cannot tell the
   // two apart.
@@ -53,7 +53,7 @@ namespace Packets {
   return(int )value;
   }
   }
-  sealed class ModelBCastHelper {
+  sealed class PacketTryCaster {
   internal static Packet TryCastTo( object value ) {
   return value as Packet ;
   }
@@ -65,12 +65,12 @@ namespace Packets {
   return new Jayrock.Json.JsonTokenClass [ length ];
   }
   }
-  sealed class ModelCCastHelper {
+  sealed class ClusterJoinReplyTryCaster {
   internal static ClusterJoinReply TryCastTo( object value ) {
   return value as ClusterJoinReply ;
   }
   }
-  sealed class ModelDCastHelper {
+  sealed class GroupInfoResponseTryCaster {
   internal static GroupInfoResponse TryCastTo( object value ) {
   return value as GroupInfoResponse ;
   }
@@ -121,7 +121,7 @@ namespace Packets {
   return typeof( System.Collections.Generic.List <>).TypeHandle ;
   }
   }
-  sealed class ModelECastHelper {
+  sealed class ModelETryCaster {
   internal static ModelE TryCastTo( object value ) {
   return value as ModelE ;
   }
@@ -142,12 +142,12 @@ namespace Packets {
   return value as System.Reflection.ConstructorInfo ;
   }
   }
-  sealed class ModelFCastHelper {
+  sealed class FriendStatusPacketTryCaster {
   internal static FriendStatusPacket TryCastTo( object value ) {
   return value as FriendStatusPacket ;
   }
   }
-  sealed class ModelITypeHandleProvider {
+  sealed class EnvelopeTypeHandleProvider {
   internal static System.RuntimeTypeHandle GetTypeHandle(){
   return typeof( Envelope ).TypeHandle ;
   }
@@ -180,7 +180,7 @@ namespace Packets {
   return(nuint )array.Length ;
   }
   }
-  sealed class DictionaryCaster2 {
+  sealed class DictionaryCaster {
   internal static System.Collections.IDictionary CastTo( object value ) {
   return(System.Collections.IDictionary )value;
   }
@@ -202,12 +202,12 @@ namespace Packets {
   return(long )value;
   }
   }
-  sealed class ModelGTypeHandleProvider {
+  sealed class ExceptionInfoTypeHandleProvider {
   internal static System.RuntimeTypeHandle GetTypeHandle(){
   return typeof( global::ValdaRio.Framework.Utils.例外信息 ).TypeHandle ;
   }
   }
-  sealed class ModelHTryCaster {
+  sealed class IncomingMessagePacketTryCaster {
   internal static IncomingMessagePacket TryCastTo( object value ) {
   return value as IncomingMessagePacket ;
   }
@@ -346,7 +346,7 @@ namespace Packets {
   return typeof( System.Action <System.Data.IDbCommand , bool >).TypeHandle ;
   }
   }
-  sealed class ModelJTypeHandleProvider {
+  sealed class MainFormTypeHandleProvider {
   internal static System.RuntimeTypeHandle GetTypeHandle(){
   return typeof( MainForm).TypeHandle ;
   }
@@ -373,7 +373,7 @@ namespace Packets {
    value = default ;
   }
   }
-  sealed class ModelQTryCaster {
+  sealed class FriendDetailResponseTryCaster {
   internal static FriendDetailResponse TryCastTo( object value ) {
   return value as FriendDetailResponse ;
   }
@@ -411,7 +411,7 @@ namespace Packets {
   return(nuint )array.Length ;
   }
   }
-  sealed class ModelLTryCaster {
+  sealed class KeepAliveReplyTryCaster {
   internal static KeepAliveReply TryCastTo( object value ) {
   return value as KeepAliveReply ;
   }
@@ -443,7 +443,7 @@ namespace Packets {
   return typeof( System.Enum).TypeHandle ;
   }
   }
-  sealed class ModelMTryCaster {
+  sealed class LoginRequest2TryCaster {
   internal static LoginRequest2 TryCastTo( object value ) {
   return value as LoginRequest2 ;
   }
@@ -483,7 +483,7 @@ namespace Packets {
   return value as global::Dapper.KeyAttribute ;
   }
   }
-  sealed class ModelKTypeHandleProvider {
+  sealed class LoginFormTypeHandleProvider {
   internal static System.RuntimeTypeHandle GetTypeHandle(){
   return typeof( LoginForm).TypeHandle ;
   }
@@ -515,7 +515,7 @@ namespace Packets {
   return(System.EventHandler )value;
   }
   }
-  sealed class ModelNTryCaster {
+  sealed class FriendRequestReplyPacketTryCaster {
   internal static FriendRequestReplyPacket TryCastTo( object value ) {
   return value as FriendRequestReplyPacket ;
   }
@@ -530,7 +530,7 @@ namespace Packets {
   return typeof( System.Data.DataView).TypeHandle ;
   }
   }
-  sealed class ModelOTryCaster {
+  sealed class ClusterMembersResponseTryCaster {
   internal static ClusterMembersResponse TryCastTo( object value ) {
   return value as ClusterMembersResponse ;
   }
@@ -540,7 +540,7 @@ namespace Packets {
   return(System.Collections.Specialized.NameValueCollection )value;
   }
   }
-  sealed class ModelPCaster {
+  sealed class ExceptionHandlerCaster {
   internal static ExceptionHandler CastTo( object value ) {
   return(ExceptionHandler )value;
   }
@@ -580,7 +580,7 @@ namespace Packets {
   return(nuint )array.Length ;
   }
   }
-  sealed class ModelSTryCaster {
+  sealed class TokenResponseTryCaster {
   internal static TokenResponse TryCastTo( object value ) {
   return value as TokenResponse ;
   }
@@ -615,7 +615,7 @@ namespace Packets {
   return value as System.Xml.Serialization.XmlArrayAttribute[] ;
   }
   }
-  sealed class ModelTTryCaster {
+  sealed class StatusReplyPacketTryCaster {
   internal static StatusReplyPacket TryCastTo( object value ) {
   return value as StatusReplyPacket ;
   }
@@ -625,7 +625,7 @@ namespace Packets {
   return value as global::Dapper.DynamicParameters ;
   }
   }
-  sealed class ModelRTryCaster {
+  sealed class FriendListReplyTryCaster {
   internal static FriendListReply TryCastTo( object value ) {
   return value as FriendListReply ;
   }
