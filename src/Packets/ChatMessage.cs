@@ -326,7 +326,7 @@ namespace Packets
 						byte[] imageCode = null;
 						if (uploadPacket.TryLoadFileData())
 						{
-							CaptchaUploadPacket response = ObjectAsTypeFour.TryCast(client.SendAndWait(uploadPacket, 2));
+							CaptchaUploadPacket response = ObjectAsCaptchaUploadPacket.TryCast(client.SendAndWait(uploadPacket, 2));
 							if (response != null && response.ImageCode != null)
 							{
 								imageCode = response.ImageCode;
@@ -617,7 +617,7 @@ namespace Packets
 					downloadPacket.Subcommand = 6;
 					downloadPacket.FromQQ = sender;
 					downloadPacket.token = token;
-					CaptchaUploadPacket response = ObjectAsTypeFour.TryCast(this.Client.SendAndWait(downloadPacket, 2));
+					CaptchaUploadPacket response = ObjectAsCaptchaUploadPacket.TryCast(this.Client.SendAndWait(downloadPacket, 2));
 					if (response == null || response.Urls == null || response.Urls.Count <= 0)
 					{
 						continue;

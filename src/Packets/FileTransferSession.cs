@@ -295,7 +295,7 @@ namespace Packets
                 }
                 case 1:
                 {
-                    TransferStatusResponse status = ObjectAsTypeFive.TryCast(d.inPacket);
+                    TransferStatusResponse status = ObjectAsTransferStatusResponse.TryCast(d.inPacket);
                     // The file index and block size from this status are kept for every later
                     // block request.
                     this.FileIndex = status.FileIndex;

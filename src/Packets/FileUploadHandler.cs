@@ -105,7 +105,7 @@ namespace Packets
         {
             // The outbound upload request this reply answers; its name, size, data and dimensions
             // describe the file being confirmed.
-            MediaUploadRequest c = UserRecordCaster.SafeCast(OutPacket);
+            MediaUploadRequest c = MediaUploadRequestCaster.SafeCast(OutPacket);
             ByteBuffer binaryPacket = new ByteBuffer();
             ByteBuffer binaryPacket2 = new ByteBuffer(Data);
             // The reply is read in a fixed order: two 32-bit values, where the second is the

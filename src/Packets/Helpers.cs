@@ -1,11 +1,11 @@
 namespace Packets {
   // Small helpers of the same generated family as those in a.cs.
-  sealed class ModelUHolder {
+  sealed class DefaultPacketHolder {
   /// <summary>
   /// Static field shared by all threads and all callers. It stays null until assigned, and every
   /// assignment replaces the previous value for everyone.
   /// </summary>
-  internal static InboundPacket Handler;
+  internal static InboundPacket Packet;
  }
   sealed class StringArrayConcatenator {
   internal static string Concat( string[] values ) {
@@ -44,22 +44,22 @@ namespace Packets {
   return array.Length ;
   }
   }
-  sealed class NoticeRecordCaster {
+  sealed class SubCommandPacketCaster {
   internal static SubCommandPacket SafeCast( InboundPacket value ) {
   return value as SubCommandPacket ;
   }
   }
-  sealed class UserRecordCaster {
+  sealed class MediaUploadRequestCaster {
   internal static MediaUploadRequest SafeCast( PacketBase value ) {
   return value as MediaUploadRequest ;
   }
   }
-  sealed class ClusterRecordCaster {
+  sealed class ServerRouteResponseCaster {
   internal static ServerRouteResponse SafeCast( InboundPacket value ) {
   return value as ServerRouteResponse ;
   }
   }
-  sealed class FileRecordCaster {
+  sealed class RawResponseCaster {
   // Acknowledgements expect no reply, so SocketConnection does not track them.
   internal static RawResponse SafeCast( PacketBase value ) {
   return value as RawResponse ;
@@ -70,12 +70,12 @@ namespace Packets {
   return value as MenuRecord ;
   }
   }
-  sealed class ObjectAsTypeFour {
+  sealed class ObjectAsCaptchaUploadPacket {
   internal static CaptchaUploadPacket TryCast( InboundPacket value ) {
   return value as CaptchaUploadPacket ;
   }
   }
-  sealed class ObjectAsTypeFive {
+  sealed class ObjectAsTransferStatusResponse {
   internal static TransferStatusResponse TryCast( InboundPacket value ) {
   return value as TransferStatusResponse ;
   }

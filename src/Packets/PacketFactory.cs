@@ -12,7 +12,7 @@ namespace Packets {
 		public InboundPacket CreatePacket(StatusCode command, PacketBase header, byte[] body) {
 			// This default is returned when a constructor throws, or when the code equals the
 			// value tested last, the one case no branch replaces.
-			InboundPacket packet = ModelUHolder.Handler;
+			InboundPacket packet = DefaultPacketHolder.Packet;
 			try {
 				// Going through ushort keeps the comparison against the int values from
 				// ConstantPool non-negative.
@@ -27,29 +27,29 @@ namespace Packets {
 					if (subCommand == ConstantPool.GetValue(13813)) {
 						// Each specialised reply is built around the generic packet after
 						// SafeCast, so its data comes from the same header and body.
-						packet = new CreateClusterReply(NoticeRecordCaster.SafeCast(packet));
+						packet = new CreateClusterReply(SubCommandPacketCaster.SafeCast(packet));
 					} else if (subCommand == ConstantPool.GetValue(13817)) {
-						packet = new GetClusterInfoReply(NoticeRecordCaster.SafeCast(packet));
+						packet = new GetClusterInfoReply(SubCommandPacketCaster.SafeCast(packet));
 					} else if (subCommand == ConstantPool.GetValue(13817) + 2) {
-						packet = new ClusterIdReply(NoticeRecordCaster.SafeCast(packet));
+						packet = new ClusterIdReply(SubCommandPacketCaster.SafeCast(packet));
 					} else if (subCommand == ConstantPool.GetValue(13817) + 3) {
-						packet = new ClusterJoinReply(NoticeRecordCaster.SafeCast(packet));
+						packet = new ClusterJoinReply(SubCommandPacketCaster.SafeCast(packet));
 					} else if (subCommand == ConstantPool.GetValue(13817) + 6) {
-						packet = new ClusterListReply(NoticeRecordCaster.SafeCast(packet));
+						packet = new ClusterListReply(SubCommandPacketCaster.SafeCast(packet));
 					} else if (subCommand == ConstantPool.GetValue(13821)) {
-						packet = new ClusterCreateResponse(NoticeRecordCaster.SafeCast(packet));
+						packet = new ClusterCreateResponse(SubCommandPacketCaster.SafeCast(packet));
 					} else if (subCommand == ConstantPool.GetValue(13825)) {
-						packet = new ClusterJoinResponse(NoticeRecordCaster.SafeCast(packet));
+						packet = new ClusterJoinResponse(SubCommandPacketCaster.SafeCast(packet));
 					} else if (subCommand == ConstantPool.GetValue(13833)) {
-						packet = new ClusterInviteResponse(NoticeRecordCaster.SafeCast(packet));
+						packet = new ClusterInviteResponse(SubCommandPacketCaster.SafeCast(packet));
 					} else if (subCommand == ConstantPool.GetValue(13837)) {
-						packet = new ClusterSyncReply(NoticeRecordCaster.SafeCast(packet));
+						packet = new ClusterSyncReply(SubCommandPacketCaster.SafeCast(packet));
 					} else if (subCommand == ConstantPool.GetValue(13837) + 1) {
-						packet = new TempSessionReply(NoticeRecordCaster.SafeCast(packet));
+						packet = new TempSessionReply(SubCommandPacketCaster.SafeCast(packet));
 					} else if (subCommand == ConstantPool.GetValue(13841)) {
-						packet = new ClusterTokenReply(NoticeRecordCaster.SafeCast(packet));
+						packet = new ClusterTokenReply(SubCommandPacketCaster.SafeCast(packet));
 					} else if (subCommand == ConstantPool.GetValue(13845)) {
-						packet = new ClusterMembersResponse(NoticeRecordCaster.SafeCast(packet));
+						packet = new ClusterMembersResponse(SubCommandPacketCaster.SafeCast(packet));
 					}
 				} else if (code == ConstantPool.GetValue(13633)) {
 					packet = new FriendGroupListResponse(client, header, body);

@@ -331,7 +331,7 @@ namespace Packets
                     // Packets for which SafeCast returns non-null are never tracked, so they get no
                     // reply matching, resend or timeout report. The others are registered before
                     // they go out, so a reply that is back before CompleteSend runs finds them.
-                    if (FileRecordCaster.SafeCast(p) == null)
+                    if (RawResponseCaster.SafeCast(p) == null)
                     {
                         lock (this)
                         {
@@ -374,7 +374,7 @@ namespace Packets
 
                 int n = receiver.EndSend(ar);
 
-                if (FileRecordCaster.SafeCast(packet) != null) return;
+                if (RawResponseCaster.SafeCast(packet) != null) return;
 
                 packet.DateTime = DateTime.Now;
 

@@ -124,7 +124,7 @@ namespace Packets
                 md5 = Md5Hash,
                 QQ =  QQNumber
             };
-            ServerRouteResponse response = ClusterRecordCaster.SafeCast(client.SendAndWait(request));
+            ServerRouteResponse response = ServerRouteResponseCaster.SafeCast(client.SendAndWait(request));
 
             // No route means no socket is opened at all.
             if (response == null)
