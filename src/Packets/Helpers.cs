@@ -1,5 +1,5 @@
 namespace Packets {
-  // Small helpers of the same generated family as those in a.cs.
+  // Small helpers like those in CastHelpers.cs.
   sealed class DefaultPacketHolder {
   /// <summary>
   /// Static field shared by all threads and all callers. It stays null until assigned, and every

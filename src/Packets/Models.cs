@@ -1,6 +1,6 @@
 namespace Packets
 {
-    // Types that only a.cs's casters name; nothing else in the program uses them.
+    // Types that only the casters in CastHelpers.cs name; nothing else in the program uses them.
     sealed class ModelE { }
 
     sealed class Envelope { }
