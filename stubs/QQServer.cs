@@ -502,16 +502,16 @@ namespace Stubs
                         PushGroupMessage(uint.Parse(words[1]), uint.Parse(words[2]), words[3], true);
                         return;
                     case "addreq":
-                        PushNotice(uint.Parse(words[1]), ErrorCode.mewDE, FriendRequest(words[2], words.Length > 3 ? words[3] : ""));
+                        PushNotice(uint.Parse(words[1]), ErrorCode.AddMeFriendNeedAuth, FriendRequest(words[2], words.Length > 3 ? words[3] : ""));
                         Write("-> friend request from {0} ({1})", words[1], words[2]);
                         return;
                     case "added":
-                        PushNotice(uint.Parse(words[1]), ErrorCode.mewD0, new ByteBuffer().Write(new byte[ConstantPool.GetInt32(14369)]).WriteBlob(new byte[0])
+                        PushNotice(uint.Parse(words[1]), ErrorCode.AddMeFriend, new ByteBuffer().Write(new byte[ConstantPool.GetInt32(14369)]).WriteBlob(new byte[0])
                             .Write((byte)0).Write(uint.Parse(words[1])).WriteBlob(Encoding.UTF8.GetBytes(string.Join(" ", words.Skip(2)))).WriteBlob(new byte[16]));
                         Write("-> friend added: {0}", words[1]);
                         return;
                     case "invite":
-                        PushNotice(uint.Parse(words[1]), ErrorCode.mew3c, new ByteBuffer().Write(new byte[ConstantPool.GetInt32(14333)]).WriteBlob(new byte[0])
+                        PushNotice(uint.Parse(words[1]), ErrorCode.AddedToClusterInvite, new ByteBuffer().Write(new byte[ConstantPool.GetInt32(14333)]).WriteBlob(new byte[0])
                             .Write(uint.Parse(words[1])).Write((byte)0).Write(uint.Parse(words[2])).Write(Short(words.Length > 3 ? words[3] : "")).WriteBlob(new byte[16]));
                         Write("-> group invite to {0} from {1}", words[1], words[2]);
                         return;
@@ -520,7 +520,7 @@ namespace Stubs
                         PushPayment(uint.Parse(words[1]), words[2], pay[0], pay.Length > 1 ? pay[1] : "");
                         return;
                     case "kick":
-                        PushNotice(0, ErrorCode.mew30, new ByteBuffer().Write((ushort)0).WriteBlob(new byte[0]).Write((byte)0)
+                        PushNotice(0, ErrorCode.LostConnection, new ByteBuffer().Write((ushort)0).WriteBlob(new byte[0]).Write((byte)0)
                             .Write(Short(string.Join(" ", words.Skip(1)))).Write(0x7F000001u).Write(0x7F000001u));
                         Write("-> kick: {0}", string.Join(" ", words.Skip(1)));
                         return;
@@ -564,7 +564,7 @@ namespace Stubs
         {
             foreach (var session in OnlineSessions())
             {
-                var body = Header(group, session.Key, discussion ? (ushort)ErrorCode.mew1e : (ushort)ErrorCode.mew83).Write((ushort)0).WriteBlob(new byte[0]);
+                var body = Header(group, session.Key, discussion ? (ushort)ErrorCode.SubjectIM : (ushort)ErrorCode.ClusterIM).Write((ushort)0).WriteBlob(new byte[0]);
                 if (discussion)
                 {
                     body.Write(group).Write((byte)0).Write(group).Write(from).Write(new byte[2]).Write(DateTime.Now).Write(0x7F000001u).Write((ushort)0).Write((ushort)0);

@@ -266,7 +266,7 @@ namespace Packets
         }
 
         /// <summary>
-        /// Set only for the mew22001 subtype that carries a member list.
+        /// Set only for the x2201 subtype that carries a member list.
         /// </summary>
         private List<uint> members;
         public List<uint> Members
@@ -319,8 +319,8 @@ namespace Packets
             // ReadByte) must stay even though their values are unused, because they move the
             // cursor to the next field.
             switch (Type) {
-                case ErrorCode.mewC:
-                case ErrorCode.mewE: {
+                case ErrorCode.x0C:
+                case ErrorCode.x0E: {
                     // A fixed-length prefix is skipped before ChatMessage parses the rest of the
                     // buffer.
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14269));
@@ -329,7 +329,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew12: {
+                case ErrorCode.AddedToCluster: {
                     c.ReadUInt16();
                     c.ReadBlob();
                     uint externalId = c.ReadUInt32();
@@ -353,11 +353,11 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew13: {
+                case ErrorCode.MemberExitCluster: {
                     c.ReadUInt16();
                     c.ReadBlob();
                     uint externalId = c.ReadUInt32();
-                    // This byte sits before the member id here, whereas mew12 reads its byte after
+                    // This byte sits before the member id here, whereas AddedToCluster reads its byte after
                     // the cluster lookup. Both orders follow each layout and must be kept.
                     c.ReadByte();
                     Cluster = CurrentUser.Clusters.FirstOrDefault(x => x.ClusterId == Sender);
@@ -385,7 +385,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew17: {
+                case ErrorCode.x17: {
                     c.ReadUInt16();
                     c.ReadBlob();
                     ClusterMessage = new ClusterIM(client) { ClusterId = Sender };
@@ -399,7 +399,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew57: {
+                case ErrorCode.ClusterAdminChanged: {
                     c.ReadUInt16();
                     c.ReadBlob();
                     c.ReadUInt32();
@@ -430,7 +430,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew5F: {
+                case ErrorCode.ClusterEvent: {
                     c.ReadUInt16();
                     c.ReadBlob();
                     uint externalId = c.ReadUInt32();
@@ -456,7 +456,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew6b: {
+                case ErrorCode.x6B: {
                     c.ReadUInt16();
                     c.ReadBlob();
                     uint externalId = c.ReadUInt32();
@@ -465,7 +465,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew30: {
+                case ErrorCode.LostConnection: {
                     c.ReadUInt16();
                     c.ReadBlob();
                     c.ReadByte();
@@ -477,7 +477,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew82: {
+                case ErrorCode.SignatureChanged: {
                     c.ReadUInt16();
                     c.ReadBlob();
                     Qq = c.ReadUInt32();
@@ -489,7 +489,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew83: {
+                case ErrorCode.ClusterIM: {
                     c.ReadUInt16();
                     c.ReadBlob();
                     ClusterIM item = new ClusterIM(client);
@@ -498,7 +498,7 @@ namespace Packets
                     ClusterMessage.ParseExtendedMessage(c);
 
                     // The lookup and the add run under one lock on the list, so two handlers
-                    // taking the same lock cannot both add this cluster. Unlike mew17, an unknown
+                    // taking the same lock cannot both add this cluster. Unlike x17, an unknown
                     // cluster is added to the cache here.
                     lock (CurrentUser.Clusters)
                     {
@@ -512,7 +512,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew1e: {
+                case ErrorCode.SubjectIM: {
                     c.ReadUInt16();
                     c.ReadBlob();
                     ClusterMessage = new ClusterIM(client);
@@ -520,7 +520,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew2e: {
+                case ErrorCode.x2E: {
                     c.ReadUInt16();
                     c.ReadBlob();
                     Cluster = CurrentUser.Clusters.FirstOrDefault(x => x.ClusterId == Sender);
@@ -547,7 +547,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew2f: {
+                case ErrorCode.x2F: {
                     c.ReadUInt16();
                     c.ReadBlob();
                     uint externalId = c.ReadUInt32();
@@ -575,7 +575,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew3c: {
+                case ErrorCode.AddedToClusterInvite: {
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14333));
                     c.ReadBlob();
                     // This case always builds a fresh Cluster and neither reads nor updates
@@ -598,7 +598,7 @@ namespace Packets
                 }
 
                 case ErrorCode.ClusterToken:
-                case ErrorCode.mew24: {
+                case ErrorCode.x24: {
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14337));
                     c.ReadBlob();
                     uint externalId = c.ReadUInt32();
@@ -656,7 +656,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mewD0: {
+                case ErrorCode.AddMeFriend: {
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14369));
                     c.ReadBlob();
                     c.ReadByte();
@@ -666,13 +666,13 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew50: {
+                case ErrorCode.x50: {
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14373));
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14377));
                     break;
                 }
 
-                case ErrorCode.mewDE: {
+                case ErrorCode.AddMeFriendNeedAuth: {
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14381));
                     c.ReadBlob();
                     c.ReadByte();
@@ -688,7 +688,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew6D: {
+                case ErrorCode.x6D: {
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14389));
                     c.ReadBlob();
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14393));
@@ -698,7 +698,7 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.mew22001: {
+                case ErrorCode.x2201: {
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14397));
                     c.ReadBlob();
                     c.ReadUInt32();
@@ -723,11 +723,11 @@ namespace Packets
                     break;
                 }
 
-                case ErrorCode.smewD2: {
+                case ErrorCode.xD2: {
                     c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(14417));
                     c.ReadBlob();
                     uint externalId = c.ReadUInt32();
-                    // This case and mew6D look the cluster up by ExternalId rather than Sender. No
+                    // This case and x6D look the cluster up by ExternalId rather than Sender. No
                     // placeholder is built, so Cluster and the members found through it may be
                     // null.
                     Cluster = CurrentUser.Clusters.FirstOrDefault(x => x.ExternalId == externalId);
@@ -761,8 +761,8 @@ namespace Packets
                 }
 
                 // These types are accepted without reading a body.
-                case ErrorCode.mew3:
-                case ErrorCode.mewA:
+                case ErrorCode.x03:
+                case ErrorCode.x0A:
                     break;
 
                 // Unknown types are logged with the raw packet, and no properties beyond the

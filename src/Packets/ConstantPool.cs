@@ -200,43 +200,43 @@ namespace Packets
             { 15935, 0x0104 }, // KeyExchangeRequest3.cs:10 command (reply 13721)
             // ClusterPacket.cs
             { 14197, 4 }, // ClusterPacket.cs:315 SenderIP: an IPv4 address, 4 bytes (same header as IncomingMessagePacket)
-            { 14269, 2 }, // ClusterPacket.cs:326 mewC/mewE: skip the u16 that every other case reads before its blob; ChatMessage.ParseFrom then reads the u16-length header block itself
-            { 14273, 0x02 }, // ClusterPacket.cs:381 mew13 x22Type 2 = removed by an admin, the only kind followed by the admin QQ (1 = left by itself)
-            { 14301, 0x01 }, // ClusterPacket.cs:424 mew57 flag 1 = admin bit granted -> OR into Role; any other flag (0 = revoked) is AND-ed
-            { 14305, 1 }, // ClusterPacket.cs:443 mew5F: one type byte after the external id (as the other cases read), then the event time
-            { 14309, 1 }, // ClusterPacket.cs:445 mew5F: one byte between the event time and the QQ
-            { 14313, 2 }, // ClusterPacket.cs:450 mew5F XML header = the u16 read at :449, counted in the declared length
-            { 14321, 0 }, // ClusterPacket.cs:534 mew2e: text is read when its length byte textLength > 0, an empty text otherwise
-            { 14325, 0x54 }, // ClusterPacket.cs:541 mew2e CacheRecord.Type: the x54 token kind (property names); no code reads Type
-            { 14333, 2 }, // ClusterPacket.cs:579 mew3c (group invite): the u16 read before the blob, like the ReadUInt16()+ReadBlob() of the other cases
-            { 14337, 2 }, // ClusterPacket.cs:602 ClusterToken/mew24: u16 before the blob, as in the other cases
-            { 14341, 1 }, // ClusterPacket.cs:609 ClusterToken/mew24: one byte skipped after memberKind
+            { 14269, 2 }, // ClusterPacket.cs:326 x0C/x0E: skip the u16 that every other case reads before its blob; ChatMessage.ParseFrom then reads the u16-length header block itself
+            { 14273, 0x02 }, // ClusterPacket.cs:381 MemberExitCluster x22Type 2 = removed by an admin, the only kind followed by the admin QQ (1 = left by itself)
+            { 14301, 0x01 }, // ClusterPacket.cs:424 ClusterAdminChanged flag 1 = admin bit granted -> OR into Role; any other flag (0 = revoked) is AND-ed
+            { 14305, 1 }, // ClusterPacket.cs:443 ClusterEvent: one type byte after the external id (as the other cases read), then the event time
+            { 14309, 1 }, // ClusterPacket.cs:445 ClusterEvent: one byte between the event time and the QQ
+            { 14313, 2 }, // ClusterPacket.cs:450 ClusterEvent XML header = the u16 read at :449, counted in the declared length
+            { 14321, 0 }, // ClusterPacket.cs:534 x2E: text is read when its length byte textLength > 0, an empty text otherwise
+            { 14325, 0x54 }, // ClusterPacket.cs:541 x2E CacheRecord.Type: the x54 token kind (property names); no code reads Type
+            { 14333, 2 }, // ClusterPacket.cs:579 AddedToClusterInvite (group invite): the u16 read before the blob, like the ReadUInt16()+ReadBlob() of the other cases
+            { 14337, 2 }, // ClusterPacket.cs:602 ClusterToken/x24: u16 before the blob, as in the other cases
+            { 14341, 1 }, // ClusterPacket.cs:609 ClusterToken/x24: one byte skipped after memberKind
             { 14345, 1 }, // ClusterPacket.cs:613 memberKind 1 = the member is the current user, nothing read
             { 14349, 2 }, // ClusterPacket.cs:619 memberKind 2 = a member QQ follows (u32)
             { 14353, 1 }, // ClusterPacket.cs:637 memberKind 1 (self, :613) -> token keyed to the admin QQ
             { 14357, 0x57 }, // ClusterPacket.cs:640 CacheRecord.Type of the x57 token (admin-keyed); no code reads Type
             { 14361, 2 }, // ClusterPacket.cs:646 memberKind 2 (member QQ read at :622, so ClusterMember is non-null) -> token keyed to the member; distinct from 14353
             { 14365, 0x57 }, // ClusterPacket.cs:649 CacheRecord.Type of the x57 token (member-keyed): same token kind, only the key QQ differs
-            { 14369, 2 }, // ClusterPacket.cs:660 mewD0 (friend added): u16 before the blob, as in the other cases
-            { 14373, 2 }, // ClusterPacket.cs:670 mew50: the u16 every body starts with
-            { 14377, 4 }, // ClusterPacket.cs:671 mew50: a fixed 4-byte field; the body ends there
-            { 14381, 2 }, // ClusterPacket.cs:676 mewDE (friend request): u16 before the blob, as in the other cases
-            { 14385, 1 }, // ClusterPacket.cs:685 mewDE: one byte between the request text and the nick length byte
-            { 14389, 2 }, // ClusterPacket.cs:692 mew6D: u16 before the blob, as in the other cases
-            { 14393, 4 }, // ClusterPacket.cs:694 mew6D: a u32 (the internal group id, like the ReadUInt32 at :704) before the external id
-            { 14397, 2 }, // ClusterPacket.cs:702 mew22001: u16 before the blob, as in the other cases
-            { 14401, 0 }, // ClusterPacket.cs:709 mew22001: SubType 0+1 = 1 carries the creation time and member list
+            { 14369, 2 }, // ClusterPacket.cs:660 AddMeFriend (friend added): u16 before the blob, as in the other cases
+            { 14373, 2 }, // ClusterPacket.cs:670 x50: the u16 every body starts with
+            { 14377, 4 }, // ClusterPacket.cs:671 x50: a fixed 4-byte field; the body ends there
+            { 14381, 2 }, // ClusterPacket.cs:676 AddMeFriendNeedAuth (friend request): u16 before the blob, as in the other cases
+            { 14385, 1 }, // ClusterPacket.cs:685 AddMeFriendNeedAuth: one byte between the request text and the nick length byte
+            { 14389, 2 }, // ClusterPacket.cs:692 x6D: u16 before the blob, as in the other cases
+            { 14393, 4 }, // ClusterPacket.cs:694 x6D: a u32 (the internal group id, like the ReadUInt32 at :704) before the external id
+            { 14397, 2 }, // ClusterPacket.cs:702 x2201: u16 before the blob, as in the other cases
+            { 14401, 0 }, // ClusterPacket.cs:709 x2201: SubType 0+1 = 1 carries the creation time and member list
             { 14405, 0 }, // ClusterPacket.cs:717 member loop starts at index 0 (Qq already added)
             { 14409, 1 }, // ClusterPacket.cs:719 member loop step 1 (one u32 per iteration); 14413 (4) on line 718
             { 14413, 4 }, // ClusterPacket.cs:718 at least 4 bytes left for one more u32 member id
-            { 14417, 2 }, // ClusterPacket.cs:727 smewD2: u16 before the blob, as in the other cases
-            { 14421, 0x01 }, // ClusterPacket.cs:735 smewD2 SubType 1 = silenced notice (byte, admin, time, member, u32)
-            { 14425, 1 }, // ClusterPacket.cs:742 smewD2: one byte before the member QQ, like the ReadByte() before the admin QQ at :736
-            { 14429, 0x02 }, // ClusterPacket.cs:746 smewD2 SubType 2 = signature blob; distinct from 14421
+            { 14417, 2 }, // ClusterPacket.cs:727 xD2: u16 before the blob, as in the other cases
+            { 14421, 0x01 }, // ClusterPacket.cs:735 xD2 SubType 1 = silenced notice (byte, admin, time, member, u32)
+            { 14425, 1 }, // ClusterPacket.cs:742 xD2: one byte before the member QQ, like the ReadByte() before the admin QQ at :736
+            { 14429, 0x02 }, // ClusterPacket.cs:746 xD2 SubType 2 = signature blob; distinct from 14421
             { 14433, 2 }, // ClusterPacket.cs:750 signature blob: 2 leading bytes skipped
             { 14437, 0x00 }, // ClusterPacket.cs:753 signature marker 0x00 = no extra byte; any other marker skips one more byte
             // ClusterIM.cs
-            { 8810, 1 }, // ClusterIM.cs:59 ParseMessage (mew17): a single fragment, as the constructor default (TotalFragments = 1)
+            { 8810, 1 }, // ClusterIM.cs:59 ParseMessage (x17): a single fragment, as the constructor default (TotalFragments = 1)
             { 8814, 0 }, // ClusterIM.cs:60 ParseMessage: fragment index 0, as the constructor default
             { 8906, 1 }, // ClusterIM.cs:266 Util.MapPath("gspath", CreateDirectory: true) so File.WriteAllBytes at :289 has its folder
             { 8930, 0xFF }, // ClusterIM.cs:312,314 image element: sub-record type 0xFF ends the record loop (the loop's only exit); distinct from 0x43 so the file-name record does not end it

@@ -93,35 +93,36 @@ namespace Packets
     }
 
     /// <summary>
-    /// The kind of a pushed group or system message; each name ends in its value in hex.
+    /// The kind of a pushed group or system message; a kind known only by its value is named x and
+    /// the value in hex.
     /// </summary>
     internal enum ErrorCode : ushort
     {
-        mew3 = 0x03,
-        mewA = 0x0A,
-        mewC = 0x0C,
-        mewE = 0x0E,
-        mew12 = 0x12,
-        mew13 = 0x13,
-        mew17 = 0x17,
-        mew1e = 0x1E,
-        mew24 = 0x24,
+        x03 = 0x03,
+        x0A = 0x0A,
+        x0C = 0x0C,
+        x0E = 0x0E,
+        AddedToCluster = 0x12,
+        MemberExitCluster = 0x13,
+        x17 = 0x17,
+        SubjectIM = 0x1E,
+        x24 = 0x24,
         ClusterToken = 0x25,
-        mew2e = 0x2E,
-        mew2f = 0x2F,
-        mew30 = 0x30,
-        mew3c = 0x3C,
-        mew50 = 0x50,
-        mew57 = 0x57,
-        mew5F = 0x5F,
-        mew6b = 0x6B,
-        mew6D = 0x6D,
-        mew82 = 0x82,
-        mew83 = 0x83,
-        mewD0 = 0xD0,
-        smewD2 = 0xD2,
-        mewDE = 0xDE,
-        mew22001 = 0x2201
+        x2E = 0x2E,
+        x2F = 0x2F,
+        LostConnection = 0x30,
+        AddedToClusterInvite = 0x3C,
+        x50 = 0x50,
+        ClusterAdminChanged = 0x57,
+        ClusterEvent = 0x5F,
+        x6B = 0x6B,
+        x6D = 0x6D,
+        SignatureChanged = 0x82,
+        ClusterIM = 0x83,
+        AddMeFriend = 0xD0,
+        xD2 = 0xD2,
+        AddMeFriendNeedAuth = 0xDE,
+        x2201 = 0x2201
     }
 
     /// <summary>

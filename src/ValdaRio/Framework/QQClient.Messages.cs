@@ -61,17 +61,17 @@ namespace ValdaRio.Framework
             var im = push.ClusterMessage;
             switch (push.Type)
             {
-                case ErrorCode.mewDE:
+                case ErrorCode.AddMeFriendNeedAuth:
                     AddMeFriendNeedAuth?.Invoke(this, push.AddMeFriendNeedAuth);
                     return;
-                case ErrorCode.mewD0:
+                case ErrorCode.AddMeFriend:
                     AddMeFriend?.Invoke(this, new AddMeFriendQQEventArgs { QQ = push.Qq });
                     return;
-                case ErrorCode.mew3c:
+                case ErrorCode.AddedToClusterInvite:
                     lock (invites) invites[push.Cluster.ExternalId] = push;
                     AddedToClusterInvite?.Invoke(this, new AddedToClusterInviteQQEventArgs { Cluster = push.Cluster, ClusterMember = push.ClusterMember, ClusterMemberAdmin = push.ClusterMemberAdmin });
                     return;
-                case ErrorCode.mew30:
+                case ErrorCode.LostConnection:
                     // Signed in elsewhere, or put off by the server.
                     Disconnect();
                     User.LoginStatus = LoginStatus.Logout;
@@ -79,13 +79,13 @@ namespace ValdaRio.Framework
                     return;
             }
             if (im == null) return;
-            if (push.Type == ErrorCode.mew83)
+            if (push.Type == ErrorCode.ClusterIM)
             {
                 // A group first heard of here has no number yet; the robot answers through it.
                 if (push.Cluster.ExternalId == 0) push.Cluster.ExternalId = im.ExternalId;
                 ReceiveClusterIM?.Invoke(this, new ReceiveClusterIMQQEventArgs { Cluster = push.Cluster, ClusterMember = push.ClusterMember, Message = im.Message, SendTime = im.SendTime, Style = im.FontStyle });
             }
-            else if (push.Type == ErrorCode.mew1e)
+            else if (push.Type == ErrorCode.SubjectIM)
             {
                 ReceiveSubjectIM?.Invoke(this, new ReceiveSubjectIMQQEventArgs { ClusterId = im.ClusterId, QQ = im.Sender, Message = im.Message, SendTime = im.SendTime, Style = im.FontStyle });
             }
