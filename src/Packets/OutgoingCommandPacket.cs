@@ -25,30 +25,30 @@ namespace Packets
         public override byte[] BuildPacket()
         {
             if (outData!=null) {return outData;}
-            ByteBuffer jstruct=new ByteBuffer();
+            ByteBuffer buffer=new ByteBuffer();
             // Over TCP, a two-byte field is written first. It is overwritten with the total length
             // once every field is in.
             if (!CurrentUser.IsUdp)
             {
-                ByteBuffer tt= jstruct.Write((ushort)ConstantPool.GetInt32(14093));
+                buffer.Write((ushort)ConstantPool.GetInt32(14093));
             }
-            ByteBuffer t1= jstruct.Write(Header);
-            ByteBuffer t2= jstruct.Write(Source);
-            ByteBuffer t3= jstruct.Write(Cmd);
-            ByteBuffer t4= jstruct.Write(Sequence);
-            ByteBuffer t5= jstruct.Write(CurrentUser.QQ);
-            ByteBuffer t6= jstruct.Write(BuildHeader());
+            buffer.Write(Header);
+            buffer.Write(Source);
+            buffer.Write(Cmd);
+            buffer.Write(Sequence);
+            buffer.Write(CurrentUser.QQ);
+            buffer.Write(BuildHeader());
             byte[] crypted = Encrypt(Body);
-            ByteBuffer t7= jstruct.Write(crypted);
-            ByteBuffer t8= jstruct.Write(Tail);
+            buffer.Write(crypted);
+            buffer.Write(Tail);
             if (!CurrentUser.IsUdp)
             {
                 // Seeks back and writes the final buffer length, which counts that two-byte field
                 // too.
-                jstruct.Position = (uint)ConstantPool.GetInt32(14097);
-                ByteBuffer t = jstruct.Write((ushort)jstruct.Length);
+                buffer.Position = (uint)ConstantPool.GetInt32(14097);
+                buffer.Write((ushort)buffer.Length);
             }
-            outData = jstruct.ToByteArray();
+            outData = buffer.ToByteArray();
             return outData;
         }
     }
