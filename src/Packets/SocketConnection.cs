@@ -53,7 +53,7 @@ namespace Packets
             this.receiver = new Socket(a, s, p);
 
             // The resend timer runs from construction, before any connection exists.
-            this.WaitBuffer();
+            this.StartResend();
         }
 
         public IPEndPoint Server
@@ -409,7 +409,7 @@ namespace Packets
             // return early.
             this.receiver = null;
         }
-        private void WaitBuffer()
+        private void StartResend()
         {
             StopResend();
             // The timer first fires after 100 ms and then every 100 ms.
@@ -431,13 +431,13 @@ namespace Packets
                     // Expired requests with resends left are sent again. Their count drops later
                     // in CompleteSend, not here; once the socket is no longer connected (a refused
                     // connection), nothing can be sent, so their resends are used up at once.
-                    var tom = callbacks.Where(c => c.ResendCount > 0 && c.TimeOut < DateTime.Now).ToList();
-                    tom.ForEach(c => { if (Connected) SendPacket(c); else c.ResendCount = 0; });
+                    var toResend = callbacks.Where(c => c.ResendCount > 0 && c.TimeOut < DateTime.Now).ToList();
+                    toResend.ForEach(c => { if (Connected) SendPacket(c); else c.ResendCount = 0; });
 
                     // Expired requests with no resends left are reported once through Resend with
                     // a null inbound packet, then dropped.
-                    var rsd = callbacks.Where(c => c.ResendCount == 0 && c.TimeOut < DateTime.Now).ToList();
-                    rsd.ForEach(delegate(PacketBase c)
+                    var timedOut = callbacks.Where(c => c.ResendCount == 0 && c.TimeOut < DateTime.Now).ToList();
+                    timedOut.ForEach(delegate(PacketBase c)
                     {
                         if (Resend != null)
                         {
