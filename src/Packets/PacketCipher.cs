@@ -4,7 +4,7 @@ using ValdaRio.Framework.Utils;
 namespace Packets
 {
     /// <summary>
-    /// QQ's TEA mode over XteaCipher's 16-round block: the plain text is padded as
+    /// QQ's TEA mode over TeaCipher's 16-round block: the plain text is padded as
     /// [flag|fill count] + fill + 2 random bytes, the data, then 7 zero bytes, and every 8-byte
     /// block is chained with the one before it on both the plain and the cipher side.
     /// </summary>
@@ -29,7 +29,7 @@ namespace Packets
                 byte[] x = new byte[8];
                 for (int j = 0; j < 8; j++) x[j] = (byte)(plain[i + j] ^ lastCipher[j]);
                 uint[] v = Words(x, 0, 2);
-                XteaCipher.Encrypt(v, k);
+                TeaCipher.Encrypt(v, k);
                 byte[] c = Bytes(v);
                 for (int j = 0; j < 8; j++) c[j] ^= lastPlain[j];
                 Array.Copy(c, 0, result, i, 8);

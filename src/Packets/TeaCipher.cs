@@ -3,7 +3,7 @@ namespace Packets
     /// <summary>
     /// 编码库
     /// </summary>
-    internal static class XteaCipher
+    internal static class TeaCipher
     {
 		/// <summary> 
 		/// TEA 加密算法
