@@ -18,7 +18,7 @@ namespace Packets
             // written. Building twice replaces the earlier key.
             CurrentUser.x0104key1 = ValdaRio.Framework.Utils.Util.GenerateRandomBytes(ConstantPool.GetInt32(15887));
             buffer.Write(CurrentUser.x0104key1);
-            PayloadCipher cipher = codecRegistry;
+            PayloadCipher cipher = payloadCipher;
             byte[] plain = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15891));
             ConstantPool.FillBytes(plain, 15895);
             // The key goes out unencrypted, ahead of the block encrypted with that same key.

@@ -33,7 +33,7 @@ namespace Packets
         /// <summary>
         /// The cipher for builders that encrypt part of their payload themselves.
         /// </summary>
-        protected static readonly PayloadCipher codecRegistry = new PayloadCipher();
+        protected static readonly PayloadCipher payloadCipher = new PayloadCipher();
 
         /// <summary>
         /// The built packet, for builders that cache it.
