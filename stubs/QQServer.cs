@@ -415,7 +415,7 @@ namespace Stubs
                 Write("<- 0x{0:X4} signature {1}: {2}", command, account.QQ, Encoding.UTF8.GetString(request.ReadBlob()));
                 Reply(command, sequence, account.QQ, session.SessionKey, new byte[] { 0 });
             }
-            else if (sequence >= 0x8000 && (command == Packets.Command.SEND_MESSAGE || command == Packets.Command.LOGIN_BUDDY))
+            else if (sequence >= 0x8000 && (command == Packets.Command.PUSH_MESSAGE || command == Packets.Command.PUSH_NOTICE))
             {
                 Write("<- 0x{0:X4} ack {1} of push 0x{2:X4}", command, account.QQ, sequence);
             }
@@ -552,7 +552,7 @@ namespace Stubs
             foreach (var session in OnlineSessions())
             {
                 var body = MessageHeader(from, group, session, time).Write(TextElement(text));
-                Push(session.Key, session.Value, Packets.Command.SEND_MESSAGE, body.ToByteArray());
+                Push(session.Key, session.Value, Packets.Command.PUSH_MESSAGE, body.ToByteArray());
                 Write("-> {0} {1} {2}{3}: {4}", group == 0 ? "friend message" : "temp message", from, session.Key, group == 0 ? "" : " through " + group, text);
             }
         }
@@ -576,7 +576,7 @@ namespace Stubs
                 body.Write((byte)1).Write((byte)0).Write((ushort)1).Write(new byte[20]).Write(DateTime.Now).Write(0x7F000001u);
                 new ValdaRio.Framework.Entities.FontStyle().WriteTo(body);
                 body.Write(TextElement(text));
-                Push(session.Key, session.Value, Packets.Command.LOGIN_BUDDY, body.ToByteArray());
+                Push(session.Key, session.Value, Packets.Command.PUSH_NOTICE, body.ToByteArray());
                 Write("-> {0} {1} from {2} to {3}: {4}", discussion ? "discussion message" : "group message", group, from, session.Key, text);
             }
         }
@@ -589,7 +589,7 @@ namespace Stubs
         {
             foreach (var session in OnlineSessions())
             {
-                Push(session.Key, session.Value, Packets.Command.LOGIN_BUDDY, Header(sender, session.Key, (ushort)type).Write(notice.ToByteArray()).ToByteArray());
+                Push(session.Key, session.Value, Packets.Command.PUSH_NOTICE, Header(sender, session.Key, (ushort)type).Write(notice.ToByteArray()).ToByteArray());
             }
         }
 
@@ -622,7 +622,7 @@ namespace Stubs
             foreach (var session in OnlineSessions())
             {
                 var body = MessageHeader(payer, 0, session, DateTime.Now);
-                Push(session.Key, session.Value, Packets.Command.SEND_MESSAGE, body.Write(element).ToByteArray());
+                Push(session.Key, session.Value, Packets.Command.PUSH_MESSAGE, body.Write(element).ToByteArray());
                 Write("-> payment {0} from {1} to {2}, order {3}", fee, payer, session.Key, order);
             }
         }

@@ -28,8 +28,8 @@ namespace Packets
         /// <summary>
         /// The group push and the friend-message push, which are acknowledged.
         /// </summary>
-        public const ushort LOGIN_BUDDY = 0x0017;
-        public const ushort SEND_MESSAGE = 0x0084;
+        public const ushort PUSH_NOTICE = 0x0017;
+        public const ushort PUSH_MESSAGE = 0x0084;
         public const int RESEND_COUNT = 3;
     }
 

@@ -228,10 +228,10 @@ namespace Packets
                     {
                         // The reply holds at most MIN_PACKET_LEN bytes of the parsed data.
                         reply = callback.Data.Count() >= Command.MIN_PACKET_LEN ? callback.Data.Take(Command.MIN_PACKET_LEN).ToArray() : callback.Data;
-                        // Logins and messages are acknowledged with the same command and sequence
+                        // Pushed notices and messages are acknowledged with the same command and sequence
                         // before the duplicate check below, so every repeated copy is acknowledged
                         // too.
-                        if ((ushort)c == Command.LOGIN_BUDDY || (ushort)c == Command.SEND_MESSAGE)
+                        if ((ushort)c == Command.PUSH_NOTICE || (ushort)c == Command.PUSH_MESSAGE)
                         {
                             RawResponse response = new RawResponse(qqClient, c);
                             response.Sequence = s;
