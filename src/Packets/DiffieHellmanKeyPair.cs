@@ -13,10 +13,10 @@ namespace Packets
             private byte[] _publicKey;
             private byte[] _privateKey;
 
-            public DiffieHellmanKeyPair(byte[] c, byte[] d)
+            public DiffieHellmanKeyPair(byte[] publicKey, byte[] privateKey)
             {
-                this.DHPublicKey = c;
-                this.DHPrivateKey = d;
+                this.DHPublicKey = publicKey;
+                this.DHPrivateKey = privateKey;
             }
 
             public byte[] DHPublicKey
