@@ -68,11 +68,11 @@ namespace Packets
                     string expression;
                     // Builds the lookup key from the three bytes as lowercase hex, e.g. E4 BD A0
                     // gives "[e4bda0]".
-                    string face = b[pos].ToString("x2");
-                    string count = b[pos + 1].ToString("x2");
-                    string id = b[pos + 2].ToString("x2");
+                    string first = b[pos].ToString("x2");
+                    string second = b[pos + 1].ToString("x2");
+                    string third = b[pos + 2].ToString("x2");
 
-                    expression = string.Format("[{0}{1}{2}]", face, count, id);
+                    expression = string.Format("[{0}{1}{2}]", first, second, third);
 
                     if (specialTokens.Contains(expression))
                         message.AppendFormat("[wb/{0}]", expression);
