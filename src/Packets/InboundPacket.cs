@@ -296,7 +296,7 @@ namespace Packets
 				{
 					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12674));
 					byte b = field.ReadByte();
-					this.CurrentUser.NickName = Encoding.UTF8.GetString(field.ReadBytesOrEmpty((uint)b));
+					this.CurrentUser.NickName = Encoding.UTF8.GetString(field.ReadBytesOrEmpty(b));
 					break;
 				}
 				case 9:

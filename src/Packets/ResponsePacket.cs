@@ -29,7 +29,7 @@ namespace Packets
 			{
 				base.Header = buffer.ReadByte();
 				base.Source = buffer.ReadUInt16();
-				this.Len = (ushort)buffer.ReadUInt16();
+				this.Len = buffer.ReadUInt16();
 				base.Command = (StatusCode)buffer.ReadUInt16();
 				base.Sequence = buffer.ReadUInt16();
 				// This 32-bit field is read only to advance the position; its value is discarded.
