@@ -179,7 +179,7 @@ namespace Packets
                             // version: bytes 3-6. Header 2 packets carry them two bytes later, at
                             // 5-8, after their length.
                             c = (StatusCode)(ushort)(receive[3] << 8 | receive[4]);
-                            s = (ushort)(receive[5] << 8 | receive[6]);
+                            s = (ushort)(receive[Command.PACKET_SEQUENCE_1] << 8 | receive[Command.PACKET_SEQUENCE_2]);
                         };
                         break;
                     case Command.PACKET_HEADER_2:
