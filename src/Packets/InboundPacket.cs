@@ -42,7 +42,7 @@ namespace Packets
 				this.Command = (StatusCode)buffer.ReadUInt16();
 				this.Sequence = buffer.ReadUInt16();
 				uint num = buffer.ReadUInt32();
-				byte[] tail = buffer.ReadBytesOrEmpty((uint)ConstantPool.Get(12718));
+				buffer.ReadBytesOrEmpty((uint)ConstantPool.Get(12718));
 				this.Data = buffer.ReadBytesOrEmpty(buffer.Length - buffer.Position - (uint)ConstantPool.Get(12722));
 				this.Data = this.DecryptPayload(this.Data);
 				if (this.Data == null)
@@ -192,12 +192,12 @@ namespace Packets
 					}
 					if (num == ConstantPool.Get(12566))
 					{
-						byte[] serverAddress = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12598));
+						field.ReadBytesOrEmpty((uint)ConstantPool.Get(12598));
 						this.CurrentUser.ServerTime = field.ReadDateTime();
 						this.CurrentUser.LoginTime = this.CurrentUser.ServerTime;
 						this.CurrentUser.ClientIP = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12602));
 						this.CurrentUser.Port = field.ReadUInt16();
-						byte[] encryptKey2 = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12606));
+						field.ReadBytesOrEmpty((uint)ConstantPool.Get(12606));
 						continue;
 					}
 					if (num == ConstantPool.Get(12570))
