@@ -71,17 +71,17 @@ namespace Packets
             }
         }
 
-        public bool Connect(IPEndPoint client)
+        public bool Connect(IPEndPoint serverEndPoint)
         {
-            return ConnectCore(client);
+            return ConnectCore(serverEndPoint);
         }
 
-        public bool ConnectCore(IPEndPoint client)
+        public bool ConnectCore(IPEndPoint serverEndPoint)
         {
             try
             {
-                this.Server = client;
-                IAsyncResult r = this.receiver.BeginConnect(client, new AsyncCallback(ConnectCallback), receiver);
+                this.Server = serverEndPoint;
+                IAsyncResult r = this.receiver.BeginConnect(serverEndPoint, new AsyncCallback(ConnectCallback), receiver);
                 // A connect that completes at once (UDP) gets no callback under Mono; its result is
                 // already known.
                 if ((r.CompletedSynchronously || this.receiveEvent.WaitOne(Constant.CONNECT_TIMEOUT)) && Connected)
