@@ -132,7 +132,7 @@ namespace Packets
                 {
                     // The token is rendered as hex with no separator and uppercased when placed in
                     // the URL.
-                    String strToken = Util.ToHex(response.Target.token, "", StringResolver.Resolve(47360));
+                    String strToken = Util.ToHex(response.Target.token, "", StringResolver.GetString(47360));
                     // Tries each offered server in turn. A throwing attempt moves on to the next
                     // address, and the first attempt that does not throw ends the loop. If every
                     // server fails, the confirmation below is still built.
@@ -140,7 +140,7 @@ namespace Packets
                     {
                         try
                         {
-                            String strURI = StringResolver.Resolve(328218);
+                            String strURI = StringResolver.GetString(328218);
                             object[] obj = new object[ConstantPool.GetInt32(17025)];
                             obj[ConstantPool.GetInt32(17029)] = new IPAddress(response.Target.ip[i]);
                             obj[ConstantPool.GetInt32(17033)] = strToken.ToUpper();
@@ -151,8 +151,8 @@ namespace Packets
                             using (webClient = new HttpWebClient())
                             {
                                 webClient.Timeout = ConstantPool.GetInt32(17049);
-                                webClient.Headers.Add(StringResolver.Resolve(328444), StringResolver.Resolve(328465));
-                                webClient.UploadData(new Uri(UrlPath), StringResolver.Resolve(33224), c.FileData);
+                                webClient.Headers.Add(StringResolver.GetString(328444), StringResolver.GetString(328465));
+                                webClient.UploadData(new Uri(UrlPath), StringResolver.GetString(33224), c.FileData);
                             }
                         }
                         catch (Exception ex)
@@ -200,11 +200,11 @@ namespace Packets
                 ConstantPool.InitializeArray(marker2, 17155);
                 binaryPacket3.Write(marker2);
                 UInt32 fileIndex = response.Target.FileIndex;
-                binaryPacket3.WriteString(fileIndex.ToString(StringResolver.Resolve(325711)));
+                binaryPacket3.WriteString(fileIndex.ToString(StringResolver.GetString(325711)));
                 // Casting the Int64 address to UInt32 keeps only its low 32 bits, so 0x100000001
                 // becomes 1.
                 UInt32 address = (UInt32)(response.Target.ip[ConstantPool.GetInt32(17165)]);
-                binaryPacket3.WriteString(address.ToString(StringResolver.Resolve(325711)));
+                binaryPacket3.WriteString(address.ToString(StringResolver.GetString(325711)));
                 Byte[] marker3 = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(17169));
                 ConstantPool.InitializeArray(marker3, 17173);
                 binaryPacket3.Write(marker3);
@@ -224,27 +224,27 @@ namespace Packets
             {
                 if (response.AltTarget.token != null)
                 {
-                    String strToken = Util.ToHex(response.AltTarget.token, "", StringResolver.Resolve(47360));
+                    String strToken = Util.ToHex(response.AltTarget.token, "", StringResolver.GetString(47360));
                     // Same retry loop as above, but the URL carries the file's MD5 in hex instead
                     // of the account number.
                     for (int i = ConstantPool.GetInt32(17218); i < response.AltTarget.ip.LongLength; i += ConstantPool.GetInt32(17246))
                     {
                         try
                         {
-                            String strURI = StringResolver.Resolve(328482);
+                            String strURI = StringResolver.GetString(328482);
                             object[] obj = new object[ConstantPool.GetInt32(17222)];
                             obj[ConstantPool.GetInt32(17226)] = new IPAddress(response.AltTarget.ip[i]);
                             obj[ConstantPool.GetInt32(17230)] = strToken.ToUpper();
                             obj[ConstantPool.GetInt32(17234)] = c.Size;
-                            obj[ConstantPool.GetInt32(17238)] = Util.ToHex(c.Md5, "", StringResolver.Resolve(47360));
+                            obj[ConstantPool.GetInt32(17238)] = Util.ToHex(c.Md5, "", StringResolver.GetString(47360));
                             UrlPath = String.Format(strURI, obj);
                             using (webClient = new HttpWebClient())
                             {
                                 webClient.Timeout = ConstantPool.GetInt32(17242);
-                                webClient.Headers.Add(StringResolver.Resolve(328444), StringResolver.Resolve(328465));
+                                webClient.Headers.Add(StringResolver.GetString(328444), StringResolver.GetString(328465));
                                 // Waits for the upload, as above, so a failure moves on to the next
                                 // address and the confirmation follows a finished upload.
-                                webClient.UploadData(new Uri(UrlPath), StringResolver.Resolve(33224), c.FileData);
+                                webClient.UploadData(new Uri(UrlPath), StringResolver.GetString(33224), c.FileData);
                             }
                         }
                         catch (Exception ex)

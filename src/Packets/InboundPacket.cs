@@ -47,7 +47,7 @@ namespace Packets
 				this.Data = this.DecryptPayload(this.Data);
 				if (this.Data == null)
 				{
-					QQLog.Write(StringResolver.Resolve(327643), ObjectArrayCreator.CreateArray(ConstantPool.Get(12726)));
+					QQLog.Write(StringResolver.GetString(327643), ObjectArrayCreator.CreateArray(ConstantPool.Get(12726)));
 				}
 			}
 			catch (Exception t)
@@ -370,7 +370,7 @@ namespace Packets
 
 		private void LogUnknownField(ByteBuffer field)
 		{
-			string text = StringResolver.Resolve(327624);
+			string text = StringResolver.GetString(327624);
 			object[] args = ObjectArrayCreator.CreateArray(ConstantPool.Get(12710));
 			args[ConstantPool.Get(12714)] = field;
 			QQLog.Write(text, args);

@@ -39,7 +39,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				this.AppendLog(StringResolver.Resolve(47121), new object[]
+				this.AppendLog(StringResolver.GetString(47121), new object[]
 				{
 					ex.Message,
 					ex.StackTrace
@@ -47,10 +47,10 @@ namespace Packets
 			}
 			try
 			{
-				this.AppendLog(StringResolver.Resolve(50781), ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5914)));
-				this.Text = string.Format(StringResolver.Resolve(50804), this.qqClient.User.QQ, this.qqClient.User.NickName, ValdaRio.Framework.SDK.SoftOEM.Instance.SoftName);
-				this.trayIcon.Text = string.Format(StringResolver.Resolve(50804), this.qqClient.User.QQ, this.qqClient.User.NickName, ValdaRio.Framework.SDK.SoftOEM.Instance.SoftName);
-				this.statusLabel.Text = string.Format(StringResolver.Resolve(50835), Assembly.GetExecutingAssembly().GetName().Version, this.qqClient.User.LoginTime, (this.qqClient.User.EndTime.Year > ConstantPool.GetInt32(5918)) ? StringResolver.Resolve(50886) : this.qqClient.User.EndTime.ToString());
+				this.AppendLog(StringResolver.GetString(50781), ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5914)));
+				this.Text = string.Format(StringResolver.GetString(50804), this.qqClient.User.QQ, this.qqClient.User.NickName, ValdaRio.Framework.SDK.SoftOEM.Instance.SoftName);
+				this.trayIcon.Text = string.Format(StringResolver.GetString(50804), this.qqClient.User.QQ, this.qqClient.User.NickName, ValdaRio.Framework.SDK.SoftOEM.Instance.SoftName);
+				this.statusLabel.Text = string.Format(StringResolver.GetString(50835), Assembly.GetExecutingAssembly().GetName().Version, this.qqClient.User.LoginTime, (this.qqClient.User.EndTime.Year > ConstantPool.GetInt32(5918)) ? StringResolver.GetString(50886) : this.qqClient.User.EndTime.ToString());
 				this.browser.Navigate(ValdaRio.Framework.SDK.SoftOEM.Instance.HomeUrl);
 				this.accountCombo.SelectedIndex = ConstantPool.GetInt32(5922);
 				this.fieldComboBox.SelectedIndex = ConstantPool.GetInt32(5926);
@@ -67,7 +67,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				this.AppendLog(StringResolver.Resolve(50891), new object[]
+				this.AppendLog(StringResolver.GetString(50891), new object[]
 				{
 					ex.Message,
 					ex.StackTrace
@@ -118,7 +118,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format(StringResolver.GetString(47121), ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -133,7 +133,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format(StringResolver.GetString(47121), ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -152,7 +152,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format(StringResolver.GetString(47121), ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -164,7 +164,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format(StringResolver.GetString(47121), ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -215,7 +215,7 @@ namespace Packets
 				{
 					context.message = string.Format(context.message.Trim(), context.args);
 				}
-				line = string.Format(StringResolver.Resolve(50920), DateTime.Now, context.message, Environment.NewLine);
+				line = string.Format(StringResolver.GetString(50920), DateTime.Now, context.message, Environment.NewLine);
 				// Lines go to the box only when this flag is set. Otherwise they collect in
 				// logBuffer.
 				if (this.logShown)
@@ -237,7 +237,7 @@ namespace Packets
 			{
 				// If displaying the line fails, the raw message and its arguments still reach a
 				// file.
-				File.AppendAllText(ValdaRio.Framework.Utils.Util.MapFile(StringResolver.Resolve(50941)), string.Format(StringResolver.Resolve(50956), context.message, string.Join(StringResolver.Resolve(33205), context.args)));
+				File.AppendAllText(ValdaRio.Framework.Utils.Util.MapFile(StringResolver.GetString(50941)), string.Format(StringResolver.GetString(50956), context.message, string.Join(StringResolver.GetString(33205), context.args)));
 			}
 		}
 
@@ -251,7 +251,7 @@ namespace Packets
 					{
 						// Any answer other than the expected button cancels the close and leaves
 						// the form open.
-						if ((int)MessageBox.Show(this.closeFlags.HasFlag((AccessFlags)ConstantPool.GetInt32(6014)) ? StringResolver.Resolve(50998) : StringResolver.Resolve(50985), StringResolver.Resolve(47982), (MessageBoxButtons)ConstantPool.GetInt32(6018), (MessageBoxIcon)ConstantPool.GetInt32(6022)) != ConstantPool.GetInt32(6026))
+						if ((int)MessageBox.Show(this.closeFlags.HasFlag((AccessFlags)ConstantPool.GetInt32(6014)) ? StringResolver.GetString(50998) : StringResolver.GetString(50985), StringResolver.GetString(47982), (MessageBoxButtons)ConstantPool.GetInt32(6018), (MessageBoxIcon)ConstantPool.GetInt32(6022)) != ConstantPool.GetInt32(6026))
 						{
 							e.Cancel = (ConstantPool.GetInt32(6030) != 0);
 							return;
@@ -261,7 +261,7 @@ namespace Packets
 					{
 						// Start a new instance of this executable, passing the account number and
 						// md5_1 as hex, before the current process exits.
-						Process.Start(Assembly.GetExecutingAssembly().Location, string.Format(StringResolver.Resolve(51011), this.qqClient.User.QQ, ValdaRio.Framework.Utils.Util.ToHex(this.qqClient.User.md5_1, "", StringResolver.Resolve(47360))));
+						Process.Start(Assembly.GetExecutingAssembly().Location, string.Format(StringResolver.GetString(51011), this.qqClient.User.QQ, ValdaRio.Framework.Utils.Util.ToHex(this.qqClient.User.md5_1, "", StringResolver.GetString(47360))));
 					}
 					if (this.qqClient != null && this.qqClient.User.LoginStatus == LoginStatus.Login)
 					{
@@ -271,7 +271,7 @@ namespace Packets
 				}
 				catch (Exception ex)
 				{
-					MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+					MessageBox.Show(string.Format(StringResolver.GetString(47121), ex.Message, ex.StackTrace));
 				}
 			}
 			finally
@@ -290,7 +290,7 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format(StringResolver.GetString(47121), ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -320,11 +320,11 @@ namespace Packets
 					account.AutoLogin = (ConstantPool.GetInt32(6046) != 0);
 					Database.SaveAccounts(list2);
 				}
-				MessageBox.Show(StringResolver.Resolve(51054));
+				MessageBox.Show(StringResolver.GetString(51054));
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(string.Format(StringResolver.Resolve(47121), ex.Message, ex.StackTrace));
+				MessageBox.Show(string.Format(StringResolver.GetString(47121), ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -347,17 +347,17 @@ namespace Packets
 		{
 			string text;
 			MainForm.FriendExportContext context = new MainForm.FriendExportContext();
-			context.builder = new StringBuilder(StringResolver.Resolve(51081));
+			context.builder = new StringBuilder(StringResolver.GetString(51081));
 			this.qqClient.User.Friends.ForEach(new Action<ValdaRio.Framework.Entities.Friend>(context.AppendFriend));
-			context.builder.AppendFormat(StringResolver.Resolve(51110), ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(6050)));
+			context.builder.AppendFormat(StringResolver.GetString(51110), ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(6050)));
 			this.qqClient.User.Clusters.ForEach(new Action<ValdaRio.Framework.Entities.Cluster>(context.AppendCluster));
 			DateTime now = DateTime.Now;
 			// The file name comes from the current time, so repeated exports do not overwrite each
 			// other.
-			text = ValdaRio.Framework.Utils.Util.MapFile(now.ToString(StringResolver.Resolve(51121)) + StringResolver.Resolve(51150));
+			text = ValdaRio.Framework.Utils.Util.MapFile(now.ToString(StringResolver.GetString(51121)) + StringResolver.GetString(51150));
 			// Encoding.Default is the system ANSI code page, not UTF-8.
 			File.WriteAllText(text, context.builder.ToString(), Encoding.Default);
-			Process.Start(StringResolver.Resolve(51159), StringResolver.Resolve(51176) + text);
+			Process.Start(StringResolver.GetString(51159), StringResolver.GetString(51176) + text);
 		}
 
 		private void OnRestartClick(object sender, EventArgs e)
@@ -369,12 +369,12 @@ namespace Packets
 
 		private void OnCreateShortcutClick(object sender, EventArgs e)
 		{
-			IWshRuntimeLibrary.WshShell wshShell = ObjectToWshShell.Cast(Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid(StringResolver.Resolve(51193)))));
+			IWshRuntimeLibrary.WshShell wshShell = ObjectToWshShell.Cast(Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid(StringResolver.GetString(51193)))));
 			if (MainForm.CallSiteCache.ShortcutConverter == null)
 			{
 				MainForm.CallSiteCache.ShortcutConverter = CallSite<Func<CallSite, object, IWshRuntimeLibrary.IWshShortcut>>.Create(Microsoft.CSharp.RuntimeBinder.Binder.Convert((Microsoft.CSharp.RuntimeBinder.CSharpBinderFlags)ConstantPool.GetInt32(6058), Type.GetTypeFromHandle(WshShortcutTypeHandleProvider.GetTypeHandle()), Type.GetTypeFromHandle(MainFormTypeHandleProvider.GetTypeHandle())));
 			}
-			IWshRuntimeLibrary.IWshShortcut wshShortcut = MainForm.CallSiteCache.ShortcutConverter.Target(MainForm.CallSiteCache.ShortcutConverter, wshShell.CreateShortcut(Environment.GetFolderPath((Environment.SpecialFolder)ConstantPool.GetInt32(6062)) + StringResolver.Resolve(51266) + ValdaRio.Framework.SDK.SoftOEM.Instance.SoftName + StringResolver.Resolve(51269)));
+			IWshRuntimeLibrary.IWshShortcut wshShortcut = MainForm.CallSiteCache.ShortcutConverter.Target(MainForm.CallSiteCache.ShortcutConverter, wshShell.CreateShortcut(Environment.GetFolderPath((Environment.SpecialFolder)ConstantPool.GetInt32(6062)) + StringResolver.GetString(51266) + ValdaRio.Framework.SDK.SoftOEM.Instance.SoftName + StringResolver.GetString(51269)));
 			wshShortcut.TargetPath = Assembly.GetExecutingAssembly().Location;
 			wshShortcut.WorkingDirectory = Environment.CurrentDirectory;
 			wshShortcut.WindowStyle = ConstantPool.GetInt32(6066);

@@ -26,17 +26,17 @@ namespace Packets
 			// Any nonzero configured value shows the log lines as they come.
 			this.logShown = (ConstantPool.GetValue(8254) != 0);
 			this.tradeCount = ConstantPool.GetValue(8258);
-			this.tradeSort = StringResolver.Resolve(51629);
-			this.tradeOrder = StringResolver.Resolve(51763);
+			this.tradeSort = StringResolver.GetString(51629);
+			this.tradeOrder = StringResolver.GetString(51763);
 			this.tradeFilter = string.Empty;
 			this.cardCount = ConstantPool.GetValue(8262);
-			this.cardSort = StringResolver.Resolve(51629);
-			this.cardOrder = StringResolver.Resolve(51763);
+			this.cardSort = StringResolver.GetString(51629);
+			this.cardOrder = StringResolver.GetString(51763);
 			this.cardFilter = string.Empty;
 			this.userCount = ConstantPool.GetValue(8266);
 			this.userFilter = string.Empty;
-			this.userSort = StringResolver.Resolve(51629);
-			this.userOrder = StringResolver.Resolve(51763);
+			this.userSort = StringResolver.GetString(51629);
+			this.userOrder = StringResolver.GetString(51763);
 			this.InitializeComponent();
 			this.AddStatusItems();
 			this.qqClient = client;
@@ -60,8 +60,8 @@ namespace Packets
 			}
 			try
 			{
-				AppendLog(StringResolver.Resolve(49026), ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5286)));
-				qqClient.SendAdminQQMessage(StringResolver.Resolve(49026), ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5290)));
+				AppendLog(StringResolver.GetString(49026), ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5286)));
+				qqClient.SendAdminQQMessage(StringResolver.GetString(49026), ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5290)));
 			}
 			catch (Exception ex)
 			{
@@ -70,7 +70,7 @@ namespace Packets
 				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5294));
 				args[ConstantPool.GetValue(5298)] = ex.Message;
 				args[ConstantPool.GetValue(5302)] = ex.StackTrace;
-				AppendLog(StringResolver.Resolve(49045), args);
+				AppendLog(StringResolver.GetString(49045), args);
 			}
 		}
 
@@ -90,7 +90,7 @@ namespace Packets
 				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5306));
 				args[ConstantPool.GetValue(5310)] = e.Message;
 				args[ConstantPool.GetValue(5314)] = e.ImageFile;
-				AppendLog(StringResolver.Resolve(49084), args);
+				AppendLog(StringResolver.GetString(49084), args);
 				// The inner try logs a failure in the dialog or in SendVerifyCode under its own
 				// entry, apart from a failure while logging the request.
 				try
@@ -109,7 +109,7 @@ namespace Packets
 					object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5322));
 					errorArgs[ConstantPool.GetValue(5326)] = ex.Message;
 					errorArgs[ConstantPool.GetValue(5330)] = ex.StackTrace;
-					AppendLog(StringResolver.Resolve(49101), errorArgs);
+					AppendLog(StringResolver.GetString(49101), errorArgs);
 				}
 			}
 			catch (Exception ex2)
@@ -117,7 +117,7 @@ namespace Packets
 				object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5334));
 				errorArgs[ConstantPool.GetValue(5338)] = ex2.Message;
 				errorArgs[ConstantPool.GetValue(5342)] = ex2.StackTrace;
-				AppendLog(StringResolver.Resolve(49134), errorArgs);
+				AppendLog(StringResolver.GetString(49134), errorArgs);
 			}
 		}
 
@@ -137,22 +137,22 @@ namespace Packets
 				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5346));
 				args[ConstantPool.GetValue(5350)] = qqClient.User.QQ;
 				args[ConstantPool.GetValue(5354)] = Assembly.GetExecutingAssembly().GetName().Version;
-				AppendLog(StringResolver.Resolve(49169), args);
+				AppendLog(StringResolver.GetString(49169), args);
 				// Mail goes out only when both the sending account and the administrator list are
 				// non-blank. Otherwise the login is only written to the log.
 				if (!string.IsNullOrWhiteSpace(qqClient.Config.EmailAccount) && !string.IsNullOrWhiteSpace(qqClient.Config.AdminEmails))
 				{
-					string arg = string.Format(StringResolver.Resolve(49208), qqClient.User.QQ, qqClient.User.LoginTime);
+					string arg = string.Format(StringResolver.GetString(49208), qqClient.User.QQ, qqClient.User.LoginTime);
 					qqClient.SendAdminEmail(arg, string.Empty);
 				}
 			}
 			catch (Exception ex)
 			{
 				object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5358));
-				errorArgs[ConstantPool.GetValue(5362)] = StringResolver.Resolve(49262);
+				errorArgs[ConstantPool.GetValue(5362)] = StringResolver.GetString(49262);
 				errorArgs[ConstantPool.GetValue(5366)] = ex.Message;
 				errorArgs[ConstantPool.GetValue(5370)] = ex.StackTrace;
-				AppendLog(StringResolver.Resolve(49231), errorArgs);
+				AppendLog(StringResolver.GetString(49231), errorArgs);
 			}
 		}
 
@@ -182,26 +182,26 @@ namespace Packets
 				{
 					object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5374));
 					args[ConstantPool.GetValue(5378)] = e.Message;
-					AppendLog(StringResolver.Resolve(49271), args);
+					AppendLog(StringResolver.GetString(49271), args);
 					// Same rule as at login: no e-mail unless both mail settings are non-blank.
 					// The reason for the drop is logged either way.
 					if (!string.IsNullOrWhiteSpace(qqClient.Config.EmailAccount) && !string.IsNullOrWhiteSpace(qqClient.Config.AdminEmails))
 					{
-						string text = string.Format(StringResolver.Resolve(49286), qqClient.User.QQ, e.Message);
+						string text = string.Format(StringResolver.GetString(49286), qqClient.User.QQ, e.Message);
 						object[] mailArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5382));
 						mailArgs[ConstantPool.GetValue(5386)] = qqClient.Config.AdminEmails;
 						mailArgs[ConstantPool.GetValue(5390)] = text;
-						AppendLog(StringResolver.Resolve(49305), mailArgs);
+						AppendLog(StringResolver.GetString(49305), mailArgs);
 						qqClient.SendAdminEmail(text, string.Empty);
 					}
 				}
 				catch (Exception ex)
 				{
 					object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5394));
-					errorArgs[ConstantPool.GetValue(5398)] = StringResolver.Resolve(49332);
+					errorArgs[ConstantPool.GetValue(5398)] = StringResolver.GetString(49332);
 					errorArgs[ConstantPool.GetValue(5402)] = ex.Message;
 					errorArgs[ConstantPool.GetValue(5406)] = ex.StackTrace;
-					AppendLog(StringResolver.Resolve(49231), errorArgs);
+					AppendLog(StringResolver.GetString(49231), errorArgs);
 				}
 			}
 			finally

@@ -10,15 +10,5 @@ namespace Packets
         {
             return string.Empty;
         }
-
-        internal static string Resolve(int id)
-        {
-            return GetString(id);
-        }
-
-        internal static string c9773199f5adbbc25abc330175df0d70d(int id)
-        {
-            return GetString(id);
-        }
     }
 }

@@ -283,7 +283,7 @@ namespace ValdaRio.Framework.Entities
                                                             // The third argument is seconds since 1970-01-01
                                                             // measured from DateTime.Now, so it follows the
                                                             // local clock and keeps a fractional part.
-                                                            var data2 = hwc.DownloadData(new Uri(string.Format(StringResolver.Resolve(54837), filename, this.ExternalId, (DateTime.Now - DateTime.Parse("1970-1-1 0:0:0")).TotalSeconds)));
+                                                            var data2 = hwc.DownloadData(new Uri(string.Format(StringResolver.GetString(54837), filename, this.ExternalId, (DateTime.Now - DateTime.Parse("1970-1-1 0:0:0")).TotalSeconds)));
                                                             if (data2 != null && data2.Length > 0)
                                                             {
                                                                 File.WriteAllBytes(file, data2);
@@ -400,7 +400,7 @@ namespace ValdaRio.Framework.Entities
                     //HTML元素生成
                     if (parse)
                     {
-                        Match html = Regex.Match(message[i], StringResolver.Resolve(55026), (RegexOptions)ConstantPool.GetInt32(9020));
+                        Match html = Regex.Match(message[i], StringResolver.GetString(55026), (RegexOptions)ConstantPool.GetInt32(9020));
                         if (html.Success)
                         {
                             // Each element is checked before it is written. If it would take the
@@ -420,7 +420,7 @@ namespace ValdaRio.Framework.Entities
                             data.Write(face);
                             continue;
                         }
-                        Match weburl = Regex.Match(message[i], StringResolver.Resolve(55075), (RegexOptions)ConstantPool.GetInt32(9069));
+                        Match weburl = Regex.Match(message[i], StringResolver.GetString(55075), (RegexOptions)ConstantPool.GetInt32(9069));
                         if (weburl.Success)
                         {
                             // Only tokens listed in TextDecoder.specialTokens, compared
@@ -440,7 +440,7 @@ namespace ValdaRio.Framework.Entities
                                 continue;
                             }
                         }
-                        Match img = Regex.Match(message[i], StringResolver.Resolve(55120), (RegexOptions)ConstantPool.GetInt32(9109));
+                        Match img = Regex.Match(message[i], StringResolver.GetString(55120), (RegexOptions)ConstantPool.GetInt32(9109));
                         if (img.Success)
                         {
                             byte[] key = null;
@@ -470,9 +470,9 @@ namespace ValdaRio.Framework.Entities
                             // When the image yields no key, the segment is replaced in the
                             // caller's array by a resolved string. It then falls through to the
                             // later patterns and finally to plain text.
-                            message[i] = StringResolver.Resolve(55155);
+                            message[i] = StringResolver.GetString(55155);
                         }
-                        Match file = Regex.Match(message[i], StringResolver.Resolve(55168), (RegexOptions)ConstantPool.GetInt32(9129));
+                        Match file = Regex.Match(message[i], StringResolver.GetString(55168), (RegexOptions)ConstantPool.GetInt32(9129));
                         if (file.Success)
                         {
                             byte[] FileBody = null;
@@ -517,9 +517,9 @@ namespace ValdaRio.Framework.Entities
                             }
                             // As with images, a file that yields no body is replaced in the
                             // caller's array and carried on as text.
-                            message[i] = StringResolver.Resolve(55197);
+                            message[i] = StringResolver.GetString(55197);
                         }
-                        Match atAll = Regex.Match(message[i], StringResolver.Resolve(55210), (RegexOptions)ConstantPool.GetInt32(9193));
+                        Match atAll = Regex.Match(message[i], StringResolver.GetString(55210), (RegexOptions)ConstantPool.GetInt32(9193));
                         if (atAll.Success)
                         {
                             var cluster = c.GetCluster(externalId);
@@ -539,7 +539,7 @@ namespace ValdaRio.Framework.Entities
                             data.Write(atAllBody);
                             continue;
                         }
-                        Match at = Regex.Match(message[i], StringResolver.Resolve(55245), (RegexOptions)ConstantPool.GetInt32(9245));
+                        Match at = Regex.Match(message[i], StringResolver.GetString(55245), (RegexOptions)ConstantPool.GetInt32(9245));
                         if (at.Success)
                         {
                             var mention = new ByteBuffer();
@@ -559,7 +559,7 @@ namespace ValdaRio.Framework.Entities
                                     mention.Write((byte)0x01);
                                     // Uses the group card when it is non-blank, otherwise the
                                     // nickname.
-                                    mention.WriteBlob(Encoding.UTF8.GetBytes(StringResolver.Resolve(44932) + (string.IsNullOrWhiteSpace(member.Card) ? member.Nick : member.Card)));
+                                    mention.WriteBlob(Encoding.UTF8.GetBytes(StringResolver.GetString(44932) + (string.IsNullOrWhiteSpace(member.Card) ? member.Nick : member.Card)));
                                     mention.Write(new byte[] { 0x00, 0x01, 0x00, 0x05 });
                                     mention.Write(member.QQ);
                                     mention.Write((ushort)0x02);

@@ -58,7 +58,7 @@ namespace ValdaRio.Framework.Entities
             // The label is chosen on every call from the current thread's culture, so changing the
             // culture at run time changes the text. CName is returned only on a language match;
             // every other culture gets Name.
-            if (StringEqualityComparer.AreEqual(CultureInfo.CurrentCulture.TwoLetterISOLanguageName, StringResolver.Resolve(325198)))
+            if (StringEqualityComparer.AreEqual(CultureInfo.CurrentCulture.TwoLetterISOLanguageName, StringResolver.GetString(325198)))
             {
                 return this.CName;
             }
@@ -125,13 +125,13 @@ namespace ValdaRio.Framework.Entities
         /// Static initializers run in textual order on first use of the class. Each property
         /// returns the instance stored here.
         /// </summary>
-        private static LoginStatus activate = new LoginStatus(StringResolver.Resolve(325203), StringResolver.Resolve(325214));
-        private static LoginStatus logout = new LoginStatus(StringResolver.Resolve(325331), StringResolver.Resolve(325344));
-        private static LoginStatus needVerifyCode = new LoginStatus(StringResolver.Resolve(325351), StringResolver.Resolve(325380));
-        private static LoginStatus sendVerifyCode = new LoginStatus(StringResolver.Resolve(325391), StringResolver.Resolve(325420));
-        private static LoginStatus login = new LoginStatus(StringResolver.Resolve(325431), StringResolver.Resolve(325442));
-        private static LoginStatus logining = new LoginStatus(StringResolver.Resolve(325453), StringResolver.Resolve(47331));
-        private static LoginStatus failed = new LoginStatus(StringResolver.Resolve(325470), StringResolver.Resolve(325483));
-        private static LoginStatus wrongPassword = new LoginStatus(StringResolver.Resolve(325492), StringResolver.Resolve(47281));
+        private static LoginStatus activate = new LoginStatus(StringResolver.GetString(325203), StringResolver.GetString(325214));
+        private static LoginStatus logout = new LoginStatus(StringResolver.GetString(325331), StringResolver.GetString(325344));
+        private static LoginStatus needVerifyCode = new LoginStatus(StringResolver.GetString(325351), StringResolver.GetString(325380));
+        private static LoginStatus sendVerifyCode = new LoginStatus(StringResolver.GetString(325391), StringResolver.GetString(325420));
+        private static LoginStatus login = new LoginStatus(StringResolver.GetString(325431), StringResolver.GetString(325442));
+        private static LoginStatus logining = new LoginStatus(StringResolver.GetString(325453), StringResolver.GetString(47331));
+        private static LoginStatus failed = new LoginStatus(StringResolver.GetString(325470), StringResolver.GetString(325483));
+        private static LoginStatus wrongPassword = new LoginStatus(StringResolver.GetString(325492), StringResolver.GetString(47281));
     }
 }
