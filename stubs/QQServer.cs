@@ -189,7 +189,7 @@ namespace Stubs
             ushort sequence = reader.ReadUInt16();
             uint qq = reader.ReadUInt32();
             reader.ReadBytesOrEmpty(3);
-            if (command == ConstantPool.Get(12538))
+            if (command == ConstantPool.GetInt32(12538))
             {
                 // The session-key request's header: three numbers, then the login's token.
                 reader.ReadBytesOrEmpty(12);
@@ -211,22 +211,22 @@ namespace Stubs
             session.Client = from;
             session.Send = send;
 
-            if (command == ConstantPool.Get(12534))
+            if (command == ConstantPool.GetInt32(12534))
             {
                 var key = payload.ReadBlob();
                 Write("<- 0x{0:X4} touch {1}", command, qq);
-                var time = Field(ConstantPool.Get(12566), new ByteBuffer().Write(new byte[ConstantPool.Get(12598)]).Write(DateTime.Now)
-                    .Write(new byte[] { 127, 0, 0, 1 }).Write((ushort)from.Port).Write(new byte[ConstantPool.Get(12606)]));
+                var time = Field(ConstantPool.GetInt32(12566), new ByteBuffer().Write(new byte[ConstantPool.GetInt32(12598)]).Write(DateTime.Now)
+                    .Write(new byte[] { 127, 0, 0, 1 }).Write((ushort)from.Port).Write(new byte[ConstantPool.GetInt32(12606)]));
                 Reply(command, sequence, qq, key, new ByteBuffer().Write((byte)0).Write(time).ToByteArray());
             }
-            else if (command == ConstantPool.Get(12542))
+            else if (command == ConstantPool.GetInt32(12542))
             {
                 var publicKey = payload.ReadBlob();
                 var share = MD5.Create().ComputeHash(publicKey);
                 var fields = Fields(PacketCipher.Decrypt(payload.ReadRemainingBytes(), share));
                 PasswordLogin(account, session, command, sequence, share, fields);
             }
-            else if (command == ConstantPool.Get(12522))
+            else if (command == ConstantPool.GetInt32(12522))
             {
                 var key = payload.ReadBlob();
                 var body = new ByteBuffer(PacketCipher.Decrypt(payload.ReadRemainingBytes(), key));
@@ -239,7 +239,7 @@ namespace Stubs
                 if (!account.CaptchaPassed) reply.Write(CaptchaField(account, session));
                 Reply(command, sequence, qq, key, reply.ToByteArray());
             }
-            else if (command == ConstantPool.Get(12538))
+            else if (command == ConstantPool.GetInt32(12538))
             {
                 if (session.Key3 == null || PacketCipher.Decrypt(payload.ToByteArray(), session.Key3) == null)
                 {
@@ -248,7 +248,7 @@ namespace Stubs
                 }
                 session.SessionKey = Util.GenerateRandomBytes(16);
                 Write("<- 0x{0:X4} session key {1}", command, qq);
-                var field = Field(ConstantPool.Get(12586) + 12, new ByteBuffer().Write((ushort)1).Write(session.SessionKey).Write(0u)
+                var field = Field(ConstantPool.GetInt32(12586) + 12, new ByteBuffer().Write((ushort)1).Write(session.SessionKey).Write(0u)
                     .Write(new byte[] { 127, 0, 0, 1 }).Write((ushort)from.Port).Write(DateTime.Now));
                 Reply(command, sequence, qq, session.Key4, new ByteBuffer().Write((byte)0).Write(field).ToByteArray());
             }
@@ -272,12 +272,12 @@ namespace Stubs
             var md5_1 = md5.ComputeHash(Encoding.UTF8.GetBytes(account.Password));
             var md5_2 = md5.ComputeHash(new ByteBuffer().Write(md5_1).Write(0u).Write(account.QQ).ToByteArray());
             byte[] tgtgt;
-            var proof = fields.TryGetValue(ConstantPool.Get(12554), out tgtgt) ? PacketCipher.Decrypt(tgtgt, md5_2) : null;
+            var proof = fields.TryGetValue(ConstantPool.GetInt32(12554), out tgtgt) ? PacketCipher.Decrypt(tgtgt, md5_2) : null;
             if (proof == null || !proof.Take(16).SequenceEqual(md5_1))
             {
                 Write("<- 0x{0:X4} login {1}: wrong password", command, account.QQ);
-                var text = new ByteBuffer().Write((ushort)0).Write((ushort)0).Write(new byte[ConstantPool.Get(12682)]).WriteBlob(Encoding.UTF8.GetBytes("密码错误，请重新输入"));
-                Reply(command, sequence, account.QQ, share, new ByteBuffer().Write((byte)0x34).Write(Field(ConstantPool.Get(12586), text)).ToByteArray());
+                var text = new ByteBuffer().Write((ushort)0).Write((ushort)0).Write(new byte[ConstantPool.GetInt32(12682)]).WriteBlob(Encoding.UTF8.GetBytes("密码错误，请重新输入"));
+                Reply(command, sequence, account.QQ, share, new ByteBuffer().Write((byte)0x34).Write(Field(ConstantPool.GetInt32(12586), text)).ToByteArray());
                 return;
             }
             session.TgtgtKey = proof.Skip(16).ToArray();
@@ -291,17 +291,17 @@ namespace Stubs
             session.Key3 = Util.GenerateRandomBytes(16);
             session.Key4 = Util.GenerateRandomBytes(16);
             session.Token2 = Util.GenerateRandomBytes(16);
-            var keys = new ByteBuffer().Write(new byte[ConstantPool.Get(12630)]).Write(session.Key3).WriteBlob(session.Token2)
+            var keys = new ByteBuffer().Write(new byte[ConstantPool.GetInt32(12630)]).Write(session.Key3).WriteBlob(session.Token2)
                 .WriteBlob(new byte[16]).Write((ushort)0);
-            var x88 = new ByteBuffer().Write(new byte[ConstantPool.Get(12654)]).Write(started).Write(new byte[] { 127, 0, 0, 1 })
-                .Write(new byte[ConstantPool.Get(12662)]).WriteBlob(Util.GenerateRandomBytes(16));
-            var tickets = new ByteBuffer().Write(new byte[ConstantPool.Get(12646)]).WriteBlob(new byte[0]).Write(session.Key4)
+            var x88 = new ByteBuffer().Write(new byte[ConstantPool.GetInt32(12654)]).Write(started).Write(new byte[] { 127, 0, 0, 1 })
+                .Write(new byte[ConstantPool.GetInt32(12662)]).WriteBlob(Util.GenerateRandomBytes(16));
+            var tickets = new ByteBuffer().Write(new byte[ConstantPool.GetInt32(12646)]).WriteBlob(new byte[0]).Write(session.Key4)
                 .WriteBlob(x88.ToByteArray()).Write(Util.GenerateRandomBytes(16)).WriteBlob(Util.GenerateRandomBytes(16)).WriteBlob(new byte[0])
-                .Write(new byte[ConstantPool.Get(12670)]);
+                .Write(new byte[ConstantPool.GetInt32(12670)]);
             var nick = Encoding.UTF8.GetBytes(account.Nick);
-            var name = new ByteBuffer().Write(new byte[ConstantPool.Get(12674)]).Write((byte)nick.Length).Write(nick);
-            var body = new ByteBuffer().Write((byte)0).Write(Field(ConstantPool.Get(12586) + 9, keys))
-                .Write(Field(ConstantPool.Get(12586) + 7, tickets)).Write(Field(ConstantPool.Get(12586) + 8, name)).ToByteArray();
+            var name = new ByteBuffer().Write(new byte[ConstantPool.GetInt32(12674)]).Write((byte)nick.Length).Write(nick);
+            var body = new ByteBuffer().Write((byte)0).Write(Field(ConstantPool.GetInt32(12586) + 9, keys))
+                .Write(Field(ConstantPool.GetInt32(12586) + 7, tickets)).Write(Field(ConstantPool.GetInt32(12586) + 8, name)).ToByteArray();
             Reply(command, sequence, account.QQ, share, PacketCipher.Encrypt(body, session.TgtgtKey), true);
         }
 
@@ -322,7 +322,7 @@ namespace Stubs
                 image.Save(stream, ImageFormat.Jpeg);
                 jpeg = stream.ToArray();
             }
-            return Field(ConstantPool.Get(12586) + 4, new ByteBuffer().Write((ushort)0).Write((ushort)0).Write(new byte[ConstantPool.Get(12678)])
+            return Field(ConstantPool.GetInt32(12586) + 4, new ByteBuffer().Write((ushort)0).Write((ushort)0).Write(new byte[ConstantPool.GetInt32(12678)])
                 .WriteBlob(session.Token6).WriteBlob(jpeg).Write((ushort)0).WriteBlob(session.VerifySession));
         }
 
@@ -336,13 +336,13 @@ namespace Stubs
                 Write("<- 0x{0:X4} logout {1}", command, account.QQ);
                 lock (sessions) sessions.Remove(account.QQ);
             }
-            else if (command == ConstantPool.Get(13733))
+            else if (command == ConstantPool.GetInt32(13733))
             {
                 Write("<- 0x{0:X4} status {1}: {2}", command, account.QQ, body[0]);
                 Reply(command, sequence, account.QQ, session.SessionKey,
-                    new ByteBuffer().Write((byte)0).Write(new byte[ConstantPool.GetInt(15797)]).Write(body[0]).ToByteArray());
+                    new ByteBuffer().Write((byte)0).Write(new byte[ConstantPool.GetInt32(15797)]).Write(body[0]).ToByteArray());
             }
-            else if (command == ConstantPool.Get(13673))
+            else if (command == ConstantPool.GetInt32(13673))
             {
                 if (muted)
                 {
@@ -365,7 +365,7 @@ namespace Stubs
                 Write("<- 0x{0:X4} friend list {1}", command, account.QQ);
                 Reply(command, sequence, account.QQ, session.SessionKey, page.ToByteArray());
             }
-            else if (command == ConstantPool.GetValue(15558))
+            else if (command == ConstantPool.GetInt32(15558))
             {
                 var message = new ByteBuffer(body);
                 message.ReadUInt32();
@@ -373,7 +373,7 @@ namespace Stubs
                 Write("<- 0x{0:X4} message {1} -> {2}: {3}", command, account.QQ, to, FriendText(body));
                 Reply(command, sequence, account.QQ, session.SessionKey, new byte[] { 0 });
             }
-            else if (command == ConstantPool.GetInt(13228))
+            else if (command == ConstantPool.GetInt32(13228))
             {
                 var request = new ByteBuffer(body);
                 byte sub = request.ReadByte();
@@ -382,11 +382,11 @@ namespace Stubs
                     uint group = request.ReadUInt32();
                     Write("<- 0x{0:X4} group message {1} -> {2}: {3}", command, account.QQ, group, GroupText(new ByteBuffer(request.ReadBlob())));
                 }
-                else if (sub == ConstantPool.GetInt(13310))
+                else if (sub == ConstantPool.GetInt32(13310))
                 {
                     uint group = request.ReadUInt32();
                     byte answer = request.ReadByte();
-                    Write("<- 0x{0:X4} group invite {1} {2}: {3}", command, group, account.QQ, answer == ConstantPool.GetInt(13280) + 1 ? "agreed" : "refused");
+                    Write("<- 0x{0:X4} group invite {1} {2}: {3}", command, group, account.QQ, answer == ConstantPool.GetInt32(13280) + 1 ? "agreed" : "refused");
                 }
                 else if (sub == ConstantPool.GetInt32(13484))
                 {
@@ -401,17 +401,17 @@ namespace Stubs
                 }
                 Reply(command, sequence, account.QQ, session.SessionKey, new byte[] { sub, 0 });
             }
-            else if (command == ConstantPool.GetValue(13697))
+            else if (command == ConstantPool.GetInt32(13697))
             {
                 var request = new ByteBuffer(body);
                 byte answer = request.ReadByte();
                 Write("<- 0x{0:X4} friend request {1} <- {2}: answer {3}", command, account.QQ, request.ReadUInt32(), answer);
                 Reply(command, sequence, account.QQ, session.SessionKey, new byte[] { 0 });
             }
-            else if (command == ConstantPool.GetInt(15696))
+            else if (command == ConstantPool.GetInt32(15696))
             {
                 var request = new ByteBuffer(body);
-                request.ReadBytesOrEmpty((uint)ConstantPool.GetInt(15688));
+                request.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(15688));
                 Write("<- 0x{0:X4} signature {1}: {2}", command, account.QQ, Encoding.UTF8.GetString(request.ReadBlob()));
                 Reply(command, sequence, account.QQ, session.SessionKey, new byte[] { 0 });
             }
@@ -432,17 +432,17 @@ namespace Stubs
         static string FriendText(byte[] body)
         {
             var message = new ByteBuffer(body);
-            message.ReadBytesOrEmpty(8 + (uint)ConstantPool.GetValue(15366) + 10 + 16);
+            message.ReadBytesOrEmpty(8 + (uint)ConstantPool.GetInt32(15366) + 10 + 16);
             if (message.ReadUInt16() == (ushort)Layer.Friend)
             {
-                message.ReadBytesOrEmpty(2 + 4 + 2 + (uint)ConstantPool.GetValue(15408));
+                message.ReadBytesOrEmpty(2 + 4 + 2 + (uint)ConstantPool.GetInt32(15408));
                 return Elements(new ByteBuffer(message.ReadBlob()));
             }
             message = new ByteBuffer(body);
-            message.ReadBytesOrEmpty(8 + (uint)ConstantPool.GetInt(15720));
+            message.ReadBytesOrEmpty(8 + (uint)ConstantPool.GetInt32(15720));
             message.ReadBlob();
             message.ReadBlob();
-            message.ReadBytesOrEmpty(10 + 16 + 2 + 2 + 4 + (uint)ConstantPool.GetInt(15760) + (uint)ConstantPool.GetInt(15776) + 8);
+            message.ReadBytesOrEmpty(10 + 16 + 2 + 2 + 4 + (uint)ConstantPool.GetInt32(15760) + (uint)ConstantPool.GetInt32(15776) + 8);
             new ValdaRio.Framework.Entities.FontStyle().ReadFrom(message);
             return Elements(message);
         }
@@ -655,10 +655,10 @@ namespace Stubs
         /// </summary>
         static ByteBuffer MessageHeader(uint from, uint group, KeyValuePair<uint, Session> session, DateTime time)
         {
-            var body = Header(from, session.Key, group == 0 ? (ushort)9 : (ushort)ReplyCode.TempSession).Write(new byte[ConstantPool.GetValue(15566)]);
+            var body = Header(from, session.Key, group == 0 ? (ushort)9 : (ushort)ReplyCode.TempSession).Write(new byte[ConstantPool.GetInt32(15566)]);
             if (group != 0)
             {
-                var temp = new ByteBuffer().Write(new byte[ConstantPool.GetValue(15578)]).Write((byte)1).Write(group).WriteBlob(Util.GenerateRandomBytes(16));
+                var temp = new ByteBuffer().Write(new byte[ConstantPool.GetInt32(15578)]).Write((byte)1).Write(group).WriteBlob(Util.GenerateRandomBytes(16));
                 body.Write((ushort)0).WriteBlob(temp.ToByteArray());
             }
             body.Write((ushort)0).Write((ushort)0).Write(from).Write(session.Key).Write(new byte[5]).Write((ushort)Layer._9)

@@ -2,7 +2,7 @@ namespace Packets
 {
 	internal sealed class BlackListCommand : ClusterCommand
 	{
-		public BlackListCommand(ValdaRio.Framework.QQClient client) : base(client, (MessageKind)(byte)ConstantPool.GetInt(13248))
+		public BlackListCommand(ValdaRio.Framework.QQClient client) : base(client, (MessageKind)(byte)ConstantPool.GetInt32(13248))
 		{
 		}
 
@@ -54,12 +54,12 @@ namespace Packets
 			writer.Write(this.QQ);
 			// Only this ClusterSubCmd value adds padding, the Black flag and a trailer; every
 			// other value ends after the member number.
-			if ((byte)this.ClusterSubCmd == ConstantPool.GetInt(13236))
+			if ((byte)this.ClusterSubCmd == ConstantPool.GetInt32(13236))
 			{
-				byte[] padding = ByteArrayFactory.CreateArray(ConstantPool.GetInt(13240));
+				byte[] padding = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(13240));
 				writer.Write(padding);
 				writer.Write(this.Black);
-				byte[] trailer = ByteArrayFactory.CreateArray(ConstantPool.GetInt(13244));
+				byte[] trailer = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(13244));
 				writer.Write(trailer);
 			}
 			return writer.ToByteArray();

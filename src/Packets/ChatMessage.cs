@@ -290,7 +290,7 @@ namespace Packets
 							buffer = new ByteBuffer();
 						}
 						byte[] face = ByteArrayFactory.CreateArray(7);
-						ConstantPool.InitializeArray(face, 10292);
+						ConstantPool.FillArray(face, 10292);
 						face[5] = byte.Parse(match.Groups[1].Value);
 						face[6] = (byte)(160 + byte.Parse(match.Groups[2].Value));
 						buffer.Write(face);

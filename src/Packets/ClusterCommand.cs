@@ -6,7 +6,7 @@ namespace Packets
 	/// </summary>
 	internal class ClusterCommand : PacketBase
 	{
-		public ClusterCommand(ValdaRio.Framework.QQClient client, MessageKind subCommand) : base(client, (StatusCode)(ushort)ConstantPool.GetInt(13228))
+		public ClusterCommand(ValdaRio.Framework.QQClient client, MessageKind subCommand) : base(client, (StatusCode)(ushort)ConstantPool.GetInt32(13228))
 		{
 			this.SubCommand = subCommand;
 		}

@@ -2,7 +2,7 @@ namespace Packets
 {
 	internal sealed class ClusterIdReply : SubCommandPacket
 	{
-		public ClusterIdReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13276), packet)
+		public ClusterIdReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt32(13276), packet)
 		{
 		}
 

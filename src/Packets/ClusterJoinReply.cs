@@ -2,7 +2,7 @@ namespace Packets
 {
 	internal sealed class ClusterJoinReply : SubCommandPacket
 	{
-		public ClusterJoinReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13314), packet)
+		public ClusterJoinReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt32(13314), packet)
 		{
 		}
 

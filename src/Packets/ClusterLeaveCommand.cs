@@ -2,7 +2,7 @@ namespace Packets
 {
 	internal sealed class ClusterLeaveCommand : ClusterCommand
 	{
-		public ClusterLeaveCommand(ValdaRio.Framework.QQClient client) : base(client, (MessageKind)(byte)ConstantPool.GetInt(13318))
+		public ClusterLeaveCommand(ValdaRio.Framework.QQClient client) : base(client, (MessageKind)(byte)ConstantPool.GetInt32(13318))
 		{
 		}
 

@@ -6,7 +6,7 @@ namespace Packets
 {
 	internal sealed class ClusterListReply : SubCommandPacket
 	{
-		public ClusterListReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13338), packet)
+		public ClusterListReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt32(13338), packet)
 		{
 		}
 
@@ -58,7 +58,7 @@ namespace Packets
 			if (this.ReplyCode == 0)
 			{
 				this.ClusterId = reader.ReadUInt32();
-				if (this.ClusterId > (uint)ConstantPool.GetInt(13322))
+				if (this.ClusterId > (uint)ConstantPool.GetInt32(13322))
 				{
 					// The static lock makes find-and-add one step across replies, so the same
 					// group is never added twice.
@@ -75,7 +75,7 @@ namespace Packets
 							newCluster.ClusterId = this.ClusterId;
 							// New entries get a fixed public number. Only the group id comes from
 							// this reply.
-							newCluster.ExternalId = (uint)ConstantPool.GetInt(13334);
+							newCluster.ExternalId = (uint)ConstantPool.GetInt32(13334);
 							cluster = newCluster;
 							base.CurrentUser.Clusters.Add(cluster);
 						}

@@ -14,7 +14,7 @@ namespace Packets
         {
             ByteBuffer writer = new ByteBuffer();
             byte[] prefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15955));
-            ConstantPool.FillBytes(prefix, 15959);
+            ConstantPool.FillArray(prefix, 15959);
             writer.Write(prefix);
             // The count goes out as a ushort. The IDs then follow in ascending ClusterId order,
             // regardless of list order.

@@ -2,7 +2,7 @@ namespace Packets {
 	internal sealed class ClusterMembersRequest : ClusterCommand {
 		private uint offset;
 		private uint next;
-		public ClusterMembersRequest(ValdaRio.Framework.QQClient client) : base(client, (MessageKind)(byte)ConstantPool.GetValue(13617)) {
+		public ClusterMembersRequest(ValdaRio.Framework.QQClient client) : base(client, (MessageKind)(byte)ConstantPool.GetInt32(13617)) {
 		}
 
 		public uint Offset {

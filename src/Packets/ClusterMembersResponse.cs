@@ -10,7 +10,7 @@ namespace Packets {
 		private uint offset;
 		private uint next;
 		private System.Collections.Generic.List<ValdaRio.Framework.Entities.ClusterMember> clusterMembers;
-		public ClusterMembersResponse(SubCommandPacket packet) : base ((MessageKind)(byte)ConstantPool.GetValue(13613), packet) {
+		public ClusterMembersResponse(SubCommandPacket packet) : base ((MessageKind)(byte)ConstantPool.GetInt32(13613), packet) {
 		}
 
 		public byte ReplyCode {

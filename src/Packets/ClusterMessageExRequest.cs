@@ -76,7 +76,7 @@ namespace Packets
 			d.Write(this.ClusterMessage.FragmentSequence);
 			ByteBuffer z = d;
 			byte[] aa = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(13465));
-			ConstantPool.InitializeArray(aa, 13469);
+			ConstantPool.FillArray(aa, 13469);
 			z.Write(aa);
 			// The time is read at build, so rebuilding changes the bytes.
 			d.Write(DateTime.Now);

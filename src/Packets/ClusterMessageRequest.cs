@@ -75,7 +75,7 @@ namespace Packets
 			d.Write(this.ClusterMessage.FragmentSequence);
 			ByteBuffer x = d;
 			byte[] y = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(13374));
-			ConstantPool.InitializeArray(y, 13378);
+			ConstantPool.FillArray(y, 13378);
 			x.Write(y);
 			// The time is taken at build, so each rebuild gives a different payload.
 			d.Write(DateTime.Now);

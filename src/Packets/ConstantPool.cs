@@ -5,7 +5,7 @@ namespace Packets
 {
     /// <summary>
     /// The program's table of numbers and byte arrays, keyed by the id its call sites pass.
-    /// The Get methods read a number; the Fill methods copy an array into the destination.
+    /// GetInt32 reads a number; FillArray copies an array into the destination.
     /// The comment beside each value names the call site that reads it.
     /// </summary>
     static class ConstantPool
@@ -86,7 +86,7 @@ namespace Packets
             { 13693, 0x0081 }, // PacketFactory.cs:78 friend status
             { 13697, 0x00A8 }, // PacketFactory.cs:80 reply to a friend request answer
             { 13701, 0x00BA }, // PacketFactory.cs:82 captcha reply (= 12522)
-            { 13705, 0x0000 }, // PacketFactory.cs:125 the one code that builds no packet
+            { 13705, 0x0000 }, // PacketFactory.cs:132 the one code that builds no packet
             { 13721, 0x0104 }, // PacketFactory.cs:84 key-exchange reply (= 12530)
             { 13725, 0x0083 }, // PacketFactory.cs:86 send-message reply; +1 friend-message push 0x0084, +4 login keys 0x0087
             { 13729, 0x00DE }, // PacketFactory.cs:92 server address; +2 temp session, +4 reply code
@@ -156,16 +156,16 @@ namespace Packets
             { 15594, 2 }, // LoginKeyPacket.cs:50 bytes after the key
             { 15602, 2 }, // ServerAddressPacket.cs:61 bytes before the blob
             // LoginRequest2.cs (session key request; header 03 00 00 | u32 | u32 | u32 | blob token)
-            { 15606, 11 }, // LoginRequest2.cs:18 leading template
-            { 15610, new byte[11] }, // LoginRequest2.cs:19
-            { 15621, 0x01 }, // LoginRequest2.cs:25
-            { 15625, 0x02 }, // LoginRequest2.cs:27
-            { 15629, 23 }, // LoginRequest2.cs:30 trailing template
-            { 15633, new byte[23] }, // LoginRequest2.cs:31
-            { 15656, 3 }, // LoginRequest2.cs:43 three header bytes, as every login request
-            { 15660, 0 }, // LoginRequest2.cs:44 first of them
-            { 15664, 0x03 }, // LoginRequest2.cs:44 set to 3
-            { 15668, 0 }, // LoginRequest2.cs:45
+            { 15606, 11 }, // LoginRequest2.cs:17 leading template
+            { 15610, new byte[11] }, // LoginRequest2.cs:18
+            { 15621, 0x01 }, // LoginRequest2.cs:24
+            { 15625, 0x02 }, // LoginRequest2.cs:26
+            { 15629, 23 }, // LoginRequest2.cs:28 trailing template
+            { 15633, new byte[23] }, // LoginRequest2.cs:29
+            { 15656, 3 }, // LoginRequest2.cs:41 three header bytes, as every login request
+            { 15660, 0 }, // LoginRequest2.cs:42 first of them
+            { 15664, 0x03 }, // LoginRequest2.cs:42 set to 3
+            { 15668, 0 }, // LoginRequest2.cs:43
             { 15672, 0x0828 }, // LoginRequest2.cs:5 command (reply 13769)
             // StatusResponse.cs, LoginModeRequest.cs
             { 15797, 0 }, // StatusResponse.cs:34 the status follows the reply code
@@ -253,9 +253,9 @@ namespace Packets
             { 9205, 8 }, // ClusterIM.cs:537 @all element length: the space check at :532 reserves 2 + 6 = 8 bytes
             { 9209, new byte[] { 0x00, 0x00, 0x05, 0x00, 0x01, 0x00, 0x05, 0x01 } }, // ClusterIM.cs:538 @all element, 8 bytes (length 9205): tag 0x00 and u16 length 5 like the @member element (:556-567), its fixed 00 01 00 05, then 0x01 = all (the AtAll type DecodeContent reads at :232)
             { 9245, 16 }, // ClusterIM.cs:542 RegexOptions.Singleline (@member pattern)
-            { 9348, 3 }, // ClusterIM.cs:649 CompressToPackets trailer length: one empty record (type + u16 0)
-            { 9352, new byte[] { 0x00, 0x00, 0x00 } }, // ClusterIM.cs:650 trailer, 3 bytes (length 9348): record type 0 with an empty blob, which the element-12 reader (:353-374) skips
-            { 9360, 0x0C }, // ClusterIM.cs:655 outer element type 12, the type DecodeContent reads XML records from (case 12)
+            { 9348, 3 }, // ClusterIM.cs:657 CompressToPackets trailer length: one empty record (type + u16 0)
+            { 9352, new byte[] { 0x00, 0x00, 0x00 } }, // ClusterIM.cs:658 trailer, 3 bytes (length 9348): record type 0 with an empty blob, which the element-12 reader (:353-374) skips
+            { 9360, 0x0C }, // ClusterIM.cs:663 outer element type 12, the type DecodeContent reads XML records from (case 12)
             // ChatMessage.cs
             { 10292, new byte[] { 0x02, 0x00, 0x04, 0x01, 0x00, 0x00, 0x00 } }, // ChatMessage.cs:293 friend face element, 7 bytes (CreateArray(7) at :292): tag 0x02 (this writer uses tag 0x01 for text, :368), u16 length 4, sub-tag 0x01, 0x00; [5] face and [6] 160+n are overwritten at :294-295
             // ClusterAckResponse.cs
@@ -398,7 +398,7 @@ namespace Packets
             { 15346, 0x7FFF }, // SendMessagePacket.cs:50 sequence mask (keeps it in 0..0x7FFF)
             { 15350, 1 }, // SendMessagePacket.cs:53 a zero sequence becomes 1
             { 15366, 18 }, // SendMessagePacket.cs:106 friend head length, 18 bytes
-            { 15370, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // SendMessagePacket.cs:107 friend head template, 18 bytes (length from GetValue(15366))
+            { 15370, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // SendMessagePacket.cs:107 friend head template, 18 bytes (length from GetInt32(15366))
             { 15388, 0 }, // SendMessagePacket.cs:112 u32 written for Discussion/Mobile after the two ids
             { 15392, 0x0000 }, // SendMessagePacket.cs:137 fixed u16 after the time
             { 15408, 10 }, // SendMessagePacket.cs:146 friend body head length: 10 bytes, laid out like the pushed _9 body (4 bytes | u8 | u8 total | u8 index | u16 | u8 autoReply)
@@ -412,9 +412,9 @@ namespace Packets
             { 15440, 2 }, // SendMessagePacket.cs:168 zero block before the fragment count in the Group layout, 2 bytes
             { 15444, 0x00 }, // SendMessagePacket.cs:178 byte after the group sequence
             { 15448, 9 }, // SendMessagePacket.cs:180 group font head length, 9 bytes
-            { 15452, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // SendMessagePacket.cs:183 group font head template, 9 bytes (length from GetValue(15448))
+            { 15452, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // SendMessagePacket.cs:183 group font head template, 9 bytes (length from GetInt32(15448))
             { 15461, 2 }, // SendMessagePacket.cs:200 ipFlag block length, 2 bytes
-            { 15465, new byte[] { 0x00, 0x01 } }, // SendMessagePacket.cs:201 ipFlag template, 2 bytes (length from GetValue(15461)): u16 1 = "send IP" on
+            { 15465, new byte[] { 0x00, 0x01 } }, // SendMessagePacket.cs:201 ipFlag template, 2 bytes (length from GetInt32(15461)): u16 1 = "send IP" on
             { 15558, 0x0083 }, // SendMessagePacket.cs:33 command: send friend message 0x0083 = StatusResponse2 13725
             // IncomingMessagePacket.cs
             { 15562, 4 }, // IncomingMessagePacket.cs:131 sender IPv4 address, 4 bytes
@@ -427,21 +427,21 @@ namespace Packets
             { 15680, 0x01 }, // TempSessionResponse.cs:89 token type whose entries are matched by Receive
             { 15684, 0 }, // TempSessionResponse.cs:91 other token types never match, so RemoveAll keeps them (1 would wipe every other session)
             // SignatureRequest.cs
-            { 15688, 4 }, // SignatureRequest.cs:34 prefix length, 4 bytes
-            { 15692, new byte[] { 0x00, 0x00, 0x00, 0x00 } }, // SignatureRequest.cs:35 prefix template, 4 bytes (length from GetInt(15688))
+            { 15688, 4 }, // SignatureRequest.cs:33 prefix length, 4 bytes
+            { 15692, new byte[] { 0x00, 0x00, 0x00, 0x00 } }, // SignatureRequest.cs:34 prefix template, 4 bytes (length from GetInt32(15688))
             { 15696, 0x0067 }, // SignatureRequest.cs:10 command 0x0067 = ReplyCodeResponse 13637
             // MessageSendRequest.cs
             { 15712, 0x001F }, // MessageSendRequest.cs:144 = (ushort)Layer.TempSession: temp messages get the 14-byte prefix
             { 15716, 0 }, // MessageSendRequest.cs:146 ExternalId threshold: 0 = no group known -> short prefix, any group -> long prefix
             { 15720, 14 }, // MessageSendRequest.cs:148 long-id prefix length, 14 bytes
-            { 15724, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:149 long-id prefix template, 14 bytes (length from GetInt(15720))
+            { 15724, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:149 long-id prefix template, 14 bytes (length from GetInt32(15720))
             { 15738, 14 }, // MessageSendRequest.cs:154 short-id prefix length, 14 bytes, the same size as the long-id prefix
-            { 15742, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:155 short-id prefix template, 14 bytes (length from GetInt(15738))
+            { 15742, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:155 short-id prefix template, 14 bytes (length from GetInt32(15738))
             { 15756, 0x001F }, // MessageSendRequest.cs:180 = (ushort)Layer.TempSession: only then is the text written
             { 15760, 12 }, // MessageSendRequest.cs:182 content header length, 12 bytes
-            { 15764, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:183 content header template, 12 bytes (length from GetInt(15760))
+            { 15764, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:183 content header template, 12 bytes (length from GetInt32(15760))
             { 15776, 9 }, // MessageSendRequest.cs:186 body prefix length, 9 bytes (the pushed type-4 body also has a 9-byte block before time+id, ChatMessage.cs:524)
-            { 15780, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:187 body prefix template, 9 bytes (length from GetInt(15776))
+            { 15780, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // MessageSendRequest.cs:187 body prefix template, 9 bytes (length from GetInt32(15776))
             { 15789, 1 }, // MessageSendRequest.cs:194 message counter step
             { 15793, 0x0083 }, // MessageSendRequest.cs:33 command: send temp message 0x0083 = StatusResponse2 13725
             // FriendSearchRequest.cs
@@ -463,11 +463,11 @@ namespace Packets
             { 16456, 0x0A }, // ClientStatusRequest.cs:122 tag of outer field 1, wire type 2; the length byte L1 follows
             { 16460, 18 }, // ClientStatusRequest.cs:125 L1 = 18 + len(encoded): marker(9) + L2(1) + tag 0x08(1) + QQ varint + suffix(7)
             { 16464, 9 }, // ClientStatusRequest.cs:127 marker length
-            { 16468, new byte[] { 0x10, 0x00, 0x18, 0x00, 0x20, 0x00, 0x28, 0x00, 0x0A } }, // ClientStatusRequest.cs:128 marker, 9 bytes (length from GetInt(16464)): fields 2-5 = 0 (not in ClientStatusEnvelope, skipped by protobuf), then 0x0A = ClientStatusEnvelope field 1 (ClientStatus); not listed in pool_ids.txt
+            { 16468, new byte[] { 0x10, 0x00, 0x18, 0x00, 0x20, 0x00, 0x28, 0x00, 0x0A } }, // ClientStatusRequest.cs:128 marker, 9 bytes (length from GetInt32(16464)): fields 2-5 = 0 (not in ClientStatusEnvelope, skipped by protobuf), then 0x0A = ClientStatusEnvelope field 1 (ClientStatus)
             { 16477, 8 }, // ClientStatusRequest.cs:130 L2 = ClientStatus length = tag 0x08(1) + QQ varint + suffix(7)
             { 16481, 0x08 }, // ClientStatusRequest.cs:132 ClientStatus field 1 (QQ), wire type 0 varint; encoded QQ follows
             { 16485, 7 }, // ClientStatusRequest.cs:134 suffix length
-            { 16489, new byte[] { 0x10, 0x00, 0x20, 0x00, 0x2A, 0x01, 0x00 } }, // ClientStatusRequest.cs:135 suffix, 7 bytes (length from GetInt(16485)): field 2 time = 0, field 4 Unknown = 0 (both required), field 5 = one zero byte (not in the contract, skipped); not listed in pool_ids.txt
+            { 16489, new byte[] { 0x10, 0x00, 0x20, 0x00, 0x2A, 0x01, 0x00 } }, // ClientStatusRequest.cs:135 suffix, 7 bytes (length from GetInt32(16485)): field 2 time = 0, field 4 Unknown = 0 (both required), field 5 = one zero byte (not in the contract, skipped)
             { 16496, 2 }, // ClientStatusRequest.cs:143 header lead, 2 bytes as MediaUploadRequest.BuildHeader's { 34, 0 } (MediaUploadRequest.cs:155)
             { 16500, 0 }, // ClientStatusRequest.cs:144 first byte of it
             { 16504, 0x22 }, // ClientStatusRequest.cs:144 = 34, as MediaUploadRequest.cs:155
@@ -567,76 +567,76 @@ namespace Packets
             { 17147, 4 }, // FileUploadHandler.cs:194 record length: u32 size
             { 17151, 10 }, // FileUploadHandler.cs:199 marker2 length
             { 17155, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:200 marker2, 10 bytes (length from GetInt32(17151)), zero template
-            { 17165, 0 }, // FileUploadHandler.cs:210 first offered address (as :179)
-            { 17169, 25 }, // FileUploadHandler.cs:212 marker3 length
-            { 17173, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:213 marker3, 25 bytes (length from GetInt32(17169)), zero template
-            { 17198, 0x00 }, // FileUploadHandler.cs:216 terminator after the raw file name
-            { 17202, 0x08 }, // FileUploadHandler.cs:217 record tag 0x08: inner path block (blob)
-            { 17206, 1 }, // FileUploadHandler.cs:219 offset of the u16 length placeholder written at :169 (after the type byte)
-            { 17210, 3 }, // FileUploadHandler.cs:223 element length = Count - 3 (type byte + u16 length)
-            { 17214, 2 }, // FileUploadHandler.cs:227 SubCmd of the AltTarget branch = 2: MediaUploadRequest sub 2 sends VideoInfo (field 5), answered by AltTarget (field 5); ClusterIM.cs:448,480 always send 2
-            { 17218, 0 }, // FileUploadHandler.cs:234 loop starts at the first offered server
-            { 17222, 4 }, // FileUploadHandler.cs:239 four format arguments (ip, token, size, md5)
-            { 17226, 0 }, // FileUploadHandler.cs:240 {0} server address
-            { 17230, 1 }, // FileUploadHandler.cs:241 {1} token
-            { 17234, 2 }, // FileUploadHandler.cs:242 {2} size
-            { 17238, 3 }, // FileUploadHandler.cs:243 {3} md5 hex
-            { 17242, 30000 }, // FileUploadHandler.cs:247 HTTP timeout in ms (as :153)
-            { 17246, 1 }, // FileUploadHandler.cs:234 loop step, next server
-            { 17250, 0x02 }, // FileUploadHandler.cs:263 message element type, as :168
-            { 17254, 0 }, // FileUploadHandler.cs:264 u16 element length placeholder, as :169
-            { 17258, 0x01 }, // FileUploadHandler.cs:265 record tag 0x01: file name, as :170
-            { 17262, 44 }, // FileUploadHandler.cs:267 marker1 length
-            { 17266, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:268 marker1, 44 bytes (length from GetInt32(17262)), zero template
-            { 17310, 50 }, // FileUploadHandler.cs:271 marker2 length
-            { 17314, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:272 marker2, 50 bytes (length from GetInt32(17310)), zero template
-            { 17364, 0x00 }, // FileUploadHandler.cs:275 terminator after the raw file name, as :216
-            { 17368, 0x08 }, // FileUploadHandler.cs:276 record tag 0x08: inner block, as :217
-            { 17372, 1 }, // FileUploadHandler.cs:278 offset of the length placeholder, as :219
-            { 17376, 3 }, // FileUploadHandler.cs:279 Count - 3, as :223
+            { 17165, 0 }, // FileUploadHandler.cs:206 first offered address (as :179)
+            { 17169, 25 }, // FileUploadHandler.cs:208 marker3 length
+            { 17173, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:209 marker3, 25 bytes (length from GetInt32(17169)), zero template
+            { 17198, 0x00 }, // FileUploadHandler.cs:212 terminator after the raw file name
+            { 17202, 0x08 }, // FileUploadHandler.cs:213 record tag 0x08: inner path block (blob)
+            { 17206, 1 }, // FileUploadHandler.cs:215 offset of the u16 length placeholder written at :169 (after the type byte)
+            { 17210, 3 }, // FileUploadHandler.cs:219 element length = Count - 3 (type byte + u16 length)
+            { 17214, 2 }, // FileUploadHandler.cs:223 SubCmd of the AltTarget branch = 2: MediaUploadRequest sub 2 sends VideoInfo (field 5), answered by AltTarget (field 5); ClusterIM.cs:448,480 always send 2
+            { 17218, 0 }, // FileUploadHandler.cs:230 loop starts at the first offered server
+            { 17222, 4 }, // FileUploadHandler.cs:235 four format arguments (ip, token, size, md5)
+            { 17226, 0 }, // FileUploadHandler.cs:236 {0} server address
+            { 17230, 1 }, // FileUploadHandler.cs:237 {1} token
+            { 17234, 2 }, // FileUploadHandler.cs:238 {2} size
+            { 17238, 3 }, // FileUploadHandler.cs:239 {3} md5 hex
+            { 17242, 30000 }, // FileUploadHandler.cs:243 HTTP timeout in ms (as :153)
+            { 17246, 1 }, // FileUploadHandler.cs:230 loop step, next server
+            { 17250, 0x02 }, // FileUploadHandler.cs:258 message element type, as :168
+            { 17254, 0 }, // FileUploadHandler.cs:259 u16 element length placeholder, as :169
+            { 17258, 0x01 }, // FileUploadHandler.cs:260 record tag 0x01: file name, as :170
+            { 17262, 44 }, // FileUploadHandler.cs:262 marker1 length
+            { 17266, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:263 marker1, 44 bytes (length from GetInt32(17262)), zero template
+            { 17310, 50 }, // FileUploadHandler.cs:266 marker2 length
+            { 17314, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileUploadHandler.cs:267 marker2, 50 bytes (length from GetInt32(17310)), zero template
+            { 17364, 0x00 }, // FileUploadHandler.cs:270 terminator after the raw file name, as :212
+            { 17368, 0x08 }, // FileUploadHandler.cs:271 record tag 0x08: inner block, as :213
+            { 17372, 1 }, // FileUploadHandler.cs:273 offset of the length placeholder, as :215
+            { 17376, 3 }, // FileUploadHandler.cs:274 Count - 3, as :219
             // FileTransferSession.cs
             { 10985, 0x02 }, // FileTransferSession.cs:168 element type before the cached element's blob: picture/file element 0x02, as the header at :205
             { 10989, 1 }, // FileTransferSession.cs:175 minimum file length: any non-empty file
             { 10993, 0 }, // FileTransferSession.cs:179 AutoResetEvent starts unsignalled, so WaitOne at :195 really waits
             { 10997, 0 }, // FileTransferSession.cs:181 first resolved address
             { 11001, 8000 }, // FileTransferSession.cs:182 file server UDP port (one socket serves header 0x02 and 0x05)
-            { 11005, 0x01 }, // FileTransferSession.cs:197 default file type byte
-            { 11009, 5 }, // FileTransferSession.cs:199 StringComparison.OrdinalIgnoreCase for the file-name suffix
-            { 11013, 0x02 }, // FileTransferSession.cs:201 file type for names with the special suffix, distinct from the default
-            { 11017, 5 }, // FileTransferSession.cs:204 element header length
-            { 11021, new byte[] { 0x02, 0x00, 0x00, 0x00, 0x01 } }, // FileTransferSession.cs:205 header template, 5 bytes (length from GetInt32(11017)): type 0x02, u16 length (not computed), 0x00, record tag 0x01 (file name blob follows), as FileUploadHandler.cs:168-171
-            { 11026, 3 }, // FileTransferSession.cs:208 nameTail: tag + u16 length before the u32 FileIndex (as FileUploadHandler.cs:172-174)
-            { 11030, 0 }, // FileTransferSession.cs:209 tag position
-            { 11034, 0x02 }, // FileTransferSession.cs:209 record tag 0x02: file index
-            { 11038, 2 }, // FileTransferSession.cs:210 low byte of the u16 length
-            { 11042, 4 }, // FileTransferSession.cs:210 length 4 (u32 FileIndex follows)
-            { 11046, 3 }, // FileTransferSession.cs:213 indexTail: tag + u16 length before the 4 address bytes
-            { 11050, 0 }, // FileTransferSession.cs:214 tag position
-            { 11054, 0x03 }, // FileTransferSession.cs:214 record tag 0x03: server address
-            { 11058, 2 }, // FileTransferSession.cs:215 low byte of the u16 length
-            { 11062, 4 }, // FileTransferSession.cs:215 length 4 (IPv4 bytes follow)
-            { 11066, 13 }, // FileTransferSession.cs:218 serverTail length
-            { 11070, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileTransferSession.cs:221 serverTail template, 13 bytes (length from GetInt32(11066)), zero
-            { 11083, 0 }, // FileTransferSession.cs:222 file type goes in byte 0 of serverTail (< 13)
-            { 11087, 24 }, // FileTransferSession.cs:225 keyTail length
-            { 11091, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileTransferSession.cs:226 keyTail template, 24 bytes (length from GetInt32(11087)), zero
-            { 11115, 0 }, // FileTransferSession.cs:227 file type goes in byte 0 of keyTail (< 24)
-            { 11119, 0 }, // FileTransferSession.cs:235 BitConverter start index: the 4 address bytes
-            { 11123, 9 }, // FileTransferSession.cs:237 trailer length
-            { 11127, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileTransferSession.cs:238 trailer template, 9 bytes (length from GetInt32(11123)), zero
-            { 11136, 0x00 }, // FileTransferSession.cs:242 terminator after the raw file name (as FileUploadHandler.cs:216)
-            { 11140, 2 }, // FileTransferSession.cs:249 AddressFamily.InterNetwork
-            { 11144, 2 }, // FileTransferSession.cs:250 SocketType.Dgram (UDP, as the main connection; SocketConnection's TCP path drops 68 bytes per read)
-            { 11148, 17 }, // FileTransferSession.cs:251 ProtocolType.Udp
-            { 11152, 0 }, // FileTransferSession.cs:261 connection failed: succeeded = false
-            { 11156, 0x0900 }, // FileTransferSession.cs:270 base of the header-2 file family: +0 MenuRecord/FileInfoRequest, +1 TransferStatusResponse/FileOfferRequest, +2 FileProgressReply, +3 FileUploadResult (also Replies.cs:178, :237); header 0x05 has its own dispatch, so 0x0902 beside the header-1 literal 0x0902 is harmless
-            { 11160, 0 }, // FileTransferSession.cs:275 first address in the MenuRecord
-            { 11164, 8000 }, // FileTransferSession.cs:279 data server UDP port, as :182
-            { 11168, 1 }, // FileTransferSession.cs:310 block index step
-            { 11172, 1 }, // FileTransferSession.cs:320 block index step
-            { 11176, 1 }, // FileTransferSession.cs:335 block index step
-            { 11180, 1 }, // FileTransferSession.cs:346 block index step
-            { 11184, 1 }, // FileTransferSession.cs:356 final status: succeeded = true
+            { 11005, 0x01 }, // FileTransferSession.cs:200 default file type byte
+            { 11009, 5 }, // FileTransferSession.cs:202 StringComparison.OrdinalIgnoreCase for the file-name suffix
+            { 11013, 0x02 }, // FileTransferSession.cs:204 file type for names with the special suffix, distinct from the default
+            { 11017, 5 }, // FileTransferSession.cs:207 element header length
+            { 11021, new byte[] { 0x02, 0x00, 0x00, 0x00, 0x01 } }, // FileTransferSession.cs:208 header template, 5 bytes (length from GetInt32(11017)): type 0x02, u16 length (not computed), 0x00, record tag 0x01 (file name blob follows), as FileUploadHandler.cs:168-171
+            { 11026, 3 }, // FileTransferSession.cs:211 nameTail: tag + u16 length before the u32 FileIndex (as FileUploadHandler.cs:172-174)
+            { 11030, 0 }, // FileTransferSession.cs:212 tag position
+            { 11034, 0x02 }, // FileTransferSession.cs:212 record tag 0x02: file index
+            { 11038, 2 }, // FileTransferSession.cs:213 low byte of the u16 length
+            { 11042, 4 }, // FileTransferSession.cs:213 length 4 (u32 FileIndex follows)
+            { 11046, 3 }, // FileTransferSession.cs:216 indexTail: tag + u16 length before the 4 address bytes
+            { 11050, 0 }, // FileTransferSession.cs:217 tag position
+            { 11054, 0x03 }, // FileTransferSession.cs:217 record tag 0x03: server address
+            { 11058, 2 }, // FileTransferSession.cs:218 low byte of the u16 length
+            { 11062, 4 }, // FileTransferSession.cs:218 length 4 (IPv4 bytes follow)
+            { 11066, 13 }, // FileTransferSession.cs:221 serverTail length
+            { 11070, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileTransferSession.cs:224 serverTail template, 13 bytes (length from GetInt32(11066)), zero
+            { 11083, 0 }, // FileTransferSession.cs:225 file type goes in byte 0 of serverTail (< 13)
+            { 11087, 24 }, // FileTransferSession.cs:228 keyTail length
+            { 11091, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileTransferSession.cs:229 keyTail template, 24 bytes (length from GetInt32(11087)), zero
+            { 11115, 0 }, // FileTransferSession.cs:230 file type goes in byte 0 of keyTail (< 24)
+            { 11119, 0 }, // FileTransferSession.cs:238 BitConverter start index: the 4 address bytes
+            { 11123, 9 }, // FileTransferSession.cs:240 trailer length
+            { 11127, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 } }, // FileTransferSession.cs:241 trailer template, 9 bytes (length from GetInt32(11123)), zero
+            { 11136, 0x00 }, // FileTransferSession.cs:245 terminator after the raw file name (as FileUploadHandler.cs:216)
+            { 11140, 2 }, // FileTransferSession.cs:254 AddressFamily.InterNetwork
+            { 11144, 2 }, // FileTransferSession.cs:255 SocketType.Dgram (UDP, as the main connection; SocketConnection's TCP path drops 68 bytes per read)
+            { 11148, 17 }, // FileTransferSession.cs:256 ProtocolType.Udp
+            { 11152, 0 }, // FileTransferSession.cs:266 connection failed: succeeded = false
+            { 11156, 0x0900 }, // FileTransferSession.cs:275 base of the header-2 file family: +0 MenuRecord/FileInfoRequest, +1 TransferStatusResponse/FileOfferRequest, +2 FileProgressReply, +3 FileUploadResult (also Replies.cs:178, :237); header 0x05 has its own dispatch, so 0x0902 beside the header-1 literal 0x0902 is harmless
+            { 11160, 0 }, // FileTransferSession.cs:280 first address in the MenuRecord
+            { 11164, 8000 }, // FileTransferSession.cs:284 data server UDP port, as :182
+            { 11168, 1 }, // FileTransferSession.cs:315 block index step
+            { 11172, 1 }, // FileTransferSession.cs:325 block index step
+            { 11176, 1 }, // FileTransferSession.cs:340 block index step
+            { 11180, 1 }, // FileTransferSession.cs:351 block index step
+            { 11184, 1 }, // FileTransferSession.cs:361 final status: succeeded = true
             { 11188, 1 }, // FileTransferSession.cs:47 MapPath CreateDirectory = true (MapPath's default)
             { 11192, 1 }, // FileTransferSession.cs:58 MapPath CreateDirectory = true
             { 11196, 0 }, // FileTransferSession.cs:72 succeeded starts false, so a timeout returns null (:196)
@@ -661,38 +661,38 @@ namespace Packets
             { 14081, 1 }, // FileBlockRequest.cs:10 flag passed to RequestPacket (ignored there); true as FileInfoRequest passes
             // MediaUploadRequest.cs, UploadSession.cs: no ConstantPool ids
             // MainForm.cs
-            { 5286, 0 }, // MainForm.cs:62 status-change log entry: array passed with no slot filled
-            { 5290, 0 }, // MainForm.cs:63 admin QQ notice: array passed with no slot filled (SendAdminQQMessage sends the format verbatim)
-            { 5294, 2 }, // MainForm.cs:69 error entry of format 49045: message, stack trace (2 slots filled)
-            { 5298, 0 }, // MainForm.cs:70 slot: ex.Message
-            { 5302, 1 }, // MainForm.cs:71 slot: ex.StackTrace
-            { 5306, 2 }, // MainForm.cs:89 verify-request log: message, image file
-            { 5310, 0 }, // MainForm.cs:90 slot: e.Message
-            { 5314, 1 }, // MainForm.cs:91 slot: e.ImageFile
-            { 5318, 1 }, // MainForm.cs:101 DialogResult.OK: the code is sent only when the operator confirms (VerifyCodeForm's OK button)
-            { 5322, 2 }, // MainForm.cs:108 dialog/SendVerifyCode error entry: message, stack trace
-            { 5326, 0 }, // MainForm.cs:109 slot: ex.Message
-            { 5330, 1 }, // MainForm.cs:110 slot: ex.StackTrace
-            { 5334, 2 }, // MainForm.cs:116 outer error entry: message, stack trace
-            { 5338, 0 }, // MainForm.cs:117 slot: ex2.Message
-            { 5342, 1 }, // MainForm.cs:118 slot: ex2.StackTrace
-            { 5346, 2 }, // MainForm.cs:136 login log: account QQ, assembly version
-            { 5350, 0 }, // MainForm.cs:137 slot: User.QQ
-            { 5354, 1 }, // MainForm.cs:138 slot: version
-            { 5358, 3 }, // MainForm.cs:150 shared error format 49231: handler name, message, stack trace
-            { 5362, 0 }, // MainForm.cs:151 slot: handler name
-            { 5366, 1 }, // MainForm.cs:152 slot: ex.Message
-            { 5370, 2 }, // MainForm.cs:153 slot: ex.StackTrace
-            { 5374, 1 }, // MainForm.cs:182 connection-lost log: reason only
-            { 5378, 0 }, // MainForm.cs:183 slot: e.Message
-            { 5382, 2 }, // MainForm.cs:190 mail log: admin addresses, text
-            { 5386, 0 }, // MainForm.cs:191 slot: AdminEmails
-            { 5390, 1 }, // MainForm.cs:192 slot: mail text
-            { 5394, 3 }, // MainForm.cs:199 shared error format 49231: handler name, message, stack trace
-            { 5398, 0 }, // MainForm.cs:200 slot: handler name
-            { 5402, 1 }, // MainForm.cs:201 slot: ex.Message
-            { 5406, 2 }, // MainForm.cs:202 slot: ex.StackTrace
-            { 5410, 0 }, // MainForm.cs:210 AccessFlags none: a lost connection closes without asking or restarting
+            { 5286, 0 }, // MainForm.cs:63 status-change log entry: array passed with no slot filled
+            { 5290, 0 }, // MainForm.cs:64 admin QQ notice: array passed with no slot filled (SendAdminQQMessage sends the format verbatim)
+            { 5294, 2 }, // MainForm.cs:70 error entry of format 49045: message, stack trace (2 slots filled)
+            { 5298, 0 }, // MainForm.cs:71 slot: ex.Message
+            { 5302, 1 }, // MainForm.cs:72 slot: ex.StackTrace
+            { 5306, 2 }, // MainForm.cs:90 verify-request log: message, image file
+            { 5310, 0 }, // MainForm.cs:91 slot: e.Message
+            { 5314, 1 }, // MainForm.cs:92 slot: e.ImageFile
+            { 5318, 1 }, // MainForm.cs:102 DialogResult.OK: the code is sent only when the operator confirms (VerifyCodeForm's OK button)
+            { 5322, 2 }, // MainForm.cs:109 dialog/SendVerifyCode error entry: message, stack trace
+            { 5326, 0 }, // MainForm.cs:110 slot: ex.Message
+            { 5330, 1 }, // MainForm.cs:111 slot: ex.StackTrace
+            { 5334, 2 }, // MainForm.cs:117 outer error entry: message, stack trace
+            { 5338, 0 }, // MainForm.cs:118 slot: ex2.Message
+            { 5342, 1 }, // MainForm.cs:119 slot: ex2.StackTrace
+            { 5346, 2 }, // MainForm.cs:137 login log: account QQ, assembly version
+            { 5350, 0 }, // MainForm.cs:138 slot: User.QQ
+            { 5354, 1 }, // MainForm.cs:139 slot: version
+            { 5358, 3 }, // MainForm.cs:151 shared error format 49231: handler name, message, stack trace
+            { 5362, 0 }, // MainForm.cs:152 slot: handler name
+            { 5366, 1 }, // MainForm.cs:153 slot: ex.Message
+            { 5370, 2 }, // MainForm.cs:154 slot: ex.StackTrace
+            { 5374, 1 }, // MainForm.cs:183 connection-lost log: reason only
+            { 5378, 0 }, // MainForm.cs:184 slot: e.Message
+            { 5382, 2 }, // MainForm.cs:191 mail log: admin addresses, text
+            { 5386, 0 }, // MainForm.cs:192 slot: AdminEmails
+            { 5390, 1 }, // MainForm.cs:193 slot: mail text
+            { 5394, 3 }, // MainForm.cs:200 shared error format 49231: handler name, message, stack trace
+            { 5398, 0 }, // MainForm.cs:201 slot: handler name
+            { 5402, 1 }, // MainForm.cs:202 slot: ex.Message
+            { 5406, 2 }, // MainForm.cs:203 slot: ex.StackTrace
+            { 5410, 0 }, // MainForm.cs:211 AccessFlags none: a lost connection closes without asking or restarting
             { 8250, 1 }, // MainForm.cs:23 initial AccessFlags.Confirm: ask before closing
             { 8254, 1 }, // MainForm.cs:27 logShown on: AppendLog writes lines to the log box only when set
             { 8258, 0 }, // MainForm.cs:28 tradeCount starts at 0
@@ -819,18 +819,12 @@ namespace Packets
             { 6066, 1 }, // MainForm.Window.cs:380 shortcut WindowStyle 1: normal window
         };
 
-        internal static int Get(int id) { return (int)Table[id]; }
-        internal static int GetInt(int id) { return Get(id); }
-        internal static int GetInt32(int id) { return Get(id); }
-        internal static int GetValue(int id) { return Get(id); }
+        internal static int GetInt32(int id) { return (int)Table[id]; }
 
-        internal static void Fill(byte[] dst, int id)
+        internal static void FillArray(byte[] dst, int id)
         {
             var src = (byte[])Table[id];
             Array.Copy(src, dst, Math.Min(src.Length, dst.Length));
         }
-        internal static void FillArray(byte[] dst, int id) { Fill(dst, id); }
-        internal static void FillBytes(byte[] dst, int id) { Fill(dst, id); }
-        internal static void InitializeArray(byte[] dst, int id) { Fill(dst, id); }
     }
 }

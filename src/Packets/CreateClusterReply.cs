@@ -4,7 +4,7 @@ namespace Packets
 {
 	internal sealed class CreateClusterReply : SubCommandPacket
 	{
-		public CreateClusterReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13232), packet)
+		public CreateClusterReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt32(13232), packet)
 		{
 		}
 

@@ -182,7 +182,7 @@ namespace Packets
                 // Same rule for the port array.
                 binaryPacket.Write((UInt32)response.Target.port[ConstantPool.GetInt32(17097)]);
                 Byte[] marker1 = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(17101));
-                ConstantPool.InitializeArray(marker1, 17105);
+                ConstantPool.FillArray(marker1, 17105);
                 binaryPacket.Write(marker1);
                 binaryPacket.WriteUInt8((Byte)ConstantPool.GetInt32(17127));
                 binaryPacket.WriteUInt16((UInt16)ConstantPool.GetInt32(17131));
@@ -197,7 +197,7 @@ namespace Packets
                 // one blob once it is complete.
                 ByteBuffer binaryPacket3 = new ByteBuffer();
                 Byte[] marker2 = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(17151));
-                ConstantPool.InitializeArray(marker2, 17155);
+                ConstantPool.FillArray(marker2, 17155);
                 binaryPacket3.Write(marker2);
                 UInt32 fileIndex = response.Target.FileIndex;
                 binaryPacket3.WriteString(fileIndex.ToString(StringResolver.GetString(325711)));
@@ -206,7 +206,7 @@ namespace Packets
                 UInt32 address = (UInt32)(response.Target.ip[ConstantPool.GetInt32(17165)]);
                 binaryPacket3.WriteString(address.ToString(StringResolver.GetString(325711)));
                 Byte[] marker3 = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(17169));
-                ConstantPool.InitializeArray(marker3, 17173);
+                ConstantPool.FillArray(marker3, 17173);
                 binaryPacket3.Write(marker3);
                 binaryPacket3.Write(Encoding.UTF8.GetBytes(c.FileName));
                 binaryPacket3.WriteUInt8((Byte)ConstantPool.GetInt32(17198));
@@ -260,11 +260,11 @@ namespace Packets
                 binaryPacket.WriteUInt8((Byte)ConstantPool.GetInt32(17258));
                 binaryPacket.WriteBlob(Encoding.UTF8.GetBytes(c.FileName));
                 Byte[] marker1 = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(17262));
-                ConstantPool.InitializeArray(marker1, 17266);
+                ConstantPool.FillArray(marker1, 17266);
                 binaryPacket.Write(marker1);
                 ByteBuffer binaryPacket6 = new ByteBuffer();
                 Byte[] marker2 = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(17310));
-                ConstantPool.InitializeArray(marker2, 17314);
+                ConstantPool.FillArray(marker2, 17314);
                 binaryPacket6.Write(marker2);
                 binaryPacket6.Write(Encoding.UTF8.GetBytes(c.FileName));
                 binaryPacket6.WriteUInt8((Byte)ConstantPool.GetInt32(17364));

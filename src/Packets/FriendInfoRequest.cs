@@ -35,7 +35,7 @@ namespace Packets
             writer.Write(ext);
             writer.Write(QQ);
             var key = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(14517));
-            ConstantPool.Fill(key, 14521);
+            ConstantPool.FillArray(key, 14521);
             writer.Write(key);
             return writer.ToByteArray();
         }

@@ -4,7 +4,7 @@ namespace Packets
 {
 	internal sealed class GetClusterInfoReply : SubCommandPacket
 	{
-		public GetClusterInfoReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt(13264), packet)
+		public GetClusterInfoReply(SubCommandPacket packet) : base((MessageKind)(byte)ConstantPool.GetInt32(13264), packet)
 		{
 		}
 
@@ -57,14 +57,14 @@ namespace Packets
 			this.Cluster = new Cluster();
 			this.Cluster.ClusterId = reader.ReadUInt32();
 			this.Cluster.ExternalId = reader.ReadUInt32();
-			reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt(13252));
+			reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(13252));
 			this.Cluster.Creator = reader.ReadUInt32();
-			reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt(13256));
+			reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(13256));
 			// Name and description each have a one-byte length prefix, so neither can exceed 255
 			// bytes.
 			byte length = reader.ReadByte();
 			this.Cluster.Name = reader.ReadStringOfLength(length);
-			reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt(13260));
+			reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(13260));
 			length = reader.ReadByte();
 			this.Cluster.Description = reader.ReadStringOfLength(length);
 			// A block is read and thrown away here so the reader lands on the member count.

@@ -2,7 +2,7 @@ namespace Packets
 {
 	internal sealed class GetExternalIdCommand : ClusterCommand
 	{
-		public GetExternalIdCommand(ValdaRio.Framework.QQClient client) : base(client, (MessageKind)(byte)ConstantPool.GetInt(13272))
+		public GetExternalIdCommand(ValdaRio.Framework.QQClient client) : base(client, (MessageKind)(byte)ConstantPool.GetInt32(13272))
 		{
 		}
 
@@ -24,7 +24,7 @@ namespace Packets
 		/// </summary>
 		public override byte[] BuildPayload()
 		{
-			return new ByteBuffer().Write((ushort)ConstantPool.GetInt(13268)).Write(this.ExternalId).ToByteArray();
+			return new ByteBuffer().Write((ushort)ConstantPool.GetInt32(13268)).Write(this.ExternalId).ToByteArray();
 		}
 
 		private uint externalId;

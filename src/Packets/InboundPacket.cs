@@ -42,12 +42,12 @@ namespace Packets
 				this.Command = (StatusCode)buffer.ReadUInt16();
 				this.Sequence = buffer.ReadUInt16();
 				uint num = buffer.ReadUInt32();
-				buffer.ReadBytesOrEmpty((uint)ConstantPool.Get(12718));
-				this.Data = buffer.ReadBytesOrEmpty(buffer.Length - buffer.Position - (uint)ConstantPool.Get(12722));
+				buffer.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12718));
+				this.Data = buffer.ReadBytesOrEmpty(buffer.Length - buffer.Position - (uint)ConstantPool.GetInt32(12722));
 				this.Data = this.DecryptPayload(this.Data);
 				if (this.Data == null)
 				{
-					QQLog.Write(StringResolver.GetString(327643), ObjectArrayCreator.CreateArray(ConstantPool.Get(12726)));
+					QQLog.Write(StringResolver.GetString(327643), ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(12726)));
 				}
 			}
 			catch (Exception t)
@@ -90,9 +90,9 @@ namespace Packets
 		public virtual byte[] DecryptPayload(byte[] c)
 		{
 			ushort command = (ushort)this.Command;
-			if (command <= ConstantPool.Get(12518))
+			if (command <= ConstantPool.GetInt32(12518))
 			{
-				if (command == ConstantPool.Get(12522))
+				if (command == ConstantPool.GetInt32(12522))
 				{
 					byte[] array3 = PacketCipher.Decrypt(c, this.CurrentUser.x00bakey1);
 					if (array3 == null)
@@ -101,20 +101,20 @@ namespace Packets
 					}
 					return array3;
 				}
-				if (command == ConstantPool.Get(12526))
+				if (command == ConstantPool.GetInt32(12526))
 				{
 					return PacketCipher.Decrypt(c, this.CurrentUser.x0836key3);
 				}
-				if (command == ConstantPool.Get(12530))
+				if (command == ConstantPool.GetInt32(12530))
 				{
 					return PacketCipher.Decrypt(c, this.CurrentUser.x0104key1);
 				}
 			}
-			else if (command == ConstantPool.Get(12534))
+			else if (command == ConstantPool.GetInt32(12534))
 			{
 				return PacketCipher.Decrypt(c, this.CurrentUser.x0825key1);
 			}
-			else if (command == ConstantPool.Get(12538))
+			else if (command == ConstantPool.GetInt32(12538))
 			{
 				byte[] result;
 				if ((result = PacketCipher.Decrypt(c, this.CurrentUser.x0836key4)) == null)
@@ -123,7 +123,7 @@ namespace Packets
 				}
 				return result;
 			}
-			else if (command == ConstantPool.Get(12542))
+			else if (command == ConstantPool.GetInt32(12542))
 			{
 				byte[] array = PacketCipher.Decrypt(c, this.CurrentUser.ecdh.DHPrivateKey);
 				if (array == null)
@@ -150,31 +150,31 @@ namespace Packets
 				ushort num = c.ReadUInt16();
 				byte[] array = c.ReadBlob();
 				ByteBuffer field = new ByteBuffer(array);
-				if (num <= ConstantPool.Get(12546))
+				if (num <= ConstantPool.GetInt32(12546))
 				{
-					if (num <= ConstantPool.Get(12550))
+					if (num <= ConstantPool.GetInt32(12550))
 					{
-						if (num == ConstantPool.Get(12554))
+						if (num == ConstantPool.GetInt32(12554))
 						{
 							this.CurrentUser.bufTGTGT = field.ToByteArray();
 							byte[] decrypted = PacketCipher.Decrypt(this.CurrentUser.bufTGTGT, this.CurrentUser.md5_2);
-							if (decrypted != null && (int)ByteArrayLength.GetLength(decrypted) >= ConstantPool.Get(12618))
+							if (decrypted != null && (int)ByteArrayLength.GetLength(decrypted) >= ConstantPool.GetInt32(12618))
 							{
-								Array.Copy(decrypted, (int)ByteArrayLength.GetLength(decrypted) - ConstantPool.Get(12618), this.CurrentUser.bufTGTGTKey, ConstantPool.Get(12622), ConstantPool.Get(12626));
+								Array.Copy(decrypted, (int)ByteArrayLength.GetLength(decrypted) - ConstantPool.GetInt32(12618), this.CurrentUser.bufTGTGTKey, ConstantPool.GetInt32(12622), ConstantPool.GetInt32(12626));
 							}
 							continue;
 						}
-						switch (num - ConstantPool.Get(12558))
+						switch (num - ConstantPool.GetInt32(12558))
 						{
 						case 0:
 						{
-							byte[] messageHeader = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12694));
+							byte[] messageHeader = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12694));
 							this.CurrentUser.LoginMessage = Encoding.UTF8.GetString(field.ReadBlob());
 							break;
 						}
 						case 2:
 						{
-							byte[] addressHeader = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12614));
+							byte[] addressHeader = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12614));
 							this.CurrentUser.ipAddress = IPAddress.Parse(field.ReadIPAddress());
 							break;
 						}
@@ -186,21 +186,21 @@ namespace Packets
 						}
 						continue;
 					}
-					if (num == ConstantPool.Get(12562))
+					if (num == ConstantPool.GetInt32(12562))
 					{
 						continue;
 					}
-					if (num == ConstantPool.Get(12566))
+					if (num == ConstantPool.GetInt32(12566))
 					{
-						field.ReadBytesOrEmpty((uint)ConstantPool.Get(12598));
+						field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12598));
 						this.CurrentUser.ServerTime = field.ReadDateTime();
 						this.CurrentUser.LoginTime = this.CurrentUser.ServerTime;
-						this.CurrentUser.ClientIP = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12602));
+						this.CurrentUser.ClientIP = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12602));
 						this.CurrentUser.Port = field.ReadUInt16();
-						field.ReadBytesOrEmpty((uint)ConstantPool.Get(12606));
+						field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12606));
 						continue;
 					}
-					if (num == ConstantPool.Get(12570))
+					if (num == ConstantPool.GetInt32(12570))
 					{
 						this.CurrentUser.bufTGTGTKey = field.ToByteArray();
 						continue;
@@ -208,14 +208,14 @@ namespace Packets
 					this.LogUnknownField(field);
 					continue;
 				}
-				if (num <= ConstantPool.Get(12574))
+				if (num <= ConstantPool.GetInt32(12574))
 				{
-					if (num == ConstantPool.Get(12578))
+					if (num == ConstantPool.GetInt32(12578))
 					{
 						this.CurrentUser.x0836x30 = field.ReadBlob();
 						continue;
 					}
-					if (num == ConstantPool.Get(12582))
+					if (num == ConstantPool.GetInt32(12582))
 					{
 						this.CurrentUser.x0836token8 = field.ToByteArray();
 						continue;
@@ -223,13 +223,13 @@ namespace Packets
 					this.LogUnknownField(field);
 					continue;
 				}
-				switch (num - ConstantPool.Get(12586))
+				switch (num - ConstantPool.GetInt32(12586))
 				{
 				case 0:
 				{
 					ushort first = field.ReadUInt16();
 					ushort second = field.ReadUInt16();
-					byte[] messageHeader = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12682));
+					byte[] messageHeader = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12682));
 					this.CurrentUser.LoginMessage = Encoding.UTF8.GetString(field.ReadBlob());
 					break;
 				}
@@ -247,7 +247,7 @@ namespace Packets
 				{
 					ushort first = field.ReadUInt16();
 					ushort second = field.ReadUInt16();
-					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12678));
+					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12678));
 					this.CurrentUser.x0836token6 = field.ReadBlob();
 					byte[] content = field.ReadBlob();
 					Util.SaveCaptchaImage(this.CurrentUser.QQ, content);
@@ -258,15 +258,15 @@ namespace Packets
 				case 5:
 				{
 					QQDat qqdat = QQDat.Get(this.CurrentUser.QQ);
-					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12698));
+					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12698));
 					ByteBuffer firstPart = new ByteBuffer(field.ReadBlob());
-					byte[] firstHeader = firstPart.ReadBytesOrEmpty((uint)ConstantPool.Get(12702));
+					byte[] firstHeader = firstPart.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12702));
 					if (qqdat._0105_1 == null)
 					{
 						qqdat._0105_1 = firstPart.ReadRemainingBytes();
 					}
 					ByteBuffer secondPart = new ByteBuffer(field.ReadBlob());
-					byte[] secondHeader = secondPart.ReadBytesOrEmpty((uint)ConstantPool.Get(12706));
+					byte[] secondHeader = secondPart.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12706));
 					if (qqdat._0105_2 == null)
 					{
 						qqdat._0105_2 = secondPart.ReadRemainingBytes();
@@ -276,36 +276,36 @@ namespace Packets
 				}
 				case 7:
 				{
-					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12646));
+					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12646));
 					byte[] bufSigClientAddr = field.ReadBlob();
-					this.CurrentUser.x0836key4 = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12650));
+					this.CurrentUser.x0836key4 = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12650));
 					this.CurrentUser.x88 = field.ReadBlob();
 					ByteBuffer inner = new ByteBuffer(this.CurrentUser.x88);
-					byte[] innerPrefix = inner.ReadBytesOrEmpty((uint)ConstantPool.Get(12654));
+					byte[] innerPrefix = inner.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12654));
 					this.CurrentUser.LoginTime = inner.ReadDateTime();
-					this.CurrentUser.ClientIP = inner.ReadBytesOrEmpty((uint)ConstantPool.Get(12658));
-					byte[] innerMiddle = inner.ReadBytesOrEmpty((uint)ConstantPool.Get(12662));
+					this.CurrentUser.ClientIP = inner.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12658));
+					byte[] innerMiddle = inner.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12662));
 					this.CurrentUser.bufTGT = inner.ReadBlob();
-					this.CurrentUser.x0836key5 = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12666));
+					this.CurrentUser.x0836key5 = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12666));
 					this.CurrentUser.x0836token5 = field.ReadBlob();
 					byte[] extra = field.ReadBlob();
-					byte[] trailer = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12670));
+					byte[] trailer = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12670));
 					break;
 				}
 				case 8:
 				{
-					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12674));
+					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12674));
 					byte b = field.ReadByte();
 					this.CurrentUser.NickName = Encoding.UTF8.GetString(field.ReadBytesOrEmpty(b));
 					break;
 				}
 				case 9:
 				{
-					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12630));
-					this.CurrentUser.x0836key3 = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12634));
+					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12630));
+					this.CurrentUser.x0836key3 = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12634));
 					this.CurrentUser.x0836token2 = field.ReadBlob();
 					this.CurrentUser.x0836x20 = field.ReadBlob();
-					if (field.ReadUInt16() > ConstantPool.Get(12638))
+					if (field.ReadUInt16() > ConstantPool.GetInt32(12638))
 					{
 						byte flag = field.ReadByte();
 						this.CurrentUser.x0836x20_1 = field.ReadBlob();
@@ -315,7 +315,7 @@ namespace Packets
 				case 12:
 				{
 					ushort num14 = field.ReadUInt16();
-					this.CurrentUser.SessionKey = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12686));
+					this.CurrentUser.SessionKey = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12686));
 					uint num15 = field.ReadUInt32();
 					string ipAddress = field.ReadIPAddress();
 					ushort num16 = field.ReadUInt16();
@@ -324,14 +324,14 @@ namespace Packets
 				}
 				case 14:
 				{
-					byte[] serverProtocolVersionDate = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12690));
+					byte[] serverProtocolVersionDate = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12690));
 					byte[] encryptKey = field.ReadBlob();
 					this.CurrentUser.ClientKey = field.ReadBlob();
 					break;
 				}
 				case 16:
 				{
-					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12642));
+					byte[] prefix = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12642));
 					this.CurrentUser.bufSigPic = field.ReadBlob();
 					break;
 				}
@@ -353,13 +353,13 @@ namespace Packets
 					this.LogUnknownField(field);
 					break;
 				default:
-					if (num == ConstantPool.Get(12590))
+					if (num == ConstantPool.GetInt32(12590))
 					{
 						break;
 					}
-					if (num == ConstantPool.Get(12594))
+					if (num == ConstantPool.GetInt32(12594))
 					{
-						byte[] skipped = field.ReadBytesOrEmpty((uint)ConstantPool.Get(12610));
+						byte[] skipped = field.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(12610));
 						break;
 					}
 					this.LogUnknownField(field);
@@ -371,8 +371,8 @@ namespace Packets
 		private void LogUnknownField(ByteBuffer field)
 		{
 			string text = StringResolver.GetString(327624);
-			object[] args = ObjectArrayCreator.CreateArray(ConstantPool.Get(12710));
-			args[ConstantPool.Get(12714)] = field;
+			object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(12710));
+			args[ConstantPool.GetInt32(12714)] = field;
 			QQLog.Write(text, args);
 		}
 	}

@@ -128,7 +128,7 @@ namespace Packets
             //获取序列
             Seq = reader.ReadUInt32();
             //获取发送人IP
-            SenderIP = reader.ReadBytesOrEmpty((uint)ConstantPool.GetValue(15562));
+            SenderIP = reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(15562));
             //获取发送人端口
             SenderPort = reader.ReadUInt16();
             //获取数据类型
@@ -141,7 +141,7 @@ namespace Packets
             Message.Receiver = Receiver;
             Message.Sequence = Seq;
             //获取消息类型
-            byte[] b2 = reader.ReadBytesOrEmpty((uint)ConstantPool.GetValue(15566));
+            byte[] b2 = reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(15566));
             // Only temporary-session data carries extra content before the message body. Every
             // other type goes straight to ParseFrom.
             switch (Type)
@@ -154,7 +154,7 @@ namespace Packets
                     // past the whole block.
                     ByteBuffer temp = new ByteBuffer(reader.ReadBlob());
                     //获取未知元素
-                    byte[] un = temp.ReadBytesOrEmpty((uint)ConstantPool.GetValue(15578));
+                    byte[] un = temp.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(15578));
                     // Sessions are matched by sender, and the first match is reused. TempSessions
                     // must not be null.
                     Session = CurrentUser.TempSessions.FirstOrDefault(delegate(TempSession s) { return s.Receive == Sender; });

@@ -20,7 +20,7 @@ namespace Packets
             buffer.Write(CurrentUser.x0104key1);
             PayloadCipher cipher = payloadCipher;
             byte[] plain = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15891));
-            ConstantPool.FillBytes(plain, 15895);
+            ConstantPool.FillArray(plain, 15895);
             // The key goes out unencrypted, ahead of the block encrypted with that same key.
             buffer.Write(cipher.Encrypt(plain, CurrentUser.x0104key1));
             return buffer.ToByteArray();

@@ -41,13 +41,13 @@ namespace Packets
         {
             ByteBuffer reader = new ByteBuffer(Data);
             //获取返回状态
-            if (reader.ReadUInt16() == ConstantPool.GetValue(15582))
+            if (reader.ReadUInt16() == ConstantPool.GetInt32(15582))
             {
                 // These fixed-length reads must stay in this order, since each one sets where the
                 // next begins.
-                byte[] un1 = reader.ReadBytesOrEmpty((uint)ConstantPool.GetValue(15586));
-                CurrentUser.x00d1key1 = reader.ReadBytesOrEmpty((uint)ConstantPool.GetValue(15590));
-                byte[] key2bf = reader.ReadBytesOrEmpty((uint)ConstantPool.GetValue(15594));
+                byte[] un1 = reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(15586));
+                CurrentUser.x00d1key1 = reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(15590));
+                byte[] key2bf = reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(15594));
                 // A single byte gives the token length, so the token is at most 255 bytes.
                 byte len = reader.ReadByte();
                 CurrentUser.x00d1token1 = reader.ReadBytesOrEmpty(len);

@@ -5,7 +5,7 @@ namespace Packets
 {
     internal sealed class LoginModeRequest : PacketBase
     {
-        public LoginModeRequest(ValdaRio.Framework.QQClient c) : base(c, (StatusCode)(ushort)ConstantPool.GetInt(15823))
+        public LoginModeRequest(ValdaRio.Framework.QQClient c) : base(c, (StatusCode)(ushort)ConstantPool.GetInt32(15823))
         {
         }
 
@@ -15,9 +15,9 @@ namespace Packets
         /// </summary>
         public override byte[] BuildPayload()
         {
-            byte[] c = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15801));
+            byte[] c = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15801));
             ConstantPool.FillArray(c, 15805);
-            c[ConstantPool.GetInt(15819)] = (byte)CurrentUser.LoginMode;
+            c[ConstantPool.GetInt32(15819)] = (byte)CurrentUser.LoginMode;
             return c;
         }
     }

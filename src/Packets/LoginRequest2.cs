@@ -2,7 +2,7 @@ namespace Packets
 {
 	internal sealed class LoginRequest2 : PacketBase
 	{
-		public LoginRequest2(ValdaRio.Framework.QQClient c) : base(c, (StatusCode)(ushort)ConstantPool.GetInt(15672))
+		public LoginRequest2(ValdaRio.Framework.QQClient c) : base(c, (StatusCode)(ushort)ConstantPool.GetInt32(15672))
 		{
 		}
 
@@ -14,18 +14,18 @@ namespace Packets
 		public override byte[] BuildPayload()
 		{
 			ByteBuffer c = new ByteBuffer();
-			byte[] prefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15606));
+			byte[] prefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15606));
 			ConstantPool.FillArray(prefix, 15610);
 			c.Write(prefix);
 			c.Write(TransferConstants.MinChunkSize);
 			c.Write(TransferConstants.SessionId);
 			c.Write(TransferConstants.TimeoutMs);
 			c.WriteBlob(CurrentUser.bufSigPic);
-			c.WriteUInt8((byte)ConstantPool.GetInt(15621));
+			c.WriteUInt8((byte)ConstantPool.GetInt32(15621));
 			c.WriteBlob(CurrentUser.x0836x20Bytes2);
-			c.WriteUInt8((byte)ConstantPool.GetInt(15625));
+			c.WriteUInt8((byte)ConstantPool.GetInt32(15625));
 			c.WriteBlob(CurrentUser.x0836x20Bytes12);
-			byte[] suffix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15629));
+			byte[] suffix = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15629));
 			ConstantPool.FillArray(suffix, 15633);
 			c.Write(suffix);
 			return PacketCipher.Encrypt(c.ToByteArray(), CurrentUser.x0836key3);
@@ -38,9 +38,9 @@ namespace Packets
 		public override byte[] BuildHeader()
 		{
 			ByteBuffer d = new ByteBuffer();
-			byte[] c = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15656));
-			c[ConstantPool.GetInt(15660)] = (byte)ConstantPool.GetInt(15664);
-			return d.Write(c).Write(TransferConstants.ResultMask).Write(TransferConstants.MaxChunkSize).Write((uint)ConstantPool.GetInt(15668)).WriteBlob(CurrentUser.x0836token2).ToByteArray();
+			byte[] c = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15656));
+			c[ConstantPool.GetInt32(15660)] = (byte)ConstantPool.GetInt32(15664);
+			return d.Write(c).Write(TransferConstants.ResultMask).Write(TransferConstants.MaxChunkSize).Write((uint)ConstantPool.GetInt32(15668)).WriteBlob(CurrentUser.x0836token2).ToByteArray();
 		}
 	}
 }

@@ -20,20 +20,20 @@ namespace Packets
 		public MainForm(QQClient client)
 		{
 			this.trades = Database.GetTrades();
-			this.closeFlags = (AccessFlags)ConstantPool.GetValue(8250);
+			this.closeFlags = (AccessFlags)ConstantPool.GetInt32(8250);
 			this.floodRecords = new List<FloodRecord>();
 			this.logBuffer = new StringBuilder();
 			// Any nonzero configured value shows the log lines as they come.
-			this.logShown = (ConstantPool.GetValue(8254) != 0);
-			this.tradeCount = ConstantPool.GetValue(8258);
+			this.logShown = (ConstantPool.GetInt32(8254) != 0);
+			this.tradeCount = ConstantPool.GetInt32(8258);
 			this.tradeSort = StringResolver.GetString(51629);
 			this.tradeOrder = StringResolver.GetString(51763);
 			this.tradeFilter = string.Empty;
-			this.cardCount = ConstantPool.GetValue(8262);
+			this.cardCount = ConstantPool.GetInt32(8262);
 			this.cardSort = StringResolver.GetString(51629);
 			this.cardOrder = StringResolver.GetString(51763);
 			this.cardFilter = string.Empty;
-			this.userCount = ConstantPool.GetValue(8266);
+			this.userCount = ConstantPool.GetInt32(8266);
 			this.userFilter = string.Empty;
 			this.userSort = StringResolver.GetString(51629);
 			this.userOrder = StringResolver.GetString(51763);
@@ -60,16 +60,16 @@ namespace Packets
 			}
 			try
 			{
-				AppendLog(StringResolver.GetString(49026), ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5286)));
-				qqClient.SendAdminQQMessage(StringResolver.GetString(49026), ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5290)));
+				AppendLog(StringResolver.GetString(49026), ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5286)));
+				qqClient.SendAdminQQMessage(StringResolver.GetString(49026), ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5290)));
 			}
 			catch (Exception ex)
 			{
 				// The error entry carries the exception message and stack trace in the slots its
 				// format expects.
-				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5294));
-				args[ConstantPool.GetValue(5298)] = ex.Message;
-				args[ConstantPool.GetValue(5302)] = ex.StackTrace;
+				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5294));
+				args[ConstantPool.GetInt32(5298)] = ex.Message;
+				args[ConstantPool.GetInt32(5302)] = ex.StackTrace;
 				AppendLog(StringResolver.GetString(49045), args);
 			}
 		}
@@ -87,9 +87,9 @@ namespace Packets
 			}
 			try
 			{
-				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5306));
-				args[ConstantPool.GetValue(5310)] = e.Message;
-				args[ConstantPool.GetValue(5314)] = e.ImageFile;
+				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5306));
+				args[ConstantPool.GetInt32(5310)] = e.Message;
+				args[ConstantPool.GetInt32(5314)] = e.ImageFile;
 				AppendLog(StringResolver.GetString(49084), args);
 				// The inner try logs a failure in the dialog or in SendVerifyCode under its own
 				// entry, apart from a failure while logging the request.
@@ -99,24 +99,24 @@ namespace Packets
 					// ShowDialog blocks the UI thread until the operator closes the verification
 					// window. The code is sent only for the expected dialog result, so a cancelled
 					// window sends nothing.
-					if (verifyCodeForm.ShowDialog() == (DialogResult)ConstantPool.GetValue(5318))
+					if (verifyCodeForm.ShowDialog() == (DialogResult)ConstantPool.GetInt32(5318))
 					{
 						qqClient.SendVerifyCode(e.Session, verifyCodeForm.code);
 					}
 				}
 				catch (Exception ex)
 				{
-					object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5322));
-					errorArgs[ConstantPool.GetValue(5326)] = ex.Message;
-					errorArgs[ConstantPool.GetValue(5330)] = ex.StackTrace;
+					object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5322));
+					errorArgs[ConstantPool.GetInt32(5326)] = ex.Message;
+					errorArgs[ConstantPool.GetInt32(5330)] = ex.StackTrace;
 					AppendLog(StringResolver.GetString(49101), errorArgs);
 				}
 			}
 			catch (Exception ex2)
 			{
-				object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5334));
-				errorArgs[ConstantPool.GetValue(5338)] = ex2.Message;
-				errorArgs[ConstantPool.GetValue(5342)] = ex2.StackTrace;
+				object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5334));
+				errorArgs[ConstantPool.GetInt32(5338)] = ex2.Message;
+				errorArgs[ConstantPool.GetInt32(5342)] = ex2.StackTrace;
 				AppendLog(StringResolver.GetString(49134), errorArgs);
 			}
 		}
@@ -134,9 +134,9 @@ namespace Packets
 			}
 			try
 			{
-				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5346));
-				args[ConstantPool.GetValue(5350)] = qqClient.User.QQ;
-				args[ConstantPool.GetValue(5354)] = Assembly.GetExecutingAssembly().GetName().Version;
+				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5346));
+				args[ConstantPool.GetInt32(5350)] = qqClient.User.QQ;
+				args[ConstantPool.GetInt32(5354)] = Assembly.GetExecutingAssembly().GetName().Version;
 				AppendLog(StringResolver.GetString(49169), args);
 				// Mail goes out only when both the sending account and the administrator list are
 				// non-blank. Otherwise the login is only written to the log.
@@ -148,10 +148,10 @@ namespace Packets
 			}
 			catch (Exception ex)
 			{
-				object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5358));
-				errorArgs[ConstantPool.GetValue(5362)] = StringResolver.GetString(49262);
-				errorArgs[ConstantPool.GetValue(5366)] = ex.Message;
-				errorArgs[ConstantPool.GetValue(5370)] = ex.StackTrace;
+				object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5358));
+				errorArgs[ConstantPool.GetInt32(5362)] = StringResolver.GetString(49262);
+				errorArgs[ConstantPool.GetInt32(5366)] = ex.Message;
+				errorArgs[ConstantPool.GetInt32(5370)] = ex.StackTrace;
 				AppendLog(StringResolver.GetString(49231), errorArgs);
 			}
 		}
@@ -180,27 +180,27 @@ namespace Packets
 			{
 				try
 				{
-					object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5374));
-					args[ConstantPool.GetValue(5378)] = e.Message;
+					object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5374));
+					args[ConstantPool.GetInt32(5378)] = e.Message;
 					AppendLog(StringResolver.GetString(49271), args);
 					// Same rule as at login: no e-mail unless both mail settings are non-blank.
 					// The reason for the drop is logged either way.
 					if (!string.IsNullOrWhiteSpace(qqClient.Config.EmailAccount) && !string.IsNullOrWhiteSpace(qqClient.Config.AdminEmails))
 					{
 						string text = string.Format(StringResolver.GetString(49286), qqClient.User.QQ, e.Message);
-						object[] mailArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5382));
-						mailArgs[ConstantPool.GetValue(5386)] = qqClient.Config.AdminEmails;
-						mailArgs[ConstantPool.GetValue(5390)] = text;
+						object[] mailArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5382));
+						mailArgs[ConstantPool.GetInt32(5386)] = qqClient.Config.AdminEmails;
+						mailArgs[ConstantPool.GetInt32(5390)] = text;
 						AppendLog(StringResolver.GetString(49305), mailArgs);
 						qqClient.SendAdminEmail(text, string.Empty);
 					}
 				}
 				catch (Exception ex)
 				{
-					object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetValue(5394));
-					errorArgs[ConstantPool.GetValue(5398)] = StringResolver.GetString(49332);
-					errorArgs[ConstantPool.GetValue(5402)] = ex.Message;
-					errorArgs[ConstantPool.GetValue(5406)] = ex.StackTrace;
+					object[] errorArgs = ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(5394));
+					errorArgs[ConstantPool.GetInt32(5398)] = StringResolver.GetString(49332);
+					errorArgs[ConstantPool.GetInt32(5402)] = ex.Message;
+					errorArgs[ConstantPool.GetInt32(5406)] = ex.StackTrace;
 					AppendLog(StringResolver.GetString(49231), errorArgs);
 				}
 			}
@@ -208,7 +208,7 @@ namespace Packets
 			{
 				// This block runs whether or not the log or e-mail step threw, so a lost
 				// connection always resets closeFlags and closes the form.
-				closeFlags = (AccessFlags)ConstantPool.GetValue(5410);
+				closeFlags = (AccessFlags)ConstantPool.GetInt32(5410);
 				Close();
 			}
 		}

@@ -30,7 +30,7 @@ namespace Packets
 
         private ChatMessage message;
 
-        public MessageSendRequest(ValdaRio.Framework.QQClient c) : base(c, (StatusCode)(ushort)ConstantPool.GetInt(15793))
+        public MessageSendRequest(ValdaRio.Framework.QQClient c) : base(c, (StatusCode)(ushort)ConstantPool.GetInt32(15793))
         {
         }
 
@@ -141,17 +141,17 @@ namespace Packets
             c.Write(Receive);
             // For one message type a prefix follows the two ids, and which of two prefixes is used
             // depends on whether ExternalId is above a threshold.
-            if ((ushort)MsgType == ConstantPool.GetInt(15712))
+            if ((ushort)MsgType == ConstantPool.GetInt32(15712))
             {
-                if (ExternalId > (uint)ConstantPool.GetInt(15716))
+                if (ExternalId > (uint)ConstantPool.GetInt32(15716))
                 {
-                    byte[] longIdPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15720));
+                    byte[] longIdPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15720));
                     ConstantPool.FillArray(longIdPrefix, 15724);
                     c.Write(longIdPrefix);
                 }
                 else
                 {
-                    byte[] shortIdPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15738));
+                    byte[] shortIdPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15738));
                     ConstantPool.FillArray(shortIdPrefix, 15742);
                     c.Write(shortIdPrefix);
                 }
@@ -177,13 +177,13 @@ namespace Packets
             c.Write(DateTime.Now);
             // Content is appended only for one message type; other types end after the timestamp
             // and carry no text.
-            if ((ushort)MsgType == ConstantPool.GetInt(15756))
+            if ((ushort)MsgType == ConstantPool.GetInt32(15756))
             {
-                byte[] contentPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15760));
+                byte[] contentPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15760));
                 ConstantPool.FillArray(contentPrefix, 15764);
                 c.Write(contentPrefix);
                 buffer2 = new ByteBuffer();
-                byte[] bodyPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15776));
+                byte[] bodyPrefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15776));
                 ConstantPool.FillArray(bodyPrefix, 15780);
                 buffer2.Write(bodyPrefix);
                 // This takes its own DateTime.Now reading, so it can differ slightly from the
@@ -191,7 +191,7 @@ namespace Packets
                 buffer2.Write(DateTime.Now);
                 // Going through int and back to uint wraps on overflow in an unchecked context
                 // instead of throwing.
-                int num = (int)messageCounter + ConstantPool.GetInt(15789);
+                int num = (int)messageCounter + ConstantPool.GetInt32(15789);
                 messageCounter = (uint)num;
                 buffer2.Write((uint)num);
                 // A missing font style is replaced by a default and stored on the request, so

@@ -15,7 +15,7 @@ namespace Packets
         /// </summary>
         /// <param name="client">客户端实例</param>
         public RawDataPacket(QQClient client)
-            : base(client, (StatusCode)(ushort)ConstantPool.GetValue(15598))
+            : base(client, (StatusCode)(ushort)ConstantPool.GetInt32(15598))
         {
         }
 

@@ -205,7 +205,7 @@ namespace Packets
     /// </summary>
     internal sealed class UploadRequest : PacketBase
     {
-        public UploadRequest(QQClient c) : base(c, (StatusCode)(ushort)(ConstantPool.GetValue(13749) + 4)) { }
+        public UploadRequest(QQClient c) : base(c, (StatusCode)(ushort)(ConstantPool.GetInt32(13749) + 4)) { }
 
         public Direction SubCommand { get; set; }
         public string FileName { get; set; }

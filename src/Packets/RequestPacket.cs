@@ -18,22 +18,22 @@ namespace Packets
 
 		public RequestPacket(ValdaRio.Framework.QQClient qqClient, StatusCode command, bool flag) : base(qqClient, command)
 		{
-			base.Header = (byte)ConstantPool.GetInt(13897);
+			base.Header = (byte)ConstantPool.GetInt32(13897);
 		}
 
 		public override byte[] BuildPacket()
 		{
 			ByteBuffer buffer = new ByteBuffer();
-			buffer.Write((byte)ConstantPool.GetInt(13873));
+			buffer.Write((byte)ConstantPool.GetInt32(13873));
 			buffer.Write(TransferConstants.PacketType);
 			// This is a length placeholder, which is overwritten below once the full size is
 			// known.
-			buffer.Write((ushort)ConstantPool.GetInt(13877));
+			buffer.Write((ushort)ConstantPool.GetInt32(13877));
 			buffer.Write((ushort)this.Command);
 			buffer.Write(this.Sequence);
 			buffer.Write(base.CurrentUser.QQ);
-			byte[] array = ByteArrayFactory.CreateArray(ConstantPool.GetInt(13881));
-			array[ConstantPool.GetInt(13885)] = (byte)ConstantPool.GetInt(13889);
+			byte[] array = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(13881));
+			array[ConstantPool.GetInt32(13885)] = (byte)ConstantPool.GetInt32(13889);
 			buffer.Write(array);
 			buffer.Write(this.BuildHeader());
 			byte[] payload = base.BuildPayload();
@@ -44,7 +44,7 @@ namespace Packets
 			// The length counts every byte written, including Tail, so it must be taken last.
 			ushort totalLength = (ushort)buffer.Length;
 			// Rewind to the placeholder's offset and patch the total length in place.
-			buffer.Position = (uint)ConstantPool.GetInt(13893);
+			buffer.Position = (uint)ConstantPool.GetInt32(13893);
 			buffer.Write(totalLength);
 			return buffer.ToByteArray();
 		}

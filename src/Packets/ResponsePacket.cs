@@ -34,14 +34,14 @@ namespace Packets
 				base.Sequence = buffer.ReadUInt16();
 				// This 32-bit field is read only to advance the position; its value is discarded.
 				buffer.ReadUInt32();
-				buffer.ReadBytesOrEmpty((uint)ConstantPool.GetInt(13849));
+				buffer.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(13849));
 				// Data stops short of a fixed-size trailer at the end of the buffer.
-				base.Data = buffer.ReadBytesOrEmpty(buffer.Length - buffer.Position - (uint)ConstantPool.GetInt(13853));
+				base.Data = buffer.ReadBytesOrEmpty(buffer.Length - buffer.Position - (uint)ConstantPool.GetInt32(13853));
 				base.Data = DecryptPayload(base.Data);
 				// If decryption returns null, OnReset is not called and Tail is not set.
 				if (base.Data == null)
 				{
-					ValdaRio.Framework.Utils.QQLog.Write(StringResolver.GetString(327643), ObjectArrayCreator.CreateArray(ConstantPool.GetInt(13857)));
+					ValdaRio.Framework.Utils.QQLog.Write(StringResolver.GetString(327643), ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(13857)));
 				}
 				else
 				{
@@ -55,13 +55,13 @@ namespace Packets
 						ValdaRio.Framework.Utils.QQLog.Error(string.Format(StringResolver.GetString(327750), ValdaRio.Framework.Utils.Util.ToHex(base.Data, StringResolver.GetString(33418), StringResolver.GetString(58728))), ex);
 					}
 					// Tail is taken from rawData, counted back from its end.
-					base.Tail = rawData[(int)ByteArrayLength.GetLength(rawData) - ConstantPool.GetInt(13861)];
+					base.Tail = rawData[(int)ByteArrayLength.GetLength(rawData) - ConstantPool.GetInt32(13861)];
 				}
 			}
 			catch (System.Exception ex2)
 			{
-				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetInt(13865));
-				args[ConstantPool.GetInt(13869)] = buffer;
+				object[] args = ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(13865));
+				args[ConstantPool.GetInt32(13869)] = buffer;
 				ValdaRio.Framework.Utils.QQLog.Error(ex2, StringResolver.GetString(327779), args);
 			}
 		}

@@ -4,7 +4,7 @@ namespace Packets
 {
 	internal sealed class SendMessageCommand : ClusterCommand
 	{
-		public SendMessageCommand(ValdaRio.Framework.QQClient client) : base(client, (MessageKind)(byte)ConstantPool.GetInt(13310))
+		public SendMessageCommand(ValdaRio.Framework.QQClient client) : base(client, (MessageKind)(byte)ConstantPool.GetInt32(13310))
 		{
 		}
 
@@ -76,16 +76,16 @@ namespace Packets
 			// Offset 0 from the first base sends token, padding, text and font. Offsets 1 and 2
 			// share the member branches with offsets 0 and 1 from the second base. Other values
 			// write nothing more.
-			switch ((byte)this.x08SubCommand - ConstantPool.GetInt(13280))
+			switch ((byte)this.x08SubCommand - ConstantPool.GetInt32(13280))
 			{
 			case 0:
 			{
 				writer.WriteBlob(this.token);
-				writer.Write(ByteArrayFactory.CreateArray(ConstantPool.GetInt(13288)));
+				writer.Write(ByteArrayFactory.CreateArray(ConstantPool.GetInt32(13288)));
 				byte[] text = Encoding.UTF8.GetBytes(this.Message);
 				writer.WriteBlob(text);
-				byte[] font = ByteArrayFactory.CreateArray(ConstantPool.GetInt(13292));
-				ConstantPool.FillBytes(font, 13296);
+				byte[] font = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(13292));
+				ConstantPool.FillArray(font, 13296);
 				writer.Write(font);
 				break;
 			}
@@ -96,7 +96,7 @@ namespace Packets
 				writeMemberMessage = true;
 				break;
 			default:
-				switch ((byte)this.x08SubCommand - ConstantPool.GetInt(13284))
+				switch ((byte)this.x08SubCommand - ConstantPool.GetInt32(13284))
 				{
 				case 0:
 					writeMemberQuery = true;
@@ -110,7 +110,7 @@ namespace Packets
 			if (writeMemberQuery)
 			{
 				writer.Write(this.QQ);
-				writer.Write((byte)ConstantPool.GetInt(13306));
+				writer.Write((byte)ConstantPool.GetInt32(13306));
 				writer.WriteBlob(this.token);
 			}
 			else if (writeMemberMessage)

@@ -30,7 +30,7 @@ namespace Packets
         ChatMessage message;
 
         public SendMessagePacket(QQClient client)
-            : base(client, (StatusCode)(ushort)ConstantPool.GetValue(15558))
+            : base(client, (StatusCode)(ushort)ConstantPool.GetInt32(15558))
         {
         }
 
@@ -46,11 +46,11 @@ namespace Packets
         /// </summary>
         static ushort NextSequence()
         {
-            sequence = (ushort)(sequence + ConstantPool.GetValue(15342));
-            sequence = (ushort)(sequence & ConstantPool.GetValue(15346));
+            sequence = (ushort)(sequence + ConstantPool.GetInt32(15342));
+            sequence = (ushort)(sequence & ConstantPool.GetInt32(15346));
             if (sequence == 0)
             {
-                sequence = (ushort)(sequence + ConstantPool.GetValue(15350));
+                sequence = (ushort)(sequence + ConstantPool.GetInt32(15350));
             }
             return sequence; 
         }
@@ -103,13 +103,13 @@ namespace Packets
             switch (MsgType)
             {
                 case Layer.Friend:
-                    byte[] head = ByteArrayFactory.CreateArray(ConstantPool.GetValue(15366));
+                    byte[] head = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15366));
                     ConstantPool.FillArray(head, 15370);
                     package.Write(head);
                     break;
                 case Layer.Discussion:
                 case Layer.Mobile:
-                    package.Write((uint)ConstantPool.GetValue(15388));
+                    package.Write((uint)ConstantPool.GetInt32(15388));
                     break;
             }
             // Sender and receiver are written a second time after the packet type.
@@ -134,7 +134,7 @@ namespace Packets
             //添加当前时间
             package.Write(DateTime.Now);
             //添加固定值
-            package.Write((ushort)ConstantPool.GetValue(15392));
+            package.Write((ushort)ConstantPool.GetInt32(15392));
 
             // Discussion and Mobile have no case here, so their payload ends with the fixed ushort
             // above.
@@ -143,29 +143,29 @@ namespace Packets
                 //普通消息
                 case Layer.Friend:
                     //添加未知内容
-                    byte[] friendHead = ByteArrayFactory.CreateArray(ConstantPool.GetValue(15408));
+                    byte[] friendHead = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15408));
                     // Only these two positions are changed. The rest of the header keeps what
                     // CreateArray returned.
-                    friendHead[ConstantPool.GetValue(15412)] = (byte)ConstantPool.GetValue(15416);
-                    friendHead[ConstantPool.GetValue(15420)] = (byte)ConstantPool.GetValue(15424);
+                    friendHead[ConstantPool.GetInt32(15412)] = (byte)ConstantPool.GetInt32(15416);
+                    friendHead[ConstantPool.GetInt32(15420)] = (byte)ConstantPool.GetInt32(15424);
                     package.Write(friendHead);
                     //添加消息内容
                     package.WriteBlob(Message.MessageBytes);
                     // A fixed trailing block follows the friend message blob.
-                    package.Write(ByteArrayFactory.CreateArray(ConstantPool.GetValue(15428)));
+                    package.Write(ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15428)));
                     break;
                 //临时会话消息
                 case Layer.TempSession:
                     // The temporary-session body holds no message text, only a block, the receiver
                     // again and a fixed uint.
-                    package.Write(ByteArrayFactory.CreateArray(ConstantPool.GetValue(15432)));
+                    package.Write(ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15432)));
                     package.Write(Receive);
-                    package.Write((uint)ConstantPool.GetValue(15436));
+                    package.Write((uint)ConstantPool.GetInt32(15436));
                     break;
                 //群消息
                 case Layer.Group:
                     //添加未知字段
-                    package.Write(ByteArrayFactory.CreateArray(ConstantPool.GetValue(15440)));
+                    package.Write(ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15440)));
 
                     //添加分包数量
                     package.Write(Message.TotalFragments);
@@ -175,9 +175,9 @@ namespace Packets
                     //添加序号
                     package.Write(NextSequence());
                     //添加未知字段
-                    package.Write((byte)ConstantPool.GetValue(15444));
+                    package.Write((byte)ConstantPool.GetInt32(15444));
                     //添加未知内容
-                    byte[] fontHead = ByteArrayFactory.CreateArray(ConstantPool.GetValue(15448));
+                    byte[] fontHead = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15448));
                     // The pool fills this block before it is written, so it is never sent as bare
                     // CreateArray output.
                     ConstantPool.FillArray(fontHead, 15452);
@@ -197,7 +197,7 @@ namespace Packets
                     // The extra flag block is written only when GetIP is set.
                     if (GetIP)
                     {
-                        byte[] ipFlag = ByteArrayFactory.CreateArray(ConstantPool.GetValue(15461));
+                        byte[] ipFlag = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15461));
                         ConstantPool.FillArray(ipFlag, 15465);
                         package.Write(ipFlag);
                     }

@@ -58,7 +58,7 @@ namespace Packets
         {
             ByteBuffer reader = new ByteBuffer(Data);
             // This length must match the prefix exactly, or ReadBlob starts at the wrong offset.
-            byte[] un1 = reader.ReadBytesOrEmpty((uint)ConstantPool.GetValue(15602));
+            byte[] un1 = reader.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(15602));
 
             CurrentUser.x00dex38 = reader.ReadBlob();
         }

@@ -7,7 +7,7 @@ namespace Packets
 	{
 		private string signature;
 
-		public SignatureRequest(ValdaRio.Framework.QQClient c) : base(c, (StatusCode)(ushort)ConstantPool.GetInt(15696))
+		public SignatureRequest(ValdaRio.Framework.QQClient c) : base(c, (StatusCode)(ushort)ConstantPool.GetInt32(15696))
 		{
 		}
 
@@ -30,7 +30,7 @@ namespace Packets
 		public override byte[] BuildPayload()
 		{
 			ByteBuffer c = new ByteBuffer();
-			byte[] prefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt(15688));
+			byte[] prefix = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(15688));
 			ConstantPool.FillArray(prefix, 15692);
 			c.Write(prefix);
 			c.WriteBlob(Util.ToBytes(Signature));

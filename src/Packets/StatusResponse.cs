@@ -31,7 +31,7 @@ namespace Packets
 		{
 			ByteBuffer c = new ByteBuffer(Data);
 			ReplyCode = c.ReadByte();
-			c.ReadBytesOrEmpty((uint)ConstantPool.GetInt(15797));
+			c.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(15797));
 			CurrentUser.Status=(ValdaRio.Framework.QQStatus)c.ReadByte();
 		}
 	}

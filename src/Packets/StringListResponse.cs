@@ -37,7 +37,7 @@ namespace Packets
 		{
 			var buf2 = new ByteBuffer(Data);
 			var serviceType = buf2.ReadByte();
-			buf2.ReadBytesOrEmpty((uint)ConstantPool.GetInt(15827));
+			buf2.ReadBytesOrEmpty((uint)ConstantPool.GetInt32(15827));
 
 			var length = buf2.ReadUInt16();
 			var table = new Hashtable();
@@ -48,28 +48,28 @@ namespace Packets
 				Result.Add(entry);
                 // Each string is split into a key and a value; only splits with the expected part
                 // count are kept, and the first occurrence of a key wins over later duplicates.
-                var pair = entry.Split(StringResolver.GetString(32262).ToCharArray(), ConstantPool.GetInt(15831), (StringSplitOptions)ConstantPool.GetInt(15835));
+                var pair = entry.Split(StringResolver.GetString(32262).ToCharArray(), ConstantPool.GetInt32(15831), (StringSplitOptions)ConstantPool.GetInt32(15835));
 				if (pair != null)
 				{
-                    if (StringArrayLength.GetLength(pair) == ConstantPool.GetInt(15839))
+                    if (StringArrayLength.GetLength(pair) == ConstantPool.GetInt32(15839))
 					{
-                        if (!table.ContainsKey(pair[ConstantPool.GetInt(15843)]))
+                        if (!table.ContainsKey(pair[ConstantPool.GetInt32(15843)]))
 						{
-							table.Add(pair[ConstantPool.GetInt(15847)], pair[ConstantPool.GetInt(15851)]);
+							table.Add(pair[ConstantPool.GetInt32(15847)], pair[ConstantPool.GetInt32(15851)]);
 						}
 					}
 				}
 			}
 			// VerifyMessage joins looked-up values with the same resolved separator string between
 			// them; a key missing from the table gives null, which string.Concat treats as empty.
-			object[] parts = ObjectArrayCreator.CreateArray(ConstantPool.GetInt(15855));
-			parts[ConstantPool.GetInt(15859)] = ObjectAsString.TryCast(table[StringResolver.GetString(29692)]);
-			parts[ConstantPool.GetInt(15863)] = StringResolver.GetString(33418);
-			parts[ConstantPool.GetInt(15867)] = table[StringResolver.GetString(327925)];
-			parts[ConstantPool.GetInt(15871)] = StringResolver.GetString(33418);
-			parts[ConstantPool.GetInt(15875)] = table[StringResolver.GetString(327934)];
-			parts[ConstantPool.GetInt(15879)] = StringResolver.GetString(33418);
-			parts[ConstantPool.GetInt(15883)] = table[StringResolver.GetString(327943)];
+			object[] parts = ObjectArrayCreator.CreateArray(ConstantPool.GetInt32(15855));
+			parts[ConstantPool.GetInt32(15859)] = ObjectAsString.TryCast(table[StringResolver.GetString(29692)]);
+			parts[ConstantPool.GetInt32(15863)] = StringResolver.GetString(33418);
+			parts[ConstantPool.GetInt32(15867)] = table[StringResolver.GetString(327925)];
+			parts[ConstantPool.GetInt32(15871)] = StringResolver.GetString(33418);
+			parts[ConstantPool.GetInt32(15875)] = table[StringResolver.GetString(327934)];
+			parts[ConstantPool.GetInt32(15879)] = StringResolver.GetString(33418);
+			parts[ConstantPool.GetInt32(15883)] = table[StringResolver.GetString(327943)];
 			CurrentUser.VerifyMessage = string.Concat(parts);
 		}
 	}

@@ -70,7 +70,7 @@ namespace Packets
             }
             // Only one service type carries a session; for any other, TempSession keeps whatever
             // value it already had.
-            if (serviceType != ConstantPool.GetInt(15676))
+            if (serviceType != ConstantPool.GetInt32(15676))
                 return;
             TempSession = new TempSession();
             TempSession.ReadFrom(c);
@@ -86,9 +86,9 @@ namespace Packets
         /// </summary>
         private bool IsSameSession(TempSession session)
         {
-            if (session.TokenType == ConstantPool.GetInt(15680))
+            if (session.TokenType == ConstantPool.GetInt32(15680))
                 return session.Receive == TempSession.Receive;
-            return ConstantPool.GetInt(15684) != 0;
+            return ConstantPool.GetInt32(15684) != 0;
         }
     }
 }

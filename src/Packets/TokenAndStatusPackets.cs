@@ -5,7 +5,7 @@ namespace Packets
     internal sealed class TokenRequest : PacketBase
     {
         public TokenRequest(ValdaRio.Framework.QQClient client)
-            : base(client, (StatusCode)(ushort)ConstantPool.GetInt(14127))
+            : base(client, (StatusCode)(ushort)ConstantPool.GetInt32(14127))
         {
         }
 
@@ -49,10 +49,10 @@ namespace Packets
         /// <summary>
         /// The counter is static, so every StatusRequest shares one sequence.
         /// </summary>
-        private static ushort sequence = (ushort)ConstantPool.GetInt(14193);
+        private static ushort sequence = (ushort)ConstantPool.GetInt32(14193);
 
         public StatusRequest(ValdaRio.Framework.QQClient client)
-            : base(client, (StatusCode)(ushort)ConstantPool.GetInt(14189))
+            : base(client, (StatusCode)(ushort)ConstantPool.GetInt32(14189))
         {
         }
 
@@ -68,7 +68,7 @@ namespace Packets
             // the counter only advances when text is sent.
             if (string.IsNullOrWhiteSpace(StatusInfo))
             {
-                byte[] padding = ByteArrayFactory.CreateArray(ConstantPool.GetInt(14131));
+                byte[] padding = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(14131));
                 ConstantPool.FillArray(padding, 14135);
                 buffer.Write(padding);
             }
@@ -76,22 +76,22 @@ namespace Packets
             {
                 // The limit is checked before the value is taken, so a value at or past it is
                 // reset rather than sent.
-                if (sequence >= ConstantPool.GetInt(14153))
+                if (sequence >= ConstantPool.GetInt32(14153))
                 {
-                    sequence = (ushort)ConstantPool.GetInt(14157);
+                    sequence = (ushort)ConstantPool.GetInt32(14157);
                 }
                 ushort current = sequence;
-                sequence = (ushort)(current + ConstantPool.GetInt(14161));
+                sequence = (ushort)(current + ConstantPool.GetInt32(14161));
                 buffer.WriteUInt16(current);
 
-                byte[] header = ByteArrayFactory.CreateArray(ConstantPool.GetInt(14165));
-                header[ConstantPool.GetInt(14169)] = (byte)ConstantPool.GetInt(14173);
+                byte[] header = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(14165));
+                header[ConstantPool.GetInt32(14169)] = (byte)ConstantPool.GetInt32(14173);
                 buffer.Write(header);
 
                 byte[] info = Encoding.UTF8.GetBytes(StatusInfo);
                 buffer.WriteBlob(info);
 
-                byte[] trailer = ByteArrayFactory.CreateArray(ConstantPool.GetInt(14177));
+                byte[] trailer = ByteArrayFactory.CreateArray(ConstantPool.GetInt32(14177));
                 ConstantPool.FillArray(trailer, 14181);
                 buffer.Write(trailer);
             }

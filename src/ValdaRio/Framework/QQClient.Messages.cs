@@ -228,7 +228,7 @@ namespace ValdaRio.Framework
         /// </summary>
         public bool AgreeFriendInvite(uint qq, byte type, string text)
         {
-            int command = ConstantPool.GetValue(13697);
+            int command = ConstantPool.GetInt32(13697);
             var packet = new OutgoingCommandPacket(this, (StatusCode)command)
             {
                 Cmd = (ushort)command,
@@ -253,7 +253,7 @@ namespace ValdaRio.Framework
             var packet = new SendMessageCommand(this)
             {
                 ClusterId = invite.Cluster.ClusterId,
-                x08SubCommand = (LinkKind)(ConstantPool.GetInt(13280) + (agree ? 1 : 2)),
+                x08SubCommand = (LinkKind)(ConstantPool.GetInt32(13280) + (agree ? 1 : 2)),
                 QQ = invite.ClusterMemberAdmin.QQ,
                 Message = text,
                 token = invite.x56token

@@ -175,7 +175,7 @@ namespace ValdaRio.Framework
                 return;
             }
             User.x0825key1 = Util.GenerateRandomBytes(16);
-            SendSealed(ConstantPool.Get(12534), User.x0825key1, User.x0825key1, new ByteBuffer().Write(User.QQ).ToByteArray());
+            SendSealed(ConstantPool.GetInt32(12534), User.x0825key1, User.x0825key1, new ByteBuffer().Write(User.QQ).ToByteArray());
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace ValdaRio.Framework
             User.x00bakey1 = Util.GenerateRandomBytes(16);
             var body = new ByteBuffer().Write((byte)2).WriteBlob(User.VerifySession)
                 .WriteBlob(Encoding.UTF8.GetBytes(code ?? "")).WriteBlob(User.x0836token6).ToByteArray();
-            SendSealed(ConstantPool.Get(12522), User.x00bakey1, User.x00bakey1, body);
+            SendSealed(ConstantPool.GetInt32(12522), User.x00bakey1, User.x00bakey1, body);
             return true;
         }
 
@@ -236,8 +236,8 @@ namespace ValdaRio.Framework
         void SendPasswordLogin()
         {
             var tgtgt = PacketCipher.Encrypt(new ByteBuffer().Write(User.md5_1).Write(User.bufTGTGTKey).ToByteArray(), User.md5_2);
-            var body = new ByteBuffer().Write((ushort)ConstantPool.Get(12554)).WriteBlob(tgtgt).ToByteArray();
-            SendSealed(ConstantPool.Get(12542), User.ecdh.DHPublicKey, User.ecdh.DHPrivateKey, body);
+            var body = new ByteBuffer().Write((ushort)ConstantPool.GetInt32(12554)).WriteBlob(tgtgt).ToByteArray();
+            SendSealed(ConstantPool.GetInt32(12542), User.ecdh.DHPublicKey, User.ecdh.DHPrivateKey, body);
         }
 
         void OnPacket(object sender, PacketEventArgs<InboundPacket, PacketBase> e)
@@ -279,12 +279,12 @@ namespace ValdaRio.Framework
         void OnLoginReply(LoginReply reply)
         {
             ushort command = (ushort)reply.Command;
-            if (command == ConstantPool.Get(12534))
+            if (command == ConstantPool.GetInt32(12534))
             {
                 if (reply.Result == 0) SendPasswordLogin();
                 else Fail(User.LoginMessage);
             }
-            else if (command == ConstantPool.Get(12542))
+            else if (command == ConstantPool.GetInt32(12542))
             {
                 switch (reply.Result)
                 {
@@ -303,12 +303,12 @@ namespace ValdaRio.Framework
                         break;
                 }
             }
-            else if (command == ConstantPool.Get(12522))
+            else if (command == ConstantPool.GetInt32(12522))
             {
                 if (reply.Result == 0) SendPasswordLogin();
                 else AskForVerifyCode();
             }
-            else if (command == ConstantPool.Get(12538))
+            else if (command == ConstantPool.GetInt32(12538))
             {
                 if (reply.Result == 0 && User.SessionKey != null) connection?.SendPacket(new LoginModeRequest(this));
                 else Fail(User.LoginMessage);
